@@ -1,0 +1,112 @@
+namespace AspNetCore
+{
+    #pragma warning disable 1591
+
+    [global::Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"ab4bdc13aeee6780f3114ebd1412114f62aab8d3", @"/Areas/LorbeRiaCore/Views/Mobile/CompletedTask.cshtml")]
+    public class Areas_LorbeRiaCore_Views_Mobile_CompletedTask : global::Microsoft.AspNetCore.Mvc.Razor.RazorPage<dynamic>
+    {
+        #line hidden
+        public override async global::System.Threading.Tasks.Task ExecuteAsync()
+        {
+            BeginContext(0, 2, true);
+            WriteLiteral("\r\n");
+            EndContext();
+#line 1 "/Areas/LorbeRiaCore/Views/Mobile/CompletedTask.cshtml"
+  
+    ViewData["Title"] = "已办事项";
+    Layout = "~/Views/Shared/_LayoutMobile.cshtml";
+
+#line default
+#line hidden
+            BeginContext(95, 3279, true);
+            WriteLiteral(@"<div class=""app_search"">
+    <input class=""app_search_input"" id=""search_title"" style=""width:180px;margin-right:4px;"" placeholder=""输入标题关键字查询""><button class=""app_search_button"" type=""button"" onclick=""query(this);"">查询</button>
+</div>
+
+<div class=""weui-panel__hd"" style=""margin-top:40px;""><i class=""fa fa-reorder""></i><span style=""font-size:14px;"">已办事项</span><span style=""margin-left:4px;"">(共<span id=""tasktotal""></span>项)</span></div>
+<div id=""waitdiv"">
+
+</div>
+
+<div class=""weui-loadmore"">
+    <i class=""weui-loading""></i>
+    <span class=""weui-loadmore__tips"">正在加载</span>
+</div>
+<div class=""weui-loadmore weui-loadmore_line"" id=""nodata"" style=""display:none;"">
+    <span class=""weui-loadmore__tips"">没有更多数据了</span>
+</div>
+
+<script type=""text/javascript"">
+    $(function () {
+        loadData();
+        $(document.body).infinite().on(""infinite"", function () {
+            loadData();
+        });
+    });
+
+    var pageNumber = 1;
+    var loading = false;//状态标记
+    function loadData() {
+        if (l");
+            WriteLiteral(@"oading) return;
+        $("".weui-loadmore"").show();
+        $(""#nodata"").hide();
+        loading = true;
+        $.ajax({
+            url: ""../Api/Mobile/QueryCompletedTask"", async: true, type: ""post"", data: { ""title"": $(""#search_title"").val(), ""pagenumber"": pageNumber++ }, dataType: ""json"", success: function (json) {
+                $(""#tasktotal"").html(json.total);
+                if (!json || json.data.length == 0) {
+                    $("".weui-loadmore"").hide();
+                    $(""#nodata"").show();
+                    $(document.body).destroyInfinite();
+                    return;
+                }
+                var html = '';
+                for (var i = 0; i < json.data.length; i++) {
+                    var j = json.data[i];
+                    var address = ""/LorbeRiaCore/FlowRun/Index?ismobile=1&display=1&flowid="" + j[""FlowId""]
+                    + ""&stepid="" + j[""StepId""] + ""&instanceid="" + j[""InstanceId""] + ""&taskid="" + j[""Id""] + ""&groupid="" + j[""GroupId""];
+               ");
+            WriteLiteral(@"     html += '<a class=""weui-cell weui-cell_access"" href=""' + address + '"">';
+                    html += '<div class=""weui-cell__bd"">';
+                    html += '<p>' + j[""Title""] + '</p><p class=""list_date""><span style=""margin-right:12px;"">完成时间：' + j[""CompletedTime1""] + '</span><span>发送人：' + j[""SenderName""] + '</span></p>';
+                    html += '</div>';
+                    html += '<div class=""weui-cell__ft"">';
+                    html += '</div>';
+                    html += '</a>';
+                }
+                $(""#waitdiv"").append(html);
+                $("".weui-loadmore"").hide();
+                if (json.hasnext == 0) {
+                    $(""#nodata"").show();
+                    $(document.body).destroyInfinite();
+                    return;
+                }
+                loading = false;
+            }
+        });
+    }
+    //点查询按钮
+    function query(but)
+    {
+        pageNumber = 1;
+        loading = false;
+        $(but).prop(""disabled"", true);
+        $(""#");
+            WriteLiteral("waitdiv\").html(\"\");\r\n        loadData();\r\n        $(but).prop(\"disabled\", false);\r\n        $(document.body).infinite().on(\"infinite\", function () {\r\n            loadData();\r\n        });\r\n    }\r\n</script>\r\n\r\n");
+            EndContext();
+        }
+        #pragma warning restore 1998
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.ViewFeatures.IModelExpressionProvider ModelExpressionProvider { get; private set; }
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.IUrlHelper Url { get; private set; }
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.IViewComponentHelper Component { get; private set; }
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.Rendering.IJsonHelper Json { get; private set; }
+        [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
+        public global::Microsoft.AspNetCore.Mvc.Rendering.IHtmlHelper<dynamic> Html { get; private set; }
+    }
+}
+#pragma warning restore 1591
