@@ -10,7 +10,6 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Localization;
 using LorbeRia.Business;
 using LorbeRia.Utility;
-using LorbeRia.WebApi.Areas.LorbeRiaApi.Models;
 using LorbeRia.Cache;
 using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 

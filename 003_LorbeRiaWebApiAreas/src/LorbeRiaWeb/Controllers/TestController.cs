@@ -6,6 +6,8 @@ using LorbeRia.Utility;
 using System;
 using System.Collections.Generic;
 using System.Data;
+using DbConnection = LorbeRia.Business.DbConnection;
+using Log = LorbeRia.Business.Log;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
 {

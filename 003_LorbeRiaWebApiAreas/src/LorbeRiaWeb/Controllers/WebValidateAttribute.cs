@@ -3,6 +3,7 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.Filters;
 using LorbeRia.Utility;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
 {

@@ -1,0 +1,25 @@
+#!/usr/bin/env bash
+# Installs (if missing) and starts MariaDB and libgdiplus, then creates and loads the database lorberia.
+set -euo pipefail
+cd "$(dirname "$0")/.."
+if ! command -v mariadbd >/dev/null 2>&1 || ! ldconfig -p | grep -q libgdiplus; then
+  apt-get update -qq
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server libgdiplus >/dev/null
+fi
+if ! mysqladmin ping --silent >/dev/null 2>&1; then
+  mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld
+  (mysqld_safe >/dev/null 2>&1 &)
+  for i in $(seq 1 60); do mysqladmin ping --silent >/dev/null 2>&1 && break; sleep 1; done
+fi
+mysql -uroot <<'SQL'
+CREATE DATABASE IF NOT EXISTS lorberia CHARACTER SET utf8mb4 COLLATE utf8mb4_general_ci;
+CREATE USER IF NOT EXISTS 'lorberia'@'127.0.0.1' IDENTIFIED BY 'lorberia';
+CREATE USER IF NOT EXISTS 'lorberia'@'localhost' IDENTIFIED BY 'lorberia';
+GRANT ALL PRIVILEGES ON lorberia.* TO 'lorberia'@'127.0.0.1';
+GRANT ALL PRIVILEGES ON lorberia.* TO 'lorberia'@'localhost';
+FLUSH PRIVILEGES;
+SQL
+for f in 004_LorbeRiaBusiness/sql/*.sql; do
+  mysql -uroot --default-character-set=utf8mb4 lorberia < "$f"
+done
+echo "database lorberia ready"

@@ -1,0 +1,44 @@
+using System;
+using Microsoft.AspNetCore.Http;
+using LorbeRia.Utility;
+
+namespace LorbeRia.WebApi.LorbeRiaCommon
+{
+    /// <summary>
+    /// 当前登录信息
+    /// </summary>
+    public class Current
+    {
+        /// <summary>
+        /// 登录令牌的cookie名和请求头名
+        /// </summary>
+        public const string TokenName = "lorberia_token";
+
+        /// <summary>
+        /// 读取登录信息，令牌过期时用户ID为空
+        /// </summary>
+        /// <param name="token">令牌，为空时从请求头或cookie中读取</param>
+        public static (Guid userId, DateTime logoutTime, string uniqueId, int loginType) GetLoginInfo(HttpRequest request, string token = "")
+        {
+            if (token.IsNullOrWhiteSpace())
+            {
+                token = request.Headers[TokenName].ToString();
+            }
+            if (token.IsNullOrWhiteSpace())
+            {
+                token = request.Cookies[TokenName];
+            }
+            var (userId, expire, uniqueId, loginType) = WebApiToken.ReadToken(token);
+            if (expire < DateExtensions.Now)
+            {
+                userId = Guid.Empty;
+            }
+            return (userId, expire, uniqueId, loginType);
+        }
+
+        public static Guid GetUserId(HttpRequest request)
+        {
+            return GetLoginInfo(request).userId;
+        }
+    }
+}

@@ -1,0 +1,64 @@
+using System;
+using System.Data;
+using System.Linq;
+using System.Text;
+using LorbeRia.Mapper;
+using LorbeRia.Utility;
+
+namespace LorbeRia.Business
+{
+    /// <summary>
+    /// 应用程序库
+    /// </summary>
+    public class AppLibrary
+    {
+        /// <summary>
+        /// 按地址查询（不区分大小写）
+        /// </summary>
+        public Model.AppLibrary GetByAddress(string address)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibrary>("SELECT * FROM RF_AppLibrary WHERE LOWER(Address)=LOWER({0})", address.Trim()).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// 语言对应的标题字段
+        /// </summary>
+        public string GetLanguageTitleField(string language)
+        {
+            return language switch
+            {
+                "en-US" => "Title_en",
+                "zh" => "Title_zh",
+                _ => "Title"
+            };
+        }
+
+        /// <summary>
+        /// 分页查询
+        /// </summary>
+        /// <param name="typeIn">类别ID列表（已连接为IN语句的值）</param>
+        public DataTable GetPagerList(out int count, int size, int number, string title, string address, string typeIn, string order)
+        {
+            var sql = new StringBuilder("SELECT * FROM RF_AppLibrary WHERE 1=1");
+            if (title.IsNotNullOrWhiteSpace())
+            {
+                sql.Append(" AND (LOCATE({0},Title)>0 OR LOCATE({0},Title_en)>0 OR LOCATE({0},Title_zh)>0)");
+            }
+            if (address.IsNotNullOrWhiteSpace())
+            {
+                sql.Append(" AND LOCATE({1},Address)>0");
+            }
+            if (typeIn.IsNotNullOrWhiteSpace())
+            {
+                sql.Append(" AND Type IN(" + typeIn + ")");
+            }
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, title?.Trim(), address?.Trim());
+            }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using LorbeRia.Mapper;
+
+namespace LorbeRia.Business
+{
+    /// <summary>
+    /// 组织机构
+    /// </summary>
+    public class Organize
+    {
+        public Model.Organize Get(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.Organize>(id);
+            }
+        }
+
+        /// <summary>
+        /// 从根到该组织的路径（含该组织）
+        /// </summary>
+        public List<Model.Organize> GetParents(Guid id)
+        {
+            var list = new List<Model.Organize>();
+            for (var organize = Get(id); organize != null; organize = Get(organize.ParentId))
+            {
+                list.Insert(0, organize);
+            }
+            return list;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+
+namespace LorbeRia.Utility
+{
+    /// <summary>
+    /// 日期时间扩展
+    /// </summary>
+    public static class DateExtensions
+    {
+        public static DateTime Now => DateTime.Now;
+
+        /// <summary>
+        /// yyyy-MM-dd HH:mm
+        /// </summary>
+        public static string ToShortDateTimeString(this DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm");
+        }
+
+        /// <summary>
+        /// yyyy-MM-dd HH:mm:ss
+        /// </summary>
+        public static string ToDateTimeString(this DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        /// <summary>
+        /// yyyy-MM-dd HH:mm:ss.fff
+        /// </summary>
+        public static string ToLongDateTimeString(this DateTime dateTime)
+        {
+            return dateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
+        }
+    }
+}

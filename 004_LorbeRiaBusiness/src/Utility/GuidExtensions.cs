@@ -1,0 +1,25 @@
+using System;
+
+namespace LorbeRia.Utility
+{
+    /// <summary>
+    /// Guid扩展
+    /// </summary>
+    public static class GuidExtensions
+    {
+        public static Guid NewGuid()
+        {
+            return Guid.NewGuid();
+        }
+
+        public static bool IsEmptyGuid(this Guid guid)
+        {
+            return guid == Guid.Empty;
+        }
+
+        public static bool IsNotEmptyGuid(this Guid guid)
+        {
+            return guid != Guid.Empty;
+        }
+    }
+}

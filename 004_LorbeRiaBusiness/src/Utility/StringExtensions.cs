@@ -1,0 +1,209 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
+using System.Text;
+using Microsoft.AspNetCore.Http;
+using Newtonsoft.Json.Linq;
+
+namespace LorbeRia.Utility
+{
+    /// <summary>
+    /// 字符串扩展
+    /// </summary>
+    public static class StringExtensions
+    {
+        /// <summary>
+        /// 取表单值，没有时返回空字符串
+        /// </summary>
+        public static string Forms(this HttpRequest request, string key)
+        {
+            return request.HasFormContentType && request.Form.TryGetValue(key, out var value) ? value.ToString() : string.Empty;
+        }
+
+        /// <summary>
+        /// 取地址栏参数值，没有时返回空字符串
+        /// </summary>
+        public static string Querys(this HttpRequest request, string key)
+        {
+            return request.Query.TryGetValue(key, out var value) ? value.ToString() : string.Empty;
+        }
+
+        public static bool IsNullOrWhiteSpace(this string str)
+        {
+            return string.IsNullOrWhiteSpace(str);
+        }
+
+        public static bool IsNotNullOrWhiteSpace(this string str)
+        {
+            return !string.IsNullOrWhiteSpace(str);
+        }
+
+        public static bool IsNullOrEmpty(this string str)
+        {
+            return string.IsNullOrEmpty(str);
+        }
+
+        public static bool IsGuid(this string str)
+        {
+            return Guid.TryParse(str, out _);
+        }
+
+        public static bool IsGuid(this string str, out Guid guid)
+        {
+            return Guid.TryParse(str, out guid);
+        }
+
+        /// <summary>
+        /// 转换为Guid，不能转换时返回Guid.Empty
+        /// </summary>
+        public static Guid ToGuid(this string str)
+        {
+            return Guid.TryParse(str, out Guid guid) ? guid : Guid.Empty;
+        }
+
+        public static int ToInt(this string str)
+        {
+            return str.ToInt(0);
+        }
+
+        public static int ToInt(this string str, int defaultValue)
+        {
+            return int.TryParse(str, out int i) ? i : defaultValue;
+        }
+
+        public static bool IsDateTime(this string str, out DateTime dateTime)
+        {
+            return DateTime.TryParse(str, out dateTime);
+        }
+
+        /// <summary>
+        /// 转换为日期时间，不能转换时返回DateTime.MinValue
+        /// </summary>
+        public static DateTime ToDateTime(this string str)
+        {
+            return DateTime.TryParse(str, out DateTime dateTime) ? dateTime : DateTime.MinValue;
+        }
+
+        public static bool ContainsIgnoreCase(this string str, string value)
+        {
+            return str != null && value != null && str.IndexOf(value, StringComparison.OrdinalIgnoreCase) >= 0;
+        }
+
+        public static bool EqualsIgnoreCase(this string str, string value)
+        {
+            return string.Equals(str, value, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 转换为JObject，不是有效的JSON时返回空JObject
+        /// </summary>
+        public static JObject ToJObject(this string json)
+        {
+            try
+            {
+                return json.IsNullOrWhiteSpace() ? new JObject() : JObject.Parse(json);
+            }
+            catch
+            {
+                return new JObject();
+            }
+        }
+
+        /// <summary>
+        /// 转换为JArray，不是有效的JSON数组时返回空JArray
+        /// </summary>
+        public static JArray ToJArray(this string json)
+        {
+            try
+            {
+                return json.IsNullOrWhiteSpace() ? new JArray() : JArray.Parse(json);
+            }
+            catch
+            {
+                return new JArray();
+            }
+        }
+
+        public static bool IsEmptyJObject(this JObject jObject)
+        {
+            return jObject == null || !jObject.HasValues;
+        }
+
+        /// <summary>
+        /// 去掉人员前缀u_
+        /// </summary>
+        public static string RemoveUserPrefix(this string str)
+        {
+            return str.IsNullOrWhiteSpace() ? string.Empty : str.Replace("u_", string.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 读取流为字符串
+        /// </summary>
+        public static string GetString(this Stream stream)
+        {
+            using (var reader = new StreamReader(stream, Encoding.UTF8))
+            {
+                return reader.ReadToEndAsync().Result;
+            }
+        }
+
+        /// <summary>
+        /// 连接为SQL IN语句的值列表
+        /// </summary>
+        public static string JoinSqlIn<T>(this IEnumerable<T> list, bool isSingleQuotes = true)
+        {
+            var quote = isSingleQuotes ? "'" : string.Empty;
+            return string.Join(",", list.Select(p => quote + p.ToString().Replace("'", "''") + quote));
+        }
+
+        /// <summary>
+        /// DES加密，结果可用于地址栏（不含|和,）
+        /// </summary>
+        public static string DESEncrypt(this string str)
+        {
+            if (str.IsNullOrEmpty())
+            {
+                return string.Empty;
+            }
+            using (var des = CreateDES())
+            {
+                var bytes = Encoding.UTF8.GetBytes(str);
+                var encrypted = des.CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length);
+                return Convert.ToBase64String(encrypted).TrimEnd('=').Replace('+', '-').Replace('/', '_');
+            }
+        }
+
+        /// <summary>
+        /// DES解密，不能解密时返回空字符串
+        /// </summary>
+        public static string DESDecrypt(this string str)
+        {
+            try
+            {
+                var base64 = str.Replace('-', '+').Replace('_', '/');
+                base64 = base64.PadRight(base64.Length + (4 - base64.Length % 4) % 4, '=');
+                var bytes = Convert.FromBase64String(base64);
+                using (var des = CreateDES())
+                {
+                    return Encoding.UTF8.GetString(des.CreateDecryptor().TransformFinalBlock(bytes, 0, bytes.Length));
+                }
+            }
+            catch
+            {
+                return string.Empty;
+            }
+        }
+
+        private static DES CreateDES()
+        {
+            var des = DES.Create();
+            var key = MD5.HashData(Encoding.UTF8.GetBytes(Config.DESKey));
+            des.Key = key.Take(8).ToArray();
+            des.IV = key.Skip(8).ToArray();
+            return des;
+        }
+    }
+}
