@@ -15,7 +15,7 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         public const string TokenName = "lorberia_token";
 
         /// <summary>
-        /// 读取登录信息，令牌过期时用户ID为空
+        /// 读取登录信息，令牌过期时用户ID为空；有效时记下在线人员的最后操作时间和地址
         /// </summary>
         /// <param name="token">令牌，为空时从请求头或cookie中读取</param>
         public static (Guid userId, DateTime logoutTime, string uniqueId, int loginType) GetLoginInfo(HttpRequest request, string token = "")
@@ -32,6 +32,12 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
             if (expire < DateExtensions.Now)
             {
                 userId = Guid.Empty;
+            }
+            var onlineUser = userId.IsEmptyGuid() ? null : Business.OnlineUser.GetUser(userId, loginType);
+            if (onlineUser != null)
+            {
+                onlineUser.LastTime = DateExtensions.Now;
+                onlineUser.LastUrl = request.Path + request.QueryString;
             }
             return (userId, expire, uniqueId, loginType);
         }
