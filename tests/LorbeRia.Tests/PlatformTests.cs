@@ -51,6 +51,12 @@ namespace LorbeRia.Tests
             Assert.Equal(1, app.Login(second, "admin", "111", "1").Value<int>("status"));
             Assert.Equal(1002, AppFactory.Post(first, "/LorbeRiaApi/Log/GetList").Value<int>("code"));
             Assert.Equal(0, AppFactory.Post(second, "/LorbeRiaApi/Log/GetList").Value<int>("code"));
+            var uniqueId = LorbeRia.Business.OnlineUser.GetUser(Guid.Parse(AppFactory.AdminId), 0).UniqueId;
+            var expired = new HttpRequestMessage(HttpMethod.Post, "/LorbeRiaApi/Log/GetList") { Content = new FormUrlEncodedContent(NoForm) };
+            expired.Headers.Add("lorberia_token", LorbeRia.Utility.WebApiToken.GetToken(Guid.Parse(AppFactory.AdminId), uniqueId, DateTime.Now.AddMinutes(-1), 0));
+            var renewed = JObject.Parse(app.NewClient().SendAsync(expired).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal(1001, renewed.Value<int>("code"));
+            Assert.Equal(AppFactory.AdminId, Read(renewed.Value<string>("msg")).Item1.ToString());
         }
 
         [Fact]
