@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LorbeRia.Mapper;
+using LorbeRia.Utility;
 
 namespace LorbeRia.Business
 {
@@ -28,6 +30,73 @@ namespace LorbeRia.Business
                 list.Insert(0, organize);
             }
             return list;
+        }
+
+        /// <summary>
+        /// 成员字符串（逗号分隔：u_人员ID、r_人员兼职关系ID、w_工作组ID、组织ID）包含的全部人员，不重复
+        /// </summary>
+        public List<Model.User> GetAllUsers(string members)
+        {
+            var users = new List<Model.User>();
+            foreach (var member in (members ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                users.AddRange(GetMemberUsers(member));
+            }
+            return users.GroupBy(p => p.Id).Select(p => p.First()).ToList();
+        }
+
+        private static List<Model.User> GetMemberUsers(string member)
+        {
+            if (member.StartsWith("u_") || member.StartsWith("r_"))
+            {
+                var user = new User().Get(member.StartsWith("u_") ? member.RemoveUserPrefix().ToGuid() : GetRelationUserId(member));
+                return user == null ? new List<Model.User>() : new List<Model.User> { user };
+            }
+            if (member.StartsWith("w_"))
+            {
+                return new WorkGroup().GetAllUsers(member.RemoveWorkGroupPrefix().ToGuid());
+            }
+            return new Organize().GetAllUsers(member.ToGuid());
+        }
+
+        private static Guid GetRelationUserId(string member)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.OrganizeUser>(member.RemoveUserRelationPrefix())?.UserId ?? Guid.Empty;
+            }
+        }
+
+        /// <summary>
+        /// 组织及其所有下级组织中的人员
+        /// </summary>
+        public List<Model.User> GetAllUsers(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.User>("WITH RECURSIVE O AS (SELECT Id FROM RF_Organize WHERE Id={0} UNION ALL SELECT C.Id FROM RF_Organize C JOIN O ON C.ParentId=O.Id) "
+                    + "SELECT DISTINCT U.* FROM RF_User U JOIN RF_OrganizeUser OU ON OU.UserId=U.Id JOIN O ON OU.OrganizeId=O.Id", id);
+            }
+        }
+
+        /// <summary>
+        /// 成员字符串中各成员（人员、工作组、组织）的名称
+        /// </summary>
+        public string GetNames(string members, string separator)
+        {
+            var names = new List<string>();
+            foreach (var member in (members ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                var name = member.StartsWith("u_") ? new User().GetName(member.RemoveUserPrefix().ToGuid())
+                    : member.StartsWith("r_") ? new User().GetName(GetRelationUserId(member))
+                    : member.StartsWith("w_") ? new WorkGroup().Get(member.RemoveWorkGroupPrefix().ToGuid())?.Name
+                    : Get(member.ToGuid())?.Name;
+                if (name.IsNotNullOrWhiteSpace())
+                {
+                    names.Add(name);
+                }
+            }
+            return string.Join(separator, names);
         }
     }
 }

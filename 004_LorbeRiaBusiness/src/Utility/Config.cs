@@ -84,6 +84,30 @@ namespace LorbeRia.Utility
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
+            ShortMessageUrl = section["ShortMessageUrl"];
+            EnterpriseWeChatApiUrl = section["EnterpriseWeChatApiUrl"];
+            EnterpriseWeChatSecret = section["EnterpriseWeChatSecret"];
+            EnterpriseWeChatAgentId = section.GetValue<int>("EnterpriseWeChatAgentId");
         }
+
+        /// <summary>
+        /// 短信发送接口地址
+        /// </summary>
+        public static string ShortMessageUrl { get; set; }
+
+        /// <summary>
+        /// 企业微信接口地址（cgi-bin）
+        /// </summary>
+        public static string EnterpriseWeChatApiUrl { get; set; }
+
+        /// <summary>
+        /// 企业微信应用Secret
+        /// </summary>
+        public static string EnterpriseWeChatSecret { get; set; }
+
+        /// <summary>
+        /// 企业微信应用ID
+        /// </summary>
+        public static int EnterpriseWeChatAgentId { get; set; }
     }
 }

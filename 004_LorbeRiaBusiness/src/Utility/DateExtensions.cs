@@ -32,5 +32,10 @@ namespace LorbeRia.Utility
         {
             return dateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
         }
+
+        /// <summary>
+        /// 最大时间（不限），精确到秒
+        /// </summary>
+        public static DateTime MaxValue => new DateTime(9999, 12, 31, 23, 59, 59);
     }
 }

@@ -205,5 +205,37 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        /// <summary>
+        /// 去掉工作组前缀w_
+        /// </summary>
+        public static string RemoveWorkGroupPrefix(this string str)
+        {
+            return str.IsNullOrWhiteSpace() ? string.Empty : str.Replace("w_", string.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 去掉人员兼职关系前缀r_
+        /// </summary>
+        public static string RemoveUserRelationPrefix(this string str)
+        {
+            return str.IsNullOrWhiteSpace() ? string.Empty : str.Replace("r_", string.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 去掉HTML标记
+        /// </summary>
+        public static string RemoveHTML(this string str)
+        {
+            return str.IsNullOrEmpty() ? string.Empty : System.Text.RegularExpressions.Regex.Replace(str, "<[^>]*>", string.Empty).Replace("&nbsp;", " ");
+        }
+
+        /// <summary>
+        /// 去掉两端空白，null时返回空字符串
+        /// </summary>
+        public static string Trim1(this string str)
+        {
+            return str == null ? string.Empty : str.Trim();
+        }
     }
 }

@@ -4,6 +4,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
