@@ -18,10 +18,8 @@ using Microsoft.AspNetCore.Mvc.Razor;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Newtonsoft.Json;
-using LorbeRia.Mvc;
 using LorbeRia.Business;
 using LorbeRia.Model;
-using LorbeRia.Mvc.Views;
 using LorbeRia.Utility;
 #line 1 "/Areas/LorbeRiaCore/Views/Vote/EditItem.cshtml"
 using LorbeRia.Model;

@@ -53,5 +53,17 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
             }
             return json.ToString(Formatting.None);
         }
+
+        /// <summary>
+        /// jqGrid列表数据：rows和userdata（总数、每页条数、页码）
+        /// </summary>
+        public static string GetJqGridJsonString(int total, int size, int number, JArray rows)
+        {
+            return new JObject
+            {
+                { "userdata", new JObject { { "total", total }, { "pagesize", size }, { "pagenumber", number } } },
+                { "rows", rows }
+            }.ToString(Formatting.None);
+        }
     }
 }
