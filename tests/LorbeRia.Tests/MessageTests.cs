@@ -121,5 +121,26 @@ namespace LorbeRia.Tests
             Assert.Equal(new[] { Guid.Parse(AppFactory.AdminId) }, organize.GetAllUsers("w_" + group + ",r_D0000000-0000-4000-8000-000000000001,u_" + AppFactory.AdminId).Select(p => p.Id));
             Assert.Equal("测试组、普通用户、综合部", organize.GetNames("w_" + group + ",r_D0000000-0000-4000-8000-000000000002,7AA58DA8-5883-4CB3-8BBF-F68BB3A62545", "、"));
         }
+
+        [Fact]
+        public void PagesListAndShowSentMessages()
+        {
+            var admin = app.LoggedIn("admin");
+            var text = "页面" + Guid.NewGuid().ToString("N");
+            Send(admin, "u_" + AppFactory.UserId, "0,1", text);
+            var page = admin.GetStringAsync("/LorbeRiaCore/Message/SendList?appid=1&tabid=t1").Result;
+            Assert.Contains("QuerySendList?appid=1&tabid=t1", page);
+            var token = System.Text.RegularExpressions.Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            var grid = AppFactory.Post(admin, "/LorbeRiaCore/Message/QuerySendList", new Dictionary<string, string> { { "__RequestVerificationToken", token }, { "Contents", text }, { "rows", "10" } });
+            Assert.Equal(1, grid["userdata"].Value<int>("total"));
+            var id = grid["rows"][0].Value<string>("id");
+            Assert.Equal("站内消息、手机短信", grid["rows"][0].Value<string>("SendType"));
+            var show = admin.GetStringAsync("/LorbeRiaCore/Message/SendShow?showreadlist=1&messageid=" + id).Result;
+            Assert.Contains(text, show);
+            Assert.Contains("QuerySendRead?showreadlist=1&messageid=" + id, show);
+            var read = AppFactory.Post(admin, "/LorbeRiaCore/Message/QuerySendRead?messageid=" + id, new Dictionary<string, string> { { "pagesize", "10" } });
+            Assert.Equal("普通用户", read["rows"].Single().Value<string>("UserId"));
+            Assert.Equal("未找到该消息!", admin.GetStringAsync("/LorbeRiaCore/Message/SendShow?messageid=x").Result);
+        }
     }
 }

@@ -146,5 +146,42 @@ namespace LorbeRia.Tests
             Assert.Empty(Rows(admin, "GetMyList", topic));
             Assert.Empty(Rows(admin, "GetResultList", topic));
         }
+
+        private static string PostText(HttpClient client, string url, Dictionary<string, string> form)
+        {
+            return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void PagesEditItemsOptionsPublishAndResults()
+        {
+            var admin = app.LoggedIn("admin");
+            const string Page = "/LorbeRiaCore/Vote/";
+            Assert.Contains("Query?appid=1", admin.GetStringAsync(Page + "Index?appid=1").Result);
+            Assert.Contains("name=\"Status\" value=\"0\"", admin.GetStringAsync(Page + "Edit?id=").Result);
+            var topic = "页面" + Guid.NewGuid().ToString("N");
+            var vote = new Dictionary<string, string> { { "Id", Guid.Empty.ToString() }, { "Topic", topic }, { "PartakeUsers", "u_" + AppFactory.UserId }, { "Anonymous", "0" } };
+            Assert.Equal("保存成功！", PostText(admin, Page + "Save", vote));
+            var id = AppFactory.Post(admin, Page + "Query", new Dictionary<string, string> { { "Topic", topic } })["rows"].Single().Value<string>("id");
+            Assert.Contains("name=\"VoteId\" value=\"" + id + "\"", admin.GetStringAsync(Page + "EditOption?itemid=&id=" + id).Result);
+            var option = new Dictionary<string, string> { { "Id", Guid.Empty.ToString() }, { "VoteId", id }, { "ItemTitle", "季节" }, { "SelectModel", "1" }, { "trindex", "1" }, { "title_1", "春" } };
+            Assert.Equal("保存成功！", PostText(admin, Page + "SaveOption", option));
+            var itemPage = admin.GetStringAsync(Page + "EditItem?id=" + id).Result;
+            Assert.Contains("1. 季节", itemPage);
+            var itemId = System.Text.RegularExpressions.Regex.Match(itemPage, "delItem\\('([^']+)'").Groups[1].Value;
+            var optionId = System.Text.RegularExpressions.Regex.Match(admin.GetStringAsync(Page + "EditOption?itemid=" + itemId + "&id=" + id).Result, "name=\"trindex\" value=\"([0-9a-f-]{36})\"").Groups[1].Value;
+            var edit = new Dictionary<string, string> { { "Id", itemId }, { "VoteId", id }, { "ItemTitle", "季节" }, { "SelectModel", "1" }, { "trindex", optionId }, { "title_" + optionId, "春天" } };
+            PostText(admin, Page + "SaveOption", edit);
+            Assert.Equal("春天", AppFactory.Get(admin, Api + "GetItem?itemid=" + itemId)["Options"].Single().Value<string>("OptionTitle"));
+            Assert.Equal("发布成功！", PostText(admin, Page + "Publish", new Dictionary<string, string> { { "id", id }, { "status", "1" } }));
+            Assert.Equal("问卷已发布，不能删除！", PostText(admin, Page + "DeleteItem?itemid=" + itemId + "&id=" + id, new Dictionary<string, string>()));
+            Assert.Contains("QueryResultList?appid=1", admin.GetStringAsync(Page + "ResultList?appid=1").Result);
+            Assert.Single(AppFactory.Post(admin, Page + "QueryResultList", new Dictionary<string, string> { { "Topic", topic } })["rows"]);
+            Assert.Contains("春天", admin.GetStringAsync(Page + "ResultView?id=" + id).Result);
+            Assert.Equal("取消发布成功！", PostText(admin, Page + "Publish", new Dictionary<string, string> { { "id", id }, { "status", "0" } }));
+            Assert.Equal("删除成功！", PostText(admin, Page + "DeleteItem?itemid=" + itemId + "&id=" + id, new Dictionary<string, string>()));
+            Assert.Equal("删除成功！", PostText(admin, Page + "Delete", new Dictionary<string, string> { { "ids", id } }));
+            Assert.Equal("未找到问卷！", admin.GetStringAsync(Page + "EditItem?id=" + id).Result);
+        }
     }
 }

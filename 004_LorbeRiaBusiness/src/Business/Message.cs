@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
-using System.Text;
 using Microsoft.Extensions.Localization;
 using LorbeRia.Mapper;
 using LorbeRia.Utility;
@@ -81,29 +80,11 @@ namespace LorbeRia.Business
         /// <param name="status">0我发送的，1我收到的未读，2我收到的已读，其它我收到的全部</param>
         public DataTable GetSendList(out int count, int size, int number, string userId, string contents, string date1, string date2, string status, string order)
         {
-            var sql = new StringBuilder("0".Equals(status)
+            var sql = "0".Equals(status)
                 ? "SELECT Id,Contents,SenderName,SenderId,SendType,SendTime,Files,Type FROM RF_Message M WHERE SenderId={0}"
-                : "SELECT M.Id,Contents,SenderName,SenderId,SendType,SendTime,Files,Type,IsRead,ReadTime FROM RF_Message M JOIN RF_MessageUser U ON U.MessageId=M.Id WHERE U.UserId={0}");
-            if ("1".Equals(status) || "2".Equals(status))
-            {
-                sql.Append(" AND U.IsRead={4}");
-            }
-            if (contents.IsNotNullOrWhiteSpace())
-            {
-                sql.Append(" AND LOCATE({1},Contents)>0");
-            }
-            if (date1.IsDateTime(out DateTime d1))
-            {
-                sql.Append(" AND SendTime>={2}");
-            }
-            if (date2.IsDateTime(out DateTime d2))
-            {
-                sql.Append(" AND SendTime<{3}");
-            }
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, userId, contents?.Trim(), d1, d2.Date.AddDays(1), "2".Equals(status) ? 1 : 0);
-            }
+                : "SELECT M.Id,Contents,SenderName,SenderId,SendType,SendTime,Files,Type,IsRead,ReadTime FROM RF_Message M JOIN RF_MessageUser U ON U.MessageId=M.Id WHERE U.UserId={0}"
+                + ("1".Equals(status) || "2".Equals(status) ? " AND U.IsRead={4}" : string.Empty);
+            return PagerList.Get(out count, sql, size, number, order, userId, "Contents", contents, "SendTime", date1, date2, "2".Equals(status) ? 1 : 0);
         }
 
         public Model.Message Get(Guid id)

@@ -52,23 +52,7 @@ namespace LorbeRia.Business
 
         private static DataTable GetPagerList(out int count, string sql, int size, int number, object arg0, string topic, string date1, string date2, string order)
         {
-            var where = new StringBuilder(sql);
-            if (topic.IsNotNullOrWhiteSpace())
-            {
-                where.Append(" AND LOCATE({1},Topic)>0");
-            }
-            if (date1.IsDateTime(out DateTime d1))
-            {
-                where.Append(" AND CreateTime>={2}");
-            }
-            if (date2.IsDateTime(out DateTime d2))
-            {
-                where.Append(" AND CreateTime<{3}");
-            }
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.GetPagerTable(out count, where.ToString(), size, number, order, arg0, topic?.Trim(), d1, d2.Date.AddDays(1));
-            }
+            return PagerList.Get(out count, sql, size, number, order, arg0, "Topic", topic, "CreateTime", date1, date2);
         }
 
         private static List<Model.Vote> GetPublishedVotes()
