@@ -109,10 +109,10 @@ namespace LorbeRia.Tests
         [Fact]
         public void MemberStringsExpandToUsers()
         {
-            var group = Guid.NewGuid();
+            var group = Guid.Parse("E6000000-0000-4000-8000-000000000001");
             using (var dataContext = new DataContext())
             {
-                dataContext.Execute("INSERT INTO RF_WorkGroup(Id,Name,Members) VALUES({0},'测试组',{1})", group, "u_" + AppFactory.AdminId);
+                dataContext.Execute("INSERT IGNORE INTO RF_WorkGroup(Id,Name,Members) VALUES({0},'测试组',{1})", group, "u_" + AppFactory.AdminId);
                 dataContext.SaveChanges();
             }
             var organize = new LorbeRia.Business.Organize();
