@@ -92,6 +92,7 @@ namespace LorbeRia.Tests
             var admin = app.LoggedIn("admin");
             Assert.Equal("接收人、发送方式和内容不能为空！", Send(admin, RootOrganize, "0", " ").Value<string>("msg"));
             Assert.Equal("没有接收人", Send(admin, "u_" + Guid.NewGuid(), "0", "x").Value<string>("msg"));
+            Assert.Equal("发送方式错误", Send(admin, "u_" + AppFactory.UserId, "9", "x").Value<string>("msg"));
             var url = LorbeRia.Utility.Config.ShortMessageUrl;
             try
             {

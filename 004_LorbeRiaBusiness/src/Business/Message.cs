@@ -30,8 +30,12 @@ namespace LorbeRia.Business
             {
                 return localizer == null ? "没有接收人" : localizer["NoReceiver"].Value;
             }
-            message.Files = files;
             var sendTypes = message.SendType.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+            if (GetSendTypeString(message.SendType).IsNullOrEmpty())
+            {
+                return localizer == null ? "发送方式错误" : localizer["SendTypeError"].Value;
+            }
+            message.Files = files;
             var errors = new List<string>();
             if (sendTypes.Contains("1"))
             {
