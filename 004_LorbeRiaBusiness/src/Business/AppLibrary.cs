@@ -60,5 +60,47 @@ namespace LorbeRia.Business
                 return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, title?.Trim(), address?.Trim());
             }
         }
+
+        /// <summary>
+        /// 按代码查询（流程应用的代码为流程ID）
+        /// </summary>
+        public Model.AppLibrary GetByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibrary>("SELECT * FROM RF_AppLibrary WHERE Code={0}", code).FirstOrDefault();
+            }
+        }
+
+        public int Add(Model.AppLibrary appLibrary)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(appLibrary);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        public int Update(Model.AppLibrary appLibrary)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Update(appLibrary);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// 删除应用及其按钮
+        /// </summary>
+        public int Delete(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Execute("DELETE FROM RF_AppLibraryButton WHERE AppLibraryId={0}", id);
+                dataContext.Execute("DELETE FROM RF_AppLibrary WHERE Id={0}", id);
+                return dataContext.SaveChanges();
+            }
+        }
     }
 }

@@ -61,5 +61,38 @@ namespace LorbeRia.Business
             var model = Get(id);
             return model == null ? string.Empty : GetLanguageTitle(model, language);
         }
+
+        /// <summary>
+        /// 按唯一代码查询
+        /// </summary>
+        public Model.Dictionary Get(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// 代码对应的ID，没有时为空Guid
+        /// </summary>
+        public Guid GetIdByCode(string code)
+        {
+            return Get(code)?.Id ?? Guid.Empty;
+        }
+
+        /// <summary>
+        /// 所有下级项（先序，按Sort排序）
+        /// </summary>
+        public List<Model.Dictionary> GetAllChilds(Guid id, bool isSelf)
+        {
+            var self = Get(id);
+            var list = isSelf && self != null ? new List<Model.Dictionary> { self } : new List<Model.Dictionary>();
+            foreach (var child in GetChilds(id))
+            {
+                list.AddRange(GetAllChilds(child.Id, true));
+            }
+            return list;
+        }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using LorbeRia.Mapper;
 
@@ -16,6 +18,52 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 return dataContext.Query<Model.FlowApiSystem>("SELECT * FROM RF_FlowApiSystem WHERE SystemCode={0}", systemCode).FirstOrDefault();
+            }
+        }
+
+        public List<Model.FlowApiSystem> GetAll()
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.FlowApiSystem>("SELECT * FROM RF_FlowApiSystem ORDER BY Sort");
+            }
+        }
+
+        public Model.FlowApiSystem Get(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.FlowApiSystem>(id);
+            }
+        }
+
+        public int Add(Model.FlowApiSystem flowApiSystem)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(flowApiSystem);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        public int Update(Model.FlowApiSystem flowApiSystem)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Update(flowApiSystem);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        public int Delete(Model.FlowApiSystem[] flowApiSystems)
+        {
+            using (var dataContext = new DataContext())
+            {
+                foreach (var flowApiSystem in flowApiSystems)
+                {
+                    dataContext.Remove(flowApiSystem);
+                }
+                return dataContext.SaveChanges();
             }
         }
     }

@@ -4,6 +4,7 @@ using System.Security.Cryptography;
 using System.Text;
 using LorbeRia.Mapper;
 using LorbeRia.Utility;
+using System.Collections.Generic;
 
 namespace LorbeRia.Business
 {
@@ -88,6 +89,45 @@ namespace LorbeRia.Business
             var onlineUser = uniqueId.IsNullOrWhiteSpace() ? null : OnlineUser.GetOnlineUsers().FirstOrDefault(p => p.UniqueId == uniqueId && p.IsLoginout != 1);
             return onlineUser == null ? string.Empty
                 : WebApiToken.GetToken(onlineUser.UserId, uniqueId, DateExtensions.Now.AddMinutes(Config.TokenExpireMinutes), onlineUser.LoginType);
+        }
+
+        /// <summary>
+        /// 成员字符串（逗号分隔，u_人员ID，组织ID）中各成员的名称
+        /// </summary>
+        public string GetNames(string members)
+        {
+            var names = new List<string>();
+            var organize = new Organize();
+            foreach (var member in (members ?? string.Empty).Split(','))
+            {
+                if (member.StartsWith("u_") && member.RemoveUserPrefix().IsGuid(out var userId))
+                {
+                    names.Add(GetName(userId));
+                }
+                else if (member.IsGuid(out var organizeId))
+                {
+                    names.Add(organize.Get(organizeId)?.Name);
+                }
+            }
+            return string.Join(",", names.Where(p => p.IsNotNullOrWhiteSpace()));
+        }
+
+        /// <summary>
+        /// 人员是否在成员字符串（u_人员ID，组织ID，含下级组织）中
+        /// </summary>
+        public bool IsIn(string userId, string members)
+        {
+            var memberList = (members ?? string.Empty).ToLower().Split(',');
+            if (memberList.Contains("u_" + userId.ToLower()))
+            {
+                return true;
+            }
+            var organize = new Organize();
+            using (var dataContext = new DataContext())
+            {
+                var organizeIds = dataContext.Query<Model.OrganizeUser>("SELECT * FROM RF_OrganizeUser WHERE UserId={0}", userId).Select(p => p.OrganizeId);
+                return organizeIds.SelectMany(organize.GetParents).Any(p => memberList.Contains(p.Id.ToLowerString()));
+            }
         }
     }
 }

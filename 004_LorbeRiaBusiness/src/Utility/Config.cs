@@ -67,6 +67,16 @@ namespace LorbeRia.Utility
         public static IConfiguration LangConf { get; set; }
 
         /// <summary>
+        /// 上传文件保存的根目录
+        /// </summary>
+        public static string FilePath { get; set; }
+
+        /// <summary>
+        /// 是否启用动态步骤
+        /// </summary>
+        public static bool EnableDynamicStep { get; set; }
+
+        /// <summary>
         /// 从配置加载
         /// </summary>
         public static void Load(IConfiguration configuration, string contentRootPath, string webRootPath)
@@ -83,6 +93,8 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
+            FilePath = section["FilePath"];
+            EnableDynamicStep = section.GetValue<bool>("EnableDynamicStep");
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
         }
     }

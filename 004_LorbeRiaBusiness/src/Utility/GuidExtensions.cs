@@ -21,5 +21,10 @@ namespace LorbeRia.Utility
         {
             return guid != Guid.Empty;
         }
+
+        public static string ToLowerString(this Guid guid)
+        {
+            return guid.ToString().ToLower();
+        }
     }
 }

@@ -1150,9 +1150,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             foreach (string file in files.Split(','))
             {
                 var path = Config.FilePath + file.DESDecrypt();
-                if (File.Exists(path))
+                if (System.IO.File.Exists(path))
                 {
-                    FileStream fs = File.OpenRead(path);
+                    FileStream fs = System.IO.File.OpenRead(path);
                     int length = (int)fs.Length;
                     byte[] data = new byte[length];
                     fs.Read(data, 0, length);
@@ -1162,7 +1162,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     fs.DisposeAsync();
                     try
                     {
-                        File.Delete(path);
+                        System.IO.File.Delete(path);
                     }
                     catch (IOException ex)
                     {

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using Newtonsoft.Json.Linq;
 
 namespace LorbeRia.Model
 {
@@ -15,6 +17,42 @@ namespace LorbeRia.Model
             public Guid Id { get; set; }
 
             public StepBase StepBase { get; set; } = new StepBase();
+
+            public string Name { get; set; }
+
+            public string Note { get; set; }
+
+            /// <summary>
+            /// 步骤类型 normal一般步骤 subflow子流程步骤
+            /// </summary>
+            public string Type { get; set; }
+
+            /// <summary>
+            /// 运行时选择的默认处理人
+            /// </summary>
+            public string RunDefaultMembers { get; set; }
+
+            public int SignatureType { get; set; }
+
+            public int Attachment { get; set; }
+
+            public int Archives { get; set; }
+
+            public int Dynamic { get; set; }
+
+            public int SendSetWorkTime { get; set; }
+
+            public JToken CommentDisplay { get; set; }
+
+            public StepForm StepForm { get; set; } = new StepForm();
+
+            public StepEvent StepEvent { get; set; } = new StepEvent();
+
+            public List<StepButton> StepButtons { get; set; } = new List<StepButton>();
+
+            public List<StepFieldStatus> StepFieldStatuses { get; set; } = new List<StepFieldStatus>();
+
+            public StepSubFlow StepSubFlow { get; set; } = new StepSubFlow();
         }
     }
 }

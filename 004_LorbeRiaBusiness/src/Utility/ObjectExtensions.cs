@@ -1,0 +1,27 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+
+namespace LorbeRia.Utility
+{
+    /// <summary>
+    /// 对象扩展
+    /// </summary>
+    public static class ObjectExtensions
+    {
+        /// <summary>
+        /// 转换为JObject
+        /// </summary>
+        public static JObject ToJObject(this object obj)
+        {
+            return JObject.FromObject(obj);
+        }
+
+        /// <summary>
+        /// 序列化为JSON字符串
+        /// </summary>
+        public static string Serialize(this object obj)
+        {
+            return JsonConvert.SerializeObject(obj);
+        }
+    }
+}
