@@ -8,7 +8,7 @@
 #pragma warning disable 1591
 using System.Threading.Tasks;
 using LorbeRia.Utility;
-using LorbeRia.Mvc.Html;
+using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using System.Text.Encodings.Web;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Html;
@@ -27,7 +27,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 3 "E:\内容管理工作流系统\LorbeRia2017V2.11.5存档\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc.Html;
     
     #line default
     #line hidden

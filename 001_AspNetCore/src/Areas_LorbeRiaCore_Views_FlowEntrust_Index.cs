@@ -19,7 +19,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Razor.TagHelpers;
     using Microsoft.AspNetCore.Mvc.TagHelpers;
     #line 1 "C:\VS2017Project\LorbeRia.Mvc\LorbeRia.Mvc\Areas\LorbeRiaCore\Views\FlowEntrust\Index.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden

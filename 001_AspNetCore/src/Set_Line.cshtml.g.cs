@@ -21,7 +21,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 3 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden
@@ -36,32 +35,26 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 6 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc.Controllers;
     
     #line default
     #line hidden
     #line 7 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc.ViewComponent;
     
     #line default
     #line hidden
     #line 8 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Utility.Config;
     
     #line default
     #line hidden
     #line 9 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Utility.Extensions;
     
     #line default
     #line hidden
     #line 10 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Utility.Options;
     
     #line default
     #line hidden
     #line 11 "F:\GitHub\LorbeRia.github\LorbeRia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc.TagHelpers;
     
     #line default
     #line hidden

@@ -67,6 +67,26 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
+        /// 在连接上试执行查询，能执行返回1，否则返回数据库的错误信息
+        /// </summary>
+        public string TestSql(Guid id, string sql)
+        {
+            if (Get(id) == null)
+            {
+                return "未找到数据库连接";
+            }
+            try
+            {
+                GetConnDataTable(id, sql);
+                return "1";
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
+        }
+
+        /// <summary>
         /// 在连接上查询（MySql/MariaDB连接），@table参数为表名
         /// </summary>
         private DataTable GetConnDataTable(Guid id, string sql, string table = null)

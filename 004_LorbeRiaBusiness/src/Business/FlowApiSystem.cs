@@ -59,10 +59,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                foreach (var flowApiSystem in flowApiSystems)
-                {
-                    dataContext.Remove(flowApiSystem);
-                }
+                dataContext.RemoveRange(flowApiSystems);
                 return dataContext.SaveChanges();
             }
         }

@@ -50,10 +50,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                foreach (var flowButton in flowButtons)
-                {
-                    dataContext.Remove(flowButton);
-                }
+                dataContext.RemoveRange(flowButtons);
                 return dataContext.SaveChanges();
             }
         }

@@ -81,10 +81,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                foreach (var flowComment in flowComments)
-                {
-                    dataContext.Remove(flowComment);
-                }
+                dataContext.RemoveRange(flowComments);
                 return dataContext.SaveChanges();
             }
         }

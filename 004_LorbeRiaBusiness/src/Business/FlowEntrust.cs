@@ -68,10 +68,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                foreach (var flowEntrust in flowEntrusts)
-                {
-                    dataContext.Remove(flowEntrust);
-                }
+                dataContext.RemoveRange(flowEntrusts);
                 return dataContext.SaveChanges();
             }
         }

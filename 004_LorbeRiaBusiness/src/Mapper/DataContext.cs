@@ -151,6 +151,11 @@ namespace LorbeRia.Mapper
             return models.Sum(Update);
         }
 
+        public int RemoveRange<T>(IEnumerable<T> models)
+        {
+            return models.Sum(Remove);
+        }
+
         private static string TableName<T>()
         {
             return "RF_" + typeof(T).Name;

@@ -205,5 +205,13 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        /// <summary>
+        /// URL编码
+        /// </summary>
+        public static string UrlEncode(this string str)
+        {
+            return System.Net.WebUtility.UrlEncode(str);
+        }
     }
 }
