@@ -208,6 +208,31 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void DesignerLoadsTheDynamicStepFlowOfAGroup()
+        {
+            var client = app.LoggedIn("admin");
+            var group = Guid.NewGuid();
+            var relation = Guid.NewGuid();
+            using (var dataContext = new LorbeRia.Mapper.DataContext())
+            {
+                dataContext.Execute("INSERT INTO RF_FlowTask(Id,FlowId,GroupId,BeforeStepId) VALUES({0},{1},{2},{3})", Guid.NewGuid(), "F9000000-0000-4000-8000-000000000001", group, relation);
+                dataContext.Execute("INSERT INTO RF_FlowDynamic(StepId,GroupId,FlowJSON) VALUES({0},{1},{2})", relation, group, "{\"name\":\"加签后\"}");
+                dataContext.SaveChanges();
+            }
+            var url = Api + "GetFlowJson?flowid=F9000000-0000-4000-8000-000000000001&groupid=" + group;
+            Assert.Equal("加签后", AppFactory.Get(client, url).Value<string>("name"));
+            Assert.Equal("0", AppFactory.Get(client, url).Value<string>("msg"));
+            Assert.Null(AppFactory.Get(client, url + "&dynamicstepid=" + Guid.NewGuid()).Value<string>("name"));
+            Assert.Equal("示例请示流程", AppFactory.Get(client, Api + "GetFlowJson?flowid=F9000000-0000-4000-8000-000000000001&groupid=" + Guid.NewGuid()).Value<string>("name"));
+            using (var dataContext = new LorbeRia.Mapper.DataContext())
+            {
+                dataContext.Execute("DELETE FROM RF_FlowTask WHERE GroupId={0}", group);
+                dataContext.Execute("DELETE FROM RF_FlowDynamic WHERE GroupId={0}", group);
+                dataContext.SaveChanges();
+            }
+        }
+
+        [Fact]
         public void FlowListShowsFlowsManagedThroughOrganize()
         {
             var client = app.LoggedIn("user");

@@ -8,7 +8,7 @@ using LorbeRia.Business;
 using Newtonsoft.Json.Linq;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Localization;
-using LorbeRia.Model.FlowRunModel;
+using static LorbeRia.Model.FlowRunModel;
 using LorbeRia.Business.Datas.Execute;
 using Newtonsoft.Json;
 using Microsoft.AspNetCore.Hosting;

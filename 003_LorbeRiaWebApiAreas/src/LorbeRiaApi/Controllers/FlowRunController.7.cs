@@ -14,7 +14,7 @@ using LorbeRia.Model;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
 
-using LorbeRia.Model.FlowRunModel;
+using static LorbeRia.Model.FlowRunModel;
 
 using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
