@@ -21,7 +21,8 @@ namespace LorbeRia.Business
             系统异常,
             工作流,
             Program,
-            修改
+            修改,
+            系统管理
         }
 
         /// <summary>

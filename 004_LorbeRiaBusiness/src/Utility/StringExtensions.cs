@@ -237,5 +237,13 @@ namespace LorbeRia.Utility
         {
             return str == null ? string.Empty : str.Trim();
         }
+
+        /// <summary>
+        /// URL编码
+        /// </summary>
+        public static string UrlEncode(this string str)
+        {
+            return System.Net.WebUtility.UrlEncode(str);
+        }
     }
 }
