@@ -1,5 +1,10 @@
 using System;
+using System.Data;
 using System.Linq;
+using System.Text;
+using Microsoft.Extensions.Localization;
+using LorbeRia.Mapper;
+using LorbeRia.Utility;
 
 namespace LorbeRia.Business
 {
@@ -15,6 +20,43 @@ namespace LorbeRia.Business
         {
             var step = new Flow().GetFlowRunModel(flowId)?.Steps.FirstOrDefault(p => p.Id == stepId);
             return step?.StepBase?.DefaultHandler ?? string.Empty;
+        }
+
+        /// <summary>
+        /// 待办任务（状态0未处理、1处理中），条件为空时不过滤
+        /// </summary>
+        public DataTable GetWaitTask(int size, int number, Guid userId, string flowId, string title, string date1, string date2, string order, out int total, int type = 0)
+        {
+            var sql = new StringBuilder("SELECT Id,FlowId,StepId,InstanceId,GroupId,Title,TaskType,FlowName,StepName,SenderName,ReceiveTime,CompletedTime FROM RF_FlowTask WHERE ReceiveId={0} AND Status IN(0,1)");
+            if (flowId.IsGuid())
+            {
+                sql.Append(" AND FlowId={1}");
+            }
+            if (title.IsNotNullOrWhiteSpace())
+            {
+                sql.Append(" AND LOCATE({2},Title)>0");
+            }
+            if (date1.IsDateTime(out DateTime d1))
+            {
+                sql.Append(" AND ReceiveTime>={3}");
+            }
+            if (date2.IsDateTime(out DateTime d2))
+            {
+                sql.Append(" AND ReceiveTime<{4}");
+            }
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.GetPagerTable(out total, sql.ToString(), size, number, order, userId, flowId, title, d1, d2.AddDays(1));
+            }
+        }
+
+        /// <summary>
+        /// 任务类型的标题，语言包中没有该类型（如普通任务）时为空
+        /// </summary>
+        public string GetTaskTypeTitle(int taskType, IStringLocalizer localizer)
+        {
+            var title = localizer["TaskType" + taskType];
+            return title.ResourceNotFound ? string.Empty : title.Value;
         }
     }
 }

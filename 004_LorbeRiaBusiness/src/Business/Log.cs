@@ -20,7 +20,9 @@ namespace LorbeRia.Business
             系统日志,
             系统异常,
             工作流,
-            Program
+            Program,
+            编辑,
+            修改
         }
 
         /// <summary>
@@ -36,30 +38,7 @@ namespace LorbeRia.Business
         /// </summary>
         public static void Add(string title, string contents = "", Type type = Type.系统日志, string oldContents = "", string newContents = "", string others = "")
         {
-            var context = Utility.Tools.HttpContext;
-            var userId = context == null ? Guid.Empty : Current.GetUserId(context.Request);
-            var log = new Model.Log
-            {
-                Id = GuidExtensions.NewGuid(),
-                Title = title,
-                Type = type.ToString(),
-                WriteTime = DateExtensions.Now,
-                UserId = userId.IsEmptyGuid() ? null : userId,
-                UserName = userId.IsEmptyGuid() ? string.Empty : new User().GetName(userId),
-                IPAddress = context == null ? string.Empty : Utility.Tools.GetIP(context),
-                Referer = context?.Request.Headers["Referer"].ToString(),
-                URL = context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
-                BrowseAgent = Utility.Tools.GetBrowseAgent(),
-                Contents = contents,
-                Others = others,
-                OldContents = oldContents,
-                NewContents = newContents
-            };
-            using (var dataContext = new DataContext())
-            {
-                dataContext.Add(log);
-                dataContext.SaveChanges();
-            }
+            Add(title, contents, type, oldContents, newContents, others, "", "", "", "", "");
         }
 
         /// <summary>
@@ -99,6 +78,37 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 return dataContext.Find<Model.Log>(id);
+            }
+        }
+
+        /// <summary>
+        /// 记录日志，后五个参数不为空时替代取自当前请求的人员ID、人员姓名、IP、地址和浏览器
+        /// </summary>
+        public static void Add(string title, string contents, Type type, string oldContents, string newContents, string others, string userId, string userName, string ipAddress, string url, string browseAgent)
+        {
+            var context = Utility.Tools.HttpContext;
+            var currentUserId = userId.IsGuid(out Guid uid) ? uid : context == null ? Guid.Empty : Current.GetUserId(context.Request);
+            var log = new Model.Log
+            {
+                Id = GuidExtensions.NewGuid(),
+                Title = title,
+                Type = type.ToString(),
+                WriteTime = DateExtensions.Now,
+                UserId = currentUserId.IsEmptyGuid() ? null : currentUserId,
+                UserName = userName.IsNotNullOrWhiteSpace() ? userName : currentUserId.IsEmptyGuid() ? string.Empty : new User().GetName(currentUserId),
+                IPAddress = ipAddress.IsNotNullOrWhiteSpace() ? ipAddress : context == null ? string.Empty : Utility.Tools.GetIP(context),
+                Referer = context?.Request.Headers["Referer"].ToString(),
+                URL = url.IsNotNullOrWhiteSpace() ? url : context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
+                BrowseAgent = browseAgent.IsNotNullOrWhiteSpace() ? browseAgent : Utility.Tools.GetBrowseAgent(),
+                Contents = contents,
+                Others = others,
+                OldContents = oldContents,
+                NewContents = newContents
+            };
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(log);
+                dataContext.SaveChanges();
             }
         }
     }

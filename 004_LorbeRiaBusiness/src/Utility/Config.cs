@@ -83,7 +83,13 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
+            FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files") + System.IO.Path.DirectorySeparatorChar;
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
         }
+
+        /// <summary>
+        /// 上传文件的目录
+        /// </summary>
+        public static string FilePath { get; set; }
     }
 }

@@ -205,5 +205,31 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        /// <summary>
+        /// 序列化为JSON
+        /// </summary>
+        public static string Serialize<T>(this IEnumerable<T> list)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(list);
+        }
+
+        public static bool IsInt(this string str)
+        {
+            return int.TryParse(str, out _);
+        }
+
+        public static bool IsEmptyJArray(this JArray jArray)
+        {
+            return jArray == null || jArray.Count == 0;
+        }
+
+        /// <summary>
+        /// 是否字体图标（fa开头）
+        /// </summary>
+        public static bool IsFontIco(this string str)
+        {
+            return str.IsNotNullOrWhiteSpace() && str.Trim().StartsWith("fa", StringComparison.OrdinalIgnoreCase);
+        }
     }
 }

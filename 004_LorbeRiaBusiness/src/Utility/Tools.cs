@@ -32,7 +32,7 @@ namespace LorbeRia.Utility
         /// <summary>
         /// 当前语言：cookie lang，否则浏览器首选语言，否则zh-CN
         /// </summary>
-        public static string GetCurrentLanguage(HttpContext context)
+        public static string GetCurrentLanguage(this HttpContext context)
         {
             if (context == null)
             {

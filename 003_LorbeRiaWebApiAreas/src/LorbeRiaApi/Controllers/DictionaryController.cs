@@ -6,6 +6,8 @@ using LorbeRia.Business;
 using LorbeRia.Model;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
+using Log = LorbeRia.Business.Log;
 using System;
 using System.Collections.Generic;
 using System.Text;

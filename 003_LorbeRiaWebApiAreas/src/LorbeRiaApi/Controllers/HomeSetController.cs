@@ -11,7 +11,6 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
 using LorbeRia.Cache;
 using LorbeRia.Utility;
-using LorbeRia.WebApi.Areas.LorbeRiaApi.Models;
 using LorbeRia.WebApi.LorbeRiaCommon;
 using LogType = LorbeRia.Business.Log.Type;
 using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
