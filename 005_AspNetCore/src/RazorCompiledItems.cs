@@ -4,3 +4,4 @@
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Log_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Log/Index.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Log_Detail), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Log/Detail.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_OnlineUser_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/OnlineUser/Index.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Views_Home_Home), "mvc.1.0.view", "/Views/Home/Home.cshtml")]

@@ -14,9 +14,12 @@ namespace LorbeRia.WebApi.Controllers
     {
         private const string VCodeCookie = "rf_vcode_id";
 
+        /// <summary>
+        /// 首页：登录人员的首页设置，未登录时转到登录页
+        /// </summary>
         public IActionResult Index()
         {
-            return Redirect(Current.GetUserId(Request).IsEmptyGuid() ? "/Home/Login" : "/LorbeRiaCore/Log/Index");
+            return Current.GetUserId(Request).IsEmptyGuid() ? Redirect("/Home/Login") : View("Home");
         }
 
         /// <summary>
