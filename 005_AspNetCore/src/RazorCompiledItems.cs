@@ -14,3 +14,4 @@
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_DbConnection_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/DbConnection/Index.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_DbConnection_Edit), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/DbConnection/Edit.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_WorkDate_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/WorkDate/Index.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_HomeSet_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/HomeSet/Index.cshtml")]
