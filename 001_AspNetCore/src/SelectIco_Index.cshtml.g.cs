@@ -12,8 +12,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Razor;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
-    using LorbeRia.Mvc.Extend;
-    using LorbeRia.Mvc.TagHelper;
 
     [Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"447b49da6c132fdf15fdee6187e13a8abcb776bc", @"/Areas/LorbeRiaCore/Views/Controls/SelectIco_Index.cshtml")]
     public class Areas_LorbeRiaCore_Views_Controls_SelectIco_Index : Microsoft.AspNetCore.Mvc.Razor.RazorPage<dynamic>

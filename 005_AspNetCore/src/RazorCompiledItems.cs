@@ -15,3 +15,5 @@
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_DbConnection_Edit), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/DbConnection/Edit.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_WorkDate_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/WorkDate/Index.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_HomeSet_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/HomeSet/Index.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Controls_Dictionary_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Controls/Dictionary_Index.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Controls_SelectIco_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Controls/SelectIco_Index.cshtml")]

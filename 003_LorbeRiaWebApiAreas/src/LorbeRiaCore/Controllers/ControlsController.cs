@@ -1,0 +1,77 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml.Linq;
+using Microsoft.AspNetCore.Mvc;
+using LorbeRia.Utility;
+using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
+
+namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
+{
+    /// <summary>
+    /// 选择控件页面
+    /// </summary>
+    [Area("LorbeRiaCore")]
+    public class ControlsController : Controller
+    {
+        /// <summary>
+        /// 数据字典选择：values为已选的字典项ID（逗号分隔）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Dictionary_Index()
+        {
+            var dict = new Business.Dictionary();
+            var language = HttpContext.GetCurrentLanguage();
+            var defaults = new StringBuilder();
+            foreach (var value in Request.Querys("values").Split(','))
+            {
+                var model = value.IsGuid(out Guid id) ? dict.Get(id) : null;
+                if (model != null)
+                {
+                    defaults.Append("<div class=\"selectorDiv\" ondblclick=\"currentDel=this;del();\" value=\"" + model.Id + "\">" + WebUtility.HtmlEncode(dict.GetLanguageTitle(model, language)) + "</div>");
+                }
+            }
+            foreach (var key in new[] { "ismobile", "ismore", "isparent", "ischild", "isroot", "root", "eid", "datasource" })
+            {
+                ViewData[key] = Request.Querys(key);
+            }
+            ViewData["defaults"] = defaults.ToString();
+            return View();
+        }
+
+        /// <summary>
+        /// 图标选择：isfont、isimg为1时显示字体图标、图片页，source为图片目录，id为打开者的输入框
+        /// </summary>
+        [ApiValidate]
+        public IActionResult SelectIco_Index()
+        {
+            foreach (var key in new[] { "isfont", "isimg", "source", "id" })
+            {
+                ViewData[key] = Request.Querys(key);
+            }
+            return View();
+        }
+
+        /// <summary>
+        /// 网站目录path下的图片：&lt;files&gt;&lt;file title path path1/&gt;&lt;/files&gt;
+        /// </summary>
+        [ApiValidate]
+        public IActionResult SelectIco_File()
+        {
+            var root = Path.GetFullPath(Utility.Tools.GetWebRootPath());
+            var folder = Path.GetFullPath(Path.Combine(root, Request.Querys("path").TrimStart('/', '\\')));
+            var files = new XElement("files");
+            if (folder.StartsWith(root) && Directory.Exists(folder))
+            {
+                foreach (var file in Directory.GetFiles(folder).Where(p => new[] { ".png", ".jpg", ".jpeg", ".gif", ".bmp", ".ico", ".svg" }.Contains(Path.GetExtension(p).ToLower())).OrderBy(p => p))
+                {
+                    var url = "/" + Path.GetRelativePath(root, file).Replace('\\', '/');
+                    files.Add(new XElement("file", new XAttribute("title", Path.GetFileName(file)), new XAttribute("path", url), new XAttribute("path1", url)));
+                }
+            }
+            return Content(files.ToString(), "text/xml");
+        }
+    }
+}
