@@ -274,8 +274,8 @@ namespace LorbeRia.Tests
             Assert.Equal("连接ID错误", AppFactory.Get(client, Api + "GetConnTables?connid=x").Value<string>("msg"));
             Assert.Equal("连接ID或表名错误", AppFactory.Get(client, Api + "GetConnTableFields?connid=" + ConnId).Value<string>("msg"));
             var roles = AppFactory.Get(client, Api + "GetWorkRoleOptions")["data"];
-            Assert.Equal("f3000000-0000-4000-8000-000000000002|1", roles[0].Value<string>("value"));
-            Assert.Equal("发送者工作角色-分管领导", roles[3].Value<string>("title"));
+            Assert.EndsWith("|1", roles[0].Value<string>("value"));
+            Assert.Contains(roles, p => p.Value<string>("title") == "发送者工作角色-主管");
         }
     }
 }

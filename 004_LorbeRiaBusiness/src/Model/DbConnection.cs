@@ -1,9 +1,11 @@
 using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 namespace LorbeRia.Model
 {
     /// <summary>
-    /// 数据库连接
+    /// 数据连接
     /// </summary>
     public class DbConnection
     {
@@ -18,5 +20,15 @@ namespace LorbeRia.Model
         public string Note { get; set; }
 
         public int Sort { get; set; }
+
+        public override string ToString()
+        {
+            return JsonConvert.SerializeObject(this);
+        }
+
+        public JObject ToJObject()
+        {
+            return JObject.FromObject(this);
+        }
     }
 }

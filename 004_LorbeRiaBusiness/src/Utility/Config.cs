@@ -93,8 +93,8 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
-            FilePath = section["FilePath"];
             EnableDynamicStep = section.GetValue<bool>("EnableDynamicStep");
+            FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files") + System.IO.Path.DirectorySeparatorChar;
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
             ShortMessageUrl = section["ShortMessageUrl"];
             EnterpriseWeChatApiUrl = section["EnterpriseWeChatApiUrl"];
