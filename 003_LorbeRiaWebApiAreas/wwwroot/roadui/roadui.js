@@ -124,7 +124,13 @@ var RoadUI = window.RoadUI || {};
                     : '<a href="javascript:void(0);" onclick="' + fun + '(' + pagesize + ',' + number + ');return false;">' + text + '</a>';
             };
             var html = ['<div class="roadui_pager">共 ' + total + ' 条 每页 <select onchange="' + fun + '(this.value,1);">'];
-            $.each([10, 15, 20, 30, 50, 100], function (i, size)
+            var sizes = [10, 15, 20, 30, 50, 100];
+            if ($.inArray(pagesize, sizes) < 0)
+            {
+                sizes.push(pagesize);
+                sizes.sort(function (a, b) { return a - b; });
+            }
+            $.each(sizes, function (i, size)
             {
                 html.push('<option value="' + size + '"' + (size == pagesize ? ' selected="selected"' : '') + '>' + size + '</option>');
             });
@@ -299,10 +305,10 @@ var RoadUI = window.RoadUI || {};
                 {
                     return;
                 }
-                var x = e.pageX - $div.position().left, y = e.pageY - $div.position().top;
+                var x = e.clientX - $div.position().left, y = e.clientY - $div.position().top;
                 h$(host.document).bind("mousemove.roaduiwindow", function (e1)
                 {
-                    $div.css({ left: e1.pageX - x, top: Math.max(0, e1.pageY - y) });
+                    $div.css({ left: e1.clientX - x, top: Math.max(0, e1.clientY - y) });
                     return false;
                 }).bind("mouseup.roaduiwindow", function ()
                 {
@@ -622,36 +628,38 @@ var RoadUI = window.RoadUI || {};
     };
 
     /**
-     * 文本框
+     * 元素在on事件时加上样式cls，off事件时去掉
+     */
+    function bindState($eles, on, off, cls)
+    {
+        $eles.unbind(".roadui").bind(on + ".roadui", function ()
+        {
+            $(this).addClass(cls);
+        }).bind(off + ".roadui", function ()
+        {
+            $(this).removeClass(cls);
+        });
+    }
+
+    /**
+     * 文本框：得到焦点时突出显示
      */
     RoadUI.Text = function () { };
     RoadUI.Text.prototype = {
         init: function ($eles)
         {
-            $eles.unbind(".roadui").bind("focus.roadui", function ()
-            {
-                $(this).addClass("mytext_focus");
-            }).bind("blur.roadui", function ()
-            {
-                $(this).removeClass("mytext_focus");
-            });
+            bindState($eles, "focus", "blur", "mytext_focus");
         }
     };
 
     /**
-     * 按钮
+     * 按钮：鼠标移上时突出显示
      */
     RoadUI.Button = function () { };
     RoadUI.Button.prototype = {
         init: function ($eles)
         {
-            $eles.unbind(".roadui").bind("mouseover.roadui", function ()
-            {
-                $(this).addClass("mybutton_hover");
-            }).bind("mouseout.roadui", function ()
-            {
-                $(this).removeClass("mybutton_hover");
-            });
+            bindState($eles, "mouseover", "mouseout", "mybutton_hover");
         }
     };
 
@@ -700,9 +708,10 @@ var RoadUI = window.RoadUI || {};
     };
 
     /**
-     * 选择框（人员、字典）公用：隐藏原输入框（保存值），显示名称框（id为原id+"_text"），点击时在窗口中打开选择页面
+     * 选择框（人员、字典）公用：隐藏原输入框（保存值），显示名称框（id为原id+"_text"），点击时在窗口中打开选择页面path，
+     * 参数为eid（原输入框id）、values（当前值）和params中的各项（参数名: 取值的属性名，几个属性名以空格分开时取第一个有值的）
      */
-    function initPicker($eles, title, urlFun, setValue)
+    function initPicker($eles, title, path, params, setValue)
     {
         $eles.each(function ()
         {
@@ -716,7 +725,14 @@ var RoadUI = window.RoadUI || {};
             $ele.hide().after($button).after($text);
             $text.add($button).click(function ()
             {
-                new RoadUI.Window().open({ id: "roadui_picker_" + $ele.attr("id"), title: title, width: 800, height: 480, url: urlFun($ele), opener: window });
+                var url = path + "?eid=" + encodeURIComponent($ele.attr("id"));
+                $.each(params, function (name, attrs)
+                {
+                    var values = $.map(attrs.split(" "), function (attr) { return $ele.attr(attr) || null; });
+                    url += "&" + name + "=" + encodeURIComponent(values[0] || "");
+                });
+                url += "&values=" + encodeURIComponent($ele.val() || "");
+                new RoadUI.Window().open({ id: "roadui_picker_" + $ele.attr("id"), title: title, width: 800, height: 480, url: url, opener: window });
             });
             setValue($ele);
         });
@@ -754,13 +770,9 @@ var RoadUI = window.RoadUI || {};
         init: function ($eles)
         {
             var self = this;
-            initPicker($eles, "选择人员", function ($ele)
-            {
-                return "/LorbeRiaCore/Controls/Member_Index?eid=" + encodeURIComponent($ele.attr("id")) + "&isunit=" + ($ele.attr("unit") || "")
-                    + "&isdept=" + ($ele.attr("dept") || "") + "&isstation=" + ($ele.attr("station") || "") + "&isuser=" + ($ele.attr("user") || "")
-                    + "&ismore=" + ($ele.attr("more") || "") + "&isgroup=" + ($ele.attr("group") || $ele.attr("workgroup") || "")
-                    + "&rootid=" + encodeURIComponent($ele.attr("rootid") || "") + "&values=" + encodeURIComponent($ele.val() || "");
-            }, function ($ele) { self.setValue($ele); });
+            initPicker($eles, "选择人员", "/LorbeRiaCore/Controls/Member_Index",
+                { isunit: "unit", isdept: "dept", isstation: "station", isuser: "user", ismore: "more", isgroup: "group workgroup", rootid: "rootid" },
+                function ($ele) { self.setValue($ele); });
         },
         setValue: function ($eles)
         {
@@ -776,13 +788,9 @@ var RoadUI = window.RoadUI || {};
         init: function ($eles)
         {
             var self = this;
-            initPicker($eles, "选择数据字典", function ($ele)
-            {
-                return "/LorbeRiaCore/Controls/Dictionary_Index?eid=" + encodeURIComponent($ele.attr("id")) + "&ismore=" + ($ele.attr("more") || "")
-                    + "&isparent=" + ($ele.attr("isparent") || "") + "&ischild=" + ($ele.attr("ischild") || "") + "&isroot=" + ($ele.attr("isroot") || "")
-                    + "&root=" + encodeURIComponent($ele.attr("root") || "") + "&datasource=" + encodeURIComponent($ele.attr("datasource") || "")
-                    + "&values=" + encodeURIComponent($ele.val() || "");
-            }, function ($ele) { self.setValue($ele); });
+            initPicker($eles, "选择数据字典", "/LorbeRiaCore/Controls/Dictionary_Index",
+                { ismore: "more", isparent: "isparent", ischild: "ischild", isroot: "isroot", root: "root", datasource: "datasource" },
+                function ($ele) { self.setValue($ele); });
         },
         setValue: function ($eles)
         {
