@@ -40,5 +40,14 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return GetLoginInfo(request).userId;
         }
+
+        /// <summary>
+        /// 当前登录人员，未登录时为空
+        /// </summary>
+        public static Model.User GetUser(HttpRequest request)
+        {
+            var userId = GetUserId(request);
+            return userId.IsEmptyGuid() ? null : new Business.User().Get(userId);
+        }
     }
 }

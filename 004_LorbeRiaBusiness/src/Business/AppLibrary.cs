@@ -1,7 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
+using Microsoft.Extensions.Localization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using LorbeRia.Mapper;
 using LorbeRia.Utility;
 
@@ -59,6 +63,125 @@ namespace LorbeRia.Business
             {
                 return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, title?.Trim(), address?.Trim());
             }
+        }
+
+        public Model.AppLibrary Get(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.AppLibrary>(id);
+            }
+        }
+
+        /// <summary>
+        /// 该分类的应用（按标题排序）
+        /// </summary>
+        public List<Model.AppLibrary> GetListByType(Guid type)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibrary>("SELECT * FROM RF_AppLibrary WHERE Type={0} ORDER BY Title", type);
+            }
+        }
+
+        /// <summary>
+        /// 语言对应的标题，该语言无标题时为默认标题
+        /// </summary>
+        public string GetLanguageTitle(Model.AppLibrary model, string language)
+        {
+            var title = GetLanguageTitleField(language) switch
+            {
+                "Title_en" => model.Title_en,
+                "Title_zh" => model.Title_zh,
+                _ => model.Title
+            };
+            return title.IsNullOrWhiteSpace() ? model.Title : title;
+        }
+
+        public int Add(Model.AppLibrary model)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(model);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        public int Update(Model.AppLibrary model)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Update(model);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// 删除应用及其按钮
+        /// </summary>
+        /// <param name="ids">逗号分隔的ID</param>
+        /// <returns>删除的应用</returns>
+        public List<Model.AppLibrary> Delete(string ids)
+        {
+            var models = (ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).Select(p => Get(p.ToGuid())).Where(p => p != null).ToList();
+            using (var dataContext = new DataContext())
+            {
+                foreach (var model in models)
+                {
+                    dataContext.Remove(model);
+                    dataContext.Execute("DELETE FROM RF_AppLibraryButton WHERE AppLibraryId={0}", model.Id);
+                }
+                dataContext.SaveChanges();
+            }
+            return models;
+        }
+
+        /// <summary>
+        /// 导出为JSON：{AppLibrarys:[应用], Buttons:[按钮]}
+        /// </summary>
+        public string Export(string ids)
+        {
+            var models = (ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).Select(p => Get(p.ToGuid())).Where(p => p != null).ToList();
+            var buttonBll = new AppLibraryButton();
+            return JsonConvert.SerializeObject(new { AppLibrarys = models, Buttons = models.SelectMany(p => buttonBll.GetListByApplibraryId(p.Id)) });
+        }
+
+        /// <summary>
+        /// 导入Export导出的JSON，ID相同的应用及其按钮被替换
+        /// </summary>
+        /// <returns>成功返回"1"，否则为错误信息</returns>
+        public string Import(string json, IStringLocalizer localizer)
+        {
+            JObject jObject;
+            try
+            {
+                jObject = JObject.Parse(json);
+            }
+            catch (JsonException)
+            {
+                return localizer["ImportFileError"].Value;
+            }
+            var models = jObject["AppLibrarys"]?.ToObject<List<Model.AppLibrary>>() ?? new List<Model.AppLibrary>();
+            var buttons = jObject["Buttons"]?.ToObject<List<Model.AppLibraryButton>>() ?? new List<Model.AppLibraryButton>();
+            if (models.Count == 0)
+            {
+                return localizer["ImportFileError"].Value;
+            }
+            using (var dataContext = new DataContext())
+            {
+                foreach (var model in models)
+                {
+                    dataContext.Remove(model);
+                    dataContext.Execute("DELETE FROM RF_AppLibraryButton WHERE AppLibraryId={0}", model.Id);
+                    dataContext.Add(model);
+                }
+                foreach (var button in buttons.Where(p => models.Exists(m => m.Id == p.AppLibraryId)))
+                {
+                    dataContext.Add(button);
+                }
+                dataContext.SaveChanges();
+            }
+            return "1";
         }
     }
 }

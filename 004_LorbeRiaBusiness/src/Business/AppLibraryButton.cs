@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using LorbeRia.Mapper;
 
@@ -17,6 +18,40 @@ namespace LorbeRia.Business
             {
                 return dataContext.Query<Model.AppLibraryButton>("SELECT * FROM RF_AppLibraryButton WHERE LOWER(Address)=LOWER({0}) ORDER BY Sort", address);
             }
+        }
+
+        /// <summary>
+        /// 应用的按钮（按Sort排序）
+        /// </summary>
+        public List<Model.AppLibraryButton> GetListByApplibraryId(Guid appLibraryId)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibraryButton>("SELECT * FROM RF_AppLibraryButton WHERE AppLibraryId={0} ORDER BY Sort", appLibraryId);
+            }
+        }
+
+        /// <summary>
+        /// 批量保存，Item2：0删除 1修改 2添加
+        /// </summary>
+        /// <returns>影响的行数</returns>
+        public int Update(List<Tuple<Model.AppLibraryButton, int>> buttons)
+        {
+            var count = 0;
+            using (var dataContext = new DataContext())
+            {
+                foreach (var (button, flag) in buttons)
+                {
+                    count += flag switch
+                    {
+                        0 => dataContext.Remove(button),
+                        1 => dataContext.Update(button),
+                        _ => dataContext.Add(button)
+                    };
+                }
+                dataContext.SaveChanges();
+            }
+            return count;
         }
     }
 }

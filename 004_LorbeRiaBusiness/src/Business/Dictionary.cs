@@ -61,5 +61,34 @@ namespace LorbeRia.Business
             var model = Get(id);
             return model == null ? string.Empty : GetLanguageTitle(model, language);
         }
+
+        /// <summary>
+        /// 按代码查询
+        /// </summary>
+        public Model.Dictionary GetByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// 该代码项的下级项
+        /// </summary>
+        public List<Model.Dictionary> GetChilds(string code)
+        {
+            var model = GetByCode(code);
+            return model == null ? new List<Model.Dictionary>() : GetChilds(model.Id);
+        }
+
+        /// <summary>
+        /// 该代码项下值为value的项的标题
+        /// </summary>
+        public string GetTitle(string code, string value, string language)
+        {
+            var model = GetChilds(code).Find(p => p.Value == value);
+            return model == null ? string.Empty : GetLanguageTitle(model, language);
+        }
     }
 }

@@ -16,5 +16,27 @@ namespace LorbeRia.Business
             var step = new Flow().GetFlowRunModel(flowId)?.Steps.FirstOrDefault(p => p.Id == stepId);
             return step?.StepBase?.DefaultHandler ?? string.Empty;
         }
+
+        /// <summary>
+        /// 人员的待办数（Status 0未打开 1已打开）
+        /// </summary>
+        public int GetWaitTaskCount(Guid userId)
+        {
+            using (var dataContext = new Mapper.DataContext())
+            {
+                return Convert.ToInt32(dataContext.ExecuteScalar("SELECT COUNT(*) FROM RF_FlowTask WHERE ReceiveId={0} AND Status IN(0,1)", userId));
+            }
+        }
+
+        /// <summary>
+        /// 人员的已办数（Status 2）
+        /// </summary>
+        public int GetCompletedTaskCount(Guid userId)
+        {
+            using (var dataContext = new Mapper.DataContext())
+            {
+                return Convert.ToInt32(dataContext.ExecuteScalar("SELECT COUNT(*) FROM RF_FlowTask WHERE ReceiveId={0} AND Status=2", userId));
+            }
+        }
     }
 }

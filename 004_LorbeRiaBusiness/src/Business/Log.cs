@@ -20,7 +20,9 @@ namespace LorbeRia.Business
             系统日志,
             系统异常,
             工作流,
-            Program
+            Program,
+            管理日志,
+            系统管理
         }
 
         /// <summary>
@@ -32,24 +34,25 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 记录日志，人员、IP、地址和浏览器取自当前请求
+        /// 记录日志，人员、IP、地址和浏览器为空时取自当前请求
         /// </summary>
-        public static void Add(string title, string contents = "", Type type = Type.系统日志, string oldContents = "", string newContents = "", string others = "")
+        public static void Add(string title, string contents = "", Type type = Type.系统日志, string oldContents = "", string newContents = "", string others = "",
+            string userId = "", string userName = "", string ipAddress = "", string url = "", string referer = "", string browseAgent = "")
         {
             var context = Utility.Tools.HttpContext;
-            var userId = context == null ? Guid.Empty : Current.GetUserId(context.Request);
+            var logUserId = userId.IsGuid(out Guid id) ? id : context == null ? Guid.Empty : Current.GetUserId(context.Request);
             var log = new Model.Log
             {
                 Id = GuidExtensions.NewGuid(),
                 Title = title,
                 Type = type.ToString(),
                 WriteTime = DateExtensions.Now,
-                UserId = userId.IsEmptyGuid() ? null : userId,
-                UserName = userId.IsEmptyGuid() ? string.Empty : new User().GetName(userId),
-                IPAddress = context == null ? string.Empty : Utility.Tools.GetIP(context),
-                Referer = context?.Request.Headers["Referer"].ToString(),
-                URL = context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
-                BrowseAgent = Utility.Tools.GetBrowseAgent(),
+                UserId = logUserId.IsEmptyGuid() ? null : logUserId,
+                UserName = userName.IsNotNullOrWhiteSpace() ? userName : logUserId.IsEmptyGuid() ? string.Empty : new User().GetName(logUserId),
+                IPAddress = ipAddress.IsNotNullOrWhiteSpace() ? ipAddress : context == null ? string.Empty : Utility.Tools.GetIP(context),
+                Referer = referer.IsNotNullOrWhiteSpace() ? referer : context?.Request.Headers["Referer"].ToString(),
+                URL = url.IsNotNullOrWhiteSpace() ? url : context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
+                BrowseAgent = browseAgent.IsNotNullOrWhiteSpace() ? browseAgent : Utility.Tools.GetBrowseAgent(),
                 Contents = contents,
                 Others = others,
                 OldContents = oldContents,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using Microsoft.Extensions.Localization;
 
 namespace LorbeRia.Business
 {
@@ -49,6 +50,22 @@ namespace LorbeRia.Business
         public static IEnumerable<Model.OnlineUser> GetOnlineUsers()
         {
             return users.Values;
+        }
+
+        /// <summary>
+        /// 人员最后访问时间，不在线时为空
+        /// </summary>
+        public static DateTime? GetUserLastTime(Guid userId, int loginType)
+        {
+            return GetUser(userId, loginType)?.LastTime;
+        }
+
+        /// <summary>
+        /// 登录方式名称
+        /// </summary>
+        public static string GetLoginTypeTitle(int loginType, IStringLocalizer localizer)
+        {
+            return localizer["LoginType" + loginType.ToString()].Value;
         }
     }
 }

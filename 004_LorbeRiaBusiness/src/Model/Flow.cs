@@ -12,6 +12,8 @@ namespace LorbeRia.Model
 
         public string RunJSON { get; set; }
 
+        public string DesignerJSON { get; set; }
+
         public override string ToString()
         {
             return JsonConvert.SerializeObject(this);

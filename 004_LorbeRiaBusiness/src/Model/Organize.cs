@@ -22,9 +22,9 @@ namespace LorbeRia.Model
 
         public int IntId { get; set; }
 
-        public string Leader { get; set; }
+        public string Leader { get; set; } = string.Empty;
 
-        public string ChargeLeader { get; set; }
+        public string ChargeLeader { get; set; } = string.Empty;
 
         public string WorkRole { get; set; }
 

@@ -62,6 +62,26 @@ namespace LorbeRia.Utility
         public static string WebRootPath { get; set; }
 
         /// <summary>
+        /// 是否同步组织机构到企业微信
+        /// </summary>
+        public static bool EnterpriseWeChatIsSyncOrganize { get; set; }
+
+        /// <summary>
+        /// 企业微信接口地址
+        /// </summary>
+        public static string EnterpriseWeChatApiUrl { get; set; }
+
+        /// <summary>
+        /// 企业微信通讯录同步的Secret
+        /// </summary>
+        public static string EnterpriseWeChatSecret { get; set; }
+
+        /// <summary>
+        /// 上传文件的保存目录
+        /// </summary>
+        public static string FilePath { get; set; }
+
+        /// <summary>
         /// 语言包
         /// </summary>
         public static IConfiguration LangConf { get; set; }
@@ -83,6 +103,10 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
+            EnterpriseWeChatIsSyncOrganize = section.GetValue<bool>("EnterpriseWeChatIsSyncOrganize");
+            EnterpriseWeChatApiUrl = section["EnterpriseWeChatApiUrl"];
+            EnterpriseWeChatSecret = section["EnterpriseWeChatSecret"];
+            FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "App_Data/files") + "/";
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
         }
     }

@@ -32,5 +32,13 @@ namespace LorbeRia.Utility
         {
             return dateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
         }
+
+        /// <summary>
+        /// yyyy-MM-dd HH:mm:ss，为空时返回空字符串
+        /// </summary>
+        public static string ToDateTimeString(this DateTime? dateTime)
+        {
+            return dateTime.HasValue ? dateTime.Value.ToDateTimeString() : string.Empty;
+        }
     }
 }

@@ -21,5 +21,21 @@ namespace LorbeRia.Utility
         {
             return guid != Guid.Empty;
         }
+
+        /// <summary>
+        /// 小写字符串
+        /// </summary>
+        public static string ToLowerString(this Guid guid)
+        {
+            return guid.ToString().ToLower();
+        }
+
+        /// <summary>
+        /// 由Guid得到的正整数（用于需要整数ID的外部系统）
+        /// </summary>
+        public static int ToInt(this Guid guid)
+        {
+            return BitConverter.ToInt32(guid.ToByteArray(), 0) & int.MaxValue;
+        }
     }
 }

@@ -205,5 +205,90 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        /// <summary>
+        /// 去掉工作组前缀w_
+        /// </summary>
+        public static string RemoveWorkGroupPrefix(this string str)
+        {
+            return str.IsNullOrWhiteSpace() ? string.Empty : str.Replace("w_", string.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 去掉兼职关系前缀r_
+        /// </summary>
+        public static string RemoveUserRelationPrefix(this string str)
+        {
+            return str.IsNullOrWhiteSpace() ? string.Empty : str.Replace("r_", string.Empty, StringComparison.OrdinalIgnoreCase);
+        }
+
+        private static readonly Lazy<Dictionary<char, string>> pinYins = new Lazy<Dictionary<char, string>>(() =>
+        {
+            var dictionary = new Dictionary<char, string>();
+            using (var reader = new StreamReader(typeof(StringExtensions).Assembly.GetManifestResourceStream("LorbeRia.Utility.PinYin.txt"), Encoding.UTF8))
+            {
+                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
+                {
+                    var parts = line.Split(' ');
+                    if (!line.StartsWith('#') && parts.Length == 2)
+                    {
+                        foreach (var c in parts[1])
+                        {
+                            dictionary[c] = parts[0];
+                        }
+                    }
+                }
+            }
+            return dictionary;
+        });
+
+        /// <summary>
+        /// 汉字转为拼音（小写，不带声调），字母和数字保留，其他字符去掉
+        /// </summary>
+        public static string ToPinYing(this string str)
+        {
+            var builder = new StringBuilder();
+            foreach (var c in str ?? string.Empty)
+            {
+                if (pinYins.Value.TryGetValue(c, out string pinYin))
+                {
+                    builder.Append(pinYin);
+                }
+                else if (char.IsAsciiLetterOrDigit(c))
+                {
+                    builder.Append(char.ToLower(c));
+                }
+            }
+            return builder.ToString();
+        }
+
+        /// <summary>
+        /// 序列化为JSON
+        /// </summary>
+        public static string Serialize(this object obj)
+        {
+            return Newtonsoft.Json.JsonConvert.SerializeObject(obj);
+        }
+
+        /// <summary>
+        /// 对象转换为JObject，为空时返回空JObject
+        /// </summary>
+        public static JObject ToJObject(this object obj)
+        {
+            return obj == null ? new JObject() : JObject.FromObject(obj);
+        }
+
+        public static bool IsEmptyJArray(this JArray jArray)
+        {
+            return jArray == null || jArray.Count == 0;
+        }
+
+        /// <summary>
+        /// URL编码
+        /// </summary>
+        public static string UrlEncode(this string str)
+        {
+            return Uri.EscapeDataString(str ?? string.Empty);
+        }
     }
 }
