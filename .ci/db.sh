@@ -1,11 +1,11 @@
 #!/usr/bin/env bash
-# Installs (if missing) and starts MariaDB and libgdiplus, then creates and loads the database (lorberia, or $LORBERIA_DB).
+# Installs (if missing) and starts MariaDB, libgdiplus and a Chinese font (signature images), then creates and loads the database (lorberia, or $LORBERIA_DB).
 set -euo pipefail
 db=${LORBERIA_DB:-lorberia}
 cd "$(dirname "$0")/.."
-if ! command -v mariadbd >/dev/null 2>&1 || ! ldconfig -p | grep -q libgdiplus; then
+if ! command -v mariadbd >/dev/null 2>&1 || ! ldconfig -p | grep -q libgdiplus || ! fc-list 2>/dev/null | grep -qi wqy; then
   apt-get update -qq
-  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server libgdiplus >/dev/null
+  DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mariadb-server libgdiplus fonts-wqy-microhei >/dev/null
 fi
 if ! mysqladmin ping --silent >/dev/null 2>&1; then
   mkdir -p /run/mysqld && chown mysql:mysql /run/mysqld

@@ -35,12 +35,10 @@ using LorbeRia.Business;
 #line default
 #line hidden
 #line 8 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Client.Model;
 
 #line default
 #line hidden
 #line 9 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Data.EntityFramework;
 
 #line default
 #line hidden
@@ -50,7 +48,6 @@ using LorbeRia.Model;
 #line default
 #line hidden
 #line 11 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Mvc;
 
 #line default
 #line hidden
@@ -68,7 +65,6 @@ using LorbeRia.Utility;
 #line default
 #line hidden
 #line 15 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Business.Common;
 
 #line default
 #line hidden
@@ -77,7 +73,6 @@ using LorbeRia.Business.Common;
 #line default
 #line hidden
 #line 17 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Utility.Interface;
 
 #line default
 #line hidden
@@ -92,7 +87,6 @@ using Newtonsoft.Json;
 #line default
 #line hidden
 #line 20 "Areas/LorbeRiaCore/Views/Applibrary/Import.cshtml"
-using LorbeRia.Business.Filter;
 
 #line default
 #line hidden

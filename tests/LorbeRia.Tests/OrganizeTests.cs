@@ -229,6 +229,8 @@ namespace LorbeRia.Tests
             Ok(AppFactory.Post(admin, Api + "Organize/ClearOnlineUser", Form("ids", online.Value<string>("Id"))));
             Assert.Equal(401, AppFactory.Get(plain, Api + "Organize/GetCurrentUser").Value<int>("code"));
             Assert.Equal("未启用企业微信", AppFactory.Get(admin, Api + "Organize/SyncToEnterpriseWeChat").Value<string>("msg"));
+            Assert.Equal("未找到人员", AppFactory.Get(admin, Api + "Organize/GetWorkGivetoInfo?userid=x").Value<string>("msg"));
+            Assert.Equal("没有选择要移交的工作", AppFactory.Post(admin, Api + "Organize/SaveUserWorkGiveto", Form("UserId", AppFactory.UserId, "Receiver", "u_" + AppFactory.AdminId)).Value<string>("msg"));
             var client = app.NewClient();
             var token = JObject.Parse(client.PostAsync("/LorbeRiaOpenApi/Token/Get", new StringContent("{\"code\":\"demo\",\"key\":\"demo-key\"}")).Result.Content.ReadAsStringAsync().Result).Value<string>("token");
             var cached = new Business.Organize().GetAll();
@@ -238,6 +240,87 @@ namespace LorbeRia.Tests
                 Assert.False(AppFactory.Get(client, "/LorbeRiaOpenApi/Organize/" + action + "?token=" + token + "&code=demo").Value<bool>("success"));
             }
             Assert.NotSame(cached, new Business.Organize().GetAll());
+        }
+
+        private static string Text(HttpClient client, string url, Dictionary<string, string> form = null)
+        {
+            var response = form == null ? client.GetAsync(url).Result : client.PostAsync(url, new FormUrlEncodedContent(form)).Result;
+            Assert.True(response.IsSuccessStatusCode, url);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void OrganizePagesSaveMoveAndDelete()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Contains("mymember", Text(admin, "/LorbeRiaCore/Organize/Body?id=" + Dept));
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/Organize/Save?isadddept=1&id=" + Dept, Form("name", "页面部门", "Type", "2")));
+            var dept = new Business.Organize().GetChilds(Guid.Parse(Dept)).Last(p => p.Name == "页面部门").Id.ToString();
+            Assert.Contains("页面部门", Text(admin, "/LorbeRiaCore/Organize/Body?id=" + dept));
+            Assert.Equal("名称不能为空或组织不存在!", Text(admin, "/LorbeRiaCore/Organize/Save?id=" + dept, Form("name", "")));
+            Assert.Equal("移动成功!", Text(admin, "/LorbeRiaCore/Organize/DeptMove?id=" + dept, Form("toOrgId", Root)));
+            var account = Text(admin, "/LorbeRiaCore/Organize/GetAccountByName", Form("name", "页面人员"));
+            Assert.StartsWith("yemianrenyuan", account);
+            Assert.Contains("Account", Text(admin, "/LorbeRiaCore/Organize/Users?isadduser=1&id=" + dept));
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/Organize/SaveUser?isadduser=1&id=" + dept, Form("Name", "页面人员", "Account", account)));
+            Assert.Equal("帐号已被使用!", Text(admin, "/LorbeRiaCore/Organize/CheckAccount?id=" + Guid.Empty + "&value=" + account));
+            var user = new Business.User().GetAll().First(p => p.Account == account).Id.ToString();
+            Assert.Contains("页面部门", Text(admin, "/LorbeRiaCore/Organize/Users?id=" + user));
+            Assert.Equal("调动成功!", Text(admin, "/LorbeRiaCore/Organize/MoveUser?id=" + user, Form("toOrgId", Dept, "isjz", "1")));
+            Assert.Contains("111", Text(admin, "/LorbeRiaCore/Organize/InitUserPassword?id=" + user, Form()));
+            Assert.Contains(user, Text(admin, "/LorbeRiaCore/Organize/TreeRefresh?parentid=" + dept));
+            Assert.Contains(Dept, Text(admin, "/LorbeRiaCore/Organize/Tree1?showtype=0"));
+            Assert.Equal("删除成功!", Text(admin, "/LorbeRiaCore/Organize/DeleteUser?id=" + user, Form()));
+            Assert.Contains("删除成功", Text(admin, "/LorbeRiaCore/Organize/Delete?id=" + dept, Form()));
+            Assert.DoesNotContain("<form", Text(admin, "/LorbeRiaCore/Organize/Empty"));
+        }
+
+        [Fact]
+        public void MemberPickerPage()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Contains("selectorDiv", Text(admin, "/LorbeRiaCore/Controls/Member_Index?eid=Leader&user=1&values=u_" + AppFactory.UserId));
+            Assert.Equal("LorbeRia / 综合部", Text(admin, "/LorbeRiaCore/Controls/Member_GetNote?id=" + Dept));
+            Assert.Equal("LorbeRia / 综合部", Text(admin, "/LorbeRiaCore/Controls/Member_GetNote?id=u_" + AppFactory.UserId));
+        }
+
+        [Fact]
+        public void AppLibraryPagesListEditButtonsExportImport()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Contains("iframe", Text(admin, "/LorbeRiaCore/Applibrary/Index"));
+            Assert.Contains("b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a02", Text(admin, "/LorbeRiaCore/Applibrary/Tree"));
+            Assert.Contains("exportApplibrary", Text(admin, "/LorbeRiaCore/Applibrary/List?typeid=" + SystemType));
+            Assert.Contains("selected=\"selected\"", Text(admin, "/LorbeRiaCore/Applibrary/Edit?typeid=" + SystemType));
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/Applibrary/Save", Form("Title", "页面应用", "Address", "/page/app", "Type", SystemType)));
+            Assert.Equal("标题、地址和分类不能为空!", Text(admin, "/LorbeRiaCore/Applibrary/Save", Form("Title", "x")));
+            var grid = JObject.Parse(Text(admin, "/LorbeRiaCore/Applibrary/Query", Form("Title", "页面应用", "typeid", SystemType)));
+            var appId = grid["rows"].Single().Value<string>("id");
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/Applibrary/SaveButton?id=" + appId, Form("buttonindex", "1", "buttonname_1", "添加", "buttonsort_1", "5")));
+            Assert.Contains("buttonname_", Text(admin, "/LorbeRiaCore/Applibrary/Button?id=" + appId));
+            var export = Text(admin, "/LorbeRiaCore/Applibrary/Export?ids=" + appId);
+            Assert.Equal("共删除了1项!", Text(admin, "/LorbeRiaCore/Applibrary/Delete", Form("ids", appId)));
+            Assert.Contains("FileUpload1", Text(admin, "/LorbeRiaCore/Applibrary/Import"));
+            var upload = new MultipartFormDataContent { { new StringContent(export), "FileUpload1", "applibrary.json" } };
+            Assert.Contains("errmsg = \"\"", admin.PostAsync("/LorbeRiaCore/Applibrary/ImportSave", upload).Result.Content.ReadAsStringAsync().Result);
+            Assert.Single(new Business.AppLibraryButton().GetListByApplibraryId(Guid.Parse(appId)));
+            Text(admin, "/LorbeRiaCore/Applibrary/Delete", Form("ids", appId));
+        }
+
+        [Fact]
+        public void UserSetShortcutAndSignPages()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Contains("C0000000-0000-4000-8000-000000000001", Text(admin, "/LorbeRiaCore/UserSet/Shortcut"));
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/UserSet/SaveShortcut", Form("menuid", "C0000000-0000-4000-8000-000000000001,C0000000-0000-4000-8000-000000000002")));
+            var shortcuts = new Business.UserShortcut().GetListByUserId(Guid.Parse(AppFactory.AdminId));
+            Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/UserSet/SaveShortcutSort", Form("sort", shortcuts[1].Id + "," + shortcuts[0].Id)));
+            Assert.Equal(shortcuts[1].Id, new Business.UserShortcut().GetListByUserId(Guid.Parse(AppFactory.AdminId))[0].Id);
+            Assert.Contains("/lorberia-files/user-signs/", Text(admin, "/LorbeRiaCore/UserSet/Sign"));
+            var png = admin.GetByteArrayAsync("/lorberia-files/user-signs/" + AppFactory.AdminId + ".png").Result;
+            var upload = new MultipartFormDataContent { { new ByteArrayContent(png), "file1", "sign.png" } };
+            Assert.Contains("上传成功", admin.PostAsync("/LorbeRiaCore/UserSet/Sign", upload).Result.Content.ReadAsStringAsync().Result);
+            Assert.Contains("已恢复默认签章", admin.PostAsync("/LorbeRiaCore/UserSet/Sign", new MultipartFormDataContent { { new StringContent("1"), "reset" } }).Result.Content.ReadAsStringAsync().Result);
         }
     }
 }

@@ -174,6 +174,19 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
+        /// 上传的图片保存为人员签章（PNG）
+        /// </summary>
+        public void SaveSign(string userId, Stream stream)
+        {
+            var file = GetSignFile(userId);
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            using (var image = Image.FromStream(stream))
+            {
+                image.Save(file, ImageFormat.Png);
+            }
+        }
+
+        /// <summary>
         /// 人员头像地址：最近上传的头像，否则人员的HeadImg，都没有时为空
         /// </summary>
         public string GetHeadImageSrcVue(Model.User user, string contentRootPath)

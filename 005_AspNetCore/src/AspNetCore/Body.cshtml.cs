@@ -9,7 +9,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
     using Microsoft.AspNetCore.Mvc.Razor;
     using Microsoft.AspNetCore.Mvc.TagHelpers;
-    using LorbeRia.Mvc;
 #nullable restore
 #line 1 "D:\Projects\SampleOA\src\LorbeRia.Mvc\Areas\LorbeRiaCore\Views\Organize\Body.cshtml"
 using LorbeRia.Utility;

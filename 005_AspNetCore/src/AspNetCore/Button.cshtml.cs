@@ -23,7 +23,6 @@ using LorbeRia.Data;
     using System.Text.Encodings.Web;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.Razor;
-    using LorbeRia.Mvc.App_Code;
 
     /// <summary>
     /// Renders the button list of one application as an editable table. Every row's fields share

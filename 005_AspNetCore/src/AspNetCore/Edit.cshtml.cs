@@ -21,7 +21,6 @@ using LorbeRia.Data;
     using System.Text.Encodings.Web;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.Razor;
-    using LorbeRia.Mvc.App_Code;
 
     /// <summary>
     /// This is the edit form for one application entry. Id and Code are not editable but travel in
