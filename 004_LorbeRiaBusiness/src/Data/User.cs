@@ -1,38 +1,12 @@
-using System.Collections.Generic;
-using LorbeRia.Mapper;
-using LorbeRia.Utility;
-
 namespace LorbeRia.Data
 {
     /// <summary>
     /// 人员数据，全部记录缓存在系统缓存中
     /// </summary>
-    public class User
+    public class User : CachedTable<Model.User>
     {
-        private const string cacheKey = "LorbeRia_Data_User";
-
-        /// <summary>
-        /// 全部记录（先取缓存）
-        /// </summary>
-        public List<Model.User> GetAll()
+        public User() : base("")
         {
-            if (!(LorbeRia.Cache.IO.Get(cacheKey) is List<Model.User> list))
-            {
-                using (var dataContext = new DataContext())
-                {
-                    list = dataContext.Query<Model.User>("SELECT * FROM RF_User");
-                }
-                LorbeRia.Cache.IO.Insert(cacheKey, list, DateExtensions.Now.AddHours(1));
-            }
-            return list;
-        }
-
-        /// <summary>
-        /// 清除缓存，数据库被修改后调用
-        /// </summary>
-        public void ClearCache()
-        {
-            LorbeRia.Cache.IO.Remove(cacheKey);
         }
     }
 }

@@ -1,38 +1,12 @@
-using System.Collections.Generic;
-using LorbeRia.Mapper;
-using LorbeRia.Utility;
-
 namespace LorbeRia.Data
 {
     /// <summary>
     /// 工作组数据，全部记录缓存在系统缓存中
     /// </summary>
-    public class WorkGroup
+    public class WorkGroup : CachedTable<Model.WorkGroup>
     {
-        private const string cacheKey = "LorbeRia_Data_WorkGroup";
-
-        /// <summary>
-        /// 全部记录（先取缓存）
-        /// </summary>
-        public List<Model.WorkGroup> GetAll()
+        public WorkGroup() : base("ORDER BY Sort")
         {
-            if (!(LorbeRia.Cache.IO.Get(cacheKey) is List<Model.WorkGroup> list))
-            {
-                using (var dataContext = new DataContext())
-                {
-                    list = dataContext.Query<Model.WorkGroup>("SELECT * FROM RF_WorkGroup ORDER BY Sort");
-                }
-                LorbeRia.Cache.IO.Insert(cacheKey, list, DateExtensions.Now.AddHours(1));
-            }
-            return list;
-        }
-
-        /// <summary>
-        /// 清除缓存，数据库被修改后调用
-        /// </summary>
-        public void ClearCache()
-        {
-            LorbeRia.Cache.IO.Remove(cacheKey);
         }
     }
 }
