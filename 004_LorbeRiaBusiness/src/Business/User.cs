@@ -279,9 +279,14 @@ namespace LorbeRia.Business
         private static int GiveFlowMember(DataContext dataContext, Guid userId, string memberName, string from, string to)
         {
             var count = 0;
-            foreach (var flow in new Flow().GetListByMember(userId, memberName))
+            var organize = new Organize();
+            foreach (var flow in dataContext.Query<Model.Flow>("SELECT * FROM RF_Flow"))
             {
                 var json = flow.DesignerJSON.ToJObject();
+                if (!organize.GetAllUsers(json.Value<string>(memberName)).Exists(p => p.Id == userId))
+                {
+                    continue;
+                }
                 json[memberName] = json.Value<string>(memberName).ToLower().Replace("u_" + from, "u_" + to);
                 count += dataContext.Execute("UPDATE RF_Flow SET DesignerJSON={0} WHERE Id={1}", json.ToString(Newtonsoft.Json.Formatting.None), flow.Id);
             }
