@@ -1,6 +1,8 @@
 #!/usr/bin/env python3
 """Stand-in for the Enterprise WeChat (企业微信) contacts API, used by LorbeRia's organisation sync
-(Business.EnterpriseWeChat.Organize, setting LorbeRia:EnterpriseWeChatApiUrl).
+(Business.EnterpriseWeChat.Organize, setting LorbeRia:EnterpriseWeChatApiUrl), and for its web authorisation address
+(Business.EnterpriseWeChat.Login, setting LorbeRia:EnterpriseWeChatAuthorizeUrl), which sends the browser back to
+redirect_uri with a code and the state.
 
 Keeps the departments and members it receives in memory; they are read back through the same API
 (department/list, user/get, user/list). Start: python3 stubs/EnterpriseWeChat/server.py [port] (default 5081).
@@ -10,7 +12,7 @@ import json
 import sys
 import uuid
 from http.server import BaseHTTPRequestHandler, ThreadingHTTPServer
-from urllib.parse import parse_qs, urlparse
+from urllib.parse import parse_qs, urlencode, urlparse
 
 TOKENS = set()
 DEPARTMENTS = {}
@@ -62,6 +64,12 @@ class Handler(BaseHTTPRequestHandler):
     def reply(self):
         url = urlparse(self.path)
         query = {k: v[0] for k, v in parse_qs(url.query).items()}
+        if url.path == "/connect/oauth2/authorize":
+            back = query.get("redirect_uri", "/")
+            self.send_response(302)
+            self.send_header("Location", back + ("&" if "?" in back else "?") + urlencode({"code": uuid.uuid4().hex, "state": query.get("state", "")}))
+            self.end_headers()
+            return
         length = int(self.headers.get("Content-Length") or 0)
         body = json.loads(self.rfile.read(length) or b"{}") if length else {}
         data = json.dumps(handle(url.path, query, body), ensure_ascii=False).encode()
