@@ -152,9 +152,10 @@ namespace LorbeRia.Tests
             var group = new Business.WorkGroup().GetAll().First(p => p.Name == name).Id.ToString();
             Assert.Contains(AppFactory.Get(admin, Api + "Organize/GetWorkGroupTreeChildsJson?parentid=" + group)["data"], p => p.Value<string>("id") == AppFactory.UserId);
             Assert.Contains(AppFactory.Post(admin, Api + "Organize/GetWorkGroupTreeJson?loadusers=1")["data"][0]["childs"], p => p.Value<string>("id") == group);
+            Assert.Contains(AppFactory.Post(admin, Api + "Organize/GetWorkGroupTreeJson?showroot=0&rootid=" + group)["data"], p => p.Value<string>("id") == group);
             Assert.Equal("综合部", AppFactory.Get(admin, Api + "Organize/GetWorkGroup?id=" + group)["OrgTitle"][0].Value<string>("title"));
             Assert.Equal(5, AppFactory.Post(admin, Api + "Organize/GetSelectedDatas", Form("value", "w_" + group))["data"][0].Value<int>("type"));
-            var grant = "[{\"id\":\"c0000000-0000-4000-8000-000000000002\",\"params\":\"\",\"buttons\":\"null,\"}]";
+            var grant = "[{\"id\":\"c0000000-0000-4000-8000-000000000002\",\"params\":\"\"}]";
             Ok(AppFactory.Post(admin, Api + "Menu/SaveSet?type=workgroup&id=" + group, Form("data", grant)));
             Assert.Single(AppFactory.Get(admin, Api + "Menu/GetTreeTable?type=workgroup&id=" + group)["selects"]);
             Assert.Equal(0, AppFactory.Post(plain, Api + "Organize/GetOnlineUserList").Value<int>("code"));

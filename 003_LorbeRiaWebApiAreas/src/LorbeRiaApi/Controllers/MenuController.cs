@@ -191,7 +191,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     continue;
                 }
                 var parms = json.Value<string>("params");
-                var buttons = json.Value<string>("buttons").Replace("null,", "");
+                var buttons = json.Value<string>("buttons")?.Replace("null,", "");
                 menuUsers.Add(new Model.MenuUser
                 {
                     Id = GuidExtensions.NewGuid(),

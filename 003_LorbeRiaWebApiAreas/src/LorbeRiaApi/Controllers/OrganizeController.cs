@@ -1229,7 +1229,7 @@ public class OrganizeController : ControllerBase
         }
         else
         {
-            returnArray.Add(jchilds);
+            returnArray = jchilds;
         }
         return Tools.GetReturnJsonString(0, "", returnArray);
     }
