@@ -21,15 +21,6 @@ CREATE TABLE IF NOT EXISTS RF_MessageUser (
   KEY IX_MessageUser_UserId (UserId)
 );
 
-CREATE TABLE IF NOT EXISTS RF_WorkGroup (
-  Id char(36) NOT NULL PRIMARY KEY,
-  Name varchar(200) NOT NULL,
-  Members longtext NULL,
-  Sort int NOT NULL DEFAULT 0,
-  IntId int NOT NULL DEFAULT 0,
-  Note text NULL
-);
-
 CREATE TABLE IF NOT EXISTS RF_Vote (
   Id char(36) NOT NULL PRIMARY KEY,
   Topic varchar(500) NOT NULL,

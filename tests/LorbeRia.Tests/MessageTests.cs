@@ -46,7 +46,8 @@ namespace LorbeRia.Tests
             Assert.Equal(text, sent.Value<string>("Contents"));
             Assert.Equal(sent.Value<string>("Id"), Find(user, "1", text).Value<string>("Id"));
             var sms = StubServers.Received(StubServers.Sms).Where(p => p.Value<string>("content") == text).Select(p => p.Value<string>("mobile"));
-            Assert.Equal(new[] { "13800000001", "13800000002" }, sms.OrderBy(p => p));
+            var business = new LorbeRia.Business.User();
+            Assert.Equal(new[] { AppFactory.AdminId, AppFactory.UserId }.Select(p => business.Get(Guid.Parse(p)).Mobile).OrderBy(p => p), sms.OrderBy(p => p));
             var wechat = StubServers.Received(StubServers.WeChat).Single(p => p["text"].Value<string>("content") == text);
             Assert.Equal(new[] { "admin", "user" }, wechat.Value<string>("touser").Split('|').OrderBy(p => p));
         }
@@ -111,16 +112,15 @@ namespace LorbeRia.Tests
         public void MemberStringsExpandToUsers()
         {
             var group = Guid.Parse("E6000000-0000-4000-8000-000000000001");
-            using (var dataContext = new DataContext())
+            if (new LorbeRia.Business.WorkGroup().Get(group) == null)
             {
-                dataContext.Execute("INSERT IGNORE INTO RF_WorkGroup(Id,Name,Members) VALUES({0},'测试组',{1})", group, "u_" + AppFactory.AdminId);
-                dataContext.SaveChanges();
+                new LorbeRia.Business.WorkGroup().Add(new LorbeRia.Model.WorkGroup { Id = group, Name = "测试组", Members = "u_" + AppFactory.AdminId });
             }
             var organize = new LorbeRia.Business.Organize();
             Assert.Equal(2, organize.GetAllUsers(RootOrganize).Count);
             Assert.Equal(new[] { Guid.Parse(AppFactory.UserId) }, organize.GetAllUsers("7AA58DA8-5883-4CB3-8BBF-F68BB3A62545").Select(p => p.Id));
             Assert.Equal(new[] { Guid.Parse(AppFactory.AdminId) }, organize.GetAllUsers("w_" + group + ",r_D0000000-0000-4000-8000-000000000001,u_" + AppFactory.AdminId).Select(p => p.Id));
-            Assert.Equal("测试组、普通用户、综合部", organize.GetNames("w_" + group + ",r_D0000000-0000-4000-8000-000000000002,7AA58DA8-5883-4CB3-8BBF-F68BB3A62545", "、"));
+            Assert.Equal("测试组、普通用户[兼职]、综合部", organize.GetNames("w_" + group + ",r_D0000000-0000-4000-8000-000000000002,7AA58DA8-5883-4CB3-8BBF-F68BB3A62545", "、"));
         }
 
         [Fact]

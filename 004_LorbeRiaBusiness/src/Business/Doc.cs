@@ -42,5 +42,16 @@ namespace LorbeRia.Business
                 return dataContext.GetPagerTable(out total, sql.ToString(), size, number, order, userId, title, d1, d2.AddDays(1), isRead);
             }
         }
+
+        /// <summary>
+        /// 人员发布的文档数
+        /// </summary>
+        public int GetDocCount(Guid userId)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return Convert.ToInt32(dataContext.ExecuteScalar("SELECT COUNT(*) FROM RF_Doc WHERE WriteUserID={0}", userId));
+            }
+        }
     }
 }

@@ -23,7 +23,8 @@ namespace LorbeRia.Business
             Program,
             修改,
             系统管理,
-            编辑
+            编辑,
+            管理日志
         }
 
         /// <summary>
@@ -35,11 +36,35 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 记录日志，人员、IP、地址和浏览器取自当前请求
+        /// 记录日志，人员、IP、地址和浏览器为空时取自当前请求
         /// </summary>
-        public static void Add(string title, string contents = "", Type type = Type.系统日志, string oldContents = "", string newContents = "", string others = "")
+        public static void Add(string title, string contents = "", Type type = Type.系统日志, string oldContents = "", string newContents = "", string others = "",
+            string userId = "", string userName = "", string ipAddress = "", string url = "", string referer = "", string browseAgent = "")
         {
-            Add(title, contents, type, oldContents, newContents, others, "", "", "", "", "");
+            var context = Utility.Tools.HttpContext;
+            var logUserId = userId.IsGuid(out Guid id) ? id : context == null ? Guid.Empty : Current.GetUserId(context.Request);
+            var log = new Model.Log
+            {
+                Id = GuidExtensions.NewGuid(),
+                Title = title,
+                Type = type.ToString(),
+                WriteTime = DateExtensions.Now,
+                UserId = logUserId.IsEmptyGuid() ? null : logUserId,
+                UserName = userName.IsNotNullOrWhiteSpace() ? userName : logUserId.IsEmptyGuid() ? string.Empty : new User().GetName(logUserId),
+                IPAddress = ipAddress.IsNotNullOrWhiteSpace() ? ipAddress : context == null ? string.Empty : Utility.Tools.GetIP(context),
+                Referer = referer.IsNotNullOrWhiteSpace() ? referer : context?.Request.Headers["Referer"].ToString(),
+                URL = url.IsNotNullOrWhiteSpace() ? url : context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
+                BrowseAgent = browseAgent.IsNotNullOrWhiteSpace() ? browseAgent : Utility.Tools.GetBrowseAgent(),
+                Contents = contents,
+                Others = others,
+                OldContents = oldContents,
+                NewContents = newContents
+            };
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(log);
+                dataContext.SaveChanges();
+            }
         }
 
         /// <summary>
@@ -79,37 +104,6 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 return dataContext.Find<Model.Log>(id);
-            }
-        }
-
-        /// <summary>
-        /// 记录日志，后五个参数不为空时替代取自当前请求的人员ID、人员姓名、IP、地址和浏览器
-        /// </summary>
-        public static void Add(string title, string contents, Type type, string oldContents, string newContents, string others, string userId, string userName, string ipAddress, string url, string browseAgent)
-        {
-            var context = Utility.Tools.HttpContext;
-            var currentUserId = userId.IsGuid(out Guid uid) ? uid : context == null ? Guid.Empty : Current.GetUserId(context.Request);
-            var log = new Model.Log
-            {
-                Id = GuidExtensions.NewGuid(),
-                Title = title,
-                Type = type.ToString(),
-                WriteTime = DateExtensions.Now,
-                UserId = currentUserId.IsEmptyGuid() ? null : currentUserId,
-                UserName = userName.IsNotNullOrWhiteSpace() ? userName : currentUserId.IsEmptyGuid() ? string.Empty : new User().GetName(currentUserId),
-                IPAddress = ipAddress.IsNotNullOrWhiteSpace() ? ipAddress : context == null ? string.Empty : Utility.Tools.GetIP(context),
-                Referer = context?.Request.Headers["Referer"].ToString(),
-                URL = url.IsNotNullOrWhiteSpace() ? url : context == null ? string.Empty : context.Request.Path + context.Request.QueryString,
-                BrowseAgent = browseAgent.IsNotNullOrWhiteSpace() ? browseAgent : Utility.Tools.GetBrowseAgent(),
-                Contents = contents,
-                Others = others,
-                OldContents = oldContents,
-                NewContents = newContents
-            };
-            using (var dataContext = new DataContext())
-            {
-                dataContext.Add(log);
-                dataContext.SaveChanges();
             }
         }
     }

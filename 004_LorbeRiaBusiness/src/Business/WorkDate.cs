@@ -28,7 +28,7 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 var min = dataContext.ExecuteScalar("SELECT MIN(YEAR(WorkDay)) FROM RF_WorkDate");
-                return min == null || min == DBNull.Value ? Utility.DateExtensions.Now.Year : Convert.ToInt32(min);
+                return min == null || min == DBNull.Value ? Utility.DateExtensions.Now.Year : Math.Min(Convert.ToInt32(min), Utility.DateExtensions.Now.Year);
             }
         }
 

@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 namespace LorbeRia.Model
 {
     /// <summary>
-    /// 工作组
+    /// 工作组（Members为成员字符串）
     /// </summary>
     public class WorkGroup
     {
@@ -12,16 +12,11 @@ namespace LorbeRia.Model
 
         public string Name { get; set; }
 
-        /// <summary>
-        /// 成员（成员字符串）
-        /// </summary>
-        public string Members { get; set; }
+        public string Members { get; set; } = string.Empty;
 
         public int Sort { get; set; }
 
         public int IntId { get; set; }
-
-        public string Note { get; set; }
 
         public override string ToString()
         {

@@ -62,14 +62,29 @@ namespace LorbeRia.Utility
         public static string WebRootPath { get; set; }
 
         /// <summary>
+        /// 是否同步组织机构到企业微信
+        /// </summary>
+        public static bool EnterpriseWeChatIsSyncOrganize { get; set; }
+
+        /// <summary>
+        /// 企业微信接口地址
+        /// </summary>
+        public static string EnterpriseWeChatApiUrl { get; set; }
+
+        /// <summary>
+        /// 企业微信通讯录同步的Secret
+        /// </summary>
+        public static string EnterpriseWeChatSecret { get; set; }
+
+        /// <summary>
+        /// 上传文件的保存目录
+        /// </summary>
+        public static string FilePath { get; set; }
+
+        /// <summary>
         /// 语言包
         /// </summary>
         public static IConfiguration LangConf { get; set; }
-
-        /// <summary>
-        /// 上传文件保存的根目录
-        /// </summary>
-        public static string FilePath { get; set; }
 
         /// <summary>
         /// 是否启用动态步骤
@@ -95,10 +110,11 @@ namespace LorbeRia.Utility
             WebRootPath = webRootPath;
             EnableDynamicStep = section.GetValue<bool>("EnableDynamicStep");
             FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files") + System.IO.Path.DirectorySeparatorChar;
-            LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
-            ShortMessageUrl = section["ShortMessageUrl"];
+            EnterpriseWeChatIsSyncOrganize = section.GetValue<bool>("EnterpriseWeChatIsSyncOrganize");
             EnterpriseWeChatApiUrl = section["EnterpriseWeChatApiUrl"];
             EnterpriseWeChatSecret = section["EnterpriseWeChatSecret"];
+            LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
+            ShortMessageUrl = section["ShortMessageUrl"];
             EnterpriseWeChatAgentId = section.GetValue<int>("EnterpriseWeChatAgentId");
         }
 
@@ -106,16 +122,6 @@ namespace LorbeRia.Utility
         /// 短信发送接口地址
         /// </summary>
         public static string ShortMessageUrl { get; set; }
-
-        /// <summary>
-        /// 企业微信接口地址（cgi-bin）
-        /// </summary>
-        public static string EnterpriseWeChatApiUrl { get; set; }
-
-        /// <summary>
-        /// 企业微信应用Secret
-        /// </summary>
-        public static string EnterpriseWeChatSecret { get; set; }
 
         /// <summary>
         /// 企业微信应用ID

@@ -37,5 +37,13 @@ namespace LorbeRia.Utility
         /// 最大时间（不限），精确到秒
         /// </summary>
         public static DateTime MaxValue => new DateTime(9999, 12, 31, 23, 59, 59);
+
+        /// <summary>
+        /// yyyy-MM-dd HH:mm:ss，为空时返回空字符串
+        /// </summary>
+        public static string ToDateTimeString(this DateTime? dateTime)
+        {
+            return dateTime.HasValue ? dateTime.Value.ToDateTimeString() : string.Empty;
+        }
     }
 }

@@ -26,5 +26,13 @@ namespace LorbeRia.Utility
         {
             return guid.ToString().ToLower();
         }
+
+        /// <summary>
+        /// 由Guid得到的正整数（用于需要整数ID的外部系统）
+        /// </summary>
+        public static int ToInt(this Guid guid)
+        {
+            return BitConverter.ToInt32(guid.ToByteArray(), 0) & int.MaxValue;
+        }
     }
 }

@@ -271,5 +271,46 @@ namespace LorbeRia.Utility
         {
             return str.IsNotNullOrWhiteSpace() && str.Trim().StartsWith("fa", StringComparison.OrdinalIgnoreCase);
         }
+
+        private static readonly Lazy<Dictionary<char, string>> pinYins = new Lazy<Dictionary<char, string>>(() =>
+        {
+            var dictionary = new Dictionary<char, string>();
+            using (var reader = new StreamReader(typeof(StringExtensions).Assembly.GetManifestResourceStream("LorbeRia.Utility.PinYin.txt"), Encoding.UTF8))
+            {
+                for (var line = reader.ReadLine(); line != null; line = reader.ReadLine())
+                {
+                    var parts = line.Split(' ');
+                    if (!line.StartsWith('#') && parts.Length == 2)
+                    {
+                        foreach (var c in parts[1])
+                        {
+                            dictionary[c] = parts[0];
+                        }
+                    }
+                }
+            }
+            return dictionary;
+        });
+
+        /// <summary>
+        /// 汉字转为拼音（小写，不带声调），字母和数字保留，其他字符去掉
+        /// </summary>
+        public static string ToPinYing(this string str)
+        {
+            var builder = new StringBuilder();
+            foreach (var c in str ?? string.Empty)
+            {
+                if (pinYins.Value.TryGetValue(c, out string pinYin))
+                {
+                    builder.Append(pinYin);
+                }
+                else if (char.IsAsciiLetterOrDigit(c))
+                {
+                    builder.Append(char.ToLower(c));
+                }
+            }
+            return builder.ToString();
+        }
+
     }
 }

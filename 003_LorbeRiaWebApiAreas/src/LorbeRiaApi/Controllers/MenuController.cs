@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {
@@ -190,7 +191,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     continue;
                 }
                 var parms = json.Value<string>("params");
-                var buttons = json.Value<string>("buttons").Replace("null,", "");
+                var buttons = json.Value<string>("buttons")?.Replace("null,", "");
                 menuUsers.Add(new Model.MenuUser
                 {
                     Id = GuidExtensions.NewGuid(),
