@@ -1,6 +1,8 @@
 #!/usr/bin/env python3
-"""Stand-in for the Enterprise WeChat (企业微信) contacts API, used by LorbeRia's organisation sync
-(Business.EnterpriseWeChat.Organize, setting LorbeRia:EnterpriseWeChatApiUrl), and for its web authorisation address
+"""Stand-in for the Enterprise WeChat (企业微信) API: the contacts API used by LorbeRia's organisation sync
+(Business.EnterpriseWeChat.Organize), message/send used by the message sending (Business.EnterpriseWeChat.Message;
+every message received is kept and listed by GET /received), both through the setting LorbeRia:EnterpriseWeChatApiUrl,
+and its web authorisation address
 (Business.EnterpriseWeChat.Login, setting LorbeRia:EnterpriseWeChatAuthorizeUrl), which sends the browser back to
 redirect_uri with a code and the state.
 
@@ -17,6 +19,7 @@ from urllib.parse import parse_qs, urlencode, urlparse
 TOKENS = set()
 DEPARTMENTS = {}
 USERS = {}
+MESSAGES = []
 
 
 def ok(**data):
@@ -43,6 +46,9 @@ def handle(path, query, body):
         return ok(access_token=token, expires_in=7200)
     if query.get("access_token") not in TOKENS:
         return error(42001, "access_token expired")
+    if path == "/cgi-bin/message/send":
+        MESSAGES.append(body)
+        return ok()
     if path == "/cgi-bin/department/list":
         return ok(department=sorted(DEPARTMENTS.values(), key=lambda d: d.get("order", 0)))
     if path in ("/cgi-bin/department/create", "/cgi-bin/department/update"):
@@ -64,6 +70,14 @@ class Handler(BaseHTTPRequestHandler):
     def reply(self):
         url = urlparse(self.path)
         query = {k: v[0] for k, v in parse_qs(url.query).items()}
+        if url.path == "/received":
+            data = json.dumps(MESSAGES, ensure_ascii=False).encode()
+            self.send_response(200)
+            self.send_header("Content-Type", "application/json; charset=utf-8")
+            self.send_header("Content-Length", str(len(data)))
+            self.end_headers()
+            self.wfile.write(data)
+            return
         if url.path == "/connect/oauth2/authorize":
             back = query.get("redirect_uri", "/")
             self.send_response(302)

@@ -14,13 +14,13 @@ namespace LorbeRia.Tests
     public class StubServers : IDisposable
     {
         public const string Sms = "http://127.0.0.1:5186";
-        public const string WeChat = "http://127.0.0.1:5187";
+        public const string WeChat = "http://127.0.0.1:5081";
 
         private readonly Process[] processes;
 
         public StubServers()
         {
-            processes = new[] { Start("sms_server.py", 5186), Start("wechat_server.py", 5187) };
+            processes = new[] { Start("sms_server.py", 5186), Start("EnterpriseWeChat/server.py", 5081) };
         }
 
         private static Process Start(string file, int port)
