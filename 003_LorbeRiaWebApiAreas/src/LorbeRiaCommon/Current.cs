@@ -40,5 +40,19 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return GetLoginInfo(request).userId;
         }
+    
+
+        /// <summary>
+        /// 当前登录人员，未登录时为null
+        /// </summary>
+        public static Model.User GetUser(HttpRequest request)
+        {
+            return new Business.User().Get(GetUserId(request));
+        }
+
+        public static string GetUserName(HttpRequest request)
+        {
+            return new Business.User().GetName(GetUserId(request));
+        }
     }
 }

@@ -60,5 +60,35 @@ namespace LorbeRia.Business
                 return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, title?.Trim(), address?.Trim());
             }
         }
+    
+
+        /// <summary>
+        /// 按唯一代码查询（表单的代码为表单ID）
+        /// </summary>
+        public Model.AppLibrary GetByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibrary>("SELECT * FROM RF_AppLibrary WHERE Code={0}", code).FirstOrDefault();
+            }
+        }
+
+        public int Add(Model.AppLibrary model)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Add(model);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        public int Update(Model.AppLibrary model)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Update(model);
+                return dataContext.SaveChanges();
+            }
+        }
     }
 }

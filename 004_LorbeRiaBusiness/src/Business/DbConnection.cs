@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
 using LorbeRia.Mapper;
 
 namespace LorbeRia.Business
@@ -15,6 +18,37 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 return dataContext.ExecuteScalar(sql)?.ToString() ?? string.Empty;
+            }
+        }
+    
+
+        public Model.DbConnection Get(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.DbConnection>(id);
+            }
+        }
+
+        /// <summary>
+        /// 所有连接（按Sort排序）
+        /// </summary>
+        public List<Model.DbConnection> GetAll()
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.DbConnection>("SELECT * FROM RF_DbConnection ORDER BY Sort");
+            }
+        }
+
+        /// <summary>
+        /// 在该连接的数据库上查询
+        /// </summary>
+        public DataTable GetDataTable(Model.DbConnection conn, string sql)
+        {
+            using (var dataContext = new DataContext(conn.ConnString))
+            {
+                return dataContext.GetDataTable(sql);
             }
         }
     }

@@ -61,5 +61,25 @@ namespace LorbeRia.Business
             var model = Get(id);
             return model == null ? string.Empty : GetLanguageTitle(model, language);
         }
+    
+
+        /// <summary>
+        /// 该项及所有下级项ID
+        /// </summary>
+        public List<Guid> GetAllChildsId(Guid id)
+        {
+            return GetAllChildsId(id, true);
+        }
+
+        /// <summary>
+        /// 按唯一代码查询ID，没有时返回Guid.Empty
+        /// </summary>
+        public Guid GetIdByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault()?.Id ?? Guid.Empty;
+            }
+        }
     }
 }

@@ -83,7 +83,14 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
+            FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"]);
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
         }
+    
+
+        /// <summary>
+        /// 上传文件的根目录（以路径分隔符结尾）
+        /// </summary>
+        public static string FilePath { get; set; }
     }
 }

@@ -8,6 +8,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
 using LorbeRia.Business;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 
 

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Text;
+using System.Threading.Tasks;
+using Newtonsoft.Json.Linq;
+using LorbeRia.Utility;
+using Xunit;
+
+namespace LorbeRia.Tests
+{
+    /// <summary>
+    /// Form designer: the Web API of forms and the form designer pages.
+    /// </summary>
+    [Collection("app")]
+    public class FormTests
+    {
+        public const string FormTypeRoot = "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A08";
+        public const string FormType = "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09";
+
+        private readonly AppFactory app;
+
+        public FormTests(AppFactory app)
+        {
+            this.app = app;
+        }
+
+        /// <summary>
+        /// Saves (or publishes) a design through the API and returns the reply.
+        /// </summary>
+        public static JObject Save(HttpClient client, string name, string id = "", string action = "Save", string type = FormType)
+        {
+            var att = new JObject { { "id", id }, { "name", name }, { "formType", type }, { "dbConn", "" }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } };
+            return AppFactory.Post(client, "/LorbeRiaApi/Form/" + action, new Dictionary<string, string>
+            {
+                { "attJSON", att.ToString() }, { "eventJSON", "[{\"id\":\"RF_TEST-F1\",\"event\":\"onchange\"}]" }, { "subtableJSON", "[]" },
+                { "html", "<p>" + name + "</p>" }, { "runHtml", "<div>" + name + "</div>" }, { "isnew", id == "" ? "1" : "0" }
+            });
+        }
+
+        private static JObject List(HttpClient client, string name, string action = "GetList")
+        {
+            return AppFactory.Post(client, "/LorbeRiaApi/Form/" + action, new Dictionary<string, string> { { "name", name }, { "type", FormTypeRoot } });
+        }
+
+        [Fact]
+        public void SaveListAndGetDesign()
+        {
+            var admin = app.LoggedIn("admin");
+            var name = "表单" + Guid.NewGuid().ToString("N");
+            var id1 = Save(admin, name + "A").Value<string>("id");
+            Save(admin, name + "B");
+            Assert.Equal(2, List(admin, name).Value<int>("total"));
+            Assert.Equal(id1, Save(admin, name + "C", id1).Value<string>("id"));
+            var design = AppFactory.Get(admin, "/LorbeRiaApi/Form/GetDesignHtml?formid=" + id1);
+            Assert.Equal(("<p>" + name + "C</p>", "RF_Test"), (design.Value<string>("html"), design["attr"].Value<string>("dbTable")));
+            Assert.Equal("RF_TEST-F1", design["event"][0].Value<string>("id"));
+            Assert.Equal(0, List(app.LoggedIn("user"), name).Value<int>("total"));
+        }
+
+        [Fact]
+        public void SaveAndGetDesignRefuseBadInput()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Equal("表单名称不能为空", Save(admin, " ").Value<string>("msg"));
+            Assert.Equal("表单分类不能为空", Save(admin, "x", type: "").Value<string>("msg"));
+            Assert.Equal("表单ID不能为空", Save(admin, "x", "bad").Value<string>("msg"));
+            Assert.Equal("表单属性错误", AppFactory.Post(admin, "/LorbeRiaApi/Form/Save", new Dictionary<string, string> { { "attJSON", "x" } }).Value<string>("msg"));
+            Assert.Equal("ID错误", AppFactory.Get(admin, "/LorbeRiaApi/Form/GetDesignHtml?formid=x").Value<string>("msg"));
+            Assert.Equal("未找到表单", AppFactory.Get(admin, "/LorbeRiaApi/Form/GetDesignHtml?formid=" + Guid.NewGuid()).Value<string>("msg"));
+            Assert.Equal(403, AppFactory.Get(app.LoggedIn("user"), "/LorbeRiaApi/Form/GetDesignHtml?formid=x").Value<int>("code"));
+        }
+
+        [Fact]
+        public void PublishWritesRunHtmlAndOneAppLibraryEntry()
+        {
+            var admin = app.LoggedIn("admin");
+            var name = "发布" + Guid.NewGuid().ToString("N");
+            var id = Save(admin, name, action: "Publish").Value<string>("id");
+            Save(admin, name + "2", id, "Publish");
+            var form = new Business.Form().Get(Guid.Parse(id));
+            Assert.Equal("<div>" + name + "2</div>", form.RunHtml);
+            var applib = new Business.AppLibrary().GetByCode(id);
+            Assert.Equal((name + "2", id, Guid.Parse(FormType)), (applib.Title, applib.Address, applib.Type));
+            Assert.Equal(name, applib.Title_en);
+        }
+
+        [Fact]
+        public void DeleteRecoverThoroughDeleteAndSaveAs()
+        {
+            var admin = app.LoggedIn("admin");
+            var name = "删除" + Guid.NewGuid().ToString("N");
+            var id1 = Save(admin, name + "A", action: "Publish").Value<string>("id");
+            var id2 = Save(admin, name + "B").Value<string>("id");
+            AppFactory.Post(admin, "/LorbeRiaApi/Form/Delete", new Dictionary<string, string> { { "ids", id1 + "," + id2 } });
+            Assert.Equal(0, List(admin, name).Value<int>("total"));
+            Assert.Equal(2, List(admin, name, "GetRemoveList").Value<int>("total"));
+            Assert.Null(new Business.AppLibrary().GetByCode(id1));
+            Assert.Equal("恢复成功", AppFactory.Get(admin, "/LorbeRiaApi/Form/Recovery?id=" + id1).Value<string>("msg"));
+            Assert.Equal("未找到要恢复的表单", AppFactory.Get(admin, "/LorbeRiaApi/Form/Recovery?id=" + Guid.NewGuid()).Value<string>("msg"));
+            AppFactory.Post(admin, "/LorbeRiaApi/Form/ThoroughDelete", new Dictionary<string, string> { { "ids", id2 } });
+            Assert.Null(new Business.Form().Get(Guid.Parse(id2)));
+            Assert.Equal("另存成功", AppFactory.Post(admin, "/LorbeRiaApi/Form/SaveAs", new Dictionary<string, string> { { "id", id1 }, { "name", name + "C" } }).Value<string>("msg"));
+            Assert.Equal("名称不能为空", AppFactory.Post(admin, "/LorbeRiaApi/Form/SaveAs", new Dictionary<string, string> { { "id", id1 } }).Value<string>("msg"));
+            var copy = List(admin, name + "C")["rows"][0].Value<string>("Id");
+            Assert.Equal(name + "C", AppFactory.Get(admin, "/LorbeRiaApi/Form/GetDesignHtml?formid=" + copy)["attr"].Value<string>("name"));
+        }
+
+        [Fact]
+        public void OptionsBySqlOnAConnectionAndByUrl()
+        {
+            var admin = app.LoggedIn("admin");
+            var conn = AddConnection();
+            var options = AppFactory.Post(admin, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string>
+            {
+                { "connid", conn.ToString() }, { "sql", "SELECT Id,Title FROM RF_Dictionary WHERE ParentId='" + FormTypeRoot + "'" }
+            });
+            Assert.Equal((FormType.ToLower(), "办公表单"), (options["data"][0].Value<string>("value"), options["data"][0].Value<string>("title")));
+            Assert.Empty(AppFactory.Post(admin, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string> { { "connid", "x" }, { "sql", "SELECT 1" } })["data"]);
+            using (var listener = new HttpListener())
+            {
+                var prefix = "http://127.0.0.1:" + new Random().Next(20000, 30000) + "/";
+                listener.Prefixes.Add(prefix);
+                listener.Start();
+                var serve = Task.Run(() =>
+                {
+                    var context = listener.GetContext();
+                    var body = Encoding.UTF8.GetBytes("[{\"value\":\"" + context.Request.QueryString["parentvalue"] + "\",\"title\":\"" + context.Request.QueryString["value"] + "\"}]");
+                    context.Response.OutputStream.Write(body);
+                    context.Response.Close();
+                });
+                var reply = AppFactory.Post(admin, "/LorbeRiaApi/Form/GetOpitonsByUrl", new Dictionary<string, string> { { "url", prefix + "options?a=1" }, { "value", "v" }, { "parentvalue", "p" } });
+                serve.Wait();
+                Assert.Equal(("p", "v"), (reply["data"][0].Value<string>("value"), reply["data"][0].Value<string>("title")));
+            }
+        }
+
+        /// <summary>
+        /// A connection to the program's own database.
+        /// </summary>
+        public static Guid AddConnection()
+        {
+            var id = Guid.NewGuid();
+            using (var dataContext = new Mapper.DataContext())
+            {
+                dataContext.Add(new Model.DbConnection { Id = id, Name = "测试连接" + id.ToString("N"), ConnType = "MySql", ConnString = Config.ConnectionString, Sort = 99 });
+                dataContext.SaveChanges();
+            }
+            return id;
+        }
+
+        [Fact]
+        public void ImportReadsTheExportedJsonAndDeletesTheFile()
+        {
+            var admin = app.LoggedIn("admin");
+            var name = "导入" + Guid.NewGuid().ToString("N");
+            var id = Save(admin, name).Value<string>("id");
+            var json = new Business.Form().GetExportFormString(id).Replace(name, name + "X");
+            Directory.CreateDirectory(Config.FilePath);
+            var file = Guid.NewGuid().ToString("N") + ".json";
+            File.WriteAllText(Config.FilePath + file, json);
+            File.WriteAllText(Config.FilePath + "bad" + file, "x");
+            var reply = AppFactory.Post(admin, "/LorbeRiaApi/Form/ImportForm", new Dictionary<string, string> { { "files", file.DESEncrypt() } });
+            Assert.Equal("导入成功", reply.Value<string>("msg"));
+            Assert.False(File.Exists(Config.FilePath + file));
+            Assert.Equal(name + "X", new Business.Form().Get(Guid.Parse(id)).Name);
+            reply = AppFactory.Post(admin, "/LorbeRiaApi/Form/ImportForm", new Dictionary<string, string> { { "files", ("bad" + file).DESEncrypt() } });
+            Assert.Equal("导入的数据不是有效的表单JSON，", reply.Value<string>("msg"));
+            Assert.Equal("没有要导入的文件", AppFactory.Post(admin, "/LorbeRiaApi/Form/ImportForm").Value<string>("msg"));
+        }
+    }
+}
