@@ -9,7 +9,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
 #line 1 "D:\开发\内部系统\RF2.12\LorbeRiaCoreMVC\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-using LorbeRiaCore.Mvc;
 
 #line default
 #line hidden

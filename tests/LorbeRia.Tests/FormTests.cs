@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
@@ -169,6 +170,61 @@ namespace LorbeRia.Tests
             reply = AppFactory.Post(admin, "/LorbeRiaApi/Form/ImportForm", new Dictionary<string, string> { { "files", ("bad" + file).DESEncrypt() } });
             Assert.Equal("导入的数据不是有效的表单JSON，", reply.Value<string>("msg"));
             Assert.Equal("没有要导入的文件", AppFactory.Post(admin, "/LorbeRiaApi/Form/ImportForm").Value<string>("msg"));
+        }
+
+        private static string Token(string page)
+        {
+            return Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        private static string PostText(HttpClient client, string url, Dictionary<string, string> form)
+        {
+            return client.PostAsync(url, new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void PagesListDeleteRecoverExportAndImport()
+        {
+            var admin = app.LoggedIn("admin");
+            var name = "页面" + Guid.NewGuid().ToString("N");
+            var id = Save(admin, name).Value<string>("id");
+            Save(admin, name + "B");
+            var query = "typeid=" + FormTypeRoot + "&appid=a1&iframeid=f1&openerid=o1";
+            Assert.Contains(Guid.Parse(FormTypeRoot).ToString(), admin.GetStringAsync("/LorbeRiaCore/FormDesigner/Tree?appid=a1").Result);
+            Assert.Contains("已删除表单", admin.GetStringAsync("/LorbeRiaCore/Dictionary/Tree1?ischild=1&root=system_applibrarytype_form&tempitemid=" + Guid.Empty + "&tempitem=已删除表单").Result);
+            var list = admin.GetStringAsync("/LorbeRiaCore/FormDesigner/List?" + query).Result;
+            Assert.Contains("QueryList?typeid=" + FormTypeRoot, list);
+            var grid = AppFactory.Post(admin, "/LorbeRiaCore/FormDesigner/QueryList?" + query, new Dictionary<string, string> { { "form_name", name }, { "typeid", "o1" } });
+            Assert.Equal(2, grid["userdata"].Value<int>("total"));
+            var token = Token(list);
+            Assert.Equal("删除成功!", PostText(admin, "/LorbeRiaCore/FormDesigner/Delete?" + query, new Dictionary<string, string> { { "formid", id }, { "__RequestVerificationToken", token } }));
+            Assert.Equal(1, AppFactory.Post(admin, "/LorbeRiaCore/FormDesigner/QueryList?" + query, new Dictionary<string, string> { { "form_name", name } })["userdata"].Value<int>("total"));
+            Assert.Contains("QueryDeleteList", admin.GetStringAsync("/LorbeRiaCore/FormDesigner/ListDelete?" + query).Result);
+            var deleted = AppFactory.Post(admin, "/LorbeRiaCore/FormDesigner/QueryDeleteList?" + query, new Dictionary<string, string> { { "form_name", name } });
+            Assert.Contains("reply('" + id, deleted["rows"][0].Value<string>("Edit"));
+            Assert.Equal("恢复成功!", PostText(admin, "/LorbeRiaCore/FormDesigner/Reply", new Dictionary<string, string> { { "formid", id }, { "__RequestVerificationToken", token } }));
+            Assert.Equal("未找到要恢复的表单!", PostText(admin, "/LorbeRiaCore/FormDesigner/Reply", new Dictionary<string, string> { { "formid", "x" }, { "__RequestVerificationToken", token } }));
+            var json = admin.GetStringAsync("/LorbeRiaCore/FormDesigner/Export?formid=" + id).Result.Replace(name, name + "X");
+            var import = admin.GetStringAsync("/LorbeRiaCore/FormDesigner/Import?" + query).Result;
+            var upload = new MultipartFormDataContent { { new StringContent(Token(import)), "__RequestVerificationToken" }, { new ByteArrayContent(Encoding.UTF8.GetBytes(json)), "FileUpload1", "exportform.json" } };
+            Assert.Contains("导入成功!", admin.PostAsync("/LorbeRiaCore/FormDesigner/Import?" + query, upload).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal(name + "X", new Business.Form().Get(Guid.Parse(id)).Name);
+            Assert.Equal(2, AppFactory.Post(admin, "/LorbeRiaCore/FormDesigner/QueryList?" + query, new Dictionary<string, string> { { "form_name", name } })["userdata"].Value<int>("total"));
+        }
+
+        [Fact]
+        public void PluginDialogsRenderWithTheirOptions()
+        {
+            var admin = app.LoggedIn("admin");
+            var conn = AddConnection();
+            Assert.Contains("<option value=\"" + conn + "\">", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/Attribute").Result);
+            Assert.Contains("办公表单", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/SubTable?appid=a1").Result);
+            var set = admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/SubtableSet?eid=set_F1&dbconn=" + conn + "&secondtable=RF_Test").Result;
+            Assert.Contains("event_name_popdiv_set_F1", set);
+            foreach (var plugin in new[] { "Button", "Checkbox", "Datetime", "Events", "Files", "Hidden", "Html", "Label", "Lrselect", "Organize", "Radio", "Select", "SelectDiv", "SerialNumber", "Signature" })
+            {
+                Assert.Contains("bindfiled", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/" + plugin).Result.Replace("event_table", "bindfiled"));
+            }
         }
     }
 }

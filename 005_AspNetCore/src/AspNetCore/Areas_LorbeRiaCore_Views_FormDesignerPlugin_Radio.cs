@@ -10,7 +10,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Razor;
     using Microsoft.AspNetCore.Razor.Runtime.TagHelpers;
     #line 1 "Areas/LorbeRiaCore/Views/FormDesignerPlugin/Radio.cshtml"
-    using LorbeRia.Mvc;
 
     #line default
     #line hidden

@@ -11,7 +11,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Razor;
     using Microsoft.AspNetCore.Razor.Runtime.TagHelpers;
     #line 1 "Areas/LorbeRiaCore/Views/FormDesignerPlugin/Select.cshtml"
-    using LorbeRia.Mvc;
 
     #line default
     #line hidden

@@ -134,7 +134,7 @@ Write(Html.AntiForgeryToken());
 #line hidden
             EndContext();
             BeginContext(3224, 390, true);
-            WriteLiteral("\", 0, \"新建表单\", RoadUI.Core.newid(false));\r\n    }\r\n    function delform()\r\n    {\r\n        rowIds = $(\"#listtable\").jqGrid(\'getGridParam\', \'selarrow\');\r\n        if (rowIds.length == 0) {\r\n            alert(\"您没有选择要删除的表单!\");\r\n            return false;\r\n        }\r\n        if (!confirm(\"您真的要删除该表单吗?\"))\r\n        {\r\n            return false;\r\n        }\r\n        $.ajax({\r\n            url: \"Delete?");
+            WriteLiteral("\", 0, \"新建表单\", RoadUI.Core.newid(false));\r\n    }\r\n    function delform()\r\n    {\r\n        rowIds = $(\"#listtable\").jqGrid(\'getGridParam\', \'selarrrow\');\r\n        if (rowIds.length == 0) {\r\n            alert(\"您没有选择要删除的表单!\");\r\n            return false;\r\n        }\r\n        if (!confirm(\"您真的要删除该表单吗?\"))\r\n        {\r\n            return false;\r\n        }\r\n        $.ajax({\r\n            url: \"Delete?");
             EndContext();
             BeginContext(3616, 27, false);
 #line 78 "/Areas/LorbeRiaCore/Views/FormDesigner/List.cshtml"
@@ -158,7 +158,7 @@ Write(Html.AntiForgeryToken());
     }
     function exportForm(flowID)
     {
-        rowIds = $(""#listtable"").jqGrid('getGridParam', 'selarrow');
+        rowIds = $(""#listtable"").jqGrid('getGridParam', 'selarrrow');
         if (rowIds.length == 0) {
             alert(""您没有选择要导出的表单!"");
             return false;

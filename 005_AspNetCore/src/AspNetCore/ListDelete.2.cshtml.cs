@@ -133,7 +133,7 @@ Write(Html.AntiForgeryToken());
     }
     function delform()
     {
-        rowIds = $(""#listtable"").jqGrid('getGridParam', 'selarrow');
+        rowIds = $(""#listtable"").jqGrid('getGridParam', 'selarrrow');
         if (rowIds.length == 0) {
             alert(""您没有选择要彻底删除的表单!"");
             return false;
