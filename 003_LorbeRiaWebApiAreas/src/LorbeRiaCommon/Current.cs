@@ -54,5 +54,10 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return new Business.User().Get(GetUserId(request));
         }
+
+        public static string GetUserName(HttpRequest request)
+        {
+            return new Business.User().GetName(GetUserId(request));
+        }
     }
 }

@@ -24,7 +24,8 @@ namespace LorbeRia.Business
             修改,
             系统管理,
             编辑,
-            管理日志
+            管理日志,
+            设置
         }
 
         /// <summary>
