@@ -46,5 +46,13 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return GetLoginInfo(request).userId;
         }
+
+        /// <summary>
+        /// 当前登录人员，未登录时为null
+        /// </summary>
+        public static Model.User GetUser(HttpRequest request)
+        {
+            return new Business.User().Get(GetUserId(request));
+        }
     }
 }

@@ -60,5 +60,45 @@ namespace LorbeRia.Business
                 return dataContext.GetPagerTable(out count, sql.ToString(), size, number, order, title?.Trim(), address?.Trim());
             }
         }
+
+        public Model.AppLibrary Get(Guid id)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Find<Model.AppLibrary>(id);
+            }
+        }
+
+        /// <summary>
+        /// 按代码查询（应用程序设计、表单设计发布的应用以其ID为代码）
+        /// </summary>
+        public Model.AppLibrary GetByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.AppLibrary>("SELECT * FROM RF_AppLibrary WHERE Code={0}", code).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// 删除应用及其按钮
+        /// </summary>
+        public int Delete(Model.AppLibrary model)
+        {
+            using (var dataContext = new DataContext())
+            {
+                dataContext.Execute("DELETE FROM RF_AppLibraryButton WHERE AppLibraryId={0}", model.Id);
+                dataContext.Remove(model);
+                return dataContext.SaveChanges();
+            }
+        }
+
+        /// <summary>
+        /// 应用的分类ID，应用不存在时为Guid.Empty
+        /// </summary>
+        public Guid GetTypeId(Guid id)
+        {
+            return Get(id)?.Type ?? Guid.Empty;
+        }
     }
 }

@@ -1,3 +1,5 @@
+using LorbeRia.Utility;
+using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -60,6 +62,88 @@ namespace LorbeRia.Business
         {
             var model = Get(id);
             return model == null ? string.Empty : GetLanguageTitle(model, language);
+        }
+
+        /// <summary>
+        /// 下拉选项的值字段
+        /// </summary>
+        public enum ValueField
+        {
+            GUID,
+            Title,
+            Code,
+            Value,
+            Note,
+            Other
+        }
+
+        /// <summary>
+        /// 按代码查询
+        /// </summary>
+        public Model.Dictionary GetByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code.Trim()).FirstOrDefault();
+            }
+        }
+
+        /// <summary>
+        /// 所有下级项ID（含自己）
+        /// </summary>
+        public List<Guid> GetAllChildsId(Guid id)
+        {
+            return GetAllChildsId(id, true);
+        }
+
+        /// <summary>
+        /// 当前语言的标题
+        /// </summary>
+        public string GetTitle(Guid id)
+        {
+            return GetTitle(id, Utility.Tools.GetCurrentLanguage());
+        }
+
+        /// <summary>
+        /// 代码为code的项下，值为value的下级项的标题
+        /// </summary>
+        public string GetTitle(string code, string value)
+        {
+            var parent = GetByCode(code);
+            var model = parent == null ? null : GetChilds(parent.Id).Find(p => p.Value == value);
+            return model == null ? string.Empty : GetLanguageTitle(model, Utility.Tools.GetCurrentLanguage());
+        }
+
+        /// <summary>
+        /// 多个ID（逗号分隔）的标题，以逗号连接
+        /// </summary>
+        public string GetTitles(string ids)
+        {
+            return string.Join(",", (ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).Select(p => GetTitle(p.ToGuid())));
+        }
+
+        /// <summary>
+        /// 代码为code的项的下级项作为下拉选项（value、title）
+        /// </summary>
+        public JArray GetComboxOptions(string code, ValueField valueField)
+        {
+            var parent = GetByCode(code);
+            var language = Utility.Tools.GetCurrentLanguage();
+            return new JArray((parent == null ? new List<Model.Dictionary>() : GetChilds(parent.Id))
+                .Select(p => new JObject { { "value", GetOptionValue(p, valueField) }, { "title", GetLanguageTitle(p, language) } }));
+        }
+
+        private static string GetOptionValue(Model.Dictionary model, ValueField valueField)
+        {
+            return valueField switch
+            {
+                ValueField.Title => model.Title,
+                ValueField.Code => model.Code,
+                ValueField.Value => model.Value,
+                ValueField.Note => model.Note,
+                ValueField.Other => model.Other,
+                _ => model.Id.ToString()
+            };
         }
     }
 }

@@ -20,7 +20,9 @@ namespace LorbeRia.Business
             系统日志,
             系统异常,
             工作流,
-            Program
+            Program,
+            系统操作,
+            数据操作
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System.Linq;
+using LorbeRia.Utility;
 using System;
 using System.Collections.Generic;
 using LorbeRia.Mapper;
@@ -28,6 +30,16 @@ namespace LorbeRia.Business
                 list.Insert(0, organize);
             }
             return list;
+        }
+
+        /// <summary>
+        /// 多个组织ID（逗号分隔，人员带前缀u_）的名称，以逗号连接
+        /// </summary>
+        public string GetNames(string ids)
+        {
+            var userBll = new User();
+            return string.Join(",", (ids ?? string.Empty).Split(',').Where(p => p.RemoveUserPrefix().IsGuid())
+                .Select(p => p.StartsWith("u_", StringComparison.OrdinalIgnoreCase) ? userBll.GetName(p.RemoveUserPrefix().ToGuid()) : Get(p.ToGuid())?.Name ?? string.Empty));
         }
     }
 }

@@ -89,5 +89,13 @@ namespace LorbeRia.Business
             return onlineUser == null ? string.Empty
                 : WebApiToken.GetToken(onlineUser.UserId, uniqueId, DateExtensions.Now.AddMinutes(Config.TokenExpireMinutes), onlineUser.LoginType);
         }
+
+        /// <summary>
+        /// 多个人员ID（逗号分隔，可带前缀u_）的姓名，以逗号连接
+        /// </summary>
+        public string GetNames(string ids)
+        {
+            return string.Join(",", (ids ?? string.Empty).Split(',').Select(p => p.RemoveUserPrefix()).Where(p => p.IsGuid()).Select(p => GetName(p.ToGuid())));
+        }
     }
 }

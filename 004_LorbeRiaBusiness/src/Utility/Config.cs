@@ -83,7 +83,13 @@ namespace LorbeRia.Utility
             EngineCenter_IsUse = section.GetValue<bool>("EngineCenter_IsUse");
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
+            FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files") + System.IO.Path.DirectorySeparatorChar;
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
         }
+
+        /// <summary>
+        /// 附件保存目录（配置FilePath，相对于程序目录），以目录分隔符结尾
+        /// </summary>
+        public static string FilePath { get; set; }
     }
 }

@@ -205,5 +205,59 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        public static bool IsInt(this string str, out int i)
+        {
+            return int.TryParse(str, out i);
+        }
+
+        public static decimal ToDecimal(this string str)
+        {
+            return str.ToDecimal(0);
+        }
+
+        public static decimal ToDecimal(this string str, decimal defaultValue)
+        {
+            return decimal.TryParse(str, out decimal d) ? d : defaultValue;
+        }
+
+        /// <summary>
+        /// 只允许单条查询语句：不是SELECT开头或含有修改数据的语句时返回空字符串
+        /// </summary>
+        public static string FilterSelectSql(this string sql)
+        {
+            if (sql.IsNullOrWhiteSpace())
+            {
+                return string.Empty;
+            }
+            var trimSql = sql.Trim().TrimEnd(';');
+            return !trimSql.StartsWith("select", StringComparison.OrdinalIgnoreCase) || trimSql.Contains(';')
+                || System.Text.RegularExpressions.Regex.IsMatch(trimSql, @"\b(insert|update|delete|drop|alter|truncate|create|exec|execute|grant|replace)\b", System.Text.RegularExpressions.RegexOptions.IgnoreCase)
+                ? string.Empty : trimSql;
+        }
+
+        /// <summary>
+        /// 附件（多个以|分隔的加密路径）显示为图片
+        /// </summary>
+        /// <param name="serverurl">文件服务地址，如http://host/LorbeRiaWeb</param>
+        /// <param name="style">图片样式</param>
+        public static string ToVueFilesImgString(this string files, string serverurl, string style)
+        {
+            return files.IsNullOrWhiteSpace() ? string.Empty : string.Concat(files.Split('|', StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => "<img src=\"" + serverurl + "/Files/Show?file=" + p + "\" border=\"0\"" + (style.IsNullOrWhiteSpace() ? string.Empty : " style=\"" + style + "\"") + "/>"));
+        }
+
+        /// <summary>
+        /// 附件（多个以|分隔的加密路径）显示为链接
+        /// </summary>
+        /// <param name="isedit">是否可编辑（编辑时链接后带删除标记）</param>
+        /// <param name="ishttp">是否带文件服务地址</param>
+        /// <param name="serverurl">文件服务地址，如http://host/LorbeRiaWeb</param>
+        public static string ToVueFilesShowString(this string files, bool isedit, bool ishttp, string serverurl)
+        {
+            return files.IsNullOrWhiteSpace() ? string.Empty : string.Join(" ", files.Split('|', StringSplitOptions.RemoveEmptyEntries)
+                .Select(p => "<a target=\"_blank\" href=\"" + (ishttp ? serverurl : "/LorbeRiaWeb") + "/Files/Show?file=" + p + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
+                    + (isedit ? "<i class=\"fa fa-remove\" data-file=\"" + p + "\"></i>" : string.Empty)));
+        }
     }
 }

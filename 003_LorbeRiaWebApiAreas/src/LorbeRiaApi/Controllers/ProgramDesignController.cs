@@ -1392,6 +1392,20 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 results.Add(new Business.Form().DeleteFormData(formId, id, run, localizer, false));
             }
+            if (!run.EditEvents.IsNullOrWhiteSpace())
+            {
+                Dictionary<string, object> dict = new Dictionary<string, object> { 
+                    { "ProgramId",appid},
+                    { "InstanceId",ids},
+                    {"EditModel",2 }
+                };
+                var res = Utility.Tools.ExecuteMethod(run.EditEvents.Trim(), new object[] { dict });
+
+                if (res.Item2 != null)
+                {
+                    Business.Log.Add(res.Item2, $"执行应用程序设计数据删除后事件发生错误-{appid}-{run.Name}-{run.EditEvents}");
+                }
+            }
             Business.Log.Add("删除了表单数据 应用名称：" + run.Name + " 应用ID：" + run.Id.ToString(), Newtonsoft.Json.JsonConvert.SerializeObject(results), Business.Log.Type.数据操作, "", "", "ID：" + ids);
             if (results.Count > 0 && "1".Equals(results.First()))
             {
@@ -1477,7 +1491,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             foreach (string file in __files.Split(','))
             {
                 string filePath = Config.FilePath + file.DESDecrypt();
-                if (IsInsideFolder(Config.FilePath, filePath) && File.Exists(filePath))
+                if (IsInsideFolder(Config.FilePath, filePath) && System.IO.File.Exists(filePath))
                 {
                     DataTable dataTable = NPOIHelper.ReadToDataTable(filePath, 1);
                     if (!tablePrimaryKey.IsNullOrWhiteSpace())

@@ -1,0 +1,225 @@
+-- Program designer: designed list programs and their details, data connections, forms, system buttons (MariaDB).
+-- Idempotent: tables are created only when missing, seed rows are inserted only when missing.
+CREATE TABLE IF NOT EXISTS RF_Program (
+  Id char(36) NOT NULL PRIMARY KEY,
+  Name varchar(200) NOT NULL,
+  Type char(36) NOT NULL,
+  ConnId char(36) NOT NULL,
+  SqlString longtext NULL,
+  IsAdd int NOT NULL DEFAULT 0,
+  FormId varchar(50) NULL,
+  EditModel int NOT NULL DEFAULT 1,
+  Width varchar(50) NULL,
+  Height varchar(50) NULL,
+  ButtonLocation int NOT NULL DEFAULT 0,
+  IsPager int NOT NULL DEFAULT 1,
+  SelectColumn int NOT NULL DEFAULT 0,
+  RowNumber int NOT NULL DEFAULT 0,
+  ClientScript longtext NULL,
+  ExportHeaderText varchar(500) NULL,
+  ExportFileName varchar(500) NULL,
+  ExportTemplate varchar(500) NULL,
+  TableHead longtext NULL,
+  DefaultSort varchar(500) NULL,
+  EditEvents varchar(500) NULL,
+  TableWidth varchar(50) NULL,
+  TableHeight varchar(50) NULL,
+  TableStyle varchar(500) NULL,
+  CreateTime datetime NOT NULL,
+  CreateUserId char(36) NOT NULL,
+  Status int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS RF_ProgramField (
+  Id char(36) NOT NULL PRIMARY KEY,
+  ProgramId char(36) NOT NULL,
+  Field varchar(200) NULL,
+  ShowTitle varchar(200) NULL,
+  ShowType int NOT NULL DEFAULT 0,
+  ShowFormat varchar(200) NULL,
+  CustomString text NULL,
+  Align varchar(50) NULL,
+  Width varchar(50) NULL,
+  IsSort varchar(200) NULL,
+  IsDefaultSort int NOT NULL DEFAULT 0,
+  Sort int NOT NULL DEFAULT 0,
+  IsShow int NOT NULL DEFAULT 1,
+  ShowMember varchar(500) NULL,
+  ShowMemberIsUncheck int NOT NULL DEFAULT 0,
+  KEY IX_ProgramField_ProgramId (ProgramId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_ProgramQuery (
+  Id char(36) NOT NULL PRIMARY KEY,
+  ProgramId char(36) NOT NULL,
+  Field varchar(200) NOT NULL,
+  ShowTitle varchar(200) NULL,
+  Operators varchar(50) NULL,
+  ControlName varchar(200) NULL,
+  InputType int NOT NULL DEFAULT 0,
+  ShowStyle varchar(500) NULL,
+  Sort int NOT NULL DEFAULT 0,
+  DataSource int NOT NULL DEFAULT 0,
+  DataSourceString text NULL,
+  DictValue varchar(200) NULL,
+  ConnId varchar(50) NULL,
+  IsQueryUsers int NOT NULL DEFAULT 0,
+  OrgAttribute text NULL,
+  KEY IX_ProgramQuery_ProgramId (ProgramId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_ProgramButton (
+  Id char(36) NOT NULL PRIMARY KEY,
+  ProgramId char(36) NOT NULL,
+  ButtonId char(36) NULL,
+  ButtonName varchar(200) NULL,
+  ClientScript text NULL,
+  Ico varchar(100) NULL,
+  ShowType int NOT NULL DEFAULT 1,
+  IsValidateShow int NOT NULL DEFAULT 0,
+  Sort int NOT NULL DEFAULT 0,
+  Note text NULL,
+  HideCondition text NULL,
+  KEY IX_ProgramButton_ProgramId (ProgramId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_ProgramExport (
+  Id char(36) NOT NULL PRIMARY KEY,
+  ProgramId char(36) NOT NULL,
+  Field varchar(200) NULL,
+  ShowTitle varchar(200) NULL,
+  ShowType int NOT NULL DEFAULT 0,
+  DataType int NULL,
+  ShowFormat varchar(200) NULL,
+  CustomString text NULL,
+  Align varchar(50) NULL,
+  Width int NULL,
+  Sort int NOT NULL DEFAULT 0,
+  KEY IX_ProgramExport_ProgramId (ProgramId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_ProgramValidate (
+  Id char(36) NOT NULL PRIMARY KEY,
+  ProgramId char(36) NOT NULL,
+  TableName varchar(200) NOT NULL,
+  FieldName varchar(200) NOT NULL,
+  FieldNote varchar(500) NULL,
+  ValidateType int NOT NULL DEFAULT 0,
+  Status int NOT NULL DEFAULT 0,
+  KEY IX_ProgramValidate_ProgramId (ProgramId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_DbConnection (
+  Id char(36) NOT NULL PRIMARY KEY,
+  Name varchar(200) NOT NULL,
+  ConnType varchar(50) NOT NULL,
+  ConnString text NOT NULL,
+  Note text NULL,
+  Sort int NOT NULL DEFAULT 0
+);
+
+CREATE TABLE IF NOT EXISTS RF_Form (
+  Id char(36) NOT NULL PRIMARY KEY,
+  Name varchar(200) NOT NULL,
+  FormType char(36) NOT NULL,
+  CreateUserId char(36) NOT NULL,
+  CreateUserName varchar(100) NULL,
+  CreateDate datetime NOT NULL,
+  EditDate datetime NOT NULL,
+  Html longtext NULL,
+  SubtableJSON longtext NULL,
+  EventJSON longtext NULL,
+  attribute longtext NULL,
+  Status int NOT NULL DEFAULT 0,
+  ManageUser text NULL,
+  RunHtml longtext NULL
+);
+
+CREATE TABLE IF NOT EXISTS RF_SystemButton (
+  Id char(36) NOT NULL PRIMARY KEY,
+  Name varchar(100) NOT NULL,
+  Events text NULL,
+  Ico varchar(100) NULL,
+  Note text NULL,
+  Sort int NOT NULL DEFAULT 0
+);
+
+-- Dictionary items the designer asks for by code (values as the program stores them)
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000000','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A01','应用程序设计','programdesigner','60','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000100','12000000-0000-4000-8007-000000000000','显示类型','programdesigner_showtype','5','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000101','12000000-0000-4000-8007-000000000100','常规','0','1','0'),
+('12000000-0000-4000-8007-000000000102','12000000-0000-4000-8007-000000000100','序号','1','2','0'),
+('12000000-0000-4000-8007-000000000103','12000000-0000-4000-8007-000000000100','日期时间','2','3','0'),
+('12000000-0000-4000-8007-000000000104','12000000-0000-4000-8007-000000000100','数字','3','4','0'),
+('12000000-0000-4000-8007-000000000105','12000000-0000-4000-8007-000000000100','数据字典ID显示为标题','4','5','0'),
+('12000000-0000-4000-8007-000000000106','12000000-0000-4000-8007-000000000100','组织机构ID显示为名称','5','6','0'),
+('12000000-0000-4000-8007-000000000107','12000000-0000-4000-8007-000000000100','自定义','6','7','0'),
+('12000000-0000-4000-8007-000000000108','12000000-0000-4000-8007-000000000100','人员ID显示为姓名','7','8','0'),
+('12000000-0000-4000-8007-000000000109','12000000-0000-4000-8007-000000000100','图片','8','9','0'),
+('12000000-0000-4000-8007-000000000110','12000000-0000-4000-8007-000000000100','附件（可编辑）','9','10','0'),
+('12000000-0000-4000-8007-000000000111','12000000-0000-4000-8007-000000000100','附件','10','11','0'),
+('12000000-0000-4000-8007-000000000112','12000000-0000-4000-8007-000000000100','按钮列','100','12','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000200','12000000-0000-4000-8007-000000000000','对齐方式','programdesigner_algin','10','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000201','12000000-0000-4000-8007-000000000200','左对齐','left','1','0'),
+('12000000-0000-4000-8007-000000000202','12000000-0000-4000-8007-000000000200','居中','center','2','0'),
+('12000000-0000-4000-8007-000000000203','12000000-0000-4000-8007-000000000200','右对齐','right','3','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000300','12000000-0000-4000-8007-000000000000','输入类型','programdesigner_inputtype','15','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000301','12000000-0000-4000-8007-000000000300','文本框','0','1','0'),
+('12000000-0000-4000-8007-000000000302','12000000-0000-4000-8007-000000000300','日期','1','2','0'),
+('12000000-0000-4000-8007-000000000303','12000000-0000-4000-8007-000000000300','日期时间','2','3','0'),
+('12000000-0000-4000-8007-000000000304','12000000-0000-4000-8007-000000000300','下拉选择','5','4','0'),
+('12000000-0000-4000-8007-000000000305','12000000-0000-4000-8007-000000000300','组织机构选择','6','5','0'),
+('12000000-0000-4000-8007-000000000306','12000000-0000-4000-8007-000000000300','数据字典选择','7','6','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000400','12000000-0000-4000-8007-000000000000','查询操作符','programdesigner_operators','20','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000401','12000000-0000-4000-8007-000000000400','等于','=','1','0'),
+('12000000-0000-4000-8007-000000000402','12000000-0000-4000-8007-000000000400','不等于','<>','2','0'),
+('12000000-0000-4000-8007-000000000403','12000000-0000-4000-8007-000000000400','包含','like','3','0'),
+('12000000-0000-4000-8007-000000000404','12000000-0000-4000-8007-000000000400','大于等于','>=','4','0'),
+('12000000-0000-4000-8007-000000000405','12000000-0000-4000-8007-000000000400','小于等于','<=','5','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000500','12000000-0000-4000-8007-000000000000','下拉数据来源','programdesigner_datasource','25','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000501','12000000-0000-4000-8007-000000000500','字符串','0','1','0'),
+('12000000-0000-4000-8007-000000000502','12000000-0000-4000-8007-000000000500','数据字典','1','2','0'),
+('12000000-0000-4000-8007-000000000503','12000000-0000-4000-8007-000000000500','SQL','2','3','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Sort,Status) VALUES('12000000-0000-4000-8007-000000000600','12000000-0000-4000-8007-000000000000','导出数据类型','programdesigner_exportdatatype','30','0');
+INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
+('12000000-0000-4000-8007-000000000601','12000000-0000-4000-8007-000000000600','文本','0','1','0'),
+('12000000-0000-4000-8007-000000000602','12000000-0000-4000-8007-000000000600','数字','1','2','0');
+
+-- A connection to this same database (the database the script is loaded into)
+INSERT IGNORE INTO RF_DbConnection(Id,Name,ConnType,ConnString,Sort)
+SELECT '12000000-0000-4000-8000-000000000001','系统数据库','MySql',CONCAT('Server=127.0.0.1;Port=3306;Database=',DATABASE(),';User ID=lorberia;Password=lorberia;GuidFormat=Char36;CharacterSet=utf8mb4'),'5';
+
+INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
+('12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','5'),
+('12000000-0000-4000-8008-000000000002','编辑','edit();','fa-edit','10'),
+('12000000-0000-4000-8008-000000000003','删除','del();','fa-remove','15');
+
+-- Rows of RF_Test for the sample program
+INSERT IGNORE INTO RF_Test(Id,f1,f2,f11,f16) VALUES
+('12000000-0000-4000-8006-000000000001','A-433','甲','undefined,','1'),
+('12000000-0000-4000-8006-000000000002','B-100','乙','正常','2'),
+('12000000-0000-4000-8006-000000000003','C-200','丙','正常','3');
+
+-- A form over RF_Test and its app-library entry (the program's edit form)
+INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"12000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');
+INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000002','测试表单','/LorbeRiaCore/FlowRun/Index?formid=12000000-0000-4000-8004-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','0','12000000-0000-4000-8004-000000000001');
+
+-- A published program over RF_Test: list fields, one query field, a toolbar and a row button, its app-library entry
+INSERT IGNORE INTO RF_Program(Id,Name,Type,ConnId,SqlString,FormId,EditModel,IsPager,SelectColumn,RowNumber,DefaultSort,ExportFileName,CreateTime,CreateUserId,Status) VALUES('12000000-0000-4000-8001-000000000001','测试列表','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','12000000-0000-4000-8000-000000000001','SELECT Id,f1,f2,f11,f16 FROM RF_Test','12000000-0000-4000-8005-000000000002','1','1','2','1','f16 asc','测试列表.xlsx',NOW(),'EB03262C-AB60-4BC6-A4C0-96E66A4229FE','1');
+INSERT IGNORE INTO RF_ProgramField(Id,ProgramId,Field,ShowTitle,ShowType,Align,Sort,IsShow) VALUES
+('12000000-0000-4000-8001-000000000101','12000000-0000-4000-8001-000000000001',NULL,'序号','1','center','1','1'),
+('12000000-0000-4000-8001-000000000102','12000000-0000-4000-8001-000000000001','f1','编号','0','left','5','1'),
+('12000000-0000-4000-8001-000000000103','12000000-0000-4000-8001-000000000001','f2','名称','0','left','10','1'),
+('12000000-0000-4000-8001-000000000104','12000000-0000-4000-8001-000000000001','f11','状态','6','left','15','1'),
+('12000000-0000-4000-8001-000000000105','12000000-0000-4000-8001-000000000001',NULL,'操作','100','center','20','1');
+UPDATE RF_ProgramField SET CustomString='{<f11>}/{<f2>}' WHERE Id='12000000-0000-4000-8001-000000000104' AND CustomString IS NULL;
+INSERT IGNORE INTO RF_ProgramQuery(Id,ProgramId,Field,ShowTitle,Operators,ControlName,InputType,Sort) VALUES('12000000-0000-4000-8001-000000000201','12000000-0000-4000-8001-000000000001','f1','编号','like','query_f1','0','5');
+INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort,HideCondition) VALUES
+('12000000-0000-4000-8001-000000000301','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','0','0','5',NULL),
+('12000000-0000-4000-8001-000000000302','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000002','编辑','edit();','fa-edit','2','0','10','LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.TestProgramDesignButtonHide');
+INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000001','测试列表','/LorbeRiaCore/ProgramDesigner/Run?programid=12000000-0000-4000-8001-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','0','12000000-0000-4000-8001-000000000001');

@@ -1,0 +1,16 @@
+namespace LorbeRia.Business
+{
+    /// <summary>
+    /// 应用程序设计表单字段验证
+    /// </summary>
+    public class ProgramValidate : ProgramItem<Model.ProgramValidate>
+    {
+        /// <summary>
+        /// 以这些验证替换应用程序原有的验证
+        /// </summary>
+        public int Add(Model.ProgramValidate[] models)
+        {
+            return DeleteAndAdd(models);
+        }
+    }
+}
