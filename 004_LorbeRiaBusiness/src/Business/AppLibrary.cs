@@ -100,5 +100,17 @@ namespace LorbeRia.Business
         {
             return Get(id)?.Type ?? Guid.Empty;
         }
+
+        /// <summary>
+        /// 导出应用（多个ID以逗号分隔）为JSON数组，每项为应用的全部字段
+        /// </summary>
+        public string GetExportString(string ids)
+        {
+            var idList = (ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).ToList();
+            using (var dataContext = new DataContext())
+            {
+                return Newtonsoft.Json.JsonConvert.SerializeObject(idList.Count == 0 ? new DataTable() : dataContext.GetDataTable("SELECT * FROM RF_AppLibrary WHERE Id IN(" + idList.JoinSqlIn() + ")"));
+            }
+        }
     }
 }

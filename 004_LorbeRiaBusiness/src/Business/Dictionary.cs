@@ -145,5 +145,14 @@ namespace LorbeRia.Business
                 _ => model.Id.ToString()
             };
         }
+
+        /// <summary>
+        /// 导出字典项及其全部下级项为JSON数组（按层次排列，上级在前）
+        /// </summary>
+        public string GetExportString(string id)
+        {
+            var list = id.IsGuid(out Guid dictId) ? GetAllChildsId(dictId).Select(Get).Where(p => p != null).ToList() : new List<Model.Dictionary>();
+            return Newtonsoft.Json.JsonConvert.SerializeObject(list);
+        }
     }
 }

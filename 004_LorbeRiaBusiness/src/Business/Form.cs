@@ -4,6 +4,9 @@ using Microsoft.Extensions.Localization;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Mapper;
 using LorbeRia.Utility;
+using System.Data;
+using System.Linq;
+using Newtonsoft.Json;
 
 namespace LorbeRia.Business
 {
@@ -75,6 +78,18 @@ namespace LorbeRia.Business
             {
                 Log.Add(ex, "删除表单数据出错-" + table);
                 return ex.Message;
+            }
+        }
+
+        /// <summary>
+        /// 导出表单（多个ID以逗号分隔）为JSON数组，每项为表单的全部字段
+        /// </summary>
+        public string GetExportFormString(string ids)
+        {
+            var idList = (ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).ToList();
+            using (var dataContext = new DataContext())
+            {
+                return JsonConvert.SerializeObject(idList.Count == 0 ? new DataTable() : dataContext.GetDataTable("SELECT * FROM RF_Form WHERE Id IN(" + idList.JoinSqlIn() + ")"));
             }
         }
     }

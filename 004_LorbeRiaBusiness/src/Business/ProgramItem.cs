@@ -12,6 +12,11 @@ namespace LorbeRia.Business
     {
         private static readonly string tableName = "RF_" + typeof(T).Name;
 
+        /// <summary>
+        /// 明细的排序
+        /// </summary>
+        protected virtual string Order => "Sort";
+
         public T Get(Guid id)
         {
             using (var dataContext = new DataContext())
@@ -27,7 +32,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                return dataContext.Query<T>("SELECT * FROM " + tableName + " WHERE ProgramId={0} ORDER BY Sort", programId);
+                return dataContext.Query<T>("SELECT * FROM " + tableName + " WHERE ProgramId={0} ORDER BY " + Order, programId);
             }
         }
 

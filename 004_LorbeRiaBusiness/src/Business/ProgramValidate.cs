@@ -5,6 +5,8 @@ namespace LorbeRia.Business
     /// </summary>
     public class ProgramValidate : ProgramItem<Model.ProgramValidate>
     {
+        protected override string Order => "TableName,FieldName";
+
         /// <summary>
         /// 以这些验证替换应用程序原有的验证
         /// </summary>
