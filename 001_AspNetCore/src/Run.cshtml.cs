@@ -62,7 +62,6 @@ using LorbeRia.Model;
 #line default
 #line hidden
     #line 13 "F:\git\lorberia\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-using LorbeRia.Model.View;
 
 #line default
 #line hidden

@@ -18,12 +18,10 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 1 "/Areas/LorbeRiaCore/Views/_ViewImports.cshtml"
-using LorbeRia.Mvc.Application;
 
 #line default
 #line hidden
     #line 1 "/Areas/LorbeRiaCore/Views/ProgramDesigner/Set_Attr.cshtml"
-using LorbeRia.Data;
 
 #line default
 #line hidden

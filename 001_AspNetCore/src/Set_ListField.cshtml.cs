@@ -25,7 +25,6 @@ using LorbeRia.Utility;
 #line default
 #line hidden
 #line 2 "/Areas/LorbeRiaCore/Views/ProgramDesigner/Set_ListField.cshtml"
-using LorbeRia.Mvc.Models;
 
 #line default
 #line hidden

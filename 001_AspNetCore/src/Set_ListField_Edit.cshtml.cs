@@ -26,7 +26,6 @@ using LorbeRia.Utility;
 #line default
 #line hidden
 #line 2 "/Areas/LorbeRiaCore/Views/ProgramDesigner/Set_ListField_Edit.cshtml"
-using LorbeRia.Mvc.Models;
 
 #line default
 #line hidden

@@ -24,7 +24,6 @@ using LorbeRia.Utility;
 #line default
 #line hidden
 #line 2 "/Areas/LorbeRiaCore/Views/ProgramDesigner/Set_Query.cshtml"
-using LorbeRia.Mvc.Models;
 
 #line default
 #line hidden

@@ -13,7 +13,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.ViewComponents;
     using Microsoft.Extensions.Localization;
     using LorbeRia;
-    using LorbeRia.Mvc;
 
     #line default
     #line hidden

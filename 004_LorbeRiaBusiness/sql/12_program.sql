@@ -25,6 +25,8 @@ CREATE TABLE IF NOT EXISTS RF_Program (
   TableWidth varchar(50) NULL,
   TableHeight varchar(50) NULL,
   TableStyle varchar(500) NULL,
+  GroupHeaders text NULL,
+  InDataNumberFiledName varchar(200) NULL,
   CreateTime datetime NOT NULL,
   CreateUserId char(36) NOT NULL,
   Status int NOT NULL DEFAULT 0

@@ -161,6 +161,12 @@ namespace LorbeRia.Business
                 { "field", p.Field.IsNullOrWhiteSpace() ? (p.ShowType == 100 ? "Opation" : "RowSerialNumber") : p.Field },
                 { "title", p.ShowTitle }, { "width", p.Width }, { "align", p.Align }, { "sort", p.IsSort }
             })).ToString(Formatting.None);
+            run.GridColNames = new JArray(run.ProgramFields.Select(p => p.ShowTitle ?? string.Empty)).ToString(Formatting.None);
+            run.GridColModels = new JArray(JArray.Parse(run.Cols).Select(p => new JObject
+            {
+                { "name", p["field"] }, { "index", p["field"] }, { "width", p.Value<string>("width").ToInt(100) }, { "align", p["align"] ?? "left" },
+                { "sortable", p.Value<string>("sort").IsNotNullOrWhiteSpace() }
+            })).ToString(Formatting.None);
             SetQuery(run, new ProgramQuery().GetAll(id), user);
             SetButtons(run, GetUserButtons(new ProgramButton().GetAll(id), user, menuId));
             return run;
@@ -182,7 +188,7 @@ namespace LorbeRia.Business
         private static void SetQuery(Model.ProgramRun run, List<Model.ProgramQuery> querys, Model.User user)
         {
             var html = new StringBuilder();
-            var data = new JObject();
+            var data = new List<string>();
             foreach (var query in querys.Where(p => p.ControlName.IsNotNullOrWhiteSpace()))
             {
                 html.Append("<span class=\"querytitle\">" + query.ShowTitle + "：</span>");
@@ -200,10 +206,10 @@ namespace LorbeRia.Business
                 {
                     html.Append("<input type=\"text\" class=\"mytext\" id=\"" + query.ControlName + "\" name=\"" + query.ControlName + "\"" + style + "/>");
                 }
-                data[query.ControlName] = string.Empty;
+                data.Add(query.ControlName + ":$(\"#" + query.ControlName + "\").val()");
             }
             run.QueryHtml = html.ToString();
-            run.QueryData = data.ToString(Formatting.None);
+            run.QueryData = "{" + string.Join(",", data) + "}";
         }
 
         /// <summary>

@@ -56,6 +56,16 @@ namespace LorbeRia.Model
 
         public string TableStyle { get; set; }
 
+        /// <summary>
+        /// 表头分组（jqGrid setGroupHeaders的脚本）
+        /// </summary>
+        public string GroupHeaders { get; set; }
+
+        /// <summary>
+        /// 导入数据时记录导入批次的字段
+        /// </summary>
+        public string InDataNumberFiledName { get; set; }
+
         public DateTime CreateTime { get; set; }
 
         public Guid CreateUserId { get; set; }

@@ -13,9 +13,19 @@ namespace LorbeRia.Model
         public string QueryHtml { get; set; }
 
         /// <summary>
-        /// 查询字段的控件名和值（JSON对象）
+        /// 取查询字段值的JS对象（控件名: 控件值）
         /// </summary>
         public string QueryData { get; set; }
+
+        /// <summary>
+        /// jqGrid列标题（JS数组）
+        /// </summary>
+        public string GridColNames { get; set; }
+
+        /// <summary>
+        /// jqGrid列（JS数组：name、index、width、align、sortable）
+        /// </summary>
+        public string GridColModels { get; set; }
 
         /// <summary>
         /// 列表列（JSON数组：field、title、width、align、sort）

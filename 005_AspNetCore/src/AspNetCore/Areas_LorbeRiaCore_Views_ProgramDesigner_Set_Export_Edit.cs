@@ -21,12 +21,10 @@ using LorbeRia.Business;
 #line default
 #line hidden
 #line 3 "Areas/LorbeRiaCore/Views/_ViewImports.cshtml"
-using LorbeRia.Mvc.ModelBinders;
 
 #line default
 #line hidden
 #line 4 "Areas/LorbeRiaCore/Views/_ViewImports.cshtml"
-using LorbeRia.Mvc.TagHelpers;
 
 #line default
 #line hidden

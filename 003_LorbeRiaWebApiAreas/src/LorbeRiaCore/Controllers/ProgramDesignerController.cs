@@ -1,0 +1,399 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Localization;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using LorbeRia.Utility;
+using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
+
+namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
+{
+    /// <summary>
+    /// 应用程序设计页面
+    /// </summary>
+    [Area("LorbeRiaCore")]
+    public class ProgramDesignerController : Controller
+    {
+        private const string MenuUrl = "/system/programdesign/index";
+        private readonly IStringLocalizer<ProgramDesignController> localizer;
+
+        public ProgramDesignerController(IStringLocalizer<ProgramDesignController> localizer)
+        {
+            this.localizer = localizer;
+        }
+
+        /// <summary>
+        /// 地址栏参数（不含?）
+        /// </summary>
+        private string QueryText => Request.QueryString.Value?.TrimStart('?') ?? string.Empty;
+
+        private Guid ProgramId => Request.Querys("programid").ToGuid();
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Index()
+        {
+            ViewData["query"] = QueryText;
+            return View();
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult List()
+        {
+            return ListView();
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult ListDelete()
+        {
+            return ListView();
+        }
+
+        private IActionResult ListView()
+        {
+            ViewData["appId"] = Request.Querys("appid");
+            ViewData["tabId"] = Request.Querys("tabid");
+            ViewData["typeId"] = Request.Querys("typeid");
+            ViewData["query"] = QueryText;
+            return View();
+        }
+
+        /// <summary>
+        /// 列表数据（jqGrid）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Query()
+        {
+            return QueryPrograms("0,1");
+        }
+
+        /// <summary>
+        /// 回收站列表数据（jqGrid）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string QueryDelete()
+        {
+            return QueryPrograms("2");
+        }
+
+        private string QueryPrograms(string statusIn)
+        {
+            var size = Request.Forms("pagesize").ToInt(Request.Forms("rows").ToInt(15));
+            var number = Request.Forms("pagenumber").ToInt(Request.Forms("page").ToInt(1));
+            var sidx = Request.Forms("sidx");
+            var order = sidx.IsNotNullOrWhiteSpace() && new[] { "Name", "Type", "CreateTime", "CreateUserId", "Status" }.Contains(sidx)
+                ? sidx + ("desc".EqualsIgnoreCase(Request.Forms("sord")) ? " DESC" : " ASC") : "CreateTime DESC";
+            var typeIn = Request.Querys("typeid").IsGuid(out Guid typeId) ? new Business.Dictionary().GetAllChildsId(typeId).JoinSqlIn() : string.Empty;
+            var dt = new Business.Program().GetPagerData(out int count, size, number, Request.Forms("Name"), typeIn, order, statusIn);
+            var dictionaryBll = new Business.Dictionary();
+            var userBll = new Business.User();
+            var rows = new JArray(dt.Rows.Cast<DataRow>().Select(dr => new JObject
+            {
+                { "id", dr["Id"].ToString() },
+                { "Name", dr["Name"].ToString() },
+                { "Type", dictionaryBll.GetTitle(dr["Type"].ToString().ToGuid()) },
+                { "CreateTime", dr["CreateTime"].ToString().ToDateTime().ToShortDateTimeString() },
+                { "CreateUserId", userBll.GetName(dr["CreateUserId"].ToString().ToGuid()) },
+                { "Status", dr["Status"].ToString() == "1" ? "已发布" : "设计中" },
+                { "Opation", "<a class=\"list\" href=\"javascript:void(0);\" onclick=\"edit('" + dr["Id"].ToString() + "');return false;\">编辑</a>" }
+            }));
+            return GridJson(rows, count, size, number);
+        }
+
+        private static string GridJson(JArray rows, int count, int size, int number)
+        {
+            return new JObject
+            {
+                { "userdata", new JObject { { "total", count }, { "pagesize", size }, { "pagenumber", number } } },
+                { "rows", rows }
+            }.ToString(Formatting.None);
+        }
+
+        /// <summary>
+        /// 删除到回收站
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Delete()
+        {
+            return SetStatus(2, "删除成功!");
+        }
+
+        /// <summary>
+        /// 从回收站恢复
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Recovery()
+        {
+            return SetStatus(0, "恢复成功!");
+        }
+
+        private string SetStatus(int status, string message)
+        {
+            var programBll = new Business.Program();
+            foreach (var model in Request.Forms("ids").Split(',').Where(p => p.IsGuid()).Select(p => programBll.Get(p.ToGuid())).Where(p => p != null))
+            {
+                model.Status = status;
+                programBll.Update(model);
+            }
+            return message;
+        }
+
+        /// <summary>
+        /// 彻底删除（应用程序、明细及其应用程序库中的应用）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Delete1()
+        {
+            var appBll = new Business.AppLibrary();
+            foreach (var id in Request.Forms("ids").Split(',').Where(p => p.IsGuid()))
+            {
+                new Business.Program().Delete(id.ToGuid());
+                var app = appBll.GetByCode(id.ToGuid().ToString());
+                if (app != null)
+                {
+                    appBll.Delete(app);
+                }
+            }
+            return "删除成功!";
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Attr()
+        {
+            var model = new Business.Program().Get(ProgramId) ?? new Model.Program
+            {
+                Id = ProgramId, CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request), IsPager = 1, EditModel = 1
+            };
+            var formAppId = model.FormId.ToGuid();
+            ViewData["appTypeOptions"] = Options(new Business.Dictionary().GetComboxOptions("system_applibrarytype", Business.Dictionary.ValueField.GUID), model.Type.ToString());
+            ViewData["dbconnOptions"] = Options(new Business.DbConnection().GetOptionJArray(), model.ConnId.ToString());
+            ViewData["formTypeOptions"] = Options(new Business.Dictionary().GetComboxOptions("system_applibrarytype", Business.Dictionary.ValueField.GUID), new Business.AppLibrary().GetTypeId(formAppId).ToString());
+            ViewData["queryString"] = Request.QueryString.Value;
+            ViewData["query"] = QueryText;
+            return View(model);
+        }
+
+        /// <summary>
+        /// 下拉选项HTML
+        /// </summary>
+        private static string Options(JArray options, string value)
+        {
+            return string.Concat(options.Select(p => "<option value=\"" + p.Value<string>("value") + "\""
+                + (p.Value<string>("value").EqualsIgnoreCase(value) ? " selected=\"selected\"" : string.Empty) + ">" + p.Value<string>("title") + "</option>"));
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_ListField()
+        {
+            var dictionaryBll = new Business.Dictionary();
+            return ListPage(new Business.ProgramField().GetAll(ProgramId).Select(p => new JObject
+            {
+                { "id", p.Id.ToString() }, { "fieldName", p.Field }, { "showName", p.ShowTitle },
+                { "showType", dictionaryBll.GetTitle("programdesigner_showtype", p.ShowType.ToString()) },
+                { "align", dictionaryBll.GetTitle("programdesigner_algin", p.Align) }, { "width", p.Width }, { "isSort", p.IsSort }, { "sort", p.Sort },
+                { "opation", EditLink("Set_ListField_Edit", "fieldid", p.Id) }
+            }));
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Query()
+        {
+            var dictionaryBll = new Business.Dictionary();
+            return ListPage(new Business.ProgramQuery().GetAll(ProgramId).Select(p => new JObject
+            {
+                { "id", p.Id.ToString() }, { "fieldName", p.Field }, { "showTitle", p.ShowTitle }, { "operator", p.Operators }, { "controlName", p.ControlName },
+                { "inputType", dictionaryBll.GetTitle("programdesigner_inputtype", p.InputType.ToString()) }, { "sort", p.Sort },
+                { "opation", EditLink("Set_Query_Edit", "queryid", p.Id) }
+            }));
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Button()
+        {
+            return ListPage(new Business.ProgramButton().GetAll(ProgramId).Select(p => new JObject
+            {
+                { "id", p.Id.ToString() }, { "buttonName", p.ButtonName }, { "ico", p.Ico },
+                { "showType", p.ShowType == 0 ? "工具栏按钮" : p.ShowType == 1 ? "普通按钮" : "列表按钮" }, { "isValidate", p.IsValidateShow == 1 ? "是" : "否" }, { "sort", p.Sort },
+                { "opation", EditLink("Set_Button_Edit", "buttonid", p.Id) }
+            }));
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Export()
+        {
+            var dictionaryBll = new Business.Dictionary();
+            return ListPage(new Business.ProgramExport().GetAll(ProgramId).Select(p => new JObject
+            {
+                { "id", p.Id.ToString() }, { "fieldName", p.Field }, { "showName", p.ShowTitle },
+                { "showType", dictionaryBll.GetTitle("programdesigner_showtype", p.ShowType.ToString()) },
+                { "dataType", dictionaryBll.GetTitle("programdesigner_exportdatatype", p.DataType.ToString()) },
+                { "align", dictionaryBll.GetTitle("programdesigner_algin", p.Align) }, { "width", p.Width }, { "sort", p.Sort },
+                { "opation", EditLink("Set_Export_Edit", "exportid", p.Id) }
+            }));
+        }
+
+        private IActionResult ListPage(IEnumerable<JObject> rows)
+        {
+            ViewData["list"] = new JArray(rows).ToString(Formatting.None);
+            ViewData["query"] = QueryText;
+            return View();
+        }
+
+        private string EditLink(string action, string idName, Guid id)
+        {
+            return "<a class=\"list\" href=\"" + action + "?" + idName + "=" + id.ToString() + "&" + QueryText + "\">编辑</a>";
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Validate()
+        {
+            var rows = new JArray();
+            var list = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetValidList());
+            foreach (var item in list["data"] as JArray ?? new JArray())
+            {
+                var key = item.Value<string>("tableName") + "_" + item.Value<string>("fieldName");
+                rows.Add(new JObject
+                {
+                    { "tableName", item["tableName"] }, { "fieldName", item["fieldName"] }, { "fieldNote", item["fieldNote"] },
+                    { "Status", Select("status_" + key, item.Value<int>("status"), "编辑", "只读", "隐藏") },
+                    { "validateType", Select("valdate_" + key, item.Value<int>("validateType"), "不验证", "不能为空", "数字", "整数", "日期") }
+                });
+            }
+            ViewData["list"] = rows.ToString(Formatting.None);
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        private static string Select(string name, int value, params string[] titles)
+        {
+            return "<select class=\"myselect\" name=\"" + name + "\">" + string.Concat(titles.Select((p, i) => "<option value=\"" + i.ToString() + "\""
+                + (i == value ? " selected=\"selected\"" : string.Empty) + ">" + p + "</option>")) + "</select>";
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_ListField_Edit()
+        {
+            var model = new Business.ProgramField().Get(Request.Querys("fieldid").ToGuid()) ?? new Model.ProgramField { ProgramId = ProgramId, IsShow = 1, Sort = new Business.ProgramField().GetMaxSort(ProgramId) };
+            SetFieldOptions(model.Field, model.ShowType.ToString(), model.Align);
+            return View(model);
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Export_Edit()
+        {
+            var model = new Business.ProgramExport().Get(Request.Querys("exportid").ToGuid()) ?? new Model.ProgramExport { ProgramId = ProgramId, Sort = new Business.ProgramExport().GetMaxSort(ProgramId) };
+            SetFieldOptions(model.Field, model.ShowType.ToString(), model.Align);
+            ViewData["dataTypeOptions"] = Options(new Business.Dictionary().GetComboxOptions("programdesigner_exportdatatype", Business.Dictionary.ValueField.Value), model.DataType?.ToString());
+            return View(model);
+        }
+
+        private void SetFieldOptions(string field, string showType, string align)
+        {
+            var dictionaryBll = new Business.Dictionary();
+            ViewData["fieldOptions"] = Options(GetSqlFieldOptions(), field);
+            ViewData["showTypeOptions"] = Options(dictionaryBll.GetComboxOptions("programdesigner_showtype", Business.Dictionary.ValueField.Value), showType);
+            ViewData["alignOptions"] = Options(dictionaryBll.GetComboxOptions("programdesigner_algin", Business.Dictionary.ValueField.Value), align);
+            ViewData["queryString"] = Request.QueryString.Value;
+        }
+
+        private JArray GetSqlFieldOptions()
+        {
+            var program = new Business.Program().Get(ProgramId);
+            return program == null ? new JArray() : new Business.ProgramField().GetFieldOptionsJArray(program.ConnId, program.SqlString);
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Query_Edit()
+        {
+            var model = new Business.ProgramQuery().Get(Request.Querys("queryid").ToGuid()) ?? new Model.ProgramQuery { ProgramId = ProgramId, Sort = new Business.ProgramQuery().GetMaxSort(ProgramId) };
+            var dictionaryBll = new Business.Dictionary();
+            ViewData["fieldOptions"] = Options(GetSqlFieldOptions(), model.Field);
+            ViewData["operatorOptions"] = Options(dictionaryBll.GetComboxOptions("programdesigner_operators", Business.Dictionary.ValueField.Value), model.Operators);
+            ViewData["controlTypeOptions"] = Options(dictionaryBll.GetComboxOptions("programdesigner_inputtype", Business.Dictionary.ValueField.Value), model.InputType.ToString());
+            ViewData["dataSourceOptions"] = Options(dictionaryBll.GetComboxOptions("programdesigner_datasource", Business.Dictionary.ValueField.Value), model.DataSource.ToString());
+            ViewData["dbconnOptions"] = Options(new Business.DbConnection().GetOptionJArray(), model.ConnId);
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View(model);
+        }
+
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Set_Button_Edit()
+        {
+            var model = new Business.ProgramButton().Get(Request.Querys("buttonid").ToGuid()) ?? new Model.ProgramButton { ProgramId = ProgramId, ShowType = 1, Sort = new Business.ProgramButton().GetMaxSort(ProgramId) };
+            var buttons = new Business.SystemButton().GetOptionsJArray();
+            ViewData["buttonOptions"] = Options(buttons, model.ButtonId?.ToString());
+            ViewData["buttonJson"] = new JArray(buttons.Select(p => new JObject { { "Id", p["value"] }, { "Name", p["title"] }, { "Events", p["events"] }, { "Ico", p["ico"] } })).ToString(Formatting.None);
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View(model);
+        }
+
+        /// <summary>
+        /// 运行应用程序
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Run()
+        {
+            var run = new Business.Program().VueGetRunModel(ProgramId, Current.GetUser(Request), Request.Querys("menuid").ToGuid());
+            if (run == null)
+            {
+                return Content("未找到应用程序！");
+            }
+            var editApp = new Business.AppLibrary().Get(run.FormId.ToGuid());
+            ViewData["pagesize"] = Request.Querys("pagesize");
+            ViewData["pagenumber"] = Request.Querys("pagenumber");
+            ViewData["query"] = QueryText;
+            ViewData["pkfield"] = Request.Querys("pkfield");
+            ViewData["values"] = Request.Querys("values");
+            ViewData["eid"] = Request.Querys("eid");
+            ViewData["titlefield"] = Request.Querys("titlefield");
+            ViewData["tabid"] = Request.Querys("tabid");
+            ViewData["backUrl"] = Request.Path + Request.QueryString;
+            ViewData["GroupHeaders"] = run.GroupHeaders;
+            ViewData["edit_url"] = editApp?.Address;
+            ViewData["edit_model"] = run.EditModel.ToString();
+            ViewData["edit_width"] = run.Width;
+            ViewData["edit_height"] = run.Height;
+            ViewData["edit_title"] = editApp?.Title;
+            return View(run);
+        }
+
+        /// <summary>
+        /// 运行数据（jqGrid）：查询字段的值、排序、分页
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string Run_Query()
+        {
+            var programBll = new Business.Program();
+            var run = programBll.VueGetRunModel(ProgramId, Current.GetUser(Request));
+            if (run == null)
+            {
+                return GridJson(new JArray(), 0, 0, 0);
+            }
+            var size = Request.Forms("pagesize").ToInt(Request.Forms("rows").ToInt(15));
+            var number = Request.Forms("pagenumber").ToInt(Request.Forms("page").ToInt(1));
+            var dt = programBll.VueGetData(run, Request, size, number, out int count, out string cachekey);
+            var rows = new JArray();
+            foreach (DataRow dr in dt.Rows)
+            {
+                var row = new JObject { { "id", dr["Id"].ToString() } };
+                foreach (var field in run.ProgramFields)
+                {
+                    var name = field.Field.IsNullOrWhiteSpace() ? (field.ShowType == 100 ? "Opation" : "RowSerialNumber") : field.Field;
+                    row[name] = field.Field.IsNullOrWhiteSpace() ? string.Empty
+                        : field.ShowType == 6 ? Business.Wildcard.Filter(field.CustomString, null, dr) : dr.Table.Columns.Contains(field.Field) ? dr[field.Field].ToString() : string.Empty;
+                }
+                rows.Add(row);
+            }
+            return GridJson(rows, count, size, number);
+        }
+    }
+}
