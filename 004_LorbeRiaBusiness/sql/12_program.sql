@@ -203,9 +203,9 @@ INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
 
 -- Rows of RF_Test for the sample program
 INSERT IGNORE INTO RF_Test(Id,f1,f2,f11,f16) VALUES
-('12000000-0000-4000-8006-000000000001','A-433','甲','undefined,','1'),
-('12000000-0000-4000-8006-000000000002','B-100','乙','正常','2'),
-('12000000-0000-4000-8006-000000000003','C-200','丙','正常','3');
+('12000000-0000-4000-8006-000000000001','P12-433','甲','undefined,','1'),
+('12000000-0000-4000-8006-000000000002','P12-100','乙','正常','2'),
+('12000000-0000-4000-8006-000000000003','P12-200','丙','正常','3');
 
 -- A form over RF_Test and its app-library entry (the program's edit form)
 INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"12000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');

@@ -178,17 +178,17 @@ namespace LorbeRia.Tests
             Assert.False(AppFactory.Get(client, Api + "GetRunModel?programid=bad").Value<bool>("success"));
 
             var url = Api + "GetData?programid=" + SampleProgram;
-            var page = AppFactory.Post(client, url, Form("number", "2", "size", "2", "query_f1", "-"));
+            var page = AppFactory.Post(client, url, Form("number", "2", "size", "2", "query_f1", "P12-"));
             Assert.Equal(3, page.Value<int>("total"));
             var row = page["rows"].Single();
-            Assert.Equal("C-200", row.Value<string>("f1"));
+            Assert.Equal("P12-200", row.Value<string>("f1"));
             Assert.Equal("3", row.Value<string>("RowSerialNumber"));
             Assert.Equal("正常/丙", row.Value<string>("f11"));
-            var all = (JArray)AppFactory.Post(client, url, Form("order", "f16 desc"))["rows"];
-            Assert.Equal(new[] { "C-200", "B-100", "A-433" }, all.Select(p => p.Value<string>("f1")));
-            Assert.Empty(all.Single(p => p.Value<string>("f1") == "A-433")["Opation"]["buttons"]);
-            Assert.Single(all.Single(p => p.Value<string>("f1") == "B-100")["Opation"]["buttons"]);
-            Assert.Equal("B-100", AppFactory.Post(client, url, Form("query_f1", "B"))["rows"].Single().Value<string>("f1"));
+            var all = (JArray)AppFactory.Post(client, url, Form("order", "f16 desc", "query_f1", "P12-"))["rows"];
+            Assert.Equal(new[] { "P12-200", "P12-100", "P12-433" }, all.Select(p => p.Value<string>("f1")));
+            Assert.Empty(all.Single(p => p.Value<string>("f1") == "P12-433")["Opation"]["buttons"]);
+            Assert.Single(all.Single(p => p.Value<string>("f1") == "P12-100")["Opation"]["buttons"]);
+            Assert.Equal("P12-100", AppFactory.Post(client, url, Form("query_f1", "P12-1"))["rows"].Single().Value<string>("f1"));
             Assert.Equal(0, AppFactory.Post(client, url, Form("query_f1", "x' OR '1'='1"))["total"].Value<int>());
         }
 
@@ -242,7 +242,7 @@ namespace LorbeRia.Tests
             var client = app.LoggedIn("admin");
             var url = Api + "GetSelectdivTitle?appid=";
             var form = Form("valuefield", "Id", "titlefield", "f1", "values", "12000000-0000-4000-8006-000000000001,12000000-0000-4000-8006-000000000002");
-            Assert.Equal("A-433,B-100", AppFactory.Post(client, url + SampleProgramApp, form)["msg"]);
+            Assert.Equal("P12-433,P12-100", AppFactory.Post(client, url + SampleProgramApp, form)["msg"]);
             Assert.Equal("", AppFactory.Post(client, url + "bad", form)["msg"]);
         }
 
@@ -250,14 +250,14 @@ namespace LorbeRia.Tests
         public void ExportWritesTheCachedQueryToExcelAndDefinitionsToJson()
         {
             var client = app.LoggedIn("admin");
-            var cachekey = AppFactory.Post(client, Api + "GetData?programid=" + SampleProgram, Form("size", "1", "query_f1", "-")).Value<string>("cachekey");
+            var cachekey = AppFactory.Post(client, Api + "GetData?programid=" + SampleProgram, Form("size", "1", "query_f1", "P12-")).Value<string>("cachekey");
             var response = client.GetAsync("/LorbeRiaWeb/Export/ProgramDesignExportExcel?programid=" + SampleProgram + "&cachekey=" + cachekey).Result;
             Assert.Equal("attachment; filename=%E6%B5%8B%E8%AF%95%E5%88%97%E8%A1%A8.xlsx", response.Content.Headers.ContentDisposition.ToString());
             var path = Path.GetTempFileName() + ".xlsx";
             File.WriteAllBytes(path, response.Content.ReadAsByteArrayAsync().Result);
             var sheet = NPOIHelper.ReadToDataTable(path, 1);
             Assert.Equal(new[] { "编号", "名称", "状态" }, sheet.Columns.Cast<System.Data.DataColumn>().Select(p => p.ColumnName));
-            Assert.Equal(new[] { "A-433", "B-100", "C-200" }, sheet.Rows.Cast<System.Data.DataRow>().Select(p => p[0].ToString()).Where(p => p.Contains('-')).Take(3));
+            Assert.Equal(new[] { "P12-433", "P12-100", "P12-200" }, sheet.Rows.Cast<System.Data.DataRow>().Select(p => p[0].ToString()));
 
             var dictionary = client.GetAsync("/LorbeRiaWeb/Export/DictionaryExport?dictid=12000000-0000-4000-8007-000000000200").Result;
             Assert.Equal("dictionary.json", dictionary.Headers.GetValues("Server-FileName").Single());

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
@@ -394,6 +396,175 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 rows.Add(row);
             }
             return GridJson(rows, count, size, number);
+        }
+
+        /// <summary>
+        /// 保存应用程序属性（表单字段与属性同名）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public async Task<string> SaveAttr()
+        {
+            var programBll = new Business.Program();
+            var model = programBll.Get(Request.Forms("Id").ToGuid());
+            var isAdd = model == null;
+            model ??= new Model.Program { Id = GuidExtensions.NewGuid(), CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request) };
+            await TryUpdateModelAsync(model, string.Empty, p => p.Name, p => p.Type, p => p.ConnId, p => p.SqlString, p => p.FormId, p => p.EditModel, p => p.Width, p => p.Height,
+                p => p.ButtonLocation, p => p.IsPager, p => p.SelectColumn, p => p.RowNumber, p => p.ClientScript, p => p.ExportHeaderText, p => p.ExportFileName,
+                p => p.ExportTemplate, p => p.TableHead, p => p.DefaultSort, p => p.EditEvents, p => p.GroupHeaders, p => p.InDataNumberFiledName);
+            if (model.Name.IsNullOrWhiteSpace() || model.Type.IsEmptyGuid() || model.ConnId.IsEmptyGuid() || model.DefaultSort.IsNullOrWhiteSpace())
+            {
+                return "名称、分类、数据连接和默认排序不能为空!";
+            }
+            if (isAdd)
+            {
+                programBll.Add(model);
+            }
+            else
+            {
+                programBll.Update(model);
+            }
+            Business.Log.Add((isAdd ? "添加" : "修改") + "了应用程序设计-" + model.Name, model.ToString(), Business.Log.Type.系统操作);
+            return "保存成功!";
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public Task<string> SaveSet_ListField()
+        {
+            return SaveItem(new Business.ProgramField(), (Model.ProgramField p) => p.Id, (p, programId) => p.ProgramId = programId);
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public Task<string> SaveSet_Query()
+        {
+            return SaveItem(new Business.ProgramQuery(), (Model.ProgramQuery p) => p.Id, (p, programId) => p.ProgramId = programId);
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public Task<string> SaveSet_Button()
+        {
+            return SaveItem(new Business.ProgramButton(), (Model.ProgramButton p) => p.Id, (p, programId) => p.ProgramId = programId);
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public Task<string> Save_Export()
+        {
+            return SaveItem(new Business.ProgramExport(), (Model.ProgramExport p) => p.Id, (p, programId) => p.ProgramId = programId);
+        }
+
+        /// <summary>
+        /// 保存明细：按表单中的Id修改，没有时添加（表单字段与属性同名）
+        /// </summary>
+        private async Task<string> SaveItem<T>(Business.ProgramItem<T> bll, Func<T, Guid> getId, Action<T, Guid> setProgramId) where T : class, new()
+        {
+            if (ProgramId.IsEmptyGuid())
+            {
+                return "应用程序ID错误!";
+            }
+            var model = bll.Get(Request.Forms("Id").ToGuid());
+            var isAdd = model == null;
+            model ??= new T();
+            await TryUpdateModelAsync(model);
+            if (isAdd)
+            {
+                typeof(T).GetProperty("Id").SetValue(model, GuidExtensions.NewGuid());
+            }
+            setProgramId(model, ProgramId);
+            if (isAdd)
+            {
+                bll.Add(model);
+            }
+            else
+            {
+                bll.Update(model);
+            }
+            Business.Log.Add((isAdd ? "添加" : "修改") + "了应用程序设计" + typeof(T).Name + "-" + getId(model).ToString(), model.ToString(), Business.Log.Type.系统操作);
+            return "保存成功!";
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string DeleteSet_ListField()
+        {
+            return DeleteItems(new Business.ProgramField());
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Delete_Set_Query()
+        {
+            return DeleteItems(new Business.ProgramQuery());
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Delete_Set_Button()
+        {
+            return DeleteItems(new Business.ProgramButton());
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Delete_Export()
+        {
+            return DeleteItems(new Business.ProgramExport());
+        }
+
+        private string DeleteItems<T>(Business.ProgramItem<T> bll) where T : new()
+        {
+            var list = Request.Forms("ids").Split(',').Where(p => p.IsGuid()).Select(p => bll.Get(p.ToGuid())).Where(p => p != null).ToList();
+            bll.Delete(list.ToArray());
+            Business.Log.Add("删除了应用程序设计" + typeof(T).Name, list.Serialize(), Business.Log.Type.系统操作);
+            return "删除成功!";
+        }
+
+        /// <summary>
+        /// 列表字段复制为导出字段
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string Copy_Export()
+        {
+            return JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.CopyFieldToExport()).Value<string>("msg");
+        }
+
+        /// <summary>
+        /// 保存表单字段验证（status_表_字段、valdate_表_字段）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = MenuUrl)]
+        public string SaveSet_Validate()
+        {
+            var list = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetValidList())["data"] as JArray ?? new JArray();
+            new Business.ProgramValidate().Add(list.Select(p => p.Value<string>("tableName") + "_" + p.Value<string>("fieldName")).Zip(list, (key, p) => new Model.ProgramValidate
+            {
+                Id = GuidExtensions.NewGuid(),
+                ProgramId = ProgramId,
+                TableName = p.Value<string>("tableName"),
+                FieldName = p.Value<string>("fieldName"),
+                FieldNote = p.Value<string>("fieldNote"),
+                Status = Request.Forms("status_" + key).ToInt(0),
+                ValidateType = Request.Forms("valdate_" + key).ToInt(0)
+            }).ToArray());
+            return "保存成功!";
+        }
+
+        /// <summary>
+        /// 删除运行数据（delid，多个以逗号分隔）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(ButtonUrl = "/ProgramDesign/RemoveData")]
+        public string Run_Delete()
+        {
+            var form = Request.Form.ToDictionary(p => p.Key, p => p.Value);
+            form["ids"] = Request.Forms("delid");
+            Request.Form = new FormCollection(form);
+            var result = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.RemoveData());
+            return new JObject { { "success", result.Value<bool>("success") ? 1 : 0 }, { "msg", result["msg"] } }.ToString(Formatting.None);
         }
     }
 }

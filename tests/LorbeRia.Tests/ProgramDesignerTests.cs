@@ -1,0 +1,117 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace LorbeRia.Tests
+{
+    /// <summary>
+    /// Program designer pages (LorbeRiaCore/ProgramDesigner).
+    /// </summary>
+    [Collection("app")]
+    public class ProgramDesignerTests
+    {
+        private const string Pages = "/LorbeRiaCore/ProgramDesigner/";
+        private const string SampleQuery = "?programid=12000000-0000-4000-8001-000000000001";
+        private readonly AppFactory app;
+
+        public ProgramDesignerTests(AppFactory app)
+        {
+            this.app = app;
+        }
+
+        private static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
+        {
+            return client.PostAsync(url, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Theory]
+        [InlineData("Index", "List?")]
+        [InlineData("List", "Query?")]
+        [InlineData("ListDelete", "QueryDelete?")]
+        [InlineData("Set_Attr", "测试列表")]
+        [InlineData("Set_ListField", "编号")]
+        [InlineData("Set_Query", "query_f1")]
+        [InlineData("Set_Button", "列表按钮")]
+        [InlineData("Set_Export", "Copy_Export")]
+        [InlineData("Set_Validate", "valdate_RF_Test_f1")]
+        [InlineData("Set_ListField_Edit", "SaveSet_ListField")]
+        [InlineData("Set_Query_Edit", "SaveSet_Query")]
+        [InlineData("Set_Button_Edit", "SaveSet_Button")]
+        [InlineData("Set_Export_Edit", "Save_Export")]
+        [InlineData("Run", "name=\"query_f1\"")]
+        public void PageRendersWithTheProgram(string page, string expected)
+        {
+            var client = app.LoggedIn("admin");
+            var query = SampleQuery + "&fieldid=12000000-0000-4000-8001-000000000102&queryid=12000000-0000-4000-8001-000000000201&buttonid=12000000-0000-4000-8001-000000000302";
+            var response = client.GetAsync(Pages + page + query).Result;
+            Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            Assert.Contains(expected, response.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void PagesSaveAProgramAndItsDetailsThenDeleteIt()
+        {
+            var client = app.LoggedIn("admin");
+            var name = "页面测试" + Guid.NewGuid().ToString("N");
+            var attr = new Dictionary<string, string>
+            {
+                { "Name", name }, { "Type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03" }, { "ConnId", "12000000-0000-4000-8000-000000000001" },
+                { "SqlString", "SELECT Id,f1,f16 FROM RF_Test" }, { "IsPager", "1" }
+            };
+            Assert.Equal("名称、分类、数据连接和默认排序不能为空!", PostText(client, Pages + "SaveAttr", attr));
+            attr["DefaultSort"] = "f16";
+            Assert.Equal("保存成功!", PostText(client, Pages + "SaveAttr", attr));
+            var id = JObject.Parse(PostText(client, Pages + "Query", new Dictionary<string, string> { { "Name", name } }))["rows"].Single().Value<string>("id");
+            var q = "?programid=" + id;
+            PostText(client, Pages + "SaveSet_ListField" + q, new Dictionary<string, string> { { "Field", "f1" }, { "ShowTitle", "编号" }, { "Sort", "5" }, { "IsShow", "1" } });
+            PostText(client, Pages + "SaveSet_Query" + q, new Dictionary<string, string> { { "Field", "f1" }, { "ControlName", "q1" }, { "Operators", "like" } });
+            PostText(client, Pages + "SaveSet_Button" + q, new Dictionary<string, string> { { "ButtonName", "新增" }, { "ClientScript", "add();" } });
+            Assert.Equal("复制成功！", PostText(client, Pages + "Copy_Export" + q));
+            var field = new Business.ProgramField().GetAll(Guid.Parse(id)).Single();
+            PostText(client, Pages + "SaveSet_ListField" + q, new Dictionary<string, string> { { "Id", field.Id.ToString() }, { "Field", "f16" }, { "ShowTitle", "序" }, { "IsShow", "1" } });
+            Assert.Equal("序", new Business.ProgramField().Get(field.Id).ShowTitle);
+            Assert.Equal("2", JObject.Parse(PostText(client, Pages + "Run_Query" + q, new Dictionary<string, string> { { "q1", "P12-1" } }))["rows"].Single().Value<string>("f16"));
+
+            var programId = Guid.Parse(id);
+            foreach (var (action, ids) in new (string, Func<List<Guid>>)[]
+            {
+                ("DeleteSet_ListField", () => new Business.ProgramField().GetAll(programId).Select(p => p.Id).ToList()),
+                ("Delete_Set_Query", () => new Business.ProgramQuery().GetAll(programId).Select(p => p.Id).ToList()),
+                ("Delete_Set_Button", () => new Business.ProgramButton().GetAll(programId).Select(p => p.Id).ToList()),
+                ("Delete_Export", () => new Business.ProgramExport().GetAll(programId).Select(p => p.Id).ToList())
+            })
+            {
+                Assert.Single(ids());
+                Assert.Equal("删除成功!", PostText(client, Pages + action + q, new Dictionary<string, string> { { "ids", string.Join(",", ids()) } }));
+                Assert.Empty(ids());
+            }
+
+            var byName = new Dictionary<string, string> { { "Name", name }, { "ids", id } };
+            PostText(client, Pages + "Delete", byName);
+            Assert.Equal(1, JObject.Parse(PostText(client, Pages + "QueryDelete", byName))["userdata"].Value<int>("total"));
+            PostText(client, Pages + "Recovery", byName);
+            Assert.Equal(1, JObject.Parse(PostText(client, Pages + "Query", byName))["userdata"].Value<int>("total"));
+            PostText(client, Pages + "Delete1", byName);
+            Assert.Null(new Business.Program().Get(Guid.Parse(id)));
+        }
+
+        [Fact]
+        public void RunPageDeletesRowsWithTheButtonGrant()
+        {
+            var rowId = Guid.NewGuid().ToString();
+            using (var dataContext = new Mapper.DataContext())
+            {
+                dataContext.Execute("INSERT INTO RF_Test(Id,f1) VALUES({0},'页面删除')", rowId);
+                dataContext.SaveChanges();
+            }
+            var form = new Dictionary<string, string> { { "delid", rowId } };
+            Assert.Equal(403, JObject.Parse(PostText(app.LoggedIn("user"), Pages + "Run_Delete" + SampleQuery, form)).Value<int>("code"));
+            Assert.Equal(1, JObject.Parse(PostText(app.LoggedIn("admin"), Pages + "Run_Delete" + SampleQuery, form)).Value<int>("success"));
+            Assert.Equal(0, new Business.DbConnection().GetDataTable(Guid.Parse("12000000-0000-4000-8000-000000000001"), "SELECT * FROM RF_Test WHERE Id={0}", rowId).Rows.Count);
+        }
+    }
+}
