@@ -368,34 +368,34 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 运行数据（jqGrid）：查询字段的值、排序、分页
+        /// 运行数据（jqGrid）：取自LorbeRiaApi/ProgramDesign/GetData（查询字段的值、排序、分页、显示格式、列表按钮）
         /// </summary>
         [HttpPost]
         [ApiValidate]
         public string Run_Query()
         {
-            var programBll = new Business.Program();
-            var run = programBll.VueGetRunModel(ProgramId, Current.GetUser(Request));
-            if (run == null)
-            {
-                return GridJson(new JArray(), 0, 0, 0);
-            }
             var size = Request.Forms("pagesize").ToInt(Request.Forms("rows").ToInt(15));
             var number = Request.Forms("pagenumber").ToInt(Request.Forms("page").ToInt(1));
-            var dt = programBll.VueGetData(run, Request, size, number, out int count, out string cachekey);
+            var form = Request.Form.ToDictionary(p => p.Key, p => p.Value);
+            form["size"] = size.ToString();
+            form["number"] = number.ToString();
+            form["order"] = (Request.Forms("sidx") + " " + Request.Forms("sord")).Trim();
+            Request.Form = new FormCollection(form);
+            var data = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetData());
+            var run = new Business.Program().VueGetRunModel(ProgramId, Current.GetUser(Request));
+            var buttons = (run?.Button_List ?? string.Empty).ToJArray();
             var rows = new JArray();
-            foreach (DataRow dr in dt.Rows)
+            foreach (JObject row in data["rows"] as JArray ?? new JArray())
             {
-                var row = new JObject { { "id", dr["Id"].ToString() } };
-                foreach (var field in run.ProgramFields)
+                row["id"] = row["Id"];
+                if (row["Opation"] is JObject opation)
                 {
-                    var name = field.Field.IsNullOrWhiteSpace() ? (field.ShowType == 100 ? "Opation" : "RowSerialNumber") : field.Field;
-                    row[name] = field.Field.IsNullOrWhiteSpace() ? string.Empty
-                        : field.ShowType == 6 ? Business.Wildcard.Filter(field.CustomString, null, dr) : dr.Table.Columns.Contains(field.Field) ? dr[field.Field].ToString() : string.Empty;
+                    row["Opation"] = string.Concat(opation["buttons"].Select(id => buttons.FirstOrDefault(b => b.Value<string>("id") == id.ToString())).Where(b => b != null)
+                        .Select(b => "<a class=\"list\" href=\"javascript:void(0);\" onclick=\"" + System.Net.WebUtility.HtmlEncode(b.Value<string>("script")) + "\">" + b.Value<string>("name") + "</a>"));
                 }
                 rows.Add(row);
             }
-            return GridJson(rows, count, size, number);
+            return GridJson(rows, data.Value<int?>("total") ?? 0, size, number);
         }
 
         /// <summary>
