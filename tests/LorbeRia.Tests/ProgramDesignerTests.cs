@@ -30,6 +30,8 @@ namespace LorbeRia.Tests
 
         [Theory]
         [InlineData("Index", "List?")]
+        [InlineData("Tree", "ListDelete")]
+        [InlineData("Edit", "Set_Validate?programid=")]
         [InlineData("List", "Query?")]
         [InlineData("ListDelete", "QueryDelete?")]
         [InlineData("Set_Attr", "测试列表")]

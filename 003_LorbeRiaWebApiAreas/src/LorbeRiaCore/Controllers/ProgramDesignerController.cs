@@ -42,6 +42,31 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             return View();
         }
 
+        /// <summary>
+        /// 应用程序分类（应用程序库分类的下级）
+        /// </summary>
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Tree()
+        {
+            var dictionaryBll = new Business.Dictionary();
+            var root = dictionaryBll.GetByCode("system_applibrarytype");
+            ViewData["types"] = root == null ? new List<Model.Dictionary>() : dictionaryBll.GetChilds(root.Id);
+            ViewData["query"] = QueryText;
+            return View();
+        }
+
+        /// <summary>
+        /// 设计一个应用程序：属性及各明细页
+        /// </summary>
+        [ApiValidate(Url = MenuUrl)]
+        public IActionResult Edit()
+        {
+            ViewData["programId"] = ProgramId.ToString();
+            ViewData["isSaved"] = new Business.Program().Get(ProgramId) != null;
+            ViewData["query"] = QueryText;
+            return View();
+        }
+
         [ApiValidate(Url = MenuUrl)]
         public IActionResult List()
         {
