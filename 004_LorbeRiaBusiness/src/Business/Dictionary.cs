@@ -1,9 +1,9 @@
-using LorbeRia.Utility;
-using Newtonsoft.Json.Linq;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using LorbeRia.Mapper;
+using LorbeRia.Utility;
+using Newtonsoft.Json.Linq;
 
 namespace LorbeRia.Business
 {

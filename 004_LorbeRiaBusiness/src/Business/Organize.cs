@@ -1,8 +1,8 @@
-using System.Linq;
-using LorbeRia.Utility;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LorbeRia.Mapper;
+using LorbeRia.Utility;
 
 namespace LorbeRia.Business
 {
