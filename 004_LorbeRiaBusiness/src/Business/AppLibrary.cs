@@ -207,5 +207,29 @@ namespace LorbeRia.Business
                 return dataContext.SaveChanges();
             }
         }
+
+        /// <summary>
+        /// 应用的分类ID，应用不存在时为Guid.Empty
+        /// </summary>
+        public Guid GetTypeId(Guid id)
+        {
+            return Get(id)?.Type ?? Guid.Empty;
+        }
+
+        /// <summary>
+        /// 导出的JSON（导入读取的格式）
+        /// </summary>
+        public string GetExportString(string ids)
+        {
+            return Export(ids);
+        }
+
+        /// <summary>
+        /// 删除应用及其按钮
+        /// </summary>
+        public int Delete(Model.AppLibrary model)
+        {
+            return Delete(model.Id);
+        }
     }
 }

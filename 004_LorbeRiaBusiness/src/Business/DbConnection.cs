@@ -283,5 +283,45 @@ namespace LorbeRia.Business
             }
             return fields;
         }
+
+        /// <summary>
+        /// 连接上的数据库上下文（MySQL/MariaDB）
+        /// </summary>
+        public DataContext GetDataContext(Guid connId)
+        {
+            var conn = Get(connId);
+            if (conn == null)
+            {
+                throw new ArgumentException("数据连接不存在：" + connId.ToString());
+            }
+            return new DataContext(conn.ConnString);
+        }
+
+        /// <summary>
+        /// 把数据表的这些列插入连接上的表（一个事务），出错时记录日志并返回false
+        /// </summary>
+        public bool ImportData(DataTable dataTable, Guid connId, List<string> columns, string tableName, string primaryKey)
+        {
+            columns = columns.Where(p => p.IsNotNullOrWhiteSpace() && dataTable.Columns.Contains(p)).ToList();
+            var sql = "INSERT INTO `" + tableName + "`(" + string.Join(",", columns.Select(p => "`" + p + "`")) + ") VALUES("
+                + string.Join(",", columns.Select((p, i) => "{" + i.ToString() + "}")) + ")";
+            try
+            {
+                using (var dataContext = GetDataContext(connId))
+                {
+                    foreach (DataRow row in dataTable.Rows)
+                    {
+                        dataContext.Execute(sql, columns.Select(p => row[p] is string s && s.Length == 0 ? null : row[p]).ToArray());
+                    }
+                    dataContext.SaveChanges();
+                }
+                return true;
+            }
+            catch (Exception ex)
+            {
+                Log.Add(ex, "导入数据到表" + tableName + "出错");
+                return false;
+            }
+        }
     }
 }

@@ -483,5 +483,13 @@ namespace LorbeRia.Business
                 return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault();
             }
         }
+
+        /// <summary>
+        /// 当前语言的标题
+        /// </summary>
+        public string GetTitle(Guid id)
+        {
+            return GetTitle(id, Utility.Tools.GetCurrentLanguage());
+        }
     }
 }

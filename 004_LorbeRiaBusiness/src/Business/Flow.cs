@@ -366,5 +366,13 @@ namespace LorbeRia.Business
                     organize.GetAllUsers(p.DesignerJSON.ToJObject().Value<string>(memberName)).Exists(u => u.Id == userId));
             }
         }
+
+        /// <summary>
+        /// 导出流程的JSON，ids为逗号分隔的流程ID
+        /// </summary>
+        public string GetExportFlowString(string ids)
+        {
+            return GetExportFlowString((ids ?? string.Empty).Split(',').Where(p => p.IsGuid()).Select(p => p.ToGuid()));
+        }
     }
 }

@@ -25,7 +25,9 @@ namespace LorbeRia.Business
             系统管理,
             编辑,
             管理日志,
-            设置
+            设置,
+            系统操作,
+            数据操作
         }
 
         /// <summary>

@@ -8,7 +8,7 @@ namespace LorbeRia.Business
 {
     /// <summary>
     /// 通配符替换：{&lt;UserId&gt;} {&lt;UserName&gt;} {&lt;UserAccount&gt;} 当前人员，{Date&lt;格式&gt;} 当前时间，
-    /// {Query&lt;名称&gt;} 地址栏参数，{Data&lt;名称&gt;} 数据（JObject、DataRow或对象属性）的值
+    /// {Query&lt;名称&gt;} 地址栏参数，{Data&lt;名称&gt;} 数据（JObject、DataRow或对象属性）的值，{&lt;字段名&gt;} 数据（JObject、DataRow）中该字段的值
     /// </summary>
     public static class Wildcard
     {
@@ -41,7 +41,7 @@ namespace LorbeRia.Business
                         "UserId" => user?.Id.ToString() ?? string.Empty,
                         "UserName" => user?.Name ?? string.Empty,
                         "UserAccount" => user?.Account ?? string.Empty,
-                        _ => null
+                        _ => HasDataValue(data, name) ? GetDataValue(data, name) : null
                     };
                 case "Date":
                     return DateExtensions.Now.ToString(name);
@@ -52,6 +52,14 @@ namespace LorbeRia.Business
                 default:
                     return null;
             }
+        }
+
+        /// <summary>
+        /// 数据（JObject或DataRow）中是否有该字段，{&lt;字段名&gt;}取其值
+        /// </summary>
+        private static bool HasDataValue(object data, string name)
+        {
+            return data is JObject jObject ? jObject.ContainsKey(name) : data is DataRow row && row.Table.Columns.Contains(name);
         }
 
         private static string GetDataValue(object data, string name)

@@ -1,5 +1,7 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace LorbeRia.Utility
 {
@@ -9,11 +11,11 @@ namespace LorbeRia.Utility
     public static class ObjectExtensions
     {
         /// <summary>
-        /// 转换为JObject
+        /// 转换为JObject，为null时返回空JObject
         /// </summary>
         public static JObject ToJObject(this object obj)
         {
-            return JObject.FromObject(obj);
+            return obj == null ? new JObject() : JObject.FromObject(obj);
         }
 
         /// <summary>
@@ -22,6 +24,14 @@ namespace LorbeRia.Utility
         public static string Serialize(this object obj)
         {
             return JsonConvert.SerializeObject(obj);
+        }
+
+        /// <summary>
+        /// 值不在列表中
+        /// </summary>
+        public static bool NotIn<T>(this T value, params T[] values)
+        {
+            return !values.Contains(value);
         }
     }
 }
