@@ -40,5 +40,13 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return GetLoginInfo(request).userId;
         }
+
+        /// <summary>
+        /// 当前登录人员
+        /// </summary>
+        public static Model.User GetUser(HttpRequest request)
+        {
+            return new Business.User().Get(GetUserId(request));
+        }
     }
 }

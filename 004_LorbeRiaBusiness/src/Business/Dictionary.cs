@@ -61,5 +61,40 @@ namespace LorbeRia.Business
             var model = Get(id);
             return model == null ? string.Empty : GetLanguageTitle(model, language);
         }
+
+        /// <summary>
+        /// 下拉选项的值字段
+        /// </summary>
+        public enum ValueField
+        {
+            Combox_ValueTitle
+        }
+
+        /// <summary>
+        /// 代码为code的项下，值为value的项的标题，没有时返回defaultTitle
+        /// </summary>
+        public string GetTitle(string code, string value, string defaultTitle)
+        {
+            var item = GetChildsByCode(code).FirstOrDefault(p => p.Value == value);
+            return item == null ? defaultTitle : GetLanguageTitle(item, Utility.Tools.GetCurrentLanguage());
+        }
+
+        /// <summary>
+        /// 代码为code的项的下级项作为下拉选项（值为Value，文本为标题）
+        /// </summary>
+        public string GetComboxOptions(string code, ValueField valueField)
+        {
+            var language = Utility.Tools.GetCurrentLanguage();
+            return string.Concat(GetChildsByCode(code).Select(p => "<option value=\"" + System.Net.WebUtility.HtmlEncode(p.Value) + "\">" + System.Net.WebUtility.HtmlEncode(GetLanguageTitle(p, language)) + "</option>"));
+        }
+
+        private List<Model.Dictionary> GetChildsByCode(string code)
+        {
+            using (var dataContext = new DataContext())
+            {
+                var parent = dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault();
+                return parent == null ? new List<Model.Dictionary>() : GetChilds(parent.Id);
+            }
+        }
     }
 }

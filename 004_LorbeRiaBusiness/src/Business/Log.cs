@@ -20,7 +20,8 @@ namespace LorbeRia.Business
             系统日志,
             系统异常,
             工作流,
-            Program
+            Program,
+            流程设计
         }
 
         /// <summary>

@@ -84,6 +84,18 @@ namespace LorbeRia.Utility
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
             LangConf = new ConfigurationBuilder().AddJsonFile(System.IO.Path.Combine(contentRootPath, section["LangFile"]), false, true).Build();
+            FilePath = System.IO.Path.GetFullPath(System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files"));
+            UploadFileExtNames = section["UploadFileExtNames"];
         }
+
+        /// <summary>
+        /// 上传文件保存的根目录（配置FilePath，相对于程序根目录）
+        /// </summary>
+        public static string FilePath { get; set; }
+
+        /// <summary>
+        /// 允许上传的文件扩展名（逗号分隔），为空时禁止可执行文件和脚本
+        /// </summary>
+        public static string UploadFileExtNames { get; set; }
     }
 }

@@ -32,5 +32,10 @@ namespace LorbeRia.Utility
         {
             return dateTime.ToString("yyyy-MM-dd HH:mm:ss.fff");
         }
+
+        /// <summary>
+        /// 表示"无期限"的日期
+        /// </summary>
+        public static DateTime MaxValue => new DateTime(9999, 12, 31, 23, 59, 59);
     }
 }

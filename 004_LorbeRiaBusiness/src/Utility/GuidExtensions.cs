@@ -21,5 +21,21 @@ namespace LorbeRia.Utility
         {
             return guid != Guid.Empty;
         }
+
+        /// <summary>
+        /// 小写，带连字符
+        /// </summary>
+        public static string ToLowerString(this Guid guid)
+        {
+            return guid.ToString("D").ToLower();
+        }
+
+        /// <summary>
+        /// 小写，不带连字符
+        /// </summary>
+        public static string ToLowerNString(this Guid guid)
+        {
+            return guid.ToString("N").ToLower();
+        }
     }
 }

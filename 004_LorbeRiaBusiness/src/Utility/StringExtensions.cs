@@ -205,5 +205,100 @@ namespace LorbeRia.Utility
             des.IV = key.Skip(8).ToArray();
             return des;
         }
+
+        /// <summary>
+        /// 实体转换为JObject，实体为null时返回null
+        /// </summary>
+        public static JObject ToJObject(this object model)
+        {
+            return model == null ? null : JObject.FromObject(model);
+        }
+
+        /// <summary>
+        /// 去掉前后空格（含全角空格）
+        /// </summary>
+        public static string Trim1(this string str)
+        {
+            return str.IsNullOrEmpty() ? string.Empty : str.Trim().Trim('\u3000').Trim();
+        }
+
+        /// <summary>
+        /// 替换，不区分大小写
+        /// </summary>
+        public static string ReplaceIgnoreCase(this string str, string oldValue, string newValue)
+        {
+            return str.IsNullOrEmpty() || oldValue.IsNullOrEmpty() ? str : str.Replace(oldValue, newValue, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 是否含有文件名中不能使用的字符
+        /// </summary>
+        /// <param name="chars">含有的不能使用的字符</param>
+        public static bool ContainsWindowsFileChar(this string str, out string chars)
+        {
+            chars = new string("\\/:*?\"<>|".Where(p => str != null && str.Contains(p)).ToArray());
+            return chars.Length > 0;
+        }
+
+        public static string UrlEncode(this string str)
+        {
+            return System.Net.WebUtility.UrlEncode(str ?? string.Empty);
+        }
+
+        /// <summary>
+        /// 连接字符串列表
+        /// </summary>
+        public static string JoinList(this List<string> list, string separator)
+        {
+            return list == null ? string.Empty : string.Join(separator, list);
+        }
+
+        /// <summary>
+        /// 文件大小显示（B、KB、MB、GB）
+        /// </summary>
+        public static string ToFileSize(this long size)
+        {
+            var units = new[] { "B", "KB", "MB", "GB", "TB" };
+            double value = size;
+            var index = 0;
+            while (value >= 1024 && index < units.Length - 1)
+            {
+                value /= 1024;
+                index++;
+            }
+            return (index == 0 ? value.ToString("0") : value.ToString("0.##")) + units[index];
+        }
+
+        /// <summary>
+        /// 附件（|分隔的加密相对路径）显示为链接
+        /// </summary>
+        /// <param name="isedit">true时只显示文件链接（用于编辑器中），false时另加下载链接</param>
+        /// <param name="ishttp">true时链接带上服务器地址</param>
+        /// <param name="serverurl">服务器地址</param>
+        public static string ToVueFilesShowString(this string files, bool isedit, bool ishttp, string serverurl)
+        {
+            var html = new StringBuilder();
+            foreach (var file in (files ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var url = (ishttp ? (serverurl ?? string.Empty).TrimEnd('/') : string.Empty) + "/LorbeRiaWeb/Files/Show?file=" + file;
+                var name = System.Net.WebUtility.HtmlEncode(Path.GetFileName(file.DESDecrypt()));
+                html.Append("<div><a target=\"_blank\" href=\"" + url + "\">" + name + "</a>");
+                if (!isedit)
+                {
+                    html.Append("<a target=\"_blank\" style=\"margin-left:8px;\" href=\"" + url + "&download=1\">下载</a>");
+                }
+                html.Append("</div>");
+            }
+            return html.ToString();
+        }
+
+        /// <summary>
+        /// 附件显示为链接，服务器地址取自当前请求
+        /// </summary>
+        public static string ToFilesShowString(this string files, bool isedit, bool ishttp)
+        {
+            var request = Tools.HttpContext?.Request;
+            return files.ToVueFilesShowString(isedit, ishttp && request != null, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value);
+        }
     }
 }

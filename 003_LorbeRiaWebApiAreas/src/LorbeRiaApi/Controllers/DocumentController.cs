@@ -2,11 +2,13 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Localization;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
+using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Text.RegularExpressions;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {

@@ -10,6 +10,7 @@ using LorbeRia.Business;
 using LorbeRia.Model;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {
@@ -24,15 +25,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 
         private static readonly string rootDir = FileManage.RootPath;
 
-        private readonly string userRootDir;
-        private readonly Guid userId;
+        private string userRootDir => fileManage.GetUserRoot(userId);
+        private Guid userId => Current.GetUserId(Request);
         private static string rootName;
         private readonly FileManage fileManage = new FileManage();
 
         public FileManageController(IStringLocalizer<FileManageController> _localizer)
         {
-            userId = Current.GetUserId(Request);
-            userRootDir = fileManage.GetUserRoot(userId);
             localizer = _localizer;
             rootName = localizer["MyFiles"].Value;
         }
@@ -284,9 +283,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     {
                         continue;
                     }
-                    if (File.Exists(path))
+                    if (System.IO.File.Exists(path))
                     {
-                        File.Delete(path);
+                        System.IO.File.Delete(path);
                     }
                     else if (Directory.Exists(path))
                     {
@@ -342,7 +341,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     dir.MoveTo(dir.Parent.FullName + "/" + name);
                     refresh = "refresh";
                 }
-                else if (File.Exists(path))
+                else if (System.IO.File.Exists(path))
                 {
                     var file = new FileInfo(path);
                     if (ext.IsNullOrWhiteSpace())
@@ -398,10 +397,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                         Directory.Move(path, dirPath);
                         refresh = "refresh";
                     }
-                    else if (File.Exists(path))
+                    else if (System.IO.File.Exists(path))
                     {
                         var filePath = id + "/" + new FileInfo(path).Name;
-                        File.Move(path, filePath);
+                        System.IO.File.Move(path, filePath);
                     }
                 }
                 return Tools.GetReturnJsonString(true, refresh);
@@ -447,7 +446,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 {
                     continue;
                 }
-                if (!File.Exists(path))
+                if (!System.IO.File.Exists(path))
                 {
                     if (!noExists)
                     {

@@ -6,6 +6,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {

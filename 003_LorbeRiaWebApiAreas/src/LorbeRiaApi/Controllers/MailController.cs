@@ -4,17 +4,16 @@ using Microsoft.Extensions.Hosting;
 using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using LorbeRia.Data.Interface;
 using LorbeRia.Mapper;
 using LorbeRia.Model;
 using LorbeRia.Utility;
-using LorbeRia.WebApi.Areas.LorbeRiaApi.Models;
 using LorbeRia.WebApi.LorbeRiaCommon;
 using System;
 using System.Data;
 using System.Linq;
 using System.Net;
 using System.Text;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {

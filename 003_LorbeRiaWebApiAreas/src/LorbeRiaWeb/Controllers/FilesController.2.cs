@@ -12,7 +12,7 @@ using LorbeRia.Model;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Cache;
 using Microsoft.Extensions.Localization;
-using LorbeRia.Data;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
 {
