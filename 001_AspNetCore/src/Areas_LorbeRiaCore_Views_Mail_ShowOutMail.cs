@@ -6,7 +6,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
     #line 1 "C:\Projects\LorbeRia2017\LorbeRia.Mvc.Area\Areas\LorbeRiaCore\Views\_ViewImports.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden

@@ -51,7 +51,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 12 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\List.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden
@@ -71,12 +70,10 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 16 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\List.cshtml"
-    using LorbeRia.Mvc.Helper;
     
     #line default
     #line hidden
     #line 17 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\List.cshtml"
-    using LorbeRia.Mvc.Helper.Mvc;
     
     #line default
     #line hidden

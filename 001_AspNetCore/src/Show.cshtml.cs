@@ -51,7 +51,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 12 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\Show.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden
@@ -71,12 +70,10 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 16 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\Show.cshtml"
-    using LorbeRia.Mvc.Helper;
     
     #line default
     #line hidden
     #line 17 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\Show.cshtml"
-    using LorbeRia.Mvc.Helper.Mvc;
     
     #line default
     #line hidden
@@ -187,7 +184,7 @@ namespace AspNetCore
             WriteLiteral("</span>\r\n                <span style=\"margin-right:12px;\">等级：");
 #nullable restore
 #line 44 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\Show.cshtml"
-                                              Write(new Dictionary().GetTitle("system_documentrank", Model.DocRank.ToString(), ""));
+                                              Write(new LorbeRia.Business.Dictionary().GetTitle("system_documentrank", Model.DocRank.ToString(), ""));
 
 #line default
 #line hidden

@@ -8,8 +8,6 @@ namespace AspNetCore
     using Microsoft.AspNetCore.Mvc.Razor;
     using Microsoft.AspNetCore.Mvc.Rendering;
     using Microsoft.AspNetCore.Mvc.ViewFeatures;
-    using LorbeRia.Mvc.Extend;
-    using LorbeRia.Mvc.TagHelper;
 
     [Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"6fa52ad4f9e9ea156e554af392e5b4b2cf983776", @"/Areas/LorbeRiaCore/Views/Controls/ShowFile1.cshtml")]
     public class Areas_LorbeRiaCore_Views_Controls_ShowFile1 : Microsoft.AspNetCore.Mvc.Razor.RazorPage<dynamic>

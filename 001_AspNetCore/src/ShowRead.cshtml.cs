@@ -49,7 +49,6 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 12 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\ShowRead.cshtml"
-    using LorbeRia.Mvc;
     
     #line default
     #line hidden
@@ -69,12 +68,10 @@ namespace AspNetCore
     #line default
     #line hidden
     #line 16 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\ShowRead.cshtml"
-    using LorbeRia.Mvc.Helper;
     
     #line default
     #line hidden
     #line 17 "E:\Git\Project\LorbeRia\LorbeRiaV2\LorbeRia.Mvc.Views\Areas\LorbeRiaCore\Views\Doc\ShowRead.cshtml"
-    using LorbeRia.Mvc.Helper.Mvc;
     
     #line default
     #line hidden

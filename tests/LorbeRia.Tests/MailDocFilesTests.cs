@@ -289,5 +289,92 @@ namespace LorbeRia.Tests
             Assert.Matches("^[A-Za-z0-9_-]+$", path.DESEncrypt());
             Assert.Equal(path, path.DESEncrypt().DESDecrypt());
         }
+
+        // ---- pages ----
+
+        private static string Grid(HttpClient client, string url, Dictionary<string, string> form = null)
+        {
+            return client.PostAsync(url, new FormUrlEncodedContent(form ?? Form())).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        [Fact]
+        public void MailPagesListShowAndChange()
+        {
+            var admin = app.LoggedIn("admin");
+            var subject = "p" + Guid.NewGuid().ToString("N");
+            Send(admin, subject, "u_" + AppFactory.UserId);
+            Send(admin, subject + "d", "", "", 0);
+            foreach (var page in new[] { "InBox", "OutBox", "DraftBox", "DeletedBox" })
+            {
+                Assert.Contains("Query" + page + "?appid=a1", admin.GetStringAsync("/LorbeRiaCore/Mail/" + page + "?appid=a1&tabid=t1").Result);
+            }
+            var outId = JObject.Parse(Grid(admin, "/LorbeRiaCore/Mail/QueryOutBox", Form("Subject", subject)))["rows"].Single().Value<string>("id");
+            Assert.Contains(subject, admin.GetStringAsync("/LorbeRiaCore/Mail/ShowOutMail?mailid=" + outId).Result);
+            Assert.Single(JObject.Parse(Grid(admin, "/LorbeRiaCore/Mail/QueryDraftBox", Form("Subject", subject + "d")))["rows"]);
+            var user = app.LoggedIn("user");
+            var row = (JObject)JObject.Parse(Grid(user, "/LorbeRiaCore/Mail/QueryInBox", Form("Subject", subject, "SendUser", "u_" + AppFactory.AdminId)))["rows"].Single();
+            Assert.Contains("未读", row.Value<string>("IsRead"));
+            var id = row.Value<string>("id");
+            Assert.Contains(subject, user.GetStringAsync("/LorbeRiaCore/Mail/ShowMail?mailid=" + id).Result);
+            Assert.Equal("已读", JObject.Parse(Grid(user, "/LorbeRiaCore/Mail/QueryInBox", Form("Subject", subject)))["rows"][0].Value<string>("IsRead"));
+            Assert.Equal("撤回失败，邮件已被阅读!", Grid(admin, "/LorbeRiaCore/Mail/WithdrawOutMail", Form("id", outId)));
+            Assert.Equal("删除成功!", Grid(user, "/LorbeRiaCore/Mail/DeleteMail1", Form("ids", id)));
+            Assert.Single(JObject.Parse(Grid(user, "/LorbeRiaCore/Mail/QueryDeletedBox", Form("Subject", subject)))["rows"]);
+            Assert.Equal("恢复成功!", Grid(user, "/LorbeRiaCore/Mail/Recovery", Form("ids", id)));
+            Grid(user, "/LorbeRiaCore/Mail/DeleteMail", Form("mailid", id, "status", "1"));
+            Assert.Empty(JObject.Parse(Grid(user, "/LorbeRiaCore/Mail/QueryInBox", Form("Subject", subject)))["rows"]);
+            Assert.Equal("未找到该邮件!", user.GetStringAsync("/LorbeRiaCore/Mail/ShowMail?mailid=x").Result);
+            Grid(admin, "/LorbeRiaCore/Mail/DeleteOutMail", Form("ids", outId));
+            Assert.Empty(JObject.Parse(Grid(admin, "/LorbeRiaCore/Mail/QueryOutBox", Form("Subject", subject)))["rows"]);
+        }
+
+        [Fact]
+        public void DocPagesTreeListShowAndReaders()
+        {
+            var admin = app.LoggedIn("admin");
+            var title = "t" + Guid.NewGuid().ToString("N");
+            AppFactory.Post(admin, "/LorbeRiaApi/Document/Save", Form("DirId", Root, "Title", title, "ReadUsers", "u_" + AppFactory.UserId));
+            Assert.Contains("Tree1", admin.GetStringAsync("/LorbeRiaCore/Doc/Tree?appid=a&tabid=t").Result);
+            Assert.Equal("文档中心", JArray.Parse(admin.GetStringAsync("/LorbeRiaCore/Doc/Tree1").Result)[0].Value<string>("title"));
+            Assert.Contains("DirEdit?", admin.GetStringAsync("/LorbeRiaCore/Doc/List?dirid=" + Root).Result);
+            var user = app.LoggedIn("user");
+            var row = JObject.Parse(Grid(user, "/LorbeRiaCore/Doc/Query?dirid=" + Root, Form("Title1", title, "sidx", "IsRead ASC,DocRank DESC,WriteTime", "sord", "DESC")))["rows"].Single();
+            Assert.Contains("未读", row.Value<string>("Title"));
+            var docId = row.Value<string>("id");
+            Assert.Contains(title, user.GetStringAsync("/LorbeRiaCore/Doc/Show?docid=" + docId).Result);
+            Assert.Equal("不能删除该文档!", Grid(user, "/LorbeRiaCore/Doc/DocDelete?docid=" + docId));
+            admin = app.LoggedIn("admin");
+            Assert.Contains("QueryRead?docid=", admin.GetStringAsync("/LorbeRiaCore/Doc/ShowRead?docid=" + docId).Result);
+            var readers = JObject.Parse(Grid(admin, "/LorbeRiaCore/Doc/QueryRead?docid=" + docId))["rows"];
+            Assert.Equal("已读", readers.Single(p => p.Value<string>("UserId") == "普通用户").Value<string>("IsRead"));
+            Assert.Equal("删除成功!", Grid(admin, "/LorbeRiaCore/Doc/DocDelete?docid=" + docId));
+        }
+
+        [Fact]
+        public void UserFilePagesFoldersRenameMoveAndDelete()
+        {
+            var user = app.LoggedIn("user");
+            var page = user.GetStringAsync("/LorbeRiaCore/UserFile/List").Result;
+            Assert.Contains("我的文件", page);
+            var token = System.Text.RegularExpressions.Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Func<string, string, string[], string> post = (url, query, pairs) => Grid(user, "/LorbeRiaCore/UserFile/" + url + query, Form(pairs.Concat(new[] { "__RequestVerificationToken", token }).ToArray()));
+            var name = "u" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            Assert.Equal("1", post("AddDir", "", new[] { "DirName", name }));
+            Assert.StartsWith("文件夹名称不能为空", post("AddDir", "", new[] { "DirName", "a?b" }));
+            Assert.Equal(System.Net.HttpStatusCode.BadRequest, user.PostAsync("/LorbeRiaCore/UserFile/AddDir", new FormUrlEncodedContent(Form("DirName", "x"))).Result.StatusCode);
+            Upload(user, "/LorbeRiaWeb/Files/SaveFileManaeFiles", name + ".txt", "u");
+            var rows = JObject.Parse(post("QueryList", "", new string[0]))["rows"];
+            var dir = rows.Single(p => p.Value<string>("Name1") == name && p.Value<string>("Type") == "文件夹").Value<string>("id");
+            var file = rows.Single(p => p.Value<string>("Name1") == name + ".txt").Value<string>("id");
+            Assert.Contains(JArray.Parse(user.GetStringAsync("/LorbeRiaCore/UserFile/Tree1").Result)[0]["childs"], p => p.Value<string>("id") == dir);
+            Assert.Equal("1", post("ReName", "", new[] { "file", file, "newname", name + "r" }));
+            file = JObject.Parse(post("QueryList", "", new string[0]))["rows"].Single(p => p.Value<string>("Name1") == name + "r.txt").Value<string>("id");
+            Assert.Contains("MoveToSave", user.GetStringAsync("/LorbeRiaCore/UserFile/MoveTo?movedir=" + file).Result);
+            Assert.Equal("1", post("MoveToSave", "?movedir=" + file, new[] { "movetodir", dir }));
+            Assert.Equal(name + "r.txt", JObject.Parse(post("QueryList", "?id=" + dir, new string[0]))["rows"].Single().Value<string>("Name1"));
+            Assert.Contains("ShowFile?file=x", user.GetStringAsync("/LorbeRiaCore/Controls/ShowFile1?file=x").Result);
+            Assert.Equal("删除成功!", post("Delete", "", new[] { "files", dir }));
+            Assert.DoesNotContain(JObject.Parse(post("QueryList", "", new string[0]))["rows"], p => p.Value<string>("Name1") == name);
+        }
     }
 }
