@@ -12,36 +12,32 @@ namespace LorbeRia.Business
     /// </summary>
     public class Mail
     {
-        public Model.MailOutBox GetMailOutBox(Guid id)
+        private static T Find<T>(Guid id) where T : new()
         {
             using (var dataContext = new DataContext())
             {
-                return dataContext.Find<Model.MailOutBox>(id);
+                return dataContext.Find<T>(id);
             }
+        }
+
+        public Model.MailOutBox GetMailOutBox(Guid id)
+        {
+            return Find<Model.MailOutBox>(id);
         }
 
         public Model.MailInBox GetMailInBox(Guid id)
         {
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.Find<Model.MailInBox>(id);
-            }
+            return Find<Model.MailInBox>(id);
         }
 
         public Model.MailDeletedBox GetMailDeletedBox(Guid id)
         {
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.Find<Model.MailDeletedBox>(id);
-            }
+            return Find<Model.MailDeletedBox>(id);
         }
 
         public Model.MailContent GetMailContent(Guid id)
         {
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.Find<Model.MailContent>(id);
-            }
+            return Find<Model.MailContent>(id);
         }
 
         /// <summary>
@@ -228,7 +224,7 @@ namespace LorbeRia.Business
                 dataContext.Remove(mailInBox);
                 if (status == 0)
                 {
-                    dataContext.Add(Copy<Model.MailInBox, Model.MailDeletedBox>(mailInBox));
+                    dataContext.Add(ToDeletedBox(mailInBox));
                 }
                 else
                 {
@@ -251,7 +247,7 @@ namespace LorbeRia.Business
             using (var dataContext = new DataContext())
             {
                 dataContext.Remove(mailDeletedBox);
-                dataContext.Add(Copy<Model.MailDeletedBox, Model.MailInBox>(mailDeletedBox));
+                dataContext.Add<Model.MailInBox>(mailDeletedBox);
                 return dataContext.SaveChanges();
             }
         }
@@ -279,16 +275,16 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 收件箱和已删除邮件的行结构相同，按属性名复制
+        /// 收件箱的邮件转为已删除的邮件（列相同）
         /// </summary>
-        private static TTo Copy<TFrom, TTo>(TFrom from) where TTo : new()
+        private static Model.MailDeletedBox ToDeletedBox(Model.MailInBox mailInBox)
         {
-            var to = new TTo();
-            foreach (var property in typeof(TTo).GetProperties())
+            var deleted = new Model.MailDeletedBox();
+            foreach (var property in typeof(Model.MailInBox).GetProperties())
             {
-                property.SetValue(to, typeof(TFrom).GetProperty(property.Name).GetValue(from));
+                property.SetValue(deleted, property.GetValue(mailInBox));
             }
-            return to;
+            return deleted;
         }
     }
 }

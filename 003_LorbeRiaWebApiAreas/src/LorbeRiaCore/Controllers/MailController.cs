@@ -235,19 +235,14 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public IActionResult ShowMail()
         {
             var id = Request.Querys("mailid").ToGuid();
-            var model = mail.GetMailInBox(id);
-            if (model == null)
-            {
-                var deleted = mail.GetMailDeletedBox(id);
-                model = deleted == null ? null : new Model.MailInBox { Id = deleted.Id, UserId = deleted.UserId, IsRead = deleted.IsRead, OutBoxId = deleted.OutBoxId, ContentsId = deleted.ContentsId, SendUserId = deleted.SendUserId, Subject = deleted.Subject, SubjectColor = deleted.SubjectColor, SendDateTime = deleted.SendDateTime, MailType = deleted.MailType };
-            }
-            else if (model.IsRead == 0)
-            {
-                mail.UpdateIsRead(id, 1, true);
-            }
+            var model = mail.GetMailInBox(id) ?? mail.GetMailDeletedBox(id);
             if (model == null)
             {
                 return Content("未找到该邮件!");
+            }
+            if (model is not Model.MailDeletedBox && model.IsRead == 0)
+            {
+                mail.UpdateIsRead(id, 1, true);
             }
             var content = mail.GetMailContent(model.ContentsId);
             ViewData["mailOutBox"] = mail.GetMailOutBox(model.OutBoxId);
