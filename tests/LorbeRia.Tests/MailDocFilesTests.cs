@@ -254,6 +254,12 @@ namespace LorbeRia.Tests
             Assert.Equal("attached", System.Text.Encoding.UTF8.GetString(response.Content.ReadAsByteArrayAsync().Result));
             Assert.StartsWith("attachment", response.Content.Headers.ContentDisposition.ToString());
             Assert.Equal("文件不存在！", Text(admin, "/LorbeRiaWeb/Files/Show?file=" + "/../../appsettings.json".DESEncrypt()));
+            var office = JObject.Parse(Upload(admin, "/LorbeRiaWeb/Files/SaveFiles", "plain.docx", "not really word")).Value<string>("id");
+            var shown = admin.GetAsync("/LorbeRiaWeb/Files/Show?file=" + office).Result;
+            if (!System.IO.File.Exists("/usr/bin/soffice"))
+            {
+                Assert.Equal("not really word", shown.Content.ReadAsStringAsync().Result);
+            }
             Assert.Equal("att.txt", AppFactory.Post(admin, "/LorbeRiaApi/Files/GetShowFiels", Form("files", id, "host", "http://h"))["data"][0].Value<string>("name"));
             var url = JObject.Parse(Upload(admin, "/LorbeRiaWeb/Files/SaveCKEditorFiles", "pic.png", "png")).Value<string>("url");
             Assert.Equal("png", Text(admin, new Uri(url).PathAndQuery));
@@ -335,14 +341,18 @@ namespace LorbeRia.Tests
             var title = "t" + Guid.NewGuid().ToString("N");
             AppFactory.Post(admin, "/LorbeRiaApi/Document/Save", Form("DirId", Root, "Title", title, "ReadUsers", "u_" + AppFactory.UserId));
             Assert.Contains("Tree1", admin.GetStringAsync("/LorbeRiaCore/Doc/Tree?appid=a&tabid=t").Result);
-            Assert.Equal("文档中心", JArray.Parse(admin.GetStringAsync("/LorbeRiaCore/Doc/Tree1").Result)[0].Value<string>("title"));
+            Assert.Equal("文档中心", JArray.Parse(admin.GetStringAsync("/LorbeRiaCore/Doc/Tree1").Result)[1].Value<string>("title"));
             Assert.Contains("DirEdit?", admin.GetStringAsync("/LorbeRiaCore/Doc/List?dirid=" + Root).Result);
             var user = app.LoggedIn("user");
             var row = JObject.Parse(Grid(user, "/LorbeRiaCore/Doc/Query?dirid=" + Root, Form("Title1", title, "sidx", "IsRead ASC,DocRank DESC,WriteTime", "sord", "DESC")))["rows"].Single();
             Assert.Contains("未读", row.Value<string>("Title"));
             var docId = row.Value<string>("id");
+            Assert.Equal("未读文档", JArray.Parse(user.GetStringAsync("/LorbeRiaCore/Doc/Tree1").Result)[0].Value<string>("title"));
+            var noRead = "/LorbeRiaCore/Doc/Query?isnoread=1&dirid=00000000000000000000000000000000";
+            Assert.Single(JObject.Parse(Grid(user, noRead, Form("Title1", title)))["rows"]);
             Assert.Contains(title, user.GetStringAsync("/LorbeRiaCore/Doc/Show?docid=" + docId).Result);
             Assert.Equal("不能删除该文档!", Grid(user, "/LorbeRiaCore/Doc/DocDelete?docid=" + docId));
+            Assert.Empty(JObject.Parse(Grid(user, noRead, Form("Title1", title)))["rows"]);
             admin = app.LoggedIn("admin");
             Assert.Contains("QueryRead?docid=", admin.GetStringAsync("/LorbeRiaCore/Doc/ShowRead?docid=" + docId).Result);
             var readers = JObject.Parse(Grid(admin, "/LorbeRiaCore/Doc/QueryRead?docid=" + docId))["rows"];

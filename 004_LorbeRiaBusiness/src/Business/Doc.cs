@@ -82,10 +82,11 @@ namespace LorbeRia.Business
         /// 人员可阅读的文档分页，IsRead为该人员是否已读
         /// </summary>
         /// <param name="dirIds">栏目ID列表（'id1','id2'），为空时不限栏目</param>
-        public DataTable GetPagerList(out int count, int size, int number, Guid userId, string title, string dirIds, string date1, string date2, string order)
+        /// <param name="isNoRead">是否只查未读的</param>
+        public DataTable GetPagerList(out int count, int size, int number, Guid userId, string title, string dirIds, string date1, string date2, string order, bool isNoRead = false)
         {
             var sql = new StringBuilder("SELECT d.Id,d.DirId,d.DirName,d.Title,d.WriteTime,d.WriteUserName,d.EditTime,d.EditUserName,d.ReadCount,d.DocRank,u.IsRead"
-                + " FROM RF_Doc d JOIN RF_DocUser u ON u.DocId=d.Id WHERE u.UserId={0}");
+                + " FROM RF_Doc d JOIN RF_DocUser u ON u.DocId=d.Id WHERE u.UserId={0}" + (isNoRead ? " AND u.IsRead=0" : string.Empty));
             if (title.IsNotNullOrWhiteSpace())
             {
                 sql.Append(" AND LOCATE({1},d.Title)>0");

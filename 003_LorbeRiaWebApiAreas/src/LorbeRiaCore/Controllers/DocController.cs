@@ -26,12 +26,19 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 栏目树（人员可阅读的栏目）
+        /// 未读文档的虚拟栏目ID
+        /// </summary>
+        private const string NoReadId = "00000000000000000000000000000000";
+
+        /// <summary>
+        /// 栏目树（人员可阅读的栏目），最前为未读文档
         /// </summary>
         [ApiValidate]
         public string Tree1()
         {
-            return docDir.GetTreeJArray(Current.GetUserId(Request)).ToString(Newtonsoft.Json.Formatting.None);
+            var tree = docDir.GetTreeJArray(Current.GetUserId(Request));
+            tree.Insert(0, new JObject { { "id", NoReadId }, { "parentId", "0" }, { "title", "未读文档" }, { "ico", "fa-envelope" }, { "open", false }, { "current", false } });
+            return tree.ToString(Newtonsoft.Json.Formatting.None);
         }
 
         /// <summary>
@@ -69,8 +76,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             {
                 order = "IsRead ASC,DocRank DESC,WriteTime DESC";
             }
-            var dirIds = Request.Querys("dirid").IsGuid(out Guid dirId) ? docDir.GetAllChildsId(dirId).JoinSqlIn() : string.Empty;
-            var dt = new Business.Doc().GetPagerList(out int count, size, number, Current.GetUserId(Request), Request.Forms("Title1"), dirIds, Request.Forms("Date1"), Request.Forms("Date2"), order);
+            var isNoRead = "1" == Request.Querys("isnoread");
+            var dirIds = Request.Querys("dirid").IsGuid(out Guid dirId) && Request.Querys("dirid") != NoReadId ? docDir.GetAllChildsId(dirId).JoinSqlIn() : string.Empty;
+            var dt = new Business.Doc().GetPagerList(out int count, size, number, Current.GetUserId(Request), Request.Forms("Title1"), dirIds, Request.Forms("Date1"), Request.Forms("Date2"), order, isNoRead);
             var dictionary = new Business.Dictionary();
             var rows = new JArray();
             foreach (DataRow dr in dt.Rows)
