@@ -32,33 +32,6 @@ CREATE TABLE IF NOT EXISTS RF_WorkDate (
   IsWork int NOT NULL DEFAULT 1
 );
 
-CREATE TABLE IF NOT EXISTS RF_Doc (
-  Id char(36) NOT NULL PRIMARY KEY,
-  DirId char(36) NOT NULL,
-  DirName varchar(200) NOT NULL,
-  Title varchar(500) NOT NULL,
-  Source varchar(200) NULL,
-  Contents longtext NULL,
-  Files text NULL,
-  ReadUsers text NULL,
-  DocRank int NOT NULL DEFAULT 0,
-  WriteTime datetime NOT NULL,
-  WriteUserID char(36) NOT NULL,
-  WriteUserName varchar(100) NOT NULL,
-  EditTime datetime NULL,
-  EditUserID char(36) NULL,
-  EditUserName varchar(100) NULL,
-  ReadCount int NOT NULL DEFAULT 0
-);
-
-CREATE TABLE IF NOT EXISTS RF_DocUser (
-  DocId char(36) NOT NULL,
-  UserId char(36) NOT NULL,
-  IsRead int NOT NULL DEFAULT 0,
-  ReadTime datetime NULL,
-  PRIMARY KEY (DocId, UserId)
-);
-
 INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Value,Sort,Status) VALUES('458804B1-E93D-52C0-A678-1DC4367A5B7A','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A01','文档等级','system_documentrank',NULL,'20','0');
 INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Value,Sort,Status) VALUES('B5CA4988-2587-505E-8A9B-E6728163A9B2','458804B1-E93D-52C0-A678-1DC4367A5B7A','普通',NULL,'0','5','0');
 INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Code,Value,Sort,Status) VALUES('2F4CB2B2-7656-52DB-AD13-6A82566CFF30','458804B1-E93D-52C0-A678-1DC4367A5B7A','重要',NULL,'1','10','0');

@@ -27,7 +27,8 @@ namespace LorbeRia.Business
             管理日志,
             设置,
             系统操作,
-            数据操作
+            数据操作,
+            流程设计
         }
 
         /// <summary>

@@ -271,5 +271,35 @@ namespace LorbeRia.Business
             }
             return userIds;
         }
+
+        /// <summary>
+        /// 成员字符串的名称，兼职人员(r_)加上兼职的组织
+        /// </summary>
+        public string GetNamesAndRelation(string members, string split = ",", bool showFullName = false)
+        {
+            return string.Join(split, GetMemberNames(members, showFullName, true));
+        }
+
+        private IEnumerable<string> GetMemberNames(string members, bool showFullName, bool showRelation)
+        {
+            var userBll = new User();
+            foreach (var member in (members ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                var id = (member.Length > 2 && member[1] == '_' ? member.Substring(2) : member).ToGuid();
+                var prefix = member.Length > 2 && member[1] == '_' ? member.Substring(0, 2).ToLower() : string.Empty;
+                var organizeUser = prefix == "r_" ? new OrganizeUser().Get(id) : null;
+                var name = prefix switch
+                {
+                    "u_" => userBll.GetName(id),
+                    "r_" => organizeUser == null ? string.Empty : userBll.GetName(organizeUser.UserId) + (showRelation ? "（" + Get(organizeUser.OrganizeId)?.Name + "）" : string.Empty),
+                    "w_" => new WorkGroup().Get(id)?.Name,
+                    _ => showFullName ? string.Join(" / ", GetParents(id).Select(p => p.Name)) : Get(id)?.Name
+                };
+                if (!name.IsNullOrWhiteSpace())
+                {
+                    yield return name;
+                }
+            }
+        }
     }
 }

@@ -92,6 +92,11 @@ namespace LorbeRia.Utility
         public static bool EnableDynamicStep { get; set; }
 
         /// <summary>
+        /// 允许上传的文件扩展名（逗号分隔，为空时不限）
+        /// </summary>
+        public static string UploadFileExtNames { get; set; }
+
+        /// <summary>
         /// 从配置加载
         /// </summary>
         public static void Load(IConfiguration configuration, string contentRootPath, string webRootPath)
@@ -109,6 +114,7 @@ namespace LorbeRia.Utility
             ContentRootPath = contentRootPath;
             WebRootPath = webRootPath;
             EnableDynamicStep = section.GetValue<bool>("EnableDynamicStep");
+            UploadFileExtNames = section["UploadFileExtNames"];
             FilePath = System.IO.Path.Combine(contentRootPath, section["FilePath"] ?? "files") + System.IO.Path.DirectorySeparatorChar;
             EnterpriseWeChatIsSyncOrganize = section.GetValue<bool>("EnterpriseWeChatIsSyncOrganize");
             EnterpriseWeChatApiUrl = section["EnterpriseWeChatApiUrl"];

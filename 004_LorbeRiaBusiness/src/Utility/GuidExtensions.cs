@@ -34,5 +34,13 @@ namespace LorbeRia.Utility
         {
             return BitConverter.ToInt32(guid.ToByteArray(), 0) & int.MaxValue;
         }
+
+        /// <summary>
+        /// 小写，不带连字符
+        /// </summary>
+        public static string ToLowerNString(this Guid guid)
+        {
+            return guid.ToString("N").ToLower();
+        }
     }
 }

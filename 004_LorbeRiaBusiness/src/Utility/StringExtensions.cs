@@ -366,5 +366,56 @@ namespace LorbeRia.Utility
                 .Select(p => "<a target=\"_blank\" href=\"" + (ishttp ? serverurl : "/LorbeRiaWeb") + "/Files/Show?file=" + p + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
                     + (isedit ? "<i class=\"fa fa-remove\" data-file=\"" + p + "\"></i>" : string.Empty)));
         }
+
+        /// <summary>
+        /// 是否含有文件名中不能使用的字符
+        /// </summary>
+        /// <param name="chars">含有的不能使用的字符</param>
+        public static bool ContainsWindowsFileChar(this string str, out string chars)
+        {
+            chars = new string("\\/:*?\"<>|".Where(p => str != null && str.Contains(p)).ToArray());
+            return chars.Length > 0;
+        }
+
+        /// <summary>
+        /// 连接字符串列表
+        /// </summary>
+        public static string JoinList(this List<string> list, string separator)
+        {
+            return list == null ? string.Empty : string.Join(separator, list);
+        }
+
+        /// <summary>
+        /// 替换，不区分大小写
+        /// </summary>
+        public static string ReplaceIgnoreCase(this string str, string oldValue, string newValue)
+        {
+            return str.IsNullOrEmpty() || oldValue.IsNullOrEmpty() ? str : str.Replace(oldValue, newValue, StringComparison.OrdinalIgnoreCase);
+        }
+
+        /// <summary>
+        /// 文件大小显示（B、KB、MB、GB）
+        /// </summary>
+        public static string ToFileSize(this long size)
+        {
+            var units = new[] { "B", "KB", "MB", "GB", "TB" };
+            double value = size;
+            var index = 0;
+            while (value >= 1024 && index < units.Length - 1)
+            {
+                value /= 1024;
+                index++;
+            }
+            return (index == 0 ? value.ToString("0") : value.ToString("0.##")) + units[index];
+        }
+
+        /// <summary>
+        /// 附件显示为链接，服务器地址取自当前请求
+        /// </summary>
+        public static string ToFilesShowString(this string files, bool isedit, bool ishttp)
+        {
+            var request = Tools.HttpContext?.Request;
+            return files.ToVueFilesShowString(isedit, ishttp && request != null, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value);
+        }
     }
 }

@@ -127,5 +127,24 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             }
             return WebUtility.HtmlEncode(organize.GetNames(id, "、", 1));
         }
+
+        /// <summary>
+        /// 显示文件（转到文件显示地址，参数原样带上）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult ShowFile()
+        {
+            return Redirect("/LorbeRiaWeb/Files/Show" + Request.QueryString.Value);
+        }
+
+        /// <summary>
+        /// 显示文件：下载链接和显示文件的框架
+        /// </summary>
+        [ApiValidate]
+        public IActionResult ShowFile1()
+        {
+            ViewData["query"] = Request.QueryString.Value;
+            return View();
+        }
     }
 }
