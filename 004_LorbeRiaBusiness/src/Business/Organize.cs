@@ -233,43 +233,11 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 成员字符串（组织ID含下级组织、u_人员ID、r_组织人员关系ID，逗号分隔）包含的人员ID，逗号分隔
+        /// 成员字符串包含的所有人员的ID，逗号分隔
         /// </summary>
         public string GetAllUsersId(string members)
         {
-            var userIds = new List<Guid>();
-            using (var dataContext = new DataContext())
-            {
-                foreach (var member in (members ?? string.Empty).Split(','))
-                {
-                    if (member.StartsWith("u_") && member.Substring(2).IsGuid(out Guid userId))
-                    {
-                        userIds.Add(userId);
-                    }
-                    else if (member.StartsWith("r_") && member.Substring(2).IsGuid(out Guid relationId))
-                    {
-                        userIds.AddRange(dataContext.Query<Model.OrganizeUser>("SELECT * FROM RF_OrganizeUser WHERE Id={0}", relationId).Select(p => p.UserId));
-                    }
-                    else if (member.IsGuid(out Guid organizeId))
-                    {
-                        userIds.AddRange(GetOrganizeUserIds(dataContext, organizeId));
-                    }
-                }
-            }
-            return string.Join(",", userIds.Distinct());
-        }
-
-        /// <summary>
-        /// 组织及所有下级组织的人员ID
-        /// </summary>
-        private static List<Guid> GetOrganizeUserIds(DataContext dataContext, Guid organizeId)
-        {
-            var userIds = dataContext.Query<Model.OrganizeUser>("SELECT * FROM RF_OrganizeUser WHERE OrganizeId={0}", organizeId).Select(p => p.UserId).ToList();
-            foreach (var child in dataContext.Query<Model.Organize>("SELECT * FROM RF_Organize WHERE ParentId={0}", organizeId))
-            {
-                userIds.AddRange(GetOrganizeUserIds(dataContext, child.Id));
-            }
-            return userIds;
+            return string.Join(",", GetAllUsers(members).Select(p => p.Id));
         }
 
         /// <summary>
@@ -277,29 +245,12 @@ namespace LorbeRia.Business
         /// </summary>
         public string GetNamesAndRelation(string members, string split = ",", bool showFullName = false)
         {
-            return string.Join(split, GetMemberNames(members, showFullName, true));
-        }
-
-        private IEnumerable<string> GetMemberNames(string members, bool showFullName, bool showRelation)
-        {
-            var userBll = new User();
-            foreach (var member in (members ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            var names = (members ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries).Select(member =>
             {
-                var id = (member.Length > 2 && member[1] == '_' ? member.Substring(2) : member).ToGuid();
-                var prefix = member.Length > 2 && member[1] == '_' ? member.Substring(0, 2).ToLower() : string.Empty;
-                var organizeUser = prefix == "r_" ? new OrganizeUser().Get(id) : null;
-                var name = prefix switch
-                {
-                    "u_" => userBll.GetName(id),
-                    "r_" => organizeUser == null ? string.Empty : userBll.GetName(organizeUser.UserId) + (showRelation ? "（" + Get(organizeUser.OrganizeId)?.Name + "）" : string.Empty),
-                    "w_" => new WorkGroup().Get(id)?.Name,
-                    _ => showFullName ? string.Join(" / ", GetParents(id).Select(p => p.Name)) : Get(id)?.Name
-                };
-                if (!name.IsNullOrWhiteSpace())
-                {
-                    yield return name;
-                }
-            }
+                var relation = member.StartsWith("r_", StringComparison.OrdinalIgnoreCase) ? new OrganizeUser().Get(member.RemoveUserRelationPrefix().ToGuid()) : null;
+                return relation == null ? GetNames(member, split, showFullName ? 1 : 0) : new User().GetName(relation.UserId) + "（" + Get(relation.OrganizeId)?.Name + "）";
+            });
+            return string.Join(split, names.Where(p => p.IsNotNullOrWhiteSpace()));
         }
     }
 }

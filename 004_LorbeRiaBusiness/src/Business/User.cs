@@ -298,20 +298,7 @@ namespace LorbeRia.Business
         /// </summary>
         public string GetNames(string members)
         {
-            var names = new List<string>();
-            var organize = new Organize();
-            foreach (var member in (members ?? string.Empty).Split(','))
-            {
-                if (member.StartsWith("u_") && member.RemoveUserPrefix().IsGuid(out var userId))
-                {
-                    names.Add(GetName(userId));
-                }
-                else if (member.IsGuid(out var organizeId))
-                {
-                    names.Add(organize.Get(organizeId)?.Name);
-                }
-            }
-            return string.Join(",", names.Where(p => p.IsNotNullOrWhiteSpace()));
+            return new Organize().GetNames(members, ",");
         }
 
         /// <summary>
@@ -319,17 +306,7 @@ namespace LorbeRia.Business
         /// </summary>
         public bool IsIn(string userId, string members)
         {
-            var memberList = (members ?? string.Empty).ToLower().Split(',');
-            if (memberList.Contains("u_" + userId.ToLower()))
-            {
-                return true;
-            }
-            var organize = new Organize();
-            using (var dataContext = new DataContext())
-            {
-                var organizeIds = dataContext.Query<Model.OrganizeUser>("SELECT * FROM RF_OrganizeUser WHERE UserId={0}", userId).Select(p => p.OrganizeId);
-                return organizeIds.SelectMany(organize.GetParents).Any(p => memberList.Contains(p.Id.ToLowerString()));
-            }
+            return new Organize().GetAllUsers(members).Exists(p => p.Id.ToString().EqualsIgnoreCase(userId));
         }
     }
 }
