@@ -54,5 +54,14 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             return new Business.User().Get(GetUserId(request));
         }
+
+        /// <summary>
+        /// 请求中所选的兼职岗位（参数parttimeid，人员组织关系ID），没有时为null
+        /// </summary>
+        public static Guid? GetPartTimeId(HttpRequest request)
+        {
+            var partTimeId = request.Querys("parttimeid");
+            return partTimeId.IsGuid(out var id) ? id : (Guid?)null;
+        }
     }
 }

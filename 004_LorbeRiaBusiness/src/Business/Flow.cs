@@ -366,5 +366,47 @@ namespace LorbeRia.Business
                     organize.GetAllUsers(p.DesignerJSON.ToJObject().Value<string>(memberName)).Exists(u => u.Id == userId));
             }
         }
+
+        /// <summary>
+        /// 运行时模型：isRun为false时取设计JSON；任务属于动态步骤（有BeforeStepId）时取该组的动态流程
+        /// </summary>
+        public Model.FlowRun GetFlowRunModel(Guid flowId, bool isRun, Model.FlowTask task = null)
+        {
+            if (!isRun)
+            {
+                var designerJSON = Get(flowId)?.DesignerJSON;
+                return designerJSON.IsNullOrWhiteSpace() ? null : JsonConvert.DeserializeObject<Model.FlowRun>(designerJSON);
+            }
+            if (Config.EnableDynamicStep && task != null && task.BeforeStepId.HasValue)
+            {
+                var dynamicFlow = new FlowDynamic().Get(task.BeforeStepId.Value, task.GroupId);
+                if (dynamicFlow != null && dynamicFlow.FlowJSON.IsNotNullOrWhiteSpace())
+                {
+                    return JsonConvert.DeserializeObject<Model.FlowRun>(dynamicFlow.FlowJSON);
+                }
+            }
+            return GetFlowRunModel(flowId);
+        }
+
+        /// <summary>
+        /// 人员可以发起的已发布流程（第一步没有默认处理人，或默认处理人包含该人员）
+        /// </summary>
+        public List<Model.FlowRun> GetStartFlows(Guid userId)
+        {
+            var user = new User();
+            return GetAll().FindAll(p => p.Status == 1).Select(p => GetFlowRunModel(p.Id)).Where(p => p != null).Where(p =>
+            {
+                var handler = p.Steps.Find(s => s.Id == p.FirstStepId)?.StepBase?.DefaultHandler;
+                return handler.IsNullOrWhiteSpace() || user.IsIn(userId.ToString(), handler);
+            }).ToList();
+        }
+
+        /// <summary>
+        /// 步骤连线指向的所有后续步骤（不判断条件）
+        /// </summary>
+        public List<Model.FlowRunModel.Step> GetAllNextSteps(Model.FlowRun flowRun, Guid stepId)
+        {
+            return flowRun.Lines.FindAll(p => p.From == stepId).Select(p => flowRun.Steps.Find(s => s.Id == p.To)).Where(p => p != null).ToList();
+        }
     }
 }

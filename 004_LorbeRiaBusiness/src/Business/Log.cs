@@ -24,7 +24,10 @@ namespace LorbeRia.Business
             修改,
             系统管理,
             编辑,
-            管理日志
+            管理日志,
+            执行流程,
+            FlowRun,
+            CenterOperate
         }
 
         /// <summary>

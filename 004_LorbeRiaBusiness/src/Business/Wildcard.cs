@@ -17,7 +17,7 @@ namespace LorbeRia.Business
         /// <summary>
         /// 替换文本中的通配符，user为空时取当前登录人员
         /// </summary>
-        public static string Filter(string text, Model.User user = null, object data = null)
+        public static string Filter(this string text, Model.User user = null, object data = null)
         {
             if (text.IsNullOrWhiteSpace() || !text.Contains('{'))
             {

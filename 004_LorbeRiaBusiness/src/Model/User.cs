@@ -42,5 +42,15 @@ namespace LorbeRia.Model
         {
             return JsonConvert.SerializeObject(this);
         }
+
+        /// <summary>
+        /// 处理流程时所用的兼职岗位（人员组织关系ID），不存入数据库
+        /// </summary>
+        public Guid? PartTimeId;
+
+        public User Clone()
+        {
+            return (User)MemberwiseClone();
+        }
     }
 }

@@ -45,5 +45,10 @@ namespace LorbeRia.Utility
         {
             return dateTime.HasValue ? dateTime.Value.ToDateTimeString() : string.Empty;
         }
+
+        public static string ToShortDateTimeString(this DateTime? dateTime)
+        {
+            return dateTime.HasValue ? dateTime.Value.ToShortDateTimeString() : string.Empty;
+        }
     }
 }

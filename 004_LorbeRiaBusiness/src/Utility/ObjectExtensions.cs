@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -22,6 +23,14 @@ namespace LorbeRia.Utility
         public static string Serialize(this object obj)
         {
             return JsonConvert.SerializeObject(obj);
+        }
+
+        /// <summary>
+        /// 是否为其中之一
+        /// </summary>
+        public static bool In(this int value, params int[] values)
+        {
+            return values.Contains(value);
         }
     }
 }

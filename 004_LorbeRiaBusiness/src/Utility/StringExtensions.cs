@@ -312,5 +312,60 @@ namespace LorbeRia.Utility
             return builder.ToString();
         }
 
+        /// <summary>
+        /// 是否为整数
+        /// </summary>
+        public static bool IsInt(this string str, out int value)
+        {
+            return int.TryParse(str, out value);
+        }
+
+        /// <summary>
+        /// 文件大小显示（B、KB、MB、GB）
+        /// </summary>
+        public static string ToFileSize(this long size)
+        {
+            var units = new[] { "B", "KB", "MB", "GB", "TB" };
+            double value = size;
+            var index = 0;
+            while (value >= 1024 && index < units.Length - 1)
+            {
+                value /= 1024;
+                index++;
+            }
+            return (index == 0 ? value.ToString("0") : value.ToString("0.##")) + units[index];
+        }
+
+        /// <summary>
+        /// 附件（|分隔的加密相对路径）显示为链接
+        /// </summary>
+        /// <param name="isedit">true时只显示文件链接（用于编辑器中），false时另加下载链接</param>
+        /// <param name="ishttp">true时链接带上服务器地址</param>
+        /// <param name="serverurl">服务器地址</param>
+        public static string ToVueFilesShowString(this string files, bool isedit, bool ishttp, string serverurl)
+        {
+            var html = new StringBuilder();
+            foreach (var file in (files ?? string.Empty).Split('|', StringSplitOptions.RemoveEmptyEntries))
+            {
+                var url = (ishttp ? (serverurl ?? string.Empty).TrimEnd('/') : string.Empty) + "/LorbeRiaWeb/Files/Show?file=" + file;
+                var name = System.Net.WebUtility.HtmlEncode(Path.GetFileName(file.DESDecrypt()));
+                html.Append("<div><a target=\"_blank\" href=\"" + url + "\">" + name + "</a>");
+                if (!isedit)
+                {
+                    html.Append("<a target=\"_blank\" style=\"margin-left:8px;\" href=\"" + url + "&download=1\">下载</a>");
+                }
+                html.Append("</div>");
+            }
+            return html.ToString();
+        }
+
+        /// <summary>
+        /// 附件显示为链接，服务器地址取自当前请求
+        /// </summary>
+        public static string ToFilesShowString(this string files, bool isedit, bool ishttp)
+        {
+            var request = Tools.HttpContext?.Request;
+            return files.ToVueFilesShowString(isedit, ishttp && request != null, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value);
+        }
     }
 }

@@ -141,5 +141,18 @@ namespace LorbeRia.Utility
                 return stream;
             }
         }
+
+        private static readonly Random random = new Random();
+
+        /// <summary>
+        /// 随机整数，大于等于min小于max
+        /// </summary>
+        public static int GetRandomInt(int min, int max)
+        {
+            lock (random)
+            {
+                return random.Next(min, max);
+            }
+        }
     }
 }

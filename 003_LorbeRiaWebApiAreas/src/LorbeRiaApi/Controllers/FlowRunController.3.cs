@@ -15,6 +15,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Business;
 using Microsoft.Extensions.Localization;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {

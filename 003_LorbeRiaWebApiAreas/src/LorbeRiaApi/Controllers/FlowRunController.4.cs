@@ -308,7 +308,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 }
             }
             LorbeRia.Business.Log.Add("处理了流程 " + flowRunModelT.Name + "] - 步骤 " + taskBll.GetStepName(flowRunModelT, executeModel.StepId) + " - 标题 " + executeModel.Title, paramsJSON, LorbeRia.Business.Log.Type.执行流程, "执行参数：" + executeModel.ToString(),"", "返回：" + resultT.ToString());
-            var nextTask = resultT.NextTasks?.Find(p => p.Handler == currentUser.Id);
+            var nextTask = resultT.NextTasks?.Find(p => p.ReceiveId == currentUser.Id);
             JObject returnRet;
             if (nextTask != null)
             {

@@ -3,6 +3,7 @@ using Microsoft.Extensions.Localization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
+using LorbeRia.WebApi.LorbeRiaCommon;
 using System;
 using System.Collections.Generic;
 using System.Data;

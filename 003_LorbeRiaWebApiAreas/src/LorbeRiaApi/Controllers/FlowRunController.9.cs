@@ -9,25 +9,6 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {
     public partial class FlowRunController : ControllerBase
     {
-        [HttpGet("GetArchive")]
-        [ApiValidate(Url = "/flow/archive/index")]
-        public string GetArchive()
-        {
-            var archiveid = Request.Querys("archiveid");
-            if (!archiveid.IsGuid(out var archiveGuid))
-            {
-                return LorbeRiaCommon.Tools.GetReturnJsonString(false, localizer["IdError"].Value);
-            }
-
-            var model = new Business.FlowArchive().Get(archiveGuid);
-            if (model == null)
-            {
-                return LorbeRiaCommon.Tools.GetReturnJsonString(false, localizer["NotFoundArchive"].Value);
-            }
-
-            return LorbeRiaCommon.Tools.GetReturnJsonString(true, "", null, model.ToJObject());
-        }
-
         [HttpPost("GetEditRun")]
         [ApiValidate]
         public string GetEditRun()

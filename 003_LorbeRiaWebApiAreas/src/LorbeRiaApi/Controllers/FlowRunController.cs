@@ -12,6 +12,7 @@ using LorbeRia.Business;
 using LorbeRia.Model;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -41,8 +42,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             // An empty or whitespace keyword means no name filter.
             string keyWord = Request.Querys("keyword");
             var userId = Current.GetUserId(Request);
-            var dic = new Dictionary();
-            var appBll = new AppLibrary();
+            var dic = new LorbeRia.Business.Dictionary();
+            var appBll = new LorbeRia.Business.AppLibrary();
             var types = dic.GetAllChilds("system_applibrarytype_flow", true);
             var flows = new LorbeRia.Business.Flow().GetStartFlows(userId);//获取发起权限
             // The query is deferred, so the filtering and grouping run again for each category

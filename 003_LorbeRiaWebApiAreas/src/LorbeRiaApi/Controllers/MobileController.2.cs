@@ -6,6 +6,7 @@ using LorbeRia.Mapper;
 using LorbeRia.Model;
 using Newtonsoft.Json.Linq;
 using Microsoft.Extensions.Localization;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {

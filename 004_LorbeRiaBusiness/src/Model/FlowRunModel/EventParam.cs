@@ -30,6 +30,12 @@ namespace LorbeRia.Model
             /// </summary>
             public object Other { get; set; }
 
+            /// <summary>
+            /// 流程运行时模型
+            /// </summary>
+            [JsonIgnore]
+            public FlowRun FlowRunModel { get; set; }
+
             public override string ToString()
             {
                 return JsonConvert.SerializeObject(this);

@@ -1,0 +1,44 @@
+-- Flow run: last-handler records, archives (idempotent). RF_Form as the form part defines it, for the step forms the engine opens.
+CREATE TABLE IF NOT EXISTS RF_FlowReceive (
+  Id char(36) NOT NULL PRIMARY KEY,
+  FlowId char(36) NOT NULL,
+  StepId char(36) NOT NULL,
+  SenderId char(36) NOT NULL,
+  SendTime datetime NOT NULL,
+  Members text NULL,
+  KEY IX_FlowReceive_Step (FlowId, StepId, SenderId)
+);
+
+CREATE TABLE IF NOT EXISTS RF_FlowArchive (
+  Id char(36) NOT NULL PRIMARY KEY,
+  FlowId char(36) NOT NULL,
+  FlowName varchar(200) NULL,
+  StepId char(36) NOT NULL,
+  StepName varchar(200) NULL,
+  TaskId char(36) NOT NULL,
+  InstanceId varchar(100) NULL,
+  Title varchar(500) NULL,
+  UserId varchar(100) NULL,
+  UserName varchar(100) NULL,
+  Comments longtext NULL,
+  DataJson longtext NULL,
+  FormHtml longtext NULL,
+  WriteTime datetime NOT NULL
+);
+
+CREATE TABLE IF NOT EXISTS RF_Form (
+  Id char(36) NOT NULL PRIMARY KEY,
+  Name varchar(200) NOT NULL,
+  FormType char(36) NOT NULL,
+  ManageUser text NULL,
+  CreateUserId char(36) NOT NULL,
+  CreateUserName varchar(100) NULL,
+  CreateDate datetime NOT NULL,
+  EditDate datetime NOT NULL,
+  Html longtext NULL,
+  RunHtml longtext NULL,
+  attribute longtext NULL,
+  EventJSON longtext NULL,
+  SubtableJSON longtext NULL,
+  Status int NOT NULL DEFAULT 0
+);
