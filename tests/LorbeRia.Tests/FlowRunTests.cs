@@ -70,6 +70,9 @@ namespace LorbeRia.Tests
             var groupId = myStart.Value<string>("GroupId");
             var adminTask = WaitTask(admin, groupId);
             Assert.Equal("领导审批", adminTask.Value<string>("StepName"));
+            var run = AppFactory.Post(admin, Api + $"GetRun?flowid={FlowId}&taskid={adminTask["Id"]}&groupid={groupId}");
+            Assert.Equal(new[] { "完成", "退回" }, run["flow"]["buttons"].Select(p => p.Value<string>("title")));
+            Assert.False(AppFactory.Post(user, Api + $"GetRun?flowid={FlowId}&taskid={adminTask["Id"]}&groupid={groupId}").Value<bool>("success"));
 
             var backSteps = AppFactory.Post(admin, Api + $"GetBackSteps?flowid={FlowId}&stepid={Step2}&taskid={adminTask["Id"]}&groupid={groupId}");
             var back = backSteps["steps"].Single();
@@ -92,6 +95,74 @@ namespace LorbeRia.Tests
             Assert.Equal(new[] { "填写请示", "领导审批", "填写请示", "领导审批" }, process["data"].Select(p => p.Value<string>("StepName")));
             var finished = AppFactory.Post(user, Api + "GetMyStart", new Dictionary<string, string> { { "size", "100" }, { "status", "1" } })["rows"];
             Assert.Contains(finished, p => p.Value<string>("GroupId") == groupId);
+        }
+
+        private static object Scalar(string sql, params object[] args)
+        {
+            using (var dataContext = new LorbeRia.Mapper.DataContext())
+            {
+                var value = dataContext.ExecuteScalar(sql, args);
+                dataContext.SaveChanges();
+                return value;
+            }
+        }
+
+        /// <summary>
+        /// A flow of three steps: the first step's submit-before event is SQL, its back-before (run on withdraw) a query starting with "s";
+        /// line to step 2 has a SQL condition on the instance's row, line to step 3 a method by name; step 2's submit-before method refuses.
+        /// </summary>
+        [Fact]
+        public void LineConditionsStepEventsAndWithdraw()
+        {
+            var admin = app.LoggedIn("admin");
+            var (flowId, s1, s2, s3) = (Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString(), Guid.NewGuid().ToString());
+            var method = "LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.";
+            var flow = new JObject
+            {
+                { "id", flowId }, { "name", "条件流程" + flowId.Substring(0, 8) }, { "type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04" }, { "manager", "u_" + AppFactory.AdminId },
+                { "databases", new JArray(new JObject { { "link", "F0000000-0000-4000-8000-000000000001" }, { "table", "RF_Test" }, { "primaryKey", "Id" } }) },
+                { "steps", new JArray(
+                    new JObject { { "id", s1 }, { "name", "申请" }, { "stepEvent", new JObject { { "submitBefore", "[sql]UPDATE RF_Test SET f1='sent' WHERE Id={1}" }, { "backBefore", "[sql]select COUNT(*) FROM RF_Test WHERE Id={1}" } } } },
+                    new JObject { { "id", s2 }, { "name", "审批" }, { "stepBase", new JObject { { "defaultHandler", "u_" + AppFactory.AdminId } } }, { "stepEvent", new JObject { { "submitBefore", method + "TestFlowSubmitBefore" } } } },
+                    new JObject { { "id", s3 }, { "name", "阅知" }, { "stepBase", new JObject { { "defaultHandler", "u_" + AppFactory.UserId } } } }) },
+                { "lines", new JArray(
+                    new JObject { { "id", Guid.NewGuid() }, { "from", s1 }, { "to", s2 }, { "sql", "f16>1" } },
+                    new JObject { { "id", Guid.NewGuid() }, { "from", s1 }, { "to", s3 }, { "customMethod", method + "TestBranchingCondition" } }) }
+            };
+            Assert.True(AppFactory.Post(admin, "/LorbeRiaApi/FlowDesign/SaveFlow", new Dictionary<string, string> { { "opation", "install" }, { "json", flow.ToString() } }).Value<bool>("success"));
+            var instanceId = Guid.NewGuid().ToString();
+            Scalar("INSERT INTO RF_Test(Id,f16) VALUES({0},0)", instanceId);
+
+            var saved = AppFactory.Post(admin, Api + "Execute", new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"save\"}" }, { "flowid", flowId }, { "form_instanceid", instanceId }, { "comment", "" }
+            });
+            Assert.True(saved.Value<bool>("success"), saved.ToString());
+            var task = AppFactory.Post(admin, Api + "GetWait", new Dictionary<string, string> { { "flow", flowId } })["rows"].Single();
+            string taskId = (string)task["Id"], groupId = (string)task["GroupId"];
+            var sendSteps = $"GetSendSteps?flowid={flowId}&stepid={s1}&taskid={taskId}&groupid={groupId}";
+            Assert.Equal(new[] { "阅知" }, AppFactory.Post(admin, Api + sendSteps)["steps"].Select(p => p.Value<string>("name")));
+            Scalar("UPDATE RF_Test SET f16=5 WHERE Id={0}", instanceId);
+            Assert.Equal(new[] { "审批", "阅知" }, AppFactory.Post(admin, Api + sendSteps)["steps"].Select(p => p.Value<string>("name")));
+
+            var form = new Dictionary<string, string>
+            {
+                { "params", new JObject { { "type", "submit" }, { "steps", new JArray(new JObject { { "id", s2 }, { "member", "u_" + AppFactory.AdminId } }) } }.ToString() },
+                { "flowid", flowId }, { "taskid", taskId }, { "groupid", groupId }, { "stepid", s1 }, { "comment", "" }
+            };
+            var sent = AppFactory.Post(admin, Api + "Execute", form);
+            Assert.Equal("refresh", sent.Value<string>("opation"));
+            Assert.Equal("sent", Scalar("SELECT f1 FROM RF_Test WHERE Id={0}", instanceId));
+
+            var withdrawn = AppFactory.Get(admin, Api + $"Withdraw?taskid={taskId}&groupid={groupId}");
+            Assert.True(withdrawn.Value<bool>("success"), withdrawn.ToString());
+            Assert.False(AppFactory.Get(admin, Api + $"Withdraw?taskid={taskId}&groupid={groupId}").Value<bool>("success"));
+            sent = AppFactory.Post(admin, Api + "Execute", form);
+            var refused = AppFactory.Post(admin, Api + "Execute", new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"submit\",\"steps\":[]}" }, { "flowid", flowId }, { "taskid", sent.Value<string>("taskid") }, { "groupid", groupId }, { "stepid", s2 }, { "comment", "" }
+            });
+            Assert.Equal("不能提交！", refused.Value<string>("msg"));
         }
     }
 }

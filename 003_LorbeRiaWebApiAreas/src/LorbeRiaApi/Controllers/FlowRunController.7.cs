@@ -113,7 +113,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     if (step.StepEvent.BackBefore.Trim().StartsWith("[sql]"))
                     {
                         var cmd9 = step.StepEvent.BackBefore.Trim().Filter();
-                        filterCommands.Add((cmd9.TrimStart("[sql]".ToCharArray()), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 0));
+                        filterCommands.Add((cmd9.Substring("[sql]".Length), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 0));
                     }
                     else
                     {
@@ -130,13 +130,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 if (!string.IsNullOrWhiteSpace(step.StepEvent.BackAfter) && step.StepEvent.BackAfter.Trim().StartsWith("[sql]"))
                 {
                     var cmd9 = step.StepEvent.BackAfter.Trim().Filter();
-                    filterCommands.Add((cmd9.TrimStart("[sql]".ToCharArray()), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 1));
+                    filterCommands.Add((cmd9.Substring("[sql]".Length), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 1));
                 }
                 //驳回通过后
                 if (!string.IsNullOrWhiteSpace(step.StepEvent.BackPassAfter) && step.StepEvent.BackPassAfter.Trim().StartsWith("[sql]"))
                 {
                     var cmd10 = step.StepEvent.BackPassAfter.Trim().Filter();
-                    filterCommands.Add((cmd10.TrimStart("[sql]".ToCharArray()), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 1));
+                    filterCommands.Add((cmd10.Substring("[sql]".Length), new[] { parameter.TaskId as object, parameter.InstanceId, parameter.GroupId }, 1));
                 }
             }
 
