@@ -164,5 +164,69 @@ namespace LorbeRia.Tests
             });
             Assert.Equal("不能提交！", refused.Value<string>("msg"));
         }
+
+        /// <summary>
+        /// Starts the sample flow as the plain user and returns the group id.
+        /// </summary>
+        private static string Start(HttpClient user)
+        {
+            var sent = Execute(user, "submit", To(Step2, "u_" + AppFactory.AdminId));
+            Assert.True(sent.Value<bool>("success"), sent.ToString());
+            return AppFactory.Post(user, Api + "GetMyStart", new Dictionary<string, string> { { "size", "1" } })["rows"].First().Value<string>("GroupId");
+        }
+
+        [Fact]
+        public void InstancesAreManagedDesignatedMovedAndDeleted()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            var rows = AppFactory.Post(admin, Api + "GetInstanceManage", new Dictionary<string, string> { { "FlowId", FlowId }, { "size", "100" } })["rows"];
+            Assert.Equal("领导审批", rows.Single(p => p.Value<string>("GroupId") == groupId).Value<string>("StepName"));
+            Assert.False(AppFactory.Post(admin, Api + "GetInstanceManage", new Dictionary<string, string> { { "FlowId", "x" } }).Value<bool>("success"));
+            var tasks = AppFactory.Get(admin, Api + "GetInstanceManageTasks?groupid=" + groupId)["data"];
+            Assert.Equal(2, tasks.Count());
+            var adminTask = WaitTask(admin, groupId).Value<string>("Id");
+
+            Assert.True(AppFactory.Post(admin, Api + "DesignateTask", new Dictionary<string, string> { { "taskId", adminTask }, { "UserId", "u_" + AppFactory.UserId } }).Value<bool>("success"));
+            Assert.Null(WaitTask(admin, groupId));
+            var userTask = WaitTask(user, groupId).Value<string>("Id");
+            Assert.Equal(new[] { "填写请示", "领导审批" }, AppFactory.Get(admin, Api + "GetGotoSteps?taskid=" + userTask)["data"].Select(p => p.Value<string>("name")));
+            var steps = new JArray(new JObject { { "id", Step1 }, { "users", "u_" + AppFactory.AdminId } }).ToString();
+            Assert.True(AppFactory.Post(admin, Api + "GotoTask", new Dictionary<string, string> { { "taskId", userTask }, { "steps", steps } }).Value<bool>("success"));
+            Assert.Null(WaitTask(user, groupId));
+            var moved = WaitTask(admin, groupId);
+            Assert.Equal("填写请示", moved.Value<string>("StepName"));
+
+            Assert.True(AppFactory.Post(admin, Api + "ChageTaskStatus", new Dictionary<string, string> { { "taskId", moved.Value<string>("Id") }, { "executeType", "2" } }).Value<bool>("success"));
+            Assert.Null(WaitTask(admin, groupId));
+            Assert.True(AppFactory.Get(admin, Api + "DeleteOneTask?taskid=" + moved.Value<string>("Id")).Value<bool>("success"));
+            Assert.Equal(3, AppFactory.Get(admin, Api + "GetInstanceManageTasks?groupid=" + groupId)["data"].Count());
+            Assert.False(AppFactory.Get(admin, Api + "DeleteInstance?groupid=x").Value<bool>("success"));
+            Assert.True(AppFactory.Get(admin, Api + "DeleteInstance?groupid=" + groupId).Value<bool>("success"));
+            Assert.Empty(AppFactory.Get(admin, Api + "GetInstanceManageTasks?groupid=" + groupId)["data"]);
+        }
+
+        [Fact]
+        public void FirstStepVoidsAndBatchSubmitArchives()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var voided = Start(user);
+            var first = AppFactory.Get(user, Api + "GetProcess?groupid=" + voided)["data"].First().Value<string>("Id");
+            Assert.False(AppFactory.Get(user, Api + "DeleteTask?deltaskid=x").Value<bool>("success"));
+            Assert.True(AppFactory.Get(user, Api + "DeleteTask?deltaskid=" + first).Value<bool>("success"));
+            Assert.Null(WaitTask(admin, voided));
+
+            var groupId = Start(user);
+            var adminTask = WaitTask(admin, groupId).Value<string>("Id");
+            var batch = AppFactory.Post(admin, Api + "WaitBatchExecute", new Dictionary<string, string> { { "taskids", adminTask + ",x" }, { "comment", "批量同意" } });
+            Assert.Contains("1", batch.Value<string>("msg"));
+            Assert.Null(WaitTask(admin, groupId));
+            var archives = AppFactory.Post(admin, Api + "GetArchives", new Dictionary<string, string> { { "FlowId", FlowId }, { "size", "100" } })["rows"];
+            var one = AppFactory.Get(admin, Api + "GetArchive?archiveid=" + archives.First().Value<string>("Id"));
+            Assert.Equal(adminTask, one["TaskId"].ToString());
+            Assert.False(AppFactory.Get(admin, Api + "GetArchive?archiveid=x").Value<bool>("success"));
+        }
     }
 }

@@ -283,5 +283,17 @@ namespace LorbeRia.Business
             }
             return fields;
         }
+
+        /// <summary>
+        /// 在连接上执行SQL，返回影响的行数
+        /// </summary>
+        public int Execute(Guid id, string sql, IDictionary<string, object> parameters = null)
+        {
+            using (var conn = Open(id))
+            using (var command = CreateCommand(conn, sql, parameters))
+            {
+                return command.ExecuteNonQuery();
+            }
+        }
     }
 }

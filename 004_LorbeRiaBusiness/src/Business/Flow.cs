@@ -408,5 +408,13 @@ namespace LorbeRia.Business
         {
             return flowRun.Lines.FindAll(p => p.From == stepId).Select(p => flowRun.Steps.Find(s => s.Id == p.To)).Where(p => p != null).ToList();
         }
+
+        /// <summary>
+        /// 人员可以管理实例的流程（设计JSON中instanceManager包含该人员）
+        /// </summary>
+        public List<Guid> GetManageInstanceFlowIds(Guid userId)
+        {
+            return GetListByMember(userId, "instanceManager").Select(p => p.Id).ToList();
+        }
     }
 }

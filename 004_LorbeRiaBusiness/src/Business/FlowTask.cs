@@ -968,5 +968,82 @@ namespace LorbeRia.Business
             Update(null, null, tasks, null);
             return "1";
         }
+
+        /// <summary>
+        /// 删除任务（实例组的任务）
+        /// </summary>
+        public int DeleteByGroupId(Model.FlowTask[] tasks)
+        {
+            return Update(tasks.ToList(), null, null, null);
+        }
+
+        /// <summary>
+        /// 实例列表（每个实例组最新的一个非抄送、非征求意见任务），flowIdsIn为已连接的流程ID列表，receiveId为接收人ID
+        /// </summary>
+        public DataTable GetInstanceList(int size, int number, string flowIdsIn, string title, string receiveId, string date1, string date2, string order, out int total)
+        {
+            var sql = new StringBuilder("SELECT T.Id,T.FlowId,T.StepId,T.GroupId,T.Title,T.FlowName,T.StepName,T.ReceiveName,T.ReceiveTime,T.ExecuteType FROM RF_FlowTask T WHERE T.TaskType NOT IN(5,11)"
+                + " AND T.FlowId IN(" + (flowIdsIn.IsNullOrWhiteSpace() ? "''" : flowIdsIn) + ")"
+                + " AND T.Id=(SELECT S.Id FROM RF_FlowTask S WHERE S.GroupId=T.GroupId AND S.TaskType NOT IN(5,11) ORDER BY S.Sort DESC,S.Status,S.ReceiveTime DESC LIMIT 1)");
+            AppendFilter(sql, "T.", "ReceiveTime", string.Empty, title, date1, date2, out var d1, out var d2);
+            if (receiveId.IsGuid())
+            {
+                sql.Append(" AND EXISTS(SELECT 1 FROM RF_FlowTask R WHERE R.GroupId=T.GroupId AND R.ReceiveId={0})");
+            }
+            using (var dataContext = new DataContext())
+            {
+                return dataContext.GetPagerTable(out total, sql.ToString(), size, number, order, receiveId, string.Empty, title, d1, d2.AddDays(1));
+            }
+        }
+
+        /// <summary>
+        /// 指派：任务改由所选人员处理（原任务置为已指派），成功返回1
+        /// </summary>
+        public string Designate(Model.FlowTask task, List<Model.User> users, IStringLocalizer localizer)
+        {
+            if (task == null)
+            {
+                return localizer["NotFoundCurrentTask"].Value;
+            }
+            if (users.Count == 0)
+            {
+                return localizer["NoSelectDesignateUser"].Value;
+            }
+            var sender = new Model.FlowRunModel.Execute { Sender = new Model.User { Id = task.SenderId, Name = task.SenderName } };
+            var addTasks = users.Select(user =>
+            {
+                var newTask = NextTask(sender, null, task, task.StepId, task.StepName, user, task.CompletedTime, task.BeforeStepId);
+                newTask.PrevId = task.PrevId;
+                newTask.PrevStepId = task.PrevStepId;
+                newTask.Sort = task.Sort;
+                newTask.TaskType = task.TaskType;
+                return newTask;
+            }).ToList();
+            SetStatus(task, 2, 9, true);
+            Update(null, new List<Model.FlowTask> { task }, addTasks, null);
+            return "1";
+        }
+
+        /// <summary>
+        /// 跳转：实例组的未完成任务置为已跳转，给所选步骤的人员添加任务，成功返回1
+        /// </summary>
+        public string GoTo(Model.FlowTask task, Dictionary<Guid, List<Model.User>> steps, IStringLocalizer localizer)
+        {
+            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId);
+            if (flowRun == null)
+            {
+                return localizer["NotFoundCurrentTask"].Value;
+            }
+            if (steps.Count == 0 || steps.Values.All(p => p.Count == 0))
+            {
+                return localizer["NoReceiver"].Value;
+            }
+            var sender = new Model.FlowRunModel.Execute { Sender = new Model.User { Id = task.ReceiveId, Name = task.ReceiveName } };
+            var addTasks = steps.SelectMany(step => step.Value.Select(user => NextTask(sender, flowRun, task, step.Key, GetStepName(flowRun, step.Key), user, null, null))).ToList();
+            var updateTasks = GetListByGroupId(task.GroupId).FindAll(p => p.Status != 2 && p.TaskType != 5 && p.TaskType != 11);
+            updateTasks.ForEach(p => SetStatus(p, 2, 10, true));
+            Update(null, updateTasks, addTasks, null);
+            return "1";
+        }
     }
 }

@@ -219,7 +219,7 @@ namespace LorbeRia.Business
                 args["@instanceid"] = instanceId;
                 if (parameters.Count > 0)
                 {
-                    dbConnection.GetDataTable(connGuid, sql, args);
+                    dbConnection.Execute(connGuid, sql, args);
                 }
                 return (instanceId, string.Empty);
             }
@@ -235,6 +235,28 @@ namespace LorbeRia.Business
         public string ReplaceTitleExpression(string expression, string table, string instanceId, HttpRequest request)
         {
             return Regex.Replace(expression ?? string.Empty, @"\{([^{}<>]+)\}", match => request.Forms(table + "-" + match.Groups[1].Value));
+        }
+
+        /// <summary>
+        /// 删除表单绑定表中实例的记录，返回删除的行数或错误信息
+        /// </summary>
+        public string DeleteFormData(Guid formId, string instanceId, object other, IStringLocalizer localizer)
+        {
+            var runJObject = GetRunJObject(formId);
+            var table = runJObject.Value<string>("table");
+            var primaryKey = runJObject.Value<string>("primaryKey");
+            if (!runJObject.Value<string>("conn").IsGuid(out var connId) || table.IsNullOrWhiteSpace() || primaryKey.IsNullOrWhiteSpace() || instanceId.IsNullOrWhiteSpace())
+            {
+                return "0";
+            }
+            try
+            {
+                return new DbConnection().Execute(connId, "DELETE FROM " + table + " WHERE " + primaryKey + "=@instanceid", new Dictionary<string, object> { { "@instanceid", instanceId } }).ToString();
+            }
+            catch (Exception ex)
+            {
+                return ex.Message;
+            }
         }
     }
 }

@@ -5,6 +5,8 @@ using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Localization;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Newtonsoft.Json.Linq;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {
