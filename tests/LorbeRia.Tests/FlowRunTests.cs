@@ -228,5 +228,70 @@ namespace LorbeRia.Tests
             Assert.Equal(adminTask, one["TaskId"].ToString());
             Assert.False(AppFactory.Get(admin, Api + "GetArchive?archiveid=x").Value<bool>("success"));
         }
+
+        [Fact]
+        public void HastenCopyForSolicitPresetHandlersAndCounts()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            var first = AppFactory.Get(user, Api + "GetProcess?groupid=" + groupId)["data"].First().Value<string>("Id");
+            var adminTask = WaitTask(admin, groupId).Value<string>("Id");
+
+            var hasten = AppFactory.Get(user, Api + $"GetHastenInfo?taskid={first}&groupid={groupId}");
+            Assert.Equal(AppFactory.AdminId, hasten["users"].Single().Value<string>("value"));
+            var hastenForm = new Dictionary<string, string> { { "UserId", AppFactory.AdminId }, { "Type", "0" }, { "Contents", hasten.Value<string>("contents") }, { "GropuId", groupId }, { "TaskId", first } };
+            Assert.True(AppFactory.Post(user, Api + "SaveHasten", hastenForm).Value<bool>("success"));
+
+            Assert.False(AppFactory.Post(admin, Api + "CopyFor", new Dictionary<string, string> { { "taskId", adminTask }, { "receiveUserId", "" } }).Value<bool>("success"));
+            Assert.True(AppFactory.Post(admin, Api + "CopyFor", new Dictionary<string, string> { { "taskId", adminTask }, { "receiveUserId", "u_" + AppFactory.UserId } }).Value<bool>("success"));
+            Assert.True(AppFactory.Post(admin, Api + "SolicitOpinion?taskid=" + adminTask, new Dictionary<string, string> { { "receiver", "u_" + AppFactory.UserId }, { "note", "请提意见" } }).Value<bool>("success"));
+            var userRows = AppFactory.Post(user, Api + "GetWait", new Dictionary<string, string> { { "size", "100" } })["rows"].Where(p => p.Value<string>("GroupId") == groupId);
+            Assert.Equal(new[] { "抄送", "征求意见" }, userRows.Select(p => System.Text.RegularExpressions.Regex.Match(p.Value<string>("Title"), ">(.+?)<").Groups[1].Value).OrderBy(p => p.Length));
+            var opinions = AppFactory.Get(admin, Api + "GetSolicitOpinion?taskid=" + adminTask)["data"];
+            Assert.False(opinions.Single().Value<bool>("isReturn"));
+            Assert.False(AppFactory.Get(user, Api + "GetSolicitOpinion?taskid=" + adminTask).Value<bool>("success"));
+
+            var preset = new Dictionary<string, string> { { "0[id]", Step2 }, { "0[member]", "u_" + AppFactory.UserId } };
+            Assert.True(AppFactory.Post(user, Api + "SaveStepsProcessor?length=1&taskid=" + first, preset).Value<bool>("success"));
+            var nextSteps = AppFactory.Get(user, Api + $"GetNextSteps?flowid={FlowId}&stepid={Step1}&taskid={first}&groupid={groupId}")["data"];
+            Assert.Equal("u_" + AppFactory.UserId, nextSteps.Single().Value<string>("member"));
+            Assert.Equal("u_" + AppFactory.UserId, AppFactory.Post(user, Api + $"GetSendSteps?flowid={FlowId}&stepid={Step1}&groupid={groupId}")["steps"].Single().Value<string>("members"));
+
+            Assert.True(AppFactory.Post(user, Api + "ValidPass", new Dictionary<string, string> { { "pass", "111" } }).Value<bool>("success"));
+            Assert.False(AppFactory.Post(user, Api + "ValidPass", new Dictionary<string, string> { { "pass", "x" } }).Value<bool>("success"));
+            Assert.False(AppFactory.Get(user, Api + "GetMainFlowInfo?taskid=" + first).Value<bool>("success"));
+            Assert.Empty(AppFactory.Post(user, Api + "GetSubtableData")["data"]);
+            Assert.True(AppFactory.Post(admin, Api + $"GetAddWriteRange?taskid={adminTask}&flowid={FlowId}&stepid={Step2}").Value<bool>("success"));
+            Assert.Contains(AppFactory.Post(admin, Api + "GetWaitBatch", new Dictionary<string, string> { { "size", "100" } })["rows"], p => p.Value<string>("Id") == adminTask);
+            var counts = AppFactory.Get(user, "/LorbeRiaApi/Mobile/GetNavigationTotal");
+            Assert.True(counts.Value<int>("task_todo") >= 2 && counts.Value<int>("task_myflow") >= 1 && counts.Value<int>("startflow") >= 1, counts.ToString());
+        }
+
+        [Fact]
+        public void EntrustedTaskGoesToTheTrusteeAndIsWithdrawn()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var entrustId = Guid.NewGuid().ToString();
+            Scalar("INSERT INTO RF_FlowEntrust(Id,UserId,ToUserId,FlowId,StartTime,EndTime,WriteTime) VALUES({0},{1},{2},{3},{4},{5},{4})",
+                entrustId, AppFactory.AdminId, "u_" + AppFactory.UserId, FlowId, DateTime.Now.AddDays(-1), DateTime.Now.AddDays(1));
+            string groupId;
+            try
+            {
+                groupId = Start(user);
+            }
+            finally
+            {
+                Scalar("DELETE FROM RF_FlowEntrust WHERE Id={0}", entrustId);
+            }
+            var task = WaitTask(user, groupId);
+            Assert.Equal("领导审批", task.Value<string>("StepName"));
+            var entrusted = AppFactory.Post(admin, Api + "GetMyEntrust", new Dictionary<string, string> { { "size", "100" } })["rows"];
+            Assert.Contains(entrusted, p => p.Value<string>("Id") == task.Value<string>("Id"));
+            Assert.False(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + Guid.NewGuid()).Value<bool>("success"));
+            Assert.True(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + task.Value<string>("Id")).Value<bool>("success"));
+            Assert.Equal(task.Value<string>("Id"), WaitTask(admin, groupId).Value<string>("Id"));
+        }
     }
 }

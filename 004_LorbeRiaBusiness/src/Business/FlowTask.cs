@@ -814,7 +814,32 @@ namespace LorbeRia.Business
             return localizer["AddWriteSuccessfully"].Value;
         }
 
+        /// <summary>
+        /// 新任务；接收人有生效中的委托（全部流程或该流程）时改为受托人，EntrustUserId记原接收人
+        /// </summary>
         private static Model.FlowTask NextTask(Model.FlowRunModel.Execute executeModel, Model.FlowRun flowRun, Model.FlowTask currentTask, Guid stepId, string stepName, Model.User user, DateTime? completedTime, Guid? beforeStepId)
+        {
+            var entrustUser = GetEntrustUser(user.Id, currentTask.FlowId);
+            var task = NewTask(executeModel, flowRun, currentTask, stepId, stepName, entrustUser ?? user, completedTime, beforeStepId);
+            if (entrustUser != null)
+            {
+                task.EntrustUserId = user.Id;
+                task.Note = user.Name + "委托";
+            }
+            return task;
+        }
+
+        private static Model.User GetEntrustUser(Guid userId, Guid flowId)
+        {
+            using (var dataContext = new DataContext())
+            {
+                var now = DateExtensions.Now;
+                var entrust = dataContext.Query<Model.FlowEntrust>("SELECT * FROM RF_FlowEntrust WHERE UserId={0} AND (FlowId IS NULL OR FlowId={1}) AND StartTime<={2} AND EndTime>={2} ORDER BY WriteTime DESC LIMIT 1", userId, flowId, now).FirstOrDefault();
+                return entrust == null ? null : new Organize().GetAllUsers(entrust.ToUserId).FirstOrDefault(p => p.Id != userId);
+            }
+        }
+
+        private static Model.FlowTask NewTask(Model.FlowRunModel.Execute executeModel, Model.FlowRun flowRun, Model.FlowTask currentTask, Guid stepId, string stepName, Model.User user, DateTime? completedTime, Guid? beforeStepId)
         {
             return new Model.FlowTask
             {
