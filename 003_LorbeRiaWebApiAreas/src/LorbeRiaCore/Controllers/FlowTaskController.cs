@@ -1,0 +1,287 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json.Linq;
+using LorbeRia.Utility;
+using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
+
+namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
+{
+    /// <summary>
+    /// 待办、已办、我发起的流程、流程实例管理页面
+    /// </summary>
+    [Area("LorbeRiaCore")]
+    public class FlowTaskController : Controller
+    {
+        [ApiValidate]
+        public IActionResult Wait()
+        {
+            return ListView();
+        }
+
+        [HttpPost]
+        [ApiValidate]
+        public string QueryWait()
+        {
+            var taskBll = new Business.FlowTask();
+            var dt = taskBll.GetWaitTask(PageSize(), PageNumber(), Current.GetUserId(Request), Request.Forms("flowid"), Request.Forms("title"), Request.Forms("date1"), Request.Forms("date2"), Order("ReceiveTime DESC"), out int total);
+            return Grid(total, dt, (dr, row) =>
+            {
+                var deadline = dr["CompletedTime"].ToString();
+                row["StatusTitle"] = deadline.IsDateTime(out var time) && time < DateExtensions.Now ? "<span style=\"color:red;\">已超期</span>" : "正常";
+                row["Opation"] = OpenLink(dr, "处理") + DetailLink(dr) + (taskBll.IsDelete(dr["Id"].ToString().ToGuid())
+                    ? "<a class=\"delete\" href=\"javascript:void(0);\" onclick=\"delTask('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\">作废</a>" : string.Empty);
+            });
+        }
+
+        /// <summary>
+        /// 作废（第一步的任务删除整个实例）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        [ValidateAntiForgeryToken]
+        public string DeleteTask()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Querys("deltaskid").ToGuid());
+            if (task == null || !taskBll.IsDelete(task.Id) || task.ReceiveId != Current.GetUserId(Request))
+            {
+                return "不能作废该任务";
+            }
+            taskBll.DeleteByGroupId(task.GroupId);
+            Business.Log.Add("作废了流程实例-" + task.Title, task.ToString(), Business.Log.Type.执行流程);
+            return "作废成功";
+        }
+
+        [ApiValidate]
+        public IActionResult Completed()
+        {
+            ViewData["tabId"] = Request.Querys("tabid");
+            return ListView();
+        }
+
+        [HttpPost]
+        [ApiValidate]
+        public string QueryCompleted()
+        {
+            var taskBll = new Business.FlowTask();
+            var dt = taskBll.GetCompletedTask(PageSize(), PageNumber(), Current.GetUserId(Request), Request.Forms("flowid"), Request.Forms("title"), Request.Forms("date1"), Request.Forms("date2"), Order("CompletedTime1 DESC"), out int total);
+            return Grid(total, dt, (dr, row) =>
+            {
+                row["CompletedTime"] = dr["CompletedTime1"].ToString().ToDateTime().ToShortDateTimeString();
+                var isHasten = taskBll.IsHasten(dr["Id"].ToString().ToGuid(), out var isWithdraw);
+                row["Opation"] = OpenLink(dr, "表单") + DetailLink(dr)
+                    + (isWithdraw ? "<a href=\"javascript:void(0);\" onclick=\"withdraw('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\">收回</a>" : string.Empty)
+                    + (isHasten ? "<a href=\"javascript:void(0);\" onclick=\"hasten('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\">催办</a>" : string.Empty);
+            });
+        }
+
+        /// <summary>
+        /// 收回（Web API的收回）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        [ValidateAntiForgeryToken]
+        public string Withdraw([FromServices] Microsoft.Extensions.Localization.IStringLocalizer<LorbeRiaApi.Controllers.FlowRunController> localizer)
+        {
+            Request.QueryString = new Microsoft.AspNetCore.Http.QueryString("?taskid=" + Request.Querys("withdrawtaskid") + "&groupid=" + Request.Querys("withdrawgroupid"));
+            var api = new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
+            return JObject.Parse(api.Withdraw()).Value<string>("msg");
+        }
+
+        [ApiValidate]
+        public IActionResult MyStarts()
+        {
+            return ListView();
+        }
+
+        [HttpPost]
+        [ApiValidate]
+        public string QueryMyStarts()
+        {
+            var dt = new Business.FlowTask().GetMyStartList(PageSize(), PageNumber(), Current.GetUserId(Request), Request.Forms("flowid"), Request.Forms("title"), Request.Forms("date1"), Request.Forms("date2"), Request.Forms("status"), Order("ReceiveTime DESC"), out int total);
+            return Grid(total, dt, (dr, row) =>
+            {
+                row["CurrentStepName"] = dr["CurrentStepName"].ToString().IsNullOrEmpty() ? "<span style=\"color:green;\">已完成</span>" : dr["CurrentStepName"].ToString();
+                row["Opation"] = DetailLink(dr);
+            });
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public IActionResult Instance()
+        {
+            ViewData["appid"] = Request.Querys("appid");
+            ViewData["flowOptions"] = FlowOptions(new Business.Flow().GetManageInstanceFlowIds(Current.GetUserId(Request)));
+            ViewData["query"] = Request.QueryString.Value.TrimStart('?');
+            return View();
+        }
+
+        [HttpPost]
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string QueryInstance()
+        {
+            var taskBll = new Business.FlowTask();
+            var flowIds = new Business.Flow().GetManageInstanceFlowIds(Current.GetUserId(Request));
+            var flowId = Request.Forms("FlowID");
+            var flowIdsIn = (flowId.IsGuid(out var flowGuid) ? flowIds.FindAll(p => p == flowGuid) : flowIds).JoinSqlIn(true);
+            var dt = taskBll.GetInstanceList(PageSize(), PageNumber(), flowIdsIn, Request.Forms("Title"), Request.Forms("ReceiveID").RemoveUserPrefix(), Request.Forms("Date1"), Request.Forms("Date2"), "ReceiveTime DESC", out int total);
+            return Grid(total, dt, (dr, row) =>
+            {
+                row["StatusTitle"] = taskBll.GetExecuteTypeTitle(dr["ExecuteType"].ToString().ToInt(0));
+                row["Opation"] = "<a href=\"javascript:void(0);\" onclick=\"manage('" + dr["FlowId"] + "','" + dr["GroupId"] + "');return false;\">管理</a>"
+                    + "<a href=\"javascript:void(0);\" onclick=\"delete1('" + dr["FlowId"] + "','" + dr["GroupId"] + "');return false;\">删除</a>";
+            });
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string DeleteInstance()
+        {
+            var taskBll = new Business.FlowTask();
+            var tasks = taskBll.GetListByGroupId(Request.Querys("groupid").ToGuid());
+            if (tasks.Count == 0)
+            {
+                return "未找到流程实例";
+            }
+            taskBll.DeleteByGroupId(tasks.ToArray());
+            Business.Log.Add("管理员删除了流程实例-" + tasks.First().Title, Newtonsoft.Json.JsonConvert.SerializeObject(tasks), Business.Log.Type.CenterOperate);
+            return "删除成功";
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public IActionResult InstanceManage()
+        {
+            var taskBll = new Business.FlowTask();
+            var appId = Request.Querys("appid");
+            var rows = new JArray(taskBll.GetListByGroupId(Request.Querys("groupid").ToGuid()).Select(task => new JObject
+            {
+                { "StepID", task.StepName },
+                { "SenderName", task.SenderName },
+                { "ReceiveName", task.ReceiveName },
+                { "ReceiveTime", task.ReceiveTime.ToDateTimeString() },
+                { "CompletedTime1", task.CompletedTime1.ToDateTimeString() },
+                { "Status", taskBll.GetExecuteTypeTitle(task.ExecuteType) },
+                { "Comment", task.Comments },
+                { "Note", task.Note },
+                { "Opation", "<a href=\"javascript:void(0);\" onclick=\"changeStatus('" + task.Id + "');return false;\">状态</a>"
+                    + "<a href=\"javascript:void(0);\" onclick=\"del('" + task.Id + "');return false;\">删除</a>" }
+            }));
+            ViewData["json"] = rows.ToString(Newtonsoft.Json.Formatting.None);
+            ViewData["appid"] = appId;
+            ViewData["iframeid"] = Request.Querys("iframeid");
+            return View();
+        }
+
+        /// <summary>
+        /// 删除一个任务
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string Delete()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Forms("taskid").ToGuid());
+            if (task == null)
+            {
+                return "未找到任务";
+            }
+            taskBll.Delete(task.Id);
+            Business.Log.Add("管理员删除了任务-" + task.Title, task.ToString(), Business.Log.Type.CenterOperate);
+            return "删除成功";
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public IActionResult ChangeStatus()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Querys("taskid").ToGuid());
+            ViewData["statusOptions"] = string.Concat(Enumerable.Range(0, 15).Select(p => "<option value=\"" + p + "\"" + (task?.ExecuteType == p ? " selected=\"selected\"" : string.Empty) + ">" + taskBll.GetExecuteTypeTitle(p) + "</option>"));
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        /// <summary>
+        /// 保存任务的处理类型（2及以上为已完成）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string SaveStatus()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Querys("taskid").ToGuid());
+            if (task == null || !Request.Forms("status").IsInt(out var status))
+            {
+                return "参数错误";
+            }
+            task.ExecuteType = status;
+            task.Status = status < 2 ? status : 2;
+            taskBll.Update(task);
+            Business.Log.Add("管理员修改了任务状态-" + task.Title, task.ToString(), Business.Log.Type.CenterOperate);
+            return "保存成功";
+        }
+
+        /// <summary>
+        /// 列表页：流程选项和地址栏参数
+        /// </summary>
+        private IActionResult ListView()
+        {
+            ViewData["flowOptions"] = FlowOptions(new Business.Flow().GetAll().Where(p => p.Status == 1).Select(p => p.Id));
+            ViewData["query"] = Request.QueryString.Value.TrimStart('?');
+            return View();
+        }
+
+        private static string FlowOptions(IEnumerable<Guid> flowIds)
+        {
+            var flow = new Business.Flow();
+            return string.Concat(flowIds.Select(p => "<option value=\"" + p + "\">" + System.Net.WebUtility.HtmlEncode(flow.GetName(p)) + "</option>"));
+        }
+
+        private int PageSize()
+        {
+            return Request.Forms("pagesize").ToInt(Request.Forms("rows").ToInt(15));
+        }
+
+        private int PageNumber()
+        {
+            return Request.Forms("pagenumber").ToInt(Request.Forms("page").ToInt(1));
+        }
+
+        /// <summary>
+        /// 排序：jqGrid的排序列（只能是列名）和方向，没有时为默认
+        /// </summary>
+        private string Order(string defaultOrder)
+        {
+            var sidx = Request.Forms("sidx");
+            return System.Text.RegularExpressions.Regex.IsMatch(sidx, @"^\w+$") ? sidx + ("desc".EqualsIgnoreCase(Request.Forms("sord")) ? " DESC" : " ASC") : defaultOrder;
+        }
+
+        /// <summary>
+        /// jqGrid数据：每行的列为同名字段，fill补充其它列
+        /// </summary>
+        private string Grid(int total, DataTable dt, Action<DataRow, JObject> fill)
+        {
+            var rows = new JArray();
+            foreach (DataRow dr in dt.Rows)
+            {
+                var row = new JObject(dt.Columns.Cast<DataColumn>().Select(p => new JProperty(p.ColumnName, dr[p] is DateTime time ? time.ToShortDateTimeString() : dr[p].ToString())));
+                row["id"] = dr["Id"].ToString();
+                fill(dr, row);
+                rows.Add(row);
+            }
+            return LorbeRiaCommon.Tools.GetJqGridJsonString(total, PageSize(), PageNumber(), rows);
+        }
+
+        private static string OpenLink(DataRow dr, string text)
+        {
+            var url = "/LorbeRiaCore/FlowRun/Index?flowid=" + dr["FlowId"] + "&stepid=" + dr["StepId"] + "&taskid=" + dr["Id"] + "&groupid=" + dr["GroupId"] + "&instanceid=" + dr["InstanceId"];
+            return "<a href=\"javascript:void(0);\" onclick=\"openTask('" + url + "','" + System.Net.WebUtility.HtmlEncode(dr["Title"].ToString().Replace("'", "")) + "','" + dr["Id"] + "',0,0,0);return false;\">" + text + "</a>";
+        }
+
+        private static string DetailLink(DataRow dr)
+        {
+            return "<a href=\"javascript:void(0);\" onclick=\"detail('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\">过程</a>";
+        }
+    }
+}

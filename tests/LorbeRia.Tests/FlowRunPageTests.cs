@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace LorbeRia.Tests
+{
+    /// <summary>
+    /// Flow run pages: to-do, completed, my starts, instance management.
+    /// </summary>
+    [Collection("app")]
+    public class FlowRunPageTests
+    {
+        private const string Core = "/LorbeRiaCore/";
+        private const string FlowId = "f9000000-0000-4000-8000-000000000001";
+        private readonly AppFactory app;
+
+        public FlowRunPageTests(AppFactory app)
+        {
+            this.app = app;
+        }
+
+        private static string Page(HttpClient client, string url)
+        {
+            var response = client.GetAsync(Core + url).Result;
+            Assert.Equal(200, (int)response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
+        {
+            return client.PostAsync(Core + url, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        /// <summary>
+        /// Starts the sample flow as the plain user, sent to the administrator; returns the group id.
+        /// </summary>
+        private static string Start(HttpClient user)
+        {
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"submit\",\"steps\":[{\"id\":\"f9100000-0000-4000-8000-000000000002\",\"member\":\"u_" + AppFactory.AdminId + "\"}]}" },
+                { "flowid", FlowId }, { "comment", "" }
+            };
+            Assert.True(AppFactory.Post(user, "/LorbeRiaApi/FlowRun/Execute", form).Value<bool>("success"));
+            return JObject.Parse(PostText(user, "FlowTask/QueryMyStarts", new Dictionary<string, string> { { "rows", "1" } }))["rows"][0].Value<string>("GroupId");
+        }
+
+        [Fact]
+        public void TaskListPagesRenderAndListTheTasks()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            Assert.Contains("QueryWait?appid=a", Page(admin, "FlowTask/Wait?appid=a"));
+            Assert.Contains(FlowId, Page(admin, "FlowTask/Wait"));
+            var waits = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "flowid", FlowId }, { "rows", "100" } }))["rows"];
+            var wait = waits.First(p => p.Value<string>("GroupId") == groupId);
+            Assert.Contains("FlowRun/Index?flowid=" + FlowId, wait.Value<string>("Opation"));
+            Assert.Contains("QueryCompleted", Page(user, "FlowTask/Completed"));
+            var done = JObject.Parse(PostText(user, "FlowTask/QueryCompleted", new Dictionary<string, string> { { "rows", "100" } }))["rows"].First(p => p.Value<string>("GroupId") == groupId);
+            Assert.Contains("withdraw(", done.Value<string>("Opation"));
+            Assert.Contains("QueryMyStarts", Page(user, "FlowTask/MyStarts"));
+            var started = JObject.Parse(PostText(user, "FlowTask/QueryMyStarts", new Dictionary<string, string> { { "rows", "100" }, { "status", "0" } }))["rows"];
+            Assert.Equal("领导审批", started.First(p => p.Value<string>("GroupId") == groupId).Value<string>("CurrentStepName"));
+        }
+
+        [Fact]
+        public void InstancePagesManageAnInstance()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            Assert.Contains("QueryInstance?appid=a", Page(admin, "FlowTask/Instance?appid=a"));
+            Assert.Contains("\"code\":403", app.LoggedIn("user").GetStringAsync(Core + "FlowTask/Instance").Result);
+            var rows = JObject.Parse(PostText(admin, "FlowTask/QueryInstance", new Dictionary<string, string> { { "FlowID", FlowId }, { "rows", "100" } }))["rows"];
+            Assert.Equal("未处理", rows.First(p => p.Value<string>("GroupId") == groupId).Value<string>("StatusTitle"));
+            Assert.Contains("领导审批", Page(admin, "FlowTask/InstanceManage?groupid=" + groupId));
+            var tasks = AppFactory.Get(admin, "/LorbeRiaApi/FlowRun/GetInstanceManageTasks?groupid=" + groupId)["data"];
+            var taskId = tasks.Last().Value<string>("Id");
+            Assert.Contains("selected=\"selected\">未处理", Page(admin, "FlowTask/ChangeStatus?taskid=" + taskId));
+            Assert.Equal("参数错误", PostText(admin, "FlowTask/SaveStatus?taskid=" + taskId, new Dictionary<string, string> { { "status", "x" } }));
+            Assert.Equal("保存成功", PostText(admin, "FlowTask/SaveStatus?taskid=" + taskId, new Dictionary<string, string> { { "status", "2" } }));
+            Assert.Equal("删除成功", PostText(admin, "FlowTask/Delete", new Dictionary<string, string> { { "taskid", taskId } }));
+            Assert.Equal("删除成功", admin.GetStringAsync(Core + "FlowTask/DeleteInstance?groupid=" + groupId).Result);
+            Assert.Equal("未找到流程实例", admin.GetStringAsync(Core + "FlowTask/DeleteInstance?groupid=" + groupId).Result);
+        }
+    }
+}
