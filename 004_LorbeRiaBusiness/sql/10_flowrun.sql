@@ -42,3 +42,9 @@ CREATE TABLE IF NOT EXISTS RF_Form (
   SubtableJSON longtext NULL,
   Status int NOT NULL DEFAULT 0
 );
+
+-- The seeded flow buttons run the flow page's functions (common.js); only buttons without a script get one.
+UPDATE RF_FlowButton SET Script='flowSend(a);' WHERE Id='F1000000-0000-4000-8000-000000000001' AND (Script IS NULL OR Script='');
+UPDATE RF_FlowButton SET Script='flowSave(a);' WHERE Id='F1000000-0000-4000-8000-000000000002' AND (Script IS NULL OR Script='');
+UPDATE RF_FlowButton SET Script='flowBack(a);' WHERE Id='F1000000-0000-4000-8000-000000000003' AND (Script IS NULL OR Script='');
+UPDATE RF_FlowButton SET Script='flowCompleted(a);' WHERE Id='F1000000-0000-4000-8000-000000000004' AND (Script IS NULL OR Script='');

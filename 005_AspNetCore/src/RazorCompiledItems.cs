@@ -55,3 +55,5 @@
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowTask_Instance), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowTask/Instance.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowTask_InstanceManage), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowTask/InstanceManage.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowTask_ChangeStatus), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowTask/ChangeStatus.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowRun_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowRun/Index.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowRun_Starts), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowRun/Starts.cshtml")]

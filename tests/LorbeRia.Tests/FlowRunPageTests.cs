@@ -43,8 +43,14 @@ namespace LorbeRia.Tests
                 { "params", "{\"type\":\"submit\",\"steps\":[{\"id\":\"f9100000-0000-4000-8000-000000000002\",\"member\":\"u_" + AppFactory.AdminId + "\"}]}" },
                 { "flowid", FlowId }, { "comment", "" }
             };
+            var before = MyStartGroups(user);
             Assert.True(AppFactory.Post(user, "/LorbeRiaApi/FlowRun/Execute", form).Value<bool>("success"));
-            return JObject.Parse(PostText(user, "FlowTask/QueryMyStarts", new Dictionary<string, string> { { "rows", "1" } }))["rows"][0].Value<string>("GroupId");
+            return MyStartGroups(user).Except(before).Single();
+        }
+
+        private static List<string> MyStartGroups(HttpClient user)
+        {
+            return JObject.Parse(PostText(user, "FlowTask/QueryMyStarts", new Dictionary<string, string> { { "rows", "1000" } }))["rows"].Select(p => p.Value<string>("GroupId")).ToList();
         }
 
         [Fact]
@@ -85,6 +91,36 @@ namespace LorbeRia.Tests
             Assert.Equal("删除成功", PostText(admin, "FlowTask/Delete", new Dictionary<string, string> { { "taskid", taskId } }));
             Assert.Equal("删除成功", admin.GetStringAsync(Core + "FlowTask/DeleteInstance?groupid=" + groupId).Result);
             Assert.Equal("未找到流程实例", admin.GetStringAsync(Core + "FlowTask/DeleteInstance?groupid=" + groupId).Result);
+        }
+
+        [Fact]
+        public void FlowRunPagesStartSendBackAndShowComments()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            Assert.Contains("FlowRun/Index?flowid=" + FlowId.ToUpper(), Page(user, "FlowRun/Starts"));
+            var start = Page(user, "FlowRun/Index?flowid=" + FlowId);
+            Assert.Contains("flowSend(a);", start);
+            Assert.Contains("scripts/flowRun/common.js", start);
+            var result = PostText(user, "FlowRun/Execute?flowid=" + FlowId, new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"submit\",\"steps\":[{\"id\":\"f9100000-0000-4000-8000-000000000002\",\"member\":\"u_" + AppFactory.AdminId + "\"}]}" },
+                { "comment", "页面发送" }, { "instanceid", "" }
+            });
+            Assert.Contains("var success = \"1\" === \"1\"", result);
+            var wait = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "flowid", FlowId }, { "rows", "1" } }))["rows"][0];
+            var query = $"?flowid={FlowId}&stepid={wait["StepId"]}&taskid={wait["Id"]}&groupid={wait["GroupId"]}";
+            var page = Page(admin, "FlowRun/Index" + query);
+            Assert.Contains("flowBack(a);", page);
+            Assert.Contains("页面发送", page);
+            Assert.Contains("value=\"u_" + AppFactory.UserId + "\"", Page(admin, "FlowRun/FlowBack" + query));
+            Assert.Contains("您不能处理该任务", Page(user, "FlowRun/Index" + query));
+            var back = PostText(admin, "FlowRun/Execute" + query, new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"back\",\"steps\":[{\"id\":\"f9100000-0000-4000-8000-000000000001\",\"member\":\"u_" + AppFactory.UserId + "\"}]}" }, { "comment", "" }
+            });
+            Assert.Contains("var success = \"1\" === \"1\"", back);
+            Assert.Contains("var success = \"1\" === \"0\"", PostText(admin, "FlowRun/Execute" + query, new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" } }));
         }
     }
 }

@@ -62,12 +62,12 @@ namespace LorbeRia.Tests
             Assert.Equal(Step2, next.Value<string>("id"));
             Assert.Equal("u_" + AppFactory.AdminId, next.Value<string>("members"));
 
+            var before = MyStartGroups(user);
             var sent = Execute(user, "submit", To(Step2, next.Value<string>("members")), comment: "请审批");
             Assert.True(sent.Value<bool>("success"), sent.ToString());
             Assert.Equal("close", sent.Value<string>("opation"));
 
-            var myStart = AppFactory.Post(user, Api + "GetMyStart", new Dictionary<string, string> { { "size", "100" } })["rows"].First();
-            var groupId = myStart.Value<string>("GroupId");
+            var groupId = MyStartGroups(user).Except(before).Single();
             var adminTask = WaitTask(admin, groupId);
             Assert.Equal("领导审批", adminTask.Value<string>("StepName"));
             var run = AppFactory.Post(admin, Api + $"GetRun?flowid={FlowId}&taskid={adminTask["Id"]}&groupid={groupId}");
@@ -170,9 +170,15 @@ namespace LorbeRia.Tests
         /// </summary>
         private static string Start(HttpClient user)
         {
+            var before = MyStartGroups(user);
             var sent = Execute(user, "submit", To(Step2, "u_" + AppFactory.AdminId));
             Assert.True(sent.Value<bool>("success"), sent.ToString());
-            return AppFactory.Post(user, Api + "GetMyStart", new Dictionary<string, string> { { "size", "1" } })["rows"].First().Value<string>("GroupId");
+            return MyStartGroups(user).Except(before).Single();
+        }
+
+        private static List<string> MyStartGroups(HttpClient user)
+        {
+            return AppFactory.Post(user, Api + "GetMyStart", new Dictionary<string, string> { { "size", "1000" } })["rows"].Select(p => p.Value<string>("GroupId")).ToList();
         }
 
         [Fact]

@@ -331,5 +331,13 @@ namespace LorbeRia.Business
                 return organizeIds.SelectMany(organize.GetParents).Any(p => memberList.Contains(p.Id.ToLowerString()));
             }
         }
+
+        /// <summary>
+        /// 人员签章图片地址（没有时以姓名生成）
+        /// </summary>
+        public string GetSignSrc(string userId)
+        {
+            return GetSignSrcVue(userId, GetName(userId.ToGuid()));
+        }
     }
 }

@@ -127,5 +127,10 @@ namespace LorbeRia.Utility
         /// 企业微信应用ID
         /// </summary>
         public static int EnterpriseWeChatAgentId { get; set; }
+
+        /// <summary>
+        /// 系统版本（程序集版本，用于静态文件地址）
+        /// </summary>
+        public static string SystemVersion => typeof(Config).Assembly.GetName().Version?.ToString() ?? string.Empty;
     }
 }

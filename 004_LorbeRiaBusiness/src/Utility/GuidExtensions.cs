@@ -34,5 +34,10 @@ namespace LorbeRia.Utility
         {
             return BitConverter.ToInt32(guid.ToByteArray(), 0) & int.MaxValue;
         }
+
+        public static string ToUpperString(this Guid guid)
+        {
+            return guid.ToString().ToUpper();
+        }
     }
 }

@@ -367,5 +367,13 @@ namespace LorbeRia.Utility
             var request = Tools.HttpContext?.Request;
             return files.ToVueFilesShowString(isedit, ishttp && request != null, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value);
         }
+
+        /// <summary>
+        /// 截取前length个字符，超出时加上后缀
+        /// </summary>
+        public static string CutOut(this string str, int length, string suffix)
+        {
+            return str == null || str.Length <= length ? str : str.Substring(0, length) + suffix;
+        }
     }
 }

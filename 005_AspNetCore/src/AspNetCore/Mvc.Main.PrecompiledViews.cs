@@ -19,7 +19,7 @@ namespace AspNetCore
         #pragma warning disable 1998
         public override async Task ExecuteAsync()
         {
-            LorbeRia.Business.Dictionary dic = new Dictionary();
+            LorbeRia.Business.Dictionary dic = new LorbeRia.Business.Dictionary();
             string applibrarytypeid = dic.GetIdByCode("system_applibrarytype").ToString();
 
             BeginContext(205, 34, true);

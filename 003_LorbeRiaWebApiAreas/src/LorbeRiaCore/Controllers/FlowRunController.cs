@@ -1,0 +1,154 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Primitives;
+using Newtonsoft.Json.Linq;
+using LorbeRia.Utility;
+using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
+using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
+
+namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
+{
+    /// <summary>
+    /// 流程处理页面：发起流程、处理任务、处理结果、退回
+    /// </summary>
+    [Area("LorbeRiaCore")]
+    public class FlowRunController : Controller
+    {
+        private readonly IStringLocalizer<LorbeRiaApi.Controllers.FlowRunController> localizer;
+
+        public FlowRunController(IStringLocalizer<LorbeRiaApi.Controllers.FlowRunController> localizer)
+        {
+            this.localizer = localizer;
+        }
+
+        [ApiValidate]
+        public IActionResult Starts()
+        {
+            return View(new Business.Flow().GetStartFlows(Current.GetUserId(Request)));
+        }
+
+        /// <summary>
+        /// 处理任务（或发起流程）：按钮、意见、签章、表单
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Index()
+        {
+            var userId = Current.GetUserId(Request);
+            var taskBll = new Business.FlowTask();
+            var task = Request.Querys("taskid").IsGuid(out var taskId) ? taskBll.Get(taskId) : null;
+            var flowRun = new Business.Flow().GetFlowRunModel(Request.Querys("flowid").ToGuid(), true, task);
+            if (flowRun == null)
+            {
+                return Content(localizer["NotFoundFlowRunModel"].Value);
+            }
+            if (taskBll.IsOpenTask(userId, task, flowRun) == -1)
+            {
+                return Content(localizer["YourCannotHandleTask"].Value);
+            }
+            var stepId = Request.Querys("stepid").IsGuid(out var sid) ? sid : task?.StepId ?? flowRun.FirstStepId;
+            var step = flowRun.Steps.Find(p => p.Id == stepId);
+            if (step == null)
+            {
+                return Content(localizer["NotFoundFlowStep"].Value);
+            }
+            if (task != null && task.Status == 0)
+            {
+                taskBll.UpdateStatus(task.Id, 1, 1, task.OpenTime.HasValue ? null : (DateTime?)DateExtensions.Now);
+            }
+            var display = "1".Equals(Request.Querys("display")) || task?.Status == 2;
+            var buttons = new Business.FlowButton().GetAll();
+            ViewData["flowButtons"] = display ? new List<Model.FlowButton>() : step.StepButtons.OrderBy(p => p.Sort).Select(p => buttons.Find(b => b.Id == p.Id)).Where(p => p != null).ToList();
+            ViewData["ismobile"] = "0";
+            ViewData["display"] = display ? "1" : "0";
+            ViewData["signType"] = step.SignatureType.ToString();
+            ViewData["IsSolicit"] = task?.TaskType == 11 ? "1" : "0";
+            ViewData["commentOptions"] = string.Concat(new Business.FlowComment().GetListByUserId(userId).Select(p => "<option value=\"" + System.Net.WebUtility.HtmlEncode(p.Comments) + "\">" + System.Net.WebUtility.HtmlEncode(p.Comments) + "</option>"));
+            ViewData["comments"] = task?.Comments ?? string.Empty;
+            ViewData["attachment"] = step.Attachment.ToString();
+            ViewData["uploadAttachment"] = task?.Attachment ?? string.Empty;
+            ViewData["signSrc"] = step.SignatureType == 2 ? new Business.User().GetSignSrc(userId.ToString()) : string.Empty;
+            ViewData["showDebug"] = ViewData["isDebug"] = flowRun.Debug > 0 && (flowRun.DebugUserIds ?? string.Empty).ContainsIgnoreCase(userId.ToString()) ? "1" : "0";
+            ViewData["showComment"] = "1";
+            ViewData["tabId"] = Request.Querys("tabid");
+            ViewData["appId"] = Request.Querys("appid");
+            ViewData["query"] = Request.QueryString.Value;
+            ViewData["flowType"] = step.StepBase.FlowType.ToString();
+            ViewData["instanceId"] = task?.InstanceId ?? Request.Querys("instanceid");
+            ViewData["isArchives"] = step.Archives.ToString();
+            SetForm(step, task);
+            return View();
+        }
+
+        /// <summary>
+        /// 步骤表单：设计的表单以运行HTML显示（Form部分视图），其它应用程序库项为自定义表单的地址
+        /// </summary>
+        private void SetForm(Model.FlowRunModel.Step step, Model.FlowTask task)
+        {
+            var app = step.StepForm.Id.IsEmptyGuid() ? null : new Business.AppLibrary().Get(step.StepForm.Id);
+            var isCustome = app != null && !app.Code.IsGuid();
+            ViewData["isCustomeForm"] = isCustome ? "1" : "0";
+            ViewData["formUrl"] = isCustome ? app.Address : "Form.cshtml";
+            var formBll = new Business.Form();
+            var form = formBll.GetRunJObject(app == null || isCustome ? Guid.Empty : app.Code.ToGuid());
+            var instanceId = task?.InstanceId ?? Request.Querys("instanceid");
+            var data = formBll.GetFormData(form.Value<string>("conn"), form.Value<string>("table"), form.Value<string>("primaryKey"), instanceId, step.Id.ToString(), step == null ? string.Empty : Request.Querys("flowid"), string.Empty, out var validate);
+            form["data"] = data.ToJArray();
+            form["fieldStatus"] = validate.ToJArray();
+            form["instanceId"] = instanceId;
+            ViewData["form"] = form;
+        }
+
+        /// <summary>
+        /// 处理（表单提交到submiter框架）：按Web API的处理执行，显示处理结果
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public IActionResult Execute()
+        {
+            var form = Request.Form.ToDictionary(p => p.Key, p => p.Value);
+            foreach (var key in new[] { "flowid", "stepid", "taskid", "groupid" })
+            {
+                form[key] = Request.Querys(key);
+            }
+            if (!form.ContainsKey("form_instanceid"))
+            {
+                form["form_instanceid"] = Request.Forms("instanceid");
+            }
+            Request.Form = new FormCollection(form);
+            var api = new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
+            var result = JObject.Parse(api.Execute());
+            var success = result.Value<bool>("success");
+            ViewData["success"] = success ? "1" : "0";
+            ViewData["alertMsg"] = (result.Value<string>("msg") ?? string.Empty).Replace("\"", "\\\"");
+            ViewData["debutMsg"] = result.Value<string>("debugMessage");
+            ViewData["url"] = success && "refresh".Equals(result.Value<string>("opation"))
+                ? "Index?flowid=" + result.Value<string>("flowid") + "&stepid=" + result.Value<string>("stepid") + "&taskid=" + result.Value<string>("taskid") + "&groupid=" + result.Value<string>("groupid") + "&instanceid=" + result.Value<string>("instanceid")
+                : string.Empty;
+            ViewData["rf_appopenmodel"] = Request.Querys("rf_appopenmodel");
+            ViewData["ismobile"] = Request.Querys("ismobile");
+            return View();
+        }
+
+        /// <summary>
+        /// 退回：可退回的步骤及其处理人
+        /// </summary>
+        [ApiValidate]
+        public IActionResult FlowBack()
+        {
+            var (_, message, steps) = new Business.FlowTask().GetBackSteps(Request.Querys("flowid").ToGuid(), Request.Querys("stepid").ToGuid(), Request.Querys("groupid").ToGuid(),
+                Request.Querys("taskid").ToGuid(), Request.Querys("instanceid"), Current.GetUserId(Request));
+            var organize = new Business.Organize();
+            ViewData["backSteps"] = string.Concat(steps.Select(p => "<tr><td style=\"width:40%;\"><input type=\"checkbox\" name=\"stepid\" id=\"step_" + p.Id + "\" value=\"" + p.Id + "\" checked=\"checked\" /><label for=\"step_" + p.Id + "\">"
+                + System.Net.WebUtility.HtmlEncode(p.Name) + "</label></td><td><input type=\"hidden\" id=\"user_" + p.Id + "\" value=\"" + p.RunDefaultMembers + "\" />" + System.Net.WebUtility.HtmlEncode(organize.GetNames(p.RunDefaultMembers, "、")) + "</td></tr>"));
+            ViewData["message"] = message;
+            ViewData["openerId"] = Request.Querys("openerid");
+            ViewData["tabId"] = Request.Querys("tabid");
+            ViewData["iframeId"] = Request.Querys("iframeid");
+            return View();
+        }
+    }
+}
