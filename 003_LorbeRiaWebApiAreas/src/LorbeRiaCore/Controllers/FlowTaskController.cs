@@ -33,7 +33,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 var deadline = dr["CompletedTime"].ToString();
                 row["StatusTitle"] = deadline.IsDateTime(out var time) && time < DateExtensions.Now ? "<span style=\"color:red;\">已超期</span>" : "正常";
                 row["Opation"] = OpenLink(dr, "处理") + DetailLink(dr) + (taskBll.IsDelete(dr["Id"].ToString().ToGuid())
-                    ? "<a class=\"delete\" href=\"javascript:void(0);\" onclick=\"delTask('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\">作废</a>" : string.Empty);
+                    ? "<a class=\"delete\" href=\"javascript:void(0);\" onclick=\"delTask('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\" style=\"margin-left:8px;\">作废</a>" : string.Empty);
             });
         }
 
@@ -74,8 +74,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 row["CompletedTime"] = dr["CompletedTime1"].ToString().ToDateTime().ToShortDateTimeString();
                 var isHasten = taskBll.IsHasten(dr["Id"].ToString().ToGuid(), out var isWithdraw);
                 row["Opation"] = OpenLink(dr, "表单") + DetailLink(dr)
-                    + (isWithdraw ? "<a href=\"javascript:void(0);\" onclick=\"withdraw('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\">收回</a>" : string.Empty)
-                    + (isHasten ? "<a href=\"javascript:void(0);\" onclick=\"hasten('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\">催办</a>" : string.Empty);
+                    + (isWithdraw ? "<a href=\"javascript:void(0);\" onclick=\"withdraw('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\" style=\"margin-left:8px;\">收回</a>" : string.Empty)
+                    + (isHasten ? "<a href=\"javascript:void(0);\" onclick=\"hasten('" + dr["Id"] + "','" + dr["GroupId"] + "');return false;\" style=\"margin-left:8px;\">催办</a>" : string.Empty);
             });
         }
 
@@ -281,7 +281,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
 
         private static string DetailLink(DataRow dr)
         {
-            return "<a href=\"javascript:void(0);\" onclick=\"detail('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\">过程</a>";
+            return "<a href=\"javascript:void(0);\" onclick=\"detail('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\" style=\"margin-left:8px;\">过程</a>";
         }
     }
 }
