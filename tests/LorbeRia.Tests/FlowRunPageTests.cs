@@ -122,5 +122,23 @@ namespace LorbeRia.Tests
             Assert.Contains("var success = \"1\" === \"1\"", back);
             Assert.Contains("var success = \"1\" === \"0\"", PostText(admin, "FlowRun/Execute" + query, new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" } }));
         }
+
+        [Fact]
+        public void MobilePagesListTasksAndStartableFlows()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            Assert.Contains("../Api/Mobile/QueryWaitTask", Page(admin, "Mobile/WaitTask"));
+            Assert.Contains("../Api/Mobile/QueryCompletedTask", Page(user, "Mobile/CompletedTask"));
+            Assert.Contains("../Api/Mobile/QueryStatrFlow", Page(user, "Mobile/StartFlow"));
+            var waits = JObject.Parse(PostText(admin, "Api/Mobile/QueryWaitTask", new Dictionary<string, string> { { "title", "示例请示" }, { "pagenumber", "1" } }));
+            Assert.Contains(waits["data"], p => p.Value<string>("GroupId") == groupId);
+            Assert.Equal(waits.Value<int>("total") > 10 ? 1 : 0, waits.Value<int>("hasnext"));
+            Assert.Empty(JObject.Parse(PostText(admin, "Api/Mobile/QueryWaitTask", new Dictionary<string, string> { { "title", "没有这个标题" } }))["data"]);
+            Assert.Contains(JObject.Parse(PostText(user, "Api/Mobile/QueryCompletedTask", new Dictionary<string, string> { { "pagenumber", "1" } }))["data"], p => p.Value<string>("GroupId") == groupId);
+            var starts = JArray.Parse(PostText(user, "Api/Mobile/QueryStatrFlow"));
+            Assert.Contains(starts.SelectMany(p => p["flows"]), p => p.Value<string>("id") == FlowId && p.Value<string>("ico") == "fa-pencil-square-o");
+        }
     }
 }
