@@ -780,14 +780,7 @@ namespace LorbeRia.Business
             {
                 return localizer["NoReceiver"].Value;
             }
-            foreach (var user in users)
-            {
-                var task = NextTask(executeModel, null, currentTask, currentTask.StepId, currentTask.StepName, user, currentTask.CompletedTime, currentTask.BeforeStepId);
-                task.PrevId = currentTask.PrevId;
-                task.PrevStepId = currentTask.PrevStepId;
-                task.Sort = currentTask.Sort;
-                addTasks.Add(task);
-            }
+            addTasks.AddRange(users.Select(user => SameStepTask(executeModel, currentTask, user)));
             SetStatus(currentTask, 2, 6, true);
             return localizer["RedirectSuccessfully"].Value;
         }
@@ -812,6 +805,19 @@ namespace LorbeRia.Business
             }
             SetStatus(currentTask, 2, 13, true);
             return localizer["AddWriteSuccessfully"].Value;
+        }
+
+        /// <summary>
+        /// 与任务同一步骤、同一上一任务的新任务（转交、指派）
+        /// </summary>
+        private static Model.FlowTask SameStepTask(Model.FlowRunModel.Execute executeModel, Model.FlowTask task, Model.User user)
+        {
+            var newTask = NextTask(executeModel, null, task, task.StepId, task.StepName, user, task.CompletedTime, task.BeforeStepId);
+            newTask.PrevId = task.PrevId;
+            newTask.PrevStepId = task.PrevStepId;
+            newTask.Sort = task.Sort;
+            newTask.TaskType = task.TaskType;
+            return newTask;
         }
 
         /// <summary>
@@ -1035,15 +1041,7 @@ namespace LorbeRia.Business
                 return localizer["NoSelectDesignateUser"].Value;
             }
             var sender = new Model.FlowRunModel.Execute { Sender = new Model.User { Id = task.SenderId, Name = task.SenderName } };
-            var addTasks = users.Select(user =>
-            {
-                var newTask = NextTask(sender, null, task, task.StepId, task.StepName, user, task.CompletedTime, task.BeforeStepId);
-                newTask.PrevId = task.PrevId;
-                newTask.PrevStepId = task.PrevStepId;
-                newTask.Sort = task.Sort;
-                newTask.TaskType = task.TaskType;
-                return newTask;
-            }).ToList();
+            var addTasks = users.Select(user => SameStepTask(sender, task, user)).ToList();
             SetStatus(task, 2, 9, true);
             Update(null, new List<Model.FlowTask> { task }, addTasks, null);
             return "1";

@@ -167,7 +167,9 @@ Write(Html.AntiForgeryToken());
 #line hidden
             EndContext();
             BeginContext(4427, 125, true);
-            WriteLiteral("\',\r\n            width: 600, height: 300, title: \"任务催办\", opener: window, openerid: \"${tabId}\"\r\n        });\r\n    }\r\n</script>\r\n");
+            WriteLiteral("\',\r\n            width: 600, height: 300, title: \"任务催办\", opener: window, openerid: \"");
+            Write(ViewData["tabId"]);
+            WriteLiteral("\"\r\n        });\r\n    }\r\n</script>\r\n");
             EndContext();
         }
 

@@ -165,8 +165,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 { "Status", taskBll.GetExecuteTypeTitle(task.ExecuteType) },
                 { "Comment", task.Comments },
                 { "Note", task.Note },
-                { "Opation", "<a href=\"javascript:void(0);\" onclick=\"changeStatus('" + task.Id + "');return false;\">状态</a>"
-                    + "<a href=\"javascript:void(0);\" onclick=\"del('" + task.Id + "');return false;\">删除</a>" }
+                { "Opation", "<a href=\"javascript:void(0);\" onclick=\"cngStatus('" + task.Id + "');return false;\">状态</a>"
+                    + "<a href=\"javascript:void(0);\" onclick=\"del('" + task.Id + "');return false;\" style=\"margin-left:8px;\">删除</a>" }
             }));
             ViewData["json"] = rows.ToString(Newtonsoft.Json.Formatting.None);
             ViewData["appid"] = appId;
