@@ -270,6 +270,7 @@ namespace LorbeRia.Tests
             Assert.Empty(AppFactory.Post(user, Api + "GetSubtableData")["data"]);
             Assert.True(AppFactory.Post(admin, Api + $"GetAddWriteRange?taskid={adminTask}&flowid={FlowId}&stepid={Step2}").Value<bool>("success"));
             Assert.Contains(AppFactory.Post(admin, Api + "GetWaitBatch", new Dictionary<string, string> { { "size", "100" } })["rows"], p => p.Value<string>("Id") == adminTask);
+            Assert.Contains(AppFactory.Get(admin, "/LorbeRiaApi/HomeSet/GetWaitTask")["data"], p => p.Value<string>("Id") == adminTask);
             var counts = AppFactory.Get(user, "/LorbeRiaApi/Mobile/GetNavigationTotal");
             Assert.True(counts.Value<int>("task_todo") >= 2 && counts.Value<int>("task_myflow") >= 1 && counts.Value<int>("startflow") >= 1, counts.ToString());
         }
