@@ -300,5 +300,35 @@ namespace LorbeRia.Tests
             Assert.True(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + task.Value<string>("Id")).Value<bool>("success"));
             Assert.Equal(task.Value<string>("Id"), WaitTask(admin, groupId).Value<string>("Id"));
         }
+
+        /// <summary>
+        /// Saving a task writes the posted form fields ("table-field") into the bound table: a new row, then an update of the same instance; the title comes from the title field.
+        /// </summary>
+        [Fact]
+        public void SaveWritesTheFormDataToTheBoundTable()
+        {
+            var user = app.LoggedIn("user");
+            var title = "请示" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"save\"}" }, { "flowid", FlowId }, { "comment", "" }, { "form_instanceid", "" },
+                { "form_dbconnid", "F0000000-0000-4000-8000-000000000001" }, { "form_dbtable", "RF_Test" }, { "form_dbtableprimarykey", "Id" }, { "form_titlefield", "f1" },
+                { "RF_Test-f1", title }, { "RF_Test-f16", "3" }
+            };
+            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            var task = AppFactory.Post(user, Api + "GetWait", new Dictionary<string, string> { { "title", title } })["rows"].Single();
+            var instanceId = task.Value<string>("InstanceId");
+            Assert.Equal(3, Convert.ToInt32(Scalar("SELECT f16 FROM RF_Test WHERE Id={0}", instanceId)));
+
+            form["taskid"] = task.Value<string>("Id");
+            form["groupid"] = task.Value<string>("GroupId");
+            form["stepid"] = Step1;
+            form["form_instanceid"] = instanceId;
+            form["RF_Test-f16"] = "7";
+            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            Assert.Equal(7, Convert.ToInt32(Scalar("SELECT f16 FROM RF_Test WHERE Id={0}", instanceId)));
+            form["RF_Test-f16"] = "x";
+            Assert.Equal("保存数据时发生了错误", AppFactory.Post(user, Api + "Execute", form).Value<string>("msg"));
+        }
     }
 }
