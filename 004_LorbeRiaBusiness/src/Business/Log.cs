@@ -28,7 +28,10 @@ namespace LorbeRia.Business
             设置,
             系统操作,
             数据操作,
-            流程设计
+            流程设计,
+            执行流程,
+            FlowRun,
+            CenterOperate
         }
 
         /// <summary>

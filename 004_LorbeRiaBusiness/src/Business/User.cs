@@ -308,5 +308,13 @@ namespace LorbeRia.Business
         {
             return new Organize().GetAllUsers(members).Exists(p => p.Id.ToString().EqualsIgnoreCase(userId));
         }
+
+        /// <summary>
+        /// 人员签章图片地址（没有时以姓名生成）
+        /// </summary>
+        public string GetSignSrc(string userId)
+        {
+            return GetSignSrcVue(userId, GetName(userId.ToGuid()));
+        }
     }
 }

@@ -42,5 +42,10 @@ namespace LorbeRia.Utility
         {
             return guid.ToString("N").ToLower();
         }
+
+        public static string ToUpperString(this Guid guid)
+        {
+            return guid.ToString().ToUpper();
+        }
     }
 }

@@ -33,5 +33,13 @@ namespace LorbeRia.Utility
         {
             return !values.Contains(value);
         }
+
+        /// <summary>
+        /// 是否为其中之一
+        /// </summary>
+        public static bool In(this int value, params int[] values)
+        {
+            return values.Contains(value);
+        }
     }
 }
