@@ -95,7 +95,7 @@ namespace LorbeRia.WebApi.Controllers
                 BrowseAgent = LorbeRia.Utility.Tools.GetBrowseAgent()
             });
             LorbeRia.Cache.IO.Remove(FailKey());
-            Business.Log.Add("用户登录(" + user.Name + ")", "帐号：" + account);
+            Business.Log.Add("用户登录(" + user.Name + ")", "帐号：" + account, userId: user.Id.ToString(), userName: user.Name);
             return LoginResult(1, "登录成功!");
         }
 
