@@ -107,6 +107,7 @@
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowTask_ChangeStatus), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowTask/ChangeStatus.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowRun_Index), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowRun/Index.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowRun_Starts), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowRun/Starts.cshtml")]
+[assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_FlowRun_FormEditSave), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/FlowRun/FormEditSave.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Mobile_WaitTask), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Mobile/WaitTask.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Mobile_CompletedTask), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Mobile/CompletedTask.cshtml")]
 [assembly: Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItem(typeof(AspNetCore.Areas_LorbeRiaCore_Views_Mobile_StartFlow), "mvc.1.0.view", "/Areas/LorbeRiaCore/Views/Mobile/StartFlow.cshtml")]

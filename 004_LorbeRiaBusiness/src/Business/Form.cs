@@ -459,5 +459,14 @@ namespace LorbeRia.Business
                 { "script", string.Concat(events.Select(p => "function " + p.Value<string>("functionName") + "(){" + p.Value<string>("scripts") + "}\n")) }
             };
         }
+
+        /// <summary>
+        /// 表单运行对象，属性、事件为空时用保存的（设计时预览传入未保存的属性和事件）
+        /// </summary>
+        public JObject GetRunJObject(Guid formId, string attribute, string eventJSON)
+        {
+            var form = Get(formId);
+            return GetRunJObject(formId, attribute.IsNullOrWhiteSpace() ? form?.attribute : attribute, eventJSON.IsNullOrWhiteSpace() ? form?.EventJSON : eventJSON, form?.SubtableJSON, form?.RunHtml);
+        }
     }
 }

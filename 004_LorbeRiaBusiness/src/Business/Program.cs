@@ -378,5 +378,13 @@ namespace LorbeRia.Business
                 return dataContext.GetDataTable(sql, args);
             }
         }
+
+        /// <summary>
+        /// 运行时模型（全部按钮），应用程序不存在时为null
+        /// </summary>
+        public Model.ProgramRun GetRunModel(Guid id, IStringLocalizer localizer)
+        {
+            return VueGetRunModel(id, localizer: localizer);
+        }
     }
 }

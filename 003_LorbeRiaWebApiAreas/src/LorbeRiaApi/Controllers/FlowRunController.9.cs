@@ -4,6 +4,7 @@ using Microsoft.Extensions.Localization;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
+using LorbeRia.WebApi.LorbeRiaCommon;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 {
@@ -395,7 +396,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 fieldStatus.Add($"{fname.ToUpper()}-{mname.ToUpper()}", p.Status);
             }
 
-            var (_, _, steps) = taskBll.GetNextSteps(runModel, stepGuid, taskModel == null ? Guid.Empty : taskModel.GroupId, flowGuid, instanceid, userId, freesend, false, null, localizer);
+            var (_, _, steps) = taskBll.GetNextSteps(runModel, stepGuid, taskModel == null ? Guid.Empty : taskModel.GroupId, taskGuid, instanceid, userId, freesend, false, null, localizer);
             JArray nextstepids = new JArray();
             foreach (var p in steps)
             {

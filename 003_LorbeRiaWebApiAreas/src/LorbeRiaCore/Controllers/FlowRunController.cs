@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.WebUtilities;
 using Microsoft.Extensions.Localization;
 using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json.Linq;
@@ -149,6 +150,41 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             ViewData["tabId"] = Request.Querys("tabid");
             ViewData["iframeId"] = Request.Querys("iframeid");
             return View();
+        }
+
+        /// <summary>
+        /// 保存表单数据（不在流程中，表单提交到submiter框架）：按Web API的直接保存执行，显示保存结果
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public IActionResult FormEditSave()
+        {
+            var api = new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
+            var result = JObject.Parse(api.SaveEditData());
+            ViewData["issuccess"] = result.Value<bool>("success") ? "1" : "0";
+            ViewData["msg"] = result.Value<string>("msg");
+            ViewData["url"] = GetSavedUrl(result.Value<string>("instanceid"));
+            ViewData["isrefresparent"] = Request.Querys("isrefresparent");
+            ViewData["rf_appopenmodel"] = Request.Querys("rf_appopenmodel");
+            ViewData["isrefreshflow"] = Request.Querys("isrefreshflow");
+            return View();
+        }
+
+        /// <summary>
+        /// 保存后转到的地址：returnurl，没有时为表单页面（保存的实例ID）
+        /// </summary>
+        private string GetSavedUrl(string instanceId)
+        {
+            var returnUrl = Request.Querys("returnurl");
+            var referer = Request.Headers.Referer.ToString();
+            if (returnUrl.IsNotNullOrWhiteSpace() || referer.IsNullOrWhiteSpace())
+            {
+                return returnUrl;
+            }
+            var index = referer.IndexOf('?');
+            var query = QueryHelpers.ParseQuery(index < 0 ? string.Empty : referer.Substring(index));
+            query["instanceid"] = instanceId;
+            return (index < 0 ? referer : referer.Substring(0, index)) + QueryString.Create(query);
         }
     }
 }
