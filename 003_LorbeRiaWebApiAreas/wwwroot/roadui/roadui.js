@@ -5,6 +5,14 @@
  */
 var RoadUI = window.RoadUI || {};
 
+/**
+ * 去掉字符串中的HTML标签（选择页提示已选项时用）
+ */
+String.prototype.removeHtml = function ()
+{
+    return this.replace(/<[^>]*>/g, "");
+};
+
 (function ($)
 {
     /**
@@ -771,7 +779,7 @@ var RoadUI = window.RoadUI || {};
         {
             var self = this;
             initPicker($eles, "选择人员", "/LorbeRiaCore/Controls/Member_Index",
-                { isunit: "unit", isdept: "dept", isstation: "station", isuser: "user", ismore: "more", isgroup: "group workgroup", rootid: "rootid" },
+                { unit: "unit", dept: "dept", station: "station", user: "user", more: "more", group: "group workgroup", rootid: "rootid" },
                 function ($ele) { self.setValue($ele); });
         },
         setValue: function ($eles)
