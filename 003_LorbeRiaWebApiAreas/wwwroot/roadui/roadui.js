@@ -387,7 +387,9 @@ String.prototype.removeHtml = function ()
             }
             if (info.openerid)
             {
-                var frame = RoadUI.Window.host().frames[info.openerid + "_iframe"];
+                //openerid是打开者页面中的框架（如左树右表页面中的列表），或顶层页面中该id的窗口
+                var element = info.opener.document.getElementById(info.openerid);
+                var frame = element && element.contentWindow || RoadUI.Window.host().frames[info.openerid + "_iframe"];
                 if (frame)
                 {
                     return frame;

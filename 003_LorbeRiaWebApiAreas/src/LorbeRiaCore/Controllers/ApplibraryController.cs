@@ -42,7 +42,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public IActionResult Index()
         {
             ViewData["query"] = QueryText;
-            ViewData["iframeid"] = Request.Querys("iframeid");
+            ViewData["iframeid"] = Request.Querys("tabid");
             return View();
         }
 
