@@ -70,8 +70,10 @@ namespace LorbeRia.Tests
             PostPage(client, body, "/LorbeRiaCore/Dictionary/SaveBody", Form("Id", "", "ParentId", parent.Id.ToString(), "Title", "甲"));
             PostPage(client, body, "/LorbeRiaCore/Dictionary/SaveBody", Form("Id", "", "ParentId", parent.Id.ToString(), "Title", "乙"));
             var ids = dict.GetChilds(parent.Id).OrderBy(p => p.Title == "甲").Select(p => p.Id.ToString());
-            client.PostAsync("/LorbeRiaCore/Dictionary/SaveSort", new FormUrlEncodedContent(ids.Select(p => new KeyValuePair<string, string>("sort", p)))).Wait();
+            client.PostAsync("/LorbeRiaCore/Dictionary/SaveSort", new FormUrlEncodedContent(Form("sort", string.Join(",", ids)))).Wait();
             Assert.Equal(new[] { "乙", "甲" }, dict.GetChilds(parent.Id).Select(p => p.Title));
+            var childs = JArray.Parse(client.GetStringAsync("/LorbeRiaCore/Dictionary/TreeRefresh?parentid=" + parent.Id).Result);
+            Assert.Equal(new[] { "乙", "甲" }, childs.Select(p => p.Value<string>("title")));
 
             var json = client.GetStringAsync("/LorbeRiaCore/Dictionary/Export?id=" + parent.Id).Result;
             Assert.Equal("共删除了3项!", PostPage(client, body, "/LorbeRiaCore/Dictionary/DeleteBody?id=" + parent.Id, Form()));

@@ -428,7 +428,7 @@ String.prototype.removeHtml = function ()
 
     /**
      * 表单验证：字段的validate属性（以","分开）：empty 不能为空，canempty 可以为空（为空时不再验证其它），int 整数，
-     * email 邮箱，min/max/minmax 长度（min、max属性），radio 同名单选框要选一个，ajax 提交到validate_url验证（返回{success,msg}）。
+     * email 邮箱，min/max/minmax 长度（min、max属性），radio 同名单选框要选一个，ajax 提交到validate_url验证（返回"1"或错误信息，或{success,msg}）。
      * 提示信息取errmsg属性或默认信息。
      */
     RoadUI.Validate = function () { };
@@ -499,8 +499,9 @@ String.prototype.removeHtml = function ()
             $.ajax({
                 url: $(ele).attr("validate_url"), type: "post", async: false, cache: false, data: { value: value }, dataType: "text", success: function (text)
                 {
-                    var json = $.parseJSON(text);
-                    msg = json.success === false ? (json.msg || "验证未通过") : "";
+                    //页面的验证地址返回"1"或错误信息，接口返回{success,msg}
+                    var json = /^\s*\{/.test(text) ? $.parseJSON(text) : null;
+                    msg = json ? (json.success === false ? (json.msg || "验证未通过") : "") : ("1" == $.trim(text) ? "" : text);
                 }
             });
             return msg;

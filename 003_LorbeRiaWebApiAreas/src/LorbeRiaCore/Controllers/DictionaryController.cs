@@ -84,13 +84,12 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 刷新节点：refreshid（或id）的下级
+        /// 刷新节点：parentid（树展开或刷新节点时传的节点id）的下级
         /// </summary>
         [ApiValidate]
         public string TreeRefresh()
         {
-            var id = Request.Querys("refreshid").IsNullOrWhiteSpace() ? Request.Querys("id") : Request.Querys("refreshid");
-            return GetChildNodes(new Business.Dictionary(), id.ToGuid()).ToString(Newtonsoft.Json.Formatting.None);
+            return GetChildNodes(new Business.Dictionary(), Request.Querys("parentid").ToGuid()).ToString(Newtonsoft.Json.Formatting.None);
         }
 
         private JArray GetChildNodes(Business.Dictionary dict, Guid parentId)
@@ -229,7 +228,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public string SaveSort()
         {
             var dict = new Business.Dictionary();
-            var ids = Request.Form["sort"].ToArray();
+            var ids = Request.Forms("sort").Split(',');
             var models = ids.Select((p, i) => (model: p.IsGuid(out Guid id) ? dict.Get(id) : null, sort: (i + 1) * 5)).Where(p => p.model != null).ToList();
             models.ForEach(p => p.model.Sort = p.sort);
             dict.Update(models.Select(p => p.model).ToArray());
