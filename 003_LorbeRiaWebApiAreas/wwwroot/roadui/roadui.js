@@ -810,7 +810,8 @@ String.prototype.removeHtml = function ()
     };
 
     /**
-     * 图标选择：{obj: 输入框}，点击按钮在窗口中打开图标选择页面；setIco显示输入框中的图标
+     * 图标选择：{obj: 输入框}，点击输入框前的按钮在窗口中打开图标选择页面（字体图标和图片两页，选好后图标放进这个按钮）；
+     * setIco在按钮中显示输入框中的图标
      */
     RoadUI.SelectIco = function (o)
     {
@@ -822,9 +823,9 @@ String.prototype.removeHtml = function ()
         o.obj.each(function ()
         {
             var $ele = $(this);
-            $('<a href="javascript:void(0);" class="roadui_picker_button" title="选择图标"><i class="fa fa-picture-o"></i></a>').insertAfter($ele).click(function ()
+            $('<a href="javascript:void(0);" class="roadui_picker_button roadui_ico_preview" title="选择图标"></a>').insertBefore($ele).click(function ()
             {
-                new RoadUI.Window().open({ title: "选择图标", width: 700, height: 470, url: "/LorbeRiaCore/Controls/SelectIco_Index?id=" + encodeURIComponent($ele.attr("id")) + "&source=" + encodeURIComponent($ele.attr("source") || ""), opener: window });
+                new RoadUI.Window().open({ title: "选择图标", width: 700, height: 470, url: "/LorbeRiaCore/Controls/SelectIco_Index?isfont=1&isimg=1&id=" + encodeURIComponent($ele.attr("id")) + "&source=" + encodeURIComponent($ele.attr("source") || ""), opener: window });
             });
             $ele.change(function () { self.setIco($ele); });
             self.setIco($ele);
@@ -836,12 +837,8 @@ String.prototype.removeHtml = function ()
             $eles.each(function ()
             {
                 var $ele = $(this), ico = $.trim($ele.val() || "");
-                $ele.prev(".roadui_ico_preview").remove();
-                if (ico.length > 0)
-                {
-                    var $ico = ico.indexOf("fa") == 0 ? $("<i></i>").addClass("fa " + ico) : $("<img />").attr("src", ico);
-                    $('<span class="roadui_ico_preview"></span>').append($ico).insertBefore($ele);
-                }
+                var $ico = ico.length == 0 ? $('<i class="fa fa-picture-o"></i>') : ico.indexOf("fa") == 0 ? $("<i></i>").addClass("fa " + ico) : $("<img />").attr("src", ico);
+                $ele.prev(".roadui_ico_preview").html("").append($ico);
             });
         }
     };
