@@ -164,11 +164,12 @@ namespace LorbeRia.Tests
             Assert.Equal("保存成功！", PostText(admin, Page + "Save", vote));
             var id = AppFactory.Post(admin, Page + "Query", new Dictionary<string, string> { { "Topic", topic } })["rows"].Single().Value<string>("id");
             Assert.Contains("name=\"VoteId\" value=\"" + id + "\"", admin.GetStringAsync(Page + "EditOption?itemid=&id=" + id).Result);
-            var option = new Dictionary<string, string> { { "Id", Guid.Empty.ToString() }, { "VoteId", id }, { "ItemTitle", "季节" }, { "SelectModel", "1" }, { "trindex", "1" }, { "title_1", "春" } };
+            var option = new Dictionary<string, string> { { "Id", Guid.Empty.ToString() }, { "VoteId", id }, { "ItemTitle", "季节" }, { "SelectModel", "1" }, { "trindex", "1,2" }, { "title_1", "春" }, { "title_2", "夏" } };
             Assert.Equal("保存成功！", PostText(admin, Page + "SaveOption", option));
             var itemPage = admin.GetStringAsync(Page + "EditItem?id=" + id).Result;
             Assert.Contains("1. 季节", itemPage);
             var itemId = System.Text.RegularExpressions.Regex.Match(itemPage, "delItem\\('([^']+)'").Groups[1].Value;
+            Assert.Equal(new[] { "春", "夏" }, AppFactory.Get(admin, Api + "GetItem?itemid=" + itemId)["Options"].Select(p => p.Value<string>("OptionTitle")));
             var optionId = System.Text.RegularExpressions.Regex.Match(admin.GetStringAsync(Page + "EditOption?itemid=" + itemId + "&id=" + id).Result, "name=\"trindex\" value=\"([0-9a-f-]{36})\"").Groups[1].Value;
             var edit = new Dictionary<string, string> { { "Id", itemId }, { "VoteId", id }, { "ItemTitle", "季节" }, { "SelectModel", "1" }, { "trindex", optionId }, { "title_" + optionId, "春天" } };
             PostText(admin, Page + "SaveOption", edit);

@@ -235,7 +235,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             {
                 votes.UpdateVoteItem(item);
             }
-            SaveOptions(votes, item, Request.Form["trindex"].ToArray());
+            SaveOptions(votes, item, Request.Forms("trindex").Split(',', StringSplitOptions.RemoveEmptyEntries));
             return localizer["SaveSuccessfully"].Value;
         }
 
