@@ -289,7 +289,7 @@ namespace LorbeRia.Tests
         public void AppLibraryPagesListEditButtonsExportImport()
         {
             var admin = app.LoggedIn("admin");
-            Assert.Contains("iframe", Text(admin, "/LorbeRiaCore/Applibrary/Index"));
+            Assert.Contains("<iframe id=\"tab1\"", Text(admin, "/LorbeRiaCore/Applibrary/Index?appid=a&tabid=tab1"));
             Assert.Contains("b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a02", Text(admin, "/LorbeRiaCore/Applibrary/Tree"));
             Assert.Contains("exportApplibrary", Text(admin, "/LorbeRiaCore/Applibrary/List?typeid=" + SystemType));
             Assert.Contains("selected=\"selected\"", Text(admin, "/LorbeRiaCore/Applibrary/Edit?typeid=" + SystemType));
