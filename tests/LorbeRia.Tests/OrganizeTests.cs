@@ -271,6 +271,9 @@ namespace LorbeRia.Tests
             Assert.Contains("111", Text(admin, "/LorbeRiaCore/Organize/InitUserPassword?id=" + user, Form()));
             Assert.Contains(user, Text(admin, "/LorbeRiaCore/Organize/TreeRefresh?parentid=" + dept));
             Assert.Contains(Dept, Text(admin, "/LorbeRiaCore/Organize/Tree1?showtype=0"));
+            var found = Text(admin, "/LorbeRiaCore/Organize/Tree1?showtype=0&searchword=" + Uri.EscapeDataString("页面人员"));
+            Assert.Contains(user, found);
+            Assert.DoesNotContain(Dept, found);
             Assert.Equal("删除成功!", Text(admin, "/LorbeRiaCore/Organize/DeleteUser?id=" + user, Form()));
             Assert.Contains("删除成功", Text(admin, "/LorbeRiaCore/Organize/Delete?id=" + dept, Form()));
             Assert.DoesNotContain("<form", Text(admin, "/LorbeRiaCore/Organize/Empty"));
@@ -280,7 +283,7 @@ namespace LorbeRia.Tests
         public void MemberPickerPage()
         {
             var admin = app.LoggedIn("admin");
-            Assert.Contains("selectorDiv", Text(admin, "/LorbeRiaCore/Controls/Member_Index?eid=Leader&user=1&values=u_" + AppFactory.UserId));
+            Assert.Contains("currentDel=this;showinfo('u_" + AppFactory.UserId, Text(admin, "/LorbeRiaCore/Controls/Member_Index?eid=Leader&user=1&values=u_" + AppFactory.UserId));
             Assert.Equal("LorbeRia / 综合部", Text(admin, "/LorbeRiaCore/Controls/Member_GetNote?id=" + Dept));
             Assert.Equal("LorbeRia / 综合部", Text(admin, "/LorbeRiaCore/Controls/Member_GetNote?id=u_" + AppFactory.UserId));
         }

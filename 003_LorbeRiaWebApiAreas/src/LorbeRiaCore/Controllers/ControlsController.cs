@@ -85,7 +85,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var defaultValues = new StringBuilder();
             foreach (var value in values.Split(',').Where(p => p.IsNotNullOrWhiteSpace()))
             {
-                defaultValues.Append("<div class=\"selectorDiv\" value=\"" + WebUtility.HtmlEncode(value) + "\">" + WebUtility.HtmlEncode(organize.GetNames(value)) + "</div>");
+                defaultValues.Append("<div onclick=\"currentDel=this;showinfo('" + WebUtility.HtmlEncode(value) + "');\" ondblclick=\"currentDel=this;del();\" class=\"selectorDiv\" value=\"" + WebUtility.HtmlEncode(value) + "\">" + WebUtility.HtmlEncode(organize.GetNames(value)) + "</div>");
             }
             ViewData["defaultValues"] = defaultValues.ToString();
             ViewData["values"] = values;

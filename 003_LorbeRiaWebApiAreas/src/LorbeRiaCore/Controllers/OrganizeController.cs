@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.Extensions.Localization;
+using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
@@ -278,12 +281,19 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 选择器的树：showtype 0组织（同接口GetTreeJson），1工作组（同接口GetWorkGroupTreeJson），返回节点数组
+        /// 选择器的树：showtype 0组织（同接口GetTreeJson），1工作组（同接口GetWorkGroupTreeJson），返回节点数组；
+        /// 有searchword时为查询结果（同接口SearchOrganize）
         /// </summary>
         [ApiValidate]
         public ContentResult Tree1()
         {
             var api = new ApiOrganizeController(localizer) { ControllerContext = ControllerContext };
+            if (Request.Querys("searchword").IsNotNullOrWhiteSpace())
+            {
+                Request.ContentType = "application/x-www-form-urlencoded";
+                Request.Form = new FormCollection(new Dictionary<string, StringValues> { { "key", Request.Querys("searchword") }, { "showType", Request.Querys("showtype") }, { "showUser", "1" }, { "root", Request.Querys("rootid") } });
+                return Content(JObject.Parse(api.SearchOrganize())["data"].ToString(), "application/json");
+            }
             return Content(JObject.Parse("1".Equals(Request.Querys("showtype")) ? api.GetWorkGroupTreeJson() : api.GetTreeJson())["data"].ToString(), "application/json");
         }
 
