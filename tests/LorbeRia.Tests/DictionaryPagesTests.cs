@@ -141,7 +141,7 @@ namespace LorbeRia.Tests
         {
             var client = factory.LoggedIn("admin");
             var important = new Business.Dictionary().GetChilds("system_documentrank").Single(p => p.Value == "1").Id;
-            Assert.Contains("value=\"" + important + "\">重要</div>", client.GetStringAsync("/LorbeRiaCore/Controls/Dictionary_Index?ismobile=0&root=system_documentrank&values=" + important).Result);
+            Assert.Contains("<div onclick=\"currentDel=this;\" class=\"selectorDiv\" ondblclick=\"currentDel=this;del();\" value=\"" + important + "\">重要</div>", client.GetStringAsync("/LorbeRiaCore/Controls/Dictionary_Index?ismobile=0&root=system_documentrank&values=" + important).Result);
             Assert.Contains("fa-coffee", client.GetStringAsync("/LorbeRiaCore/Controls/SelectIco_Index?isfont=1&isimg=1&id=Ico").Result);
 
             var folder = System.IO.Path.Combine(Utility.Config.WebRootPath, "icotest");

@@ -30,7 +30,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 var model = value.IsGuid(out Guid id) ? dict.Get(id) : null;
                 if (model != null)
                 {
-                    defaults.Append("<div class=\"selectorDiv\" ondblclick=\"currentDel=this;del();\" value=\"" + model.Id + "\">" + WebUtility.HtmlEncode(dict.GetLanguageTitle(model, language)) + "</div>");
+                    defaults.Append("<div onclick=\"currentDel=this;\" class=\"selectorDiv\" ondblclick=\"currentDel=this;del();\" value=\"" + model.Id + "\">" + WebUtility.HtmlEncode(dict.GetLanguageTitle(model, language)) + "</div>");
                 }
             }
             foreach (var key in new[] { "ismobile", "ismore", "isparent", "ischild", "isroot", "root", "eid", "datasource" })
