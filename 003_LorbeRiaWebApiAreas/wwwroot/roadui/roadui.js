@@ -5,6 +5,14 @@
  */
 var RoadUI = window.RoadUI || {};
 
+/**
+ * 去掉字符串中的HTML标签（选择页提示已选项时用）
+ */
+String.prototype.removeHtml = function ()
+{
+    return this.replace(/<[^>]*>/g, "");
+};
+
 (function ($)
 {
     /**
@@ -379,7 +387,9 @@ var RoadUI = window.RoadUI || {};
             }
             if (info.openerid)
             {
-                var frame = RoadUI.Window.host().frames[info.openerid + "_iframe"];
+                //openerid是打开者页面中的框架（如左树右表页面中的列表），或顶层页面中该id的窗口
+                var element = info.opener.document.getElementById(info.openerid);
+                var frame = element && element.contentWindow || RoadUI.Window.host().frames[info.openerid + "_iframe"];
                 if (frame)
                 {
                     return frame;
@@ -418,7 +428,7 @@ var RoadUI = window.RoadUI || {};
 
     /**
      * 表单验证：字段的validate属性（以","分开）：empty 不能为空，canempty 可以为空（为空时不再验证其它），int 整数，
-     * email 邮箱，min/max/minmax 长度（min、max属性），radio 同名单选框要选一个，ajax 提交到validate_url验证（返回{success,msg}）。
+     * email 邮箱，min/max/minmax 长度（min、max属性），radio 同名单选框要选一个，ajax 提交到validate_url验证（返回"1"或错误信息，或{success,msg}）。
      * 提示信息取errmsg属性或默认信息。
      */
     RoadUI.Validate = function () { };
@@ -489,8 +499,9 @@ var RoadUI = window.RoadUI || {};
             $.ajax({
                 url: $(ele).attr("validate_url"), type: "post", async: false, cache: false, data: { value: value }, dataType: "text", success: function (text)
                 {
-                    var json = $.parseJSON(text);
-                    msg = json.success === false ? (json.msg || "验证未通过") : "";
+                    //页面的验证地址返回"1"或错误信息，接口返回{success,msg}
+                    var json = /^\s*\{/.test(text) ? $.parseJSON(text) : null;
+                    msg = json ? (json.success === false ? (json.msg || "验证未通过") : "") : ("1" == $.trim(text) ? "" : text);
                 }
             });
             return msg;
@@ -771,7 +782,7 @@ var RoadUI = window.RoadUI || {};
         {
             var self = this;
             initPicker($eles, "选择人员", "/LorbeRiaCore/Controls/Member_Index",
-                { isunit: "unit", isdept: "dept", isstation: "station", isuser: "user", ismore: "more", isgroup: "group workgroup", rootid: "rootid" },
+                { unit: "unit", dept: "dept", station: "station", user: "user", more: "more", group: "group workgroup", rootid: "rootid" },
                 function ($ele) { self.setValue($ele); });
         },
         setValue: function ($eles)
@@ -799,7 +810,8 @@ var RoadUI = window.RoadUI || {};
     };
 
     /**
-     * 图标选择：{obj: 输入框}，点击按钮在窗口中打开图标选择页面；setIco显示输入框中的图标
+     * 图标选择：{obj: 输入框}，点击输入框前的按钮在窗口中打开图标选择页面（字体图标和图片两页，选好后图标放进这个按钮）；
+     * setIco在按钮中显示输入框中的图标
      */
     RoadUI.SelectIco = function (o)
     {
@@ -811,9 +823,9 @@ var RoadUI = window.RoadUI || {};
         o.obj.each(function ()
         {
             var $ele = $(this);
-            $('<a href="javascript:void(0);" class="roadui_picker_button" title="选择图标"><i class="fa fa-picture-o"></i></a>').insertAfter($ele).click(function ()
+            $('<a href="javascript:void(0);" class="roadui_picker_button roadui_ico_preview" title="选择图标"></a>').insertBefore($ele).click(function ()
             {
-                new RoadUI.Window().open({ title: "选择图标", width: 700, height: 470, url: "/LorbeRiaCore/Controls/SelectIco_Index?id=" + encodeURIComponent($ele.attr("id")) + "&source=" + encodeURIComponent($ele.attr("source") || ""), opener: window });
+                new RoadUI.Window().open({ title: "选择图标", width: 700, height: 470, url: "/LorbeRiaCore/Controls/SelectIco_Index?isfont=1&isimg=1&id=" + encodeURIComponent($ele.attr("id")) + "&source=" + encodeURIComponent($ele.attr("source") || ""), opener: window });
             });
             $ele.change(function () { self.setIco($ele); });
             self.setIco($ele);
@@ -825,12 +837,8 @@ var RoadUI = window.RoadUI || {};
             $eles.each(function ()
             {
                 var $ele = $(this), ico = $.trim($ele.val() || "");
-                $ele.prev(".roadui_ico_preview").remove();
-                if (ico.length > 0)
-                {
-                    var $ico = ico.indexOf("fa") == 0 ? $("<i></i>").addClass("fa " + ico) : $("<img />").attr("src", ico);
-                    $('<span class="roadui_ico_preview"></span>').append($ico).insertBefore($ele);
-                }
+                var $ico = ico.length == 0 ? $('<i class="fa fa-picture-o"></i>') : ico.indexOf("fa") == 0 ? $("<i></i>").addClass("fa " + ico) : $("<img />").attr("src", ico);
+                $ele.prev(".roadui_ico_preview").html("").append($ico);
             });
         }
     };
