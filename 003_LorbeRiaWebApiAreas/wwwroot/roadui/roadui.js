@@ -279,7 +279,8 @@ var RoadUI = window.RoadUI || {};
             }
             else
             {
-                h$('<iframe frameborder="0"></iframe>').attr({ id: id + "_iframe", name: id + "_iframe", src: o.url }).appendTo($body);
+                //相对地址按打开它的页面解析（框架放在顶层页面中）
+                h$('<iframe frameborder="0"></iframe>').attr({ id: id + "_iframe", name: id + "_iframe", src: new URL(o.url, window.location.href).href }).appendTo($body);
             }
             if (o.ismodal !== false)
             {
