@@ -249,5 +249,18 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             ViewData["queryString"] = Request.QueryString.Value;
             return View();
         }
+
+        /// <summary>
+        /// 分类（type）下应用的选项，value为选中的应用
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string GetOptionsByAppType()
+        {
+            var appBll = new Business.AppLibrary();
+            var language = Tools.GetCurrentLanguage(HttpContext);
+            var value = Request.Forms("value");
+            return string.Concat(appBll.GetListByType(Request.Forms("type").ToGuid()).Select(p => Option(p.Id, appBll.GetLanguageTitle(p, language), p.Id.ToString().EqualsIgnoreCase(value))));
+        }
     }
 }
