@@ -115,5 +115,14 @@ namespace LorbeRia.Tests
             Assert.Equal(1, JObject.Parse(PostText(app.LoggedIn("admin"), Pages + "Run_Delete" + SampleQuery, form)).Value<int>("success"));
             Assert.Equal(0, new Business.DbConnection().GetDataContext(Guid.Parse("12000000-0000-4000-8000-000000000001")).GetDataTable("SELECT * FROM RF_Test WHERE Id={0}", rowId).Rows.Count);
         }
+
+        [Fact]
+        public void AttributePageFormListHasTheCategorysAppsWithTheStoredOneSelected()
+        {
+            var client = app.LoggedIn("admin");
+            var options = PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04" }, { "value", "12000000-0000-4000-8005-000000000002" } });
+            Assert.Contains("<option value=\"12000000-0000-4000-8005-000000000002\" selected=\"selected\">测试表单</option>", options);
+            Assert.Equal(string.Empty, PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "x" } }));
+        }
     }
 }
