@@ -117,12 +117,14 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
-        public void AttributePageFormListHasTheCategorysAppsWithTheStoredOneSelected()
+        public void DesignerOptionsListACategorysAppsAndTheFieldsOfAnAppsProgram()
         {
             var client = app.LoggedIn("admin");
             var options = PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04" }, { "value", "12000000-0000-4000-8005-000000000002" } });
             Assert.Contains("<option value=\"12000000-0000-4000-8005-000000000002\" selected=\"selected\">测试表单</option>", options);
             Assert.Equal(string.Empty, PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "x" } }));
+            Assert.Contains("<option value=\"f16\">f16</option>", PostText(client, Pages + "Set_ListField_Options", new Dictionary<string, string> { { "applibaryid", "12000000-0000-4000-8005-000000000001" } }));
+            Assert.Equal(string.Empty, PostText(client, Pages + "Set_ListField_Options", new Dictionary<string, string> { { "applibaryid", "12000000-0000-4000-8005-000000000002" } }));
         }
     }
 }

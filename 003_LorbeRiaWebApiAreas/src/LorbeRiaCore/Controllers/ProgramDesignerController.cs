@@ -591,5 +591,17 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var result = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.RemoveData());
             return new JObject { { "success", result.Value<bool>("success") ? 1 : 0 }, { "msg", result["msg"] } }.ToString(Formatting.None);
         }
+
+        /// <summary>
+        /// 应用（applibaryid）所发布的应用程序的SQL列的选项，表单设计弹出选择取值、标题字段用
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string Set_ListField_Options()
+        {
+            var app = new Business.AppLibrary().Get(Request.Forms("applibaryid").ToGuid());
+            var program = app == null ? null : new Business.Program().Get(app.Code.ToGuid());
+            return program == null ? string.Empty : Options(new Business.ProgramField().GetFieldOptionsJArray(program.ConnId, program.SqlString), string.Empty);
+        }
     }
 }
