@@ -157,10 +157,6 @@ INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
 ('12000000-0000-4000-8007-000000000601','12000000-0000-4000-8007-000000000600','文本','0','1','0'),
 ('12000000-0000-4000-8007-000000000602','12000000-0000-4000-8007-000000000600','数字','1','2','0');
 
--- A connection to this same database (the database the script is loaded into)
-INSERT IGNORE INTO RF_DbConnection(Id,Name,ConnType,ConnString,Sort)
-SELECT '12000000-0000-4000-8000-000000000001','系统数据库','MySql',CONCAT('Server=127.0.0.1;Port=3306;Database=',DATABASE(),';User ID=lorberia;Password=lorberia;GuidFormat=Char36;CharacterSet=utf8mb4'),'5';
-
 INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
 ('12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','5'),
 ('12000000-0000-4000-8008-000000000002','编辑','edit();','fa-edit','10'),
@@ -173,11 +169,11 @@ INSERT IGNORE INTO RF_Test(Id,f1,f2,f11,f16) VALUES
 ('12000000-0000-4000-8006-000000000003','P12-200','丙','正常','3');
 
 -- A form over RF_Test and its app-library entry (the program's edit form)
-INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"12000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');
+INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"F0000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000002','测试表单','/LorbeRiaCore/FlowRun/Index?formid=12000000-0000-4000-8004-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','0','12000000-0000-4000-8004-000000000001');
 
 -- A published program over RF_Test: list fields, one query field, a toolbar and a row button, its app-library entry
-INSERT IGNORE INTO RF_Program(Id,Name,Type,ConnId,SqlString,FormId,EditModel,IsPager,SelectColumn,RowNumber,DefaultSort,ExportFileName,CreateTime,CreateUserId,Status) VALUES('12000000-0000-4000-8001-000000000001','测试列表','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','12000000-0000-4000-8000-000000000001','SELECT Id,f1,f2,f11,f16 FROM RF_Test','12000000-0000-4000-8005-000000000002','1','1','2','1','f16 asc','测试列表.xlsx',NOW(),'EB03262C-AB60-4BC6-A4C0-96E66A4229FE','1');
+INSERT IGNORE INTO RF_Program(Id,Name,Type,ConnId,SqlString,FormId,EditModel,IsPager,SelectColumn,RowNumber,DefaultSort,ExportFileName,CreateTime,CreateUserId,Status) VALUES('12000000-0000-4000-8001-000000000001','测试列表','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','F0000000-0000-4000-8000-000000000001','SELECT Id,f1,f2,f11,f16 FROM RF_Test','12000000-0000-4000-8005-000000000002','1','1','2','1','f16 asc','测试列表.xlsx',NOW(),'EB03262C-AB60-4BC6-A4C0-96E66A4229FE','1');
 INSERT IGNORE INTO RF_ProgramField(Id,ProgramId,Field,ShowTitle,ShowType,Align,Sort,IsShow) VALUES
 ('12000000-0000-4000-8001-000000000101','12000000-0000-4000-8001-000000000001',NULL,'序号','1','center','1','1'),
 ('12000000-0000-4000-8001-000000000102','12000000-0000-4000-8001-000000000001','f1','编号','0','left','5','1'),

@@ -17,7 +17,7 @@ namespace LorbeRia.Tests
         private const string Api = "/LorbeRiaApi/FlowRun/";
         private const string FormApp = "12000000-0000-4000-8005-000000000002";
         private const string FormId = "12000000-0000-4000-8004-000000000001";
-        private const string Conn = "12000000-0000-4000-8000-000000000001";
+        private const string Conn = "F0000000-0000-4000-8000-000000000001";
         private const string FlowId = "f9000000-0000-4000-8000-000000000001";
         private const string Step2 = "f9100000-0000-4000-8000-000000000002";
         private readonly AppFactory app;

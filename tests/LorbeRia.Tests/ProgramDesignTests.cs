@@ -19,7 +19,7 @@ namespace LorbeRia.Tests
         private const string SampleProgram = "12000000-0000-4000-8001-000000000001";
         private const string SampleProgramApp = "12000000-0000-4000-8005-000000000001";
         private const string FormApp = "12000000-0000-4000-8005-000000000002";
-        private const string Conn = "12000000-0000-4000-8000-000000000001";
+        private const string Conn = "f0000000-0000-4000-8000-000000000001";
         private const string ProgramType = "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03";
         private readonly AppFactory app;
 

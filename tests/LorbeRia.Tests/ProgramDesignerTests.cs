@@ -61,7 +61,7 @@ namespace LorbeRia.Tests
             var name = "页面测试" + Guid.NewGuid().ToString("N");
             var attr = new Dictionary<string, string>
             {
-                { "Name", name }, { "Type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03" }, { "ConnId", "12000000-0000-4000-8000-000000000001" },
+                { "Name", name }, { "Type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03" }, { "ConnId", "F0000000-0000-4000-8000-000000000001" },
                 { "SqlString", "SELECT Id,f1,f16 FROM RF_Test" }, { "IsPager", "1" }
             };
             Assert.Equal("名称、分类、数据连接和默认排序不能为空!", PostText(client, Pages + "SaveAttr", attr));
@@ -113,7 +113,7 @@ namespace LorbeRia.Tests
             var form = new Dictionary<string, string> { { "delid", rowId } };
             Assert.Equal(403, JObject.Parse(PostText(app.LoggedIn("user"), Pages + "Run_Delete" + SampleQuery, form)).Value<int>("code"));
             Assert.Equal(1, JObject.Parse(PostText(app.LoggedIn("admin"), Pages + "Run_Delete" + SampleQuery, form)).Value<int>("success"));
-            Assert.Equal(0, new Business.DbConnection().GetDataContext(Guid.Parse("12000000-0000-4000-8000-000000000001")).GetDataTable("SELECT * FROM RF_Test WHERE Id={0}", rowId).Rows.Count);
+            Assert.Equal(0, new Business.DbConnection().GetDataContext(Guid.Parse("F0000000-0000-4000-8000-000000000001")).GetDataTable("SELECT * FROM RF_Test WHERE Id={0}", rowId).Rows.Count);
         }
 
         [Fact]
