@@ -1068,5 +1068,14 @@ namespace LorbeRia.Business
             Update(null, updateTasks, addTasks, null);
             return "1";
         }
+
+        /// <summary>
+        /// 征求我意见的任务（TaskType 11），isReturn 0未回复 1已回复
+        /// </summary>
+        public DataTable GetSolicitOpinionTask(int size, int number, Guid userId, string flowId, string title, string date1, string date2, string isReturn, string order, out int total)
+        {
+            var where = "ReceiveId={0} AND TaskType=11" + ("0".Equals(isReturn) ? " AND Status<2" : "1".Equals(isReturn) ? " AND Status=2" : string.Empty);
+            return GetUserTasks(where, "ReceiveTime", size, number, userId, flowId, title, date1, date2, order, out total);
+        }
     }
 }

@@ -252,5 +252,19 @@ namespace LorbeRia.Business
             });
             return string.Join(split, names.Where(p => p.IsNotNullOrWhiteSpace()));
         }
+
+        /// <summary>
+        /// 组织机构
+        /// </summary>
+        public Organize()
+        {
+        }
+
+        /// <summary>
+        /// 第三方系统（tenant为系统标识）使用的组织机构，各系统共用本库的组织机构
+        /// </summary>
+        public Organize(string tenant)
+        {
+        }
     }
 }

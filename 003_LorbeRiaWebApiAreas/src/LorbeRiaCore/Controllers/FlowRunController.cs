@@ -150,5 +150,112 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             ViewData["iframeId"] = Request.Querys("iframeid");
             return View();
         }
+
+        /// <summary>
+        /// 加签：加签类型、审批方式和接收人，交给打开它的处理页面提交
+        /// </summary>
+        [ApiValidate]
+        public IActionResult AddWrite()
+        {
+            ViewData["openerId"] = Request.Querys("openerid");
+            ViewData["rf_appopenmodel"] = Request.Querys("rf_appopenmodel");
+            return View();
+        }
+
+        [ApiValidate]
+        public IActionResult MySolicitOpinions()
+        {
+            ViewData["queryString"] = Request.QueryString.Value;
+            ViewData["dirId"] = Request.Querys("dirid");
+            ViewData["isNoRead"] = Request.Querys("isnoread");
+            return View();
+        }
+
+        /// <summary>
+        /// 征求我意见的任务列表
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string QueryMySolicitOpinions()
+        {
+            var size = Request.Forms("rows").ToInt(15);
+            var number = Request.Forms("page").ToInt(1);
+            var dt = new Business.FlowTask().GetSolicitOpinionTask(size, number, Current.GetUserId(Request), string.Empty, Request.Forms("FlowTitle"), Request.Forms("Date1"), Request.Forms("Date2"), Request.Forms("IsReturn"), "Status,ReceiveTime", out int total);
+            var rows = new JArray(dt.Rows.Cast<System.Data.DataRow>().Select(dr => new JObject
+            {
+                { "id", dr["Id"].ToString() },
+                { "FlowTitle", dr["Title"].ToString() },
+                { "FlowName", dr["FlowName"].ToString() },
+                { "StepName", dr["StepName"].ToString() },
+                { "SenderName", dr["SenderName"].ToString() },
+                { "SendTime", dr["ReceiveTime"].ToString().ToDateTime().ToShortDateTimeString() },
+                { "SendContents", dr["Note"].ToString() },
+                { "IsReturn", "2".Equals(dr["Status"].ToString()) ? "已回复" : "<span style=\"color:red;\">未回复</span>" },
+                { "Opation", "<a href=\"javascript:void(0);\" onclick=\"edit('/LorbeRiaCore/FlowRun/MySolicitOpinionsReturn?id=" + dr["Id"] + "&flowid=" + dr["FlowId"] + "&stepid=" + dr["StepId"] + "&groupid=" + dr["GroupId"] + "&instanceid=" + dr["InstanceId"]
+                    + "','" + System.Net.WebUtility.HtmlEncode(dr["Title"].ToString().Replace("'", "")) + "','" + dr["Id"] + "');return false;\">" + ("2".Equals(dr["Status"].ToString()) ? "查看" : "回复") + "</a>" }
+            }));
+            return LorbeRiaCommon.Tools.GetJqGridJsonString(total, size, number, rows);
+        }
+
+        /// <summary>
+        /// 回复征求意见：征求说明、步骤表单和意见
+        /// </summary>
+        [ApiValidate]
+        public IActionResult MySolicitOpinionsReturn()
+        {
+            var userId = Current.GetUserId(Request);
+            var task = new Business.FlowTask().Get(Request.Querys("id").ToGuid());
+            if (task == null || task.TaskType != 11 || task.ReceiveId != userId)
+            {
+                return Content(localizer["NotFoundCurrentTask"].Value);
+            }
+            var step = new Business.Flow().GetFlowRunModel(task.FlowId, true, task)?.Steps.Find(p => p.Id == task.StepId);
+            if (step == null)
+            {
+                return Content(localizer["NotFoundFlowStep"].Value);
+            }
+            var isReturn = task.Status == 2 ? 1 : 0;
+            ViewData["isreturn"] = isReturn.ToString();
+            ViewData["solicitId"] = task.Id.ToString();
+            ViewData["prevtabid"] = Request.Querys("prevtabid");
+            ViewData["rf_appopenmodel"] = Request.Querys("rf_appopenmodel");
+            ViewData["commentOptions"] = string.Concat(new Business.FlowComment().GetListByUserId(userId).Select(p => "<option value=\"" + System.Net.WebUtility.HtmlEncode(p.Comments) + "\">" + System.Net.WebUtility.HtmlEncode(p.Comments) + "</option>"));
+            ViewData["tabId"] = Request.Querys("tabid");
+            ViewData["appId"] = Request.Querys("appid");
+            ViewData["query"] = Request.QueryString.Value;
+            ViewData["instanceId"] = task.InstanceId;
+            SetForm(step, task);
+            return View(new Model.FlowSolicitOpinion { IsReturn = isReturn, SendContents = task.Note, ReturnContents = task.Comments, ReturnFiles = task.Attachment });
+        }
+
+        /// <summary>
+        /// 保存回复：征求意见任务以回复的意见和附件完成
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string MySolicitOpinionsReturnSave()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Forms("id").ToGuid());
+            if (task == null || task.TaskType != 11)
+            {
+                return new JObject { { "success", 0 }, { "msg", localizer["NotFoundCurrentTask"].Value } }.ToString();
+            }
+            var execute = new Model.FlowRunModel.Execute
+            {
+                ExecuteType = Model.FlowRunModel.Execute.Type.CopyForCompleted,
+                FlowId = task.FlowId,
+                StepId = task.StepId,
+                TaskId = task.Id,
+                GroupId = task.GroupId,
+                InstanceId = task.InstanceId,
+                Comment = Request.Forms("comment").Trim(),
+                Attachment = Request.Forms("attachment"),
+                Sender = Current.GetUser(Request),
+                Steps = new List<(Guid nextStepId, string name, Guid? beforeStepId, int? parallelOrSerial, List<Model.User> receiveUsers, DateTime? CompletedTime)>()
+            };
+            var result = taskBll.Execute(execute, new Business.Flow().GetFlowRunModel(task.FlowId, true, task), localizer);
+            return new JObject { { "success", result.IsSuccess ? 1 : 0 }, { "msg", result.IsSuccess ? localizer["HandleSuccess"].Value : result.Messages } }.ToString();
+        }
     }
 }

@@ -166,6 +166,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 { "Comment", task.Comments },
                 { "Note", task.Note },
                 { "Opation", "<a href=\"javascript:void(0);\" onclick=\"cngStatus('" + task.Id + "');return false;\">状态</a>"
+                    + (task.ExecuteType.In(0, 1) && !task.TaskType.In(5, 11) ? "<a href=\"javascript:void(0);\" onclick=\"designate('" + task.Id + "');return false;\" style=\"margin-left:8px;\">指派</a>"
+                    + "<a href=\"javascript:void(0);\" onclick=\"goTo('" + task.Id + "');return false;\" style=\"margin-left:8px;\">跳转</a>" : string.Empty)
                     + "<a href=\"javascript:void(0);\" onclick=\"del('" + task.Id + "');return false;\" style=\"margin-left:8px;\">删除</a>" }
             }));
             ViewData["json"] = rows.ToString(Newtonsoft.Json.Formatting.None);
@@ -282,6 +284,154 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         private static string DetailLink(DataRow dr)
         {
             return "<a href=\"javascript:void(0);\" onclick=\"detail('" + dr["FlowId"] + "','" + dr["GroupId"] + "','" + dr["Id"] + "');return false;\" style=\"margin-left:8px;\">过程</a>";
+        }
+
+        [ApiValidate]
+        public IActionResult MyEntrust()
+        {
+            return ListView();
+        }
+
+        [HttpPost]
+        [ApiValidate]
+        public string QueryMyEntrust()
+        {
+            var taskBll = new Business.FlowTask();
+            var dt = taskBll.GetEntrustTask(PageSize(), PageNumber(), Current.GetUserId(Request), Request.Forms("flowid"), Request.Forms("title"), Request.Forms("date1"), Request.Forms("date2"), Order("ReceiveTime DESC"), out int total);
+            return Grid(total, dt, (dr, row) =>
+            {
+                row["Status"] = taskBll.GetExecuteTypeTitle(dr["ExecuteType"].ToString().ToInt(0));
+                row["Opation"] = DetailLink(dr) + (taskBll.IsEntrustWithdraw(dr["Id"].ToString().ToGuid())
+                    ? "<a href=\"javascript:void(0);\" onclick=\"withdraw('" + dr["Id"] + "');return false;\" style=\"margin-left:8px;\">收回</a>" : string.Empty);
+            });
+        }
+
+        /// <summary>
+        /// 收回委托（Web API的收回委托）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        public string EntrustWithdrawTask()
+        {
+            return CallApi(api => api.WithdrawEntrust(), "?taskid=" + Request.Querys("taskid"));
+        }
+
+        /// <summary>
+        /// 催办：被催办人员（后续未完成任务的接收人）和默认内容
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Hasten()
+        {
+            ViewData["queryString"] = Request.QueryString.Value;
+            var info = CallApiJson(api => api.GetHastenInfo(), "?taskid=" + Request.Querys("hastentaskid") + "&groupid=" + Request.Querys("hastengroupid"));
+            var users = info["users"] as JArray ?? new JArray();
+            ViewData["Users"] = string.Concat(users.Select(p => "<input type=\"checkbox\" checked=\"checked\" name=\"UserId\" id=\"UserId_" + p.Value<string>("value") + "\" value=\"" + p.Value<string>("value")
+                + "\" style=\"vertical-align:middle;\" /><label for=\"UserId_" + p.Value<string>("value") + "\" style=\"vertical-align:middle;\">" + System.Net.WebUtility.HtmlEncode(p.Value<string>("title")) + "</label>"));
+            ViewData["Contents"] = info.Value<string>("contents");
+            ViewBag.script = users.Count == 0 ? "alert('" + info.Value<string>("msg") + "');new RoadUI.Window().close();" : string.Empty;
+            return View();
+        }
+
+        /// <summary>
+        /// 发送催办（Web API的催办），Model为催办方式
+        /// </summary>
+        [HttpPost]
+        [ApiValidate]
+        [ValidateAntiForgeryToken]
+        public string HastenSave()
+        {
+            return CallApi(api => api.SaveHasten(), string.Empty, new Dictionary<string, string>
+            {
+                { "UserId", Request.Forms("UserId") }, { "Type", Request.Forms("Model") }, { "Contents", Request.Forms("Contents") },
+                { "GropuId", Request.Querys("hastengroupid") }, { "TaskId", Request.Querys("hastentaskid") }
+            });
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public IActionResult Designate()
+        {
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        /// <summary>
+        /// 指派（Web API的指派）
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string SaveDesignate()
+        {
+            return CallApi(api => api.DesignateTask(), string.Empty, new Dictionary<string, string> { { "taskId", Request.Querys("taskid") }, { "UserId", Request.Forms("user") } });
+        }
+
+        [ApiValidate(Url = "/flow/instance/index")]
+        public IActionResult GoTo()
+        {
+            var task = new Business.FlowTask().Get(Request.Querys("taskid").ToGuid());
+            ViewData["steps"] = task == null ? new List<Model.FlowRunModel.Step>() : new Business.Flow().GetFlowRunModel(task.FlowId)?.Steps ?? new List<Model.FlowRunModel.Step>();
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        /// <summary>
+        /// 跳转（Web API的跳转）：所选步骤和各步骤的人员
+        /// </summary>
+        [HttpPost]
+        [ApiValidate(Url = "/flow/instance/index")]
+        [ValidateAntiForgeryToken]
+        public string SaveGoTo()
+        {
+            var steps = new JArray(Request.Forms("step").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(p => new JObject { { "id", p }, { "users", Request.Forms("member_" + p) } }));
+            return CallApi(api => api.GotoTask(), string.Empty, new Dictionary<string, string> { { "taskId", Request.Querys("taskid") }, { "steps", steps.ToString() } });
+        }
+
+        /// <summary>
+        /// 子流程的处理过程：taskid为启动子流程的任务
+        /// </summary>
+        [ApiValidate]
+        public IActionResult DetailSubFlow()
+        {
+            var taskBll = new Business.FlowTask();
+            var task = taskBll.Get(Request.Querys("taskid").ToGuid());
+            var groupIds = (task?.SubFlowGroupId ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries).Select(p => p.ToGuid());
+            var rows = new JArray(groupIds.SelectMany(taskBll.GetListByGroupId).Select(p => new JObject
+            {
+                { "FlowName", p.FlowName },
+                { "StepName", p.StepName },
+                { "SenderName", p.SenderName },
+                { "SenderTime", p.ReceiveTime.ToDateTimeString() },
+                { "ReceiveName", p.ReceiveName },
+                { "CompletedTime1", p.CompletedTime1.ToDateTimeString() },
+                { "StatusTitle", taskBll.GetExecuteTypeTitle(p.ExecuteType) },
+                { "Show", "<a href=\"javascript:void(0);\" onclick=\"detail('" + p.FlowId + "','" + p.GroupId + "');return false;\">查看</a>" }
+            }));
+            ViewData["json"] = rows.ToString(Newtonsoft.Json.Formatting.None);
+            ViewData["ismobile"] = Request.Querys("ismobile");
+            return View();
+        }
+
+        private LorbeRiaApi.Controllers.FlowRunController Api()
+        {
+            var localizer = (Microsoft.Extensions.Localization.IStringLocalizer<LorbeRiaApi.Controllers.FlowRunController>)HttpContext.RequestServices.GetService(typeof(Microsoft.Extensions.Localization.IStringLocalizer<LorbeRiaApi.Controllers.FlowRunController>));
+            return new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
+        }
+
+        /// <summary>
+        /// 调用Web API的动作（地址栏参数、表单换成给定的），返回它的消息
+        /// </summary>
+        private string CallApi(Func<LorbeRiaApi.Controllers.FlowRunController, string> action, string query, Dictionary<string, string> form = null)
+        {
+            return CallApiJson(action, query, form).Value<string>("msg");
+        }
+
+        private JObject CallApiJson(Func<LorbeRiaApi.Controllers.FlowRunController, string> action, string query, Dictionary<string, string> form = null)
+        {
+            Request.QueryString = new Microsoft.AspNetCore.Http.QueryString(query);
+            if (form != null)
+            {
+                Request.Form = new Microsoft.AspNetCore.Http.FormCollection(form.ToDictionary(p => p.Key, p => new Microsoft.Extensions.Primitives.StringValues(p.Value)));
+            }
+            return JObject.Parse(action(Api()));
         }
     }
 }

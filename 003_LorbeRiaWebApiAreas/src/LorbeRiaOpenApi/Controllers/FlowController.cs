@@ -5,6 +5,7 @@ using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
 using LorbeRia.Business;
 using LorbeRia.WebApi.LorbeRiaCommon;
+using Tools = LorbeRia.WebApi.LorbeRiaCommon.Tools;
 
 namespace LorbeRia.WebApi.Areas.LorbeRiaOpenApi.Controllers
 {

@@ -1,0 +1,170 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace LorbeRia.Tests
+{
+    /// <summary>
+    /// Flow run part 2: the open API of a seeded system, the task pages of designate, go-to, hasten, entrust and sub-flow, the solicited opinion and add-write pages, archives.
+    /// </summary>
+    [Collection("app")]
+    public class FlowRunPart2Tests
+    {
+        private const string Core = "/LorbeRiaCore/";
+        private const string Api = "/LorbeRiaApi/FlowRun/";
+        private const string FlowId = "f9000000-0000-4000-8000-000000000001";
+        private const string DemoFlowId = "f9000000-0000-4000-8000-000000000011";
+        private const string Step1 = "f9100000-0000-4000-8000-000000000001";
+        private const string Step2 = "f9100000-0000-4000-8000-000000000002";
+        private readonly AppFactory app;
+
+        public FlowRunPart2Tests(AppFactory app)
+        {
+            this.app = app;
+        }
+
+        private static string Page(HttpClient client, string url)
+        {
+            var response = client.GetAsync(Core + url).Result;
+            Assert.Equal(200, (int)response.StatusCode);
+            return response.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
+        {
+            return client.PostAsync(Core + url, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result.Content.ReadAsStringAsync().Result;
+        }
+
+        private static string Token(string html)
+        {
+            return Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+        }
+
+        /// <summary>
+        /// Starts a flow as the plain user, sent to the administrator; returns the administrator's task (Id, GroupId).
+        /// </summary>
+        private static JObject Start(HttpClient user, HttpClient admin, string flowId = FlowId)
+        {
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"submit\",\"steps\":[{\"id\":\"" + Step2 + "\",\"member\":\"u_" + AppFactory.AdminId + "\"}]}" },
+                { "flowid", flowId }, { "comment", "" }
+            };
+            var before = Waits(admin).Select(p => p.Value<string>("Id")).ToList();
+            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            return Waits(admin).Single(p => !before.Contains(p.Value<string>("Id")));
+        }
+
+        private static List<JObject> Waits(HttpClient client)
+        {
+            return AppFactory.Post(client, Api + "GetWait", new Dictionary<string, string> { { "size", "1000" } })["rows"].Cast<JObject>().ToList();
+        }
+
+        private static JObject OpenApi(HttpClient client, string action, JObject body)
+        {
+            return JObject.Parse(client.PostAsync("/LorbeRiaOpenApi/Flow/" + action, new StringContent(body.ToString())).Result.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void OpenApiAnswersTheSeededSystemWithItsToken()
+        {
+            var client = app.NewClient();
+            var login = JObject.Parse(client.PostAsync("/LorbeRiaOpenApi/Token/Get", new StringContent("{\"code\":\"demo\",\"key\":\"demo-key\"}")).Result.Content.ReadAsStringAsync().Result);
+            var token = login.Value<string>("token");
+            Assert.Equal("Token验证错误", OpenApi(client, "GetFlows", new JObject { { "token", "x" } }).Value<string>("msg"));
+            Assert.Equal(new[] { DemoFlowId }, OpenApi(client, "GetFlows", new JObject { { "token", token } })["data"].Select(p => p.Value<string>("id")));
+            Assert.Equal(DemoFlowId, OpenApi(client, "GetFlowJson", new JObject { { "token", token }, { "flowid", DemoFlowId } }).Value<string>("Id"));
+            Assert.Equal("未找到流程", OpenApi(client, "GetFlowJson", new JObject { { "token", token }, { "flowid", FlowId } }).Value<string>("msg"));
+            var send = OpenApi(client, "GetSendSteps", new JObject { { "token", token }, { "flowid", DemoFlowId }, { "userid", AppFactory.UserId } })["data"].Single();
+            Assert.Equal(Step2, send.Value<string>("id"));
+            Assert.Equal("管理员", send.Value<string>("usernames"));
+
+            var task = Start(app.LoggedIn("user"), app.LoggedIn("admin"), DemoFlowId);
+            var back = OpenApi(client, "GetBackSteps", new JObject { { "token", token }, { "taskid", task.Value<string>("Id") } })["data"].Single();
+            Assert.Equal(Step1, back.Value<string>("id"));
+            Assert.False(OpenApi(client, "GetBackSteps", new JObject { { "token", token }, { "taskid", "x" } }).Value<bool>("success"));
+            Assert.True(OpenApi(client, "GetStepFormAddress", new JObject { { "token", token }, { "flowid", DemoFlowId }, { "stepid", Step1 } }).Value<bool>("success"));
+        }
+
+        [Fact]
+        public void InstanceManagerDesignatesAndMovesThroughThePages()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = Start(user, admin);
+            var taskId = task.Value<string>("Id");
+            Assert.Contains("designate('" + taskId + "')", Page(admin, "FlowTask/InstanceManage?groupid=" + task.Value<string>("GroupId")));
+            Assert.Contains("SaveDesignate?taskid=" + taskId, Page(admin, "FlowTask/Designate?taskid=" + taskId));
+            Assert.Equal("没有选择指派人员", PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "" } }));
+            Assert.Equal("指派成功", PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "u_" + AppFactory.UserId } }));
+            var userTask = Waits(user).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId")).Value<string>("Id");
+
+            var goTo = Page(admin, "FlowTask/GoTo?taskid=" + userTask);
+            Assert.Contains("name=\"member_" + Step1 + "\"", goTo);
+            var form = new Dictionary<string, string> { { "__RequestVerificationToken", Token(goTo) }, { "step", Step1 }, { "member_" + Step1, "u_" + AppFactory.AdminId } };
+            Assert.Equal("跳转成功", PostText(admin, "FlowTask/SaveGoTo?taskid=" + userTask, form));
+            Assert.Equal("填写请示", Waits(admin).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId")).Value<string>("StepName"));
+        }
+
+        [Fact]
+        public void HastenEntrustAndSubFlowPages()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = Start(user, admin);
+            var first = AppFactory.Get(user, Api + "GetProcess?groupid=" + task.Value<string>("GroupId"))["data"].First().Value<string>("Id");
+            var query = "?hastentaskid=" + first + "&hastengroupid=" + task.Value<string>("GroupId");
+            var hasten = Page(user, "FlowTask/Hasten" + query);
+            Assert.Contains("value=\"" + AppFactory.AdminId + "\"", hasten);
+            var form = new Dictionary<string, string> { { "__RequestVerificationToken", Token(hasten) }, { "UserId", AppFactory.AdminId }, { "Model", "0" }, { "Contents", "请尽快审批" } };
+            Assert.Equal("催办成功", PostText(user, "FlowTask/HastenSave" + query, form));
+            Assert.Contains("alert('参数错误')", Page(user, "FlowTask/Hasten?hastentaskid=x&hastengroupid=x"));
+
+            Assert.Contains("QueryMyEntrust", Page(admin, "FlowTask/MyEntrust"));
+            Assert.Empty(JObject.Parse(PostText(user, "FlowTask/QueryMyEntrust", new Dictionary<string, string> { { "rows", "1000" }, { "flowid", FlowId }, { "title", "no such title" } }))["rows"]);
+            Assert.Equal("未找到当前任务", PostText(admin, "FlowTask/EntrustWithdrawTask?taskid=" + System.Guid.NewGuid()));
+            Assert.Contains("var rows = [];", Page(admin, "FlowTask/DetailSubFlow?taskid=" + task.Value<string>("Id")));
+        }
+
+        [Fact]
+        public void SolicitedUserListsAndAnswersTheOpinion()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = Start(user, admin);
+            Assert.True(AppFactory.Post(admin, Api + "SolicitOpinion?taskid=" + task.Value<string>("Id"), new Dictionary<string, string> { { "receiver", "u_" + AppFactory.UserId }, { "note", "请提意见" } }).Value<bool>("success"));
+            Assert.Contains("QueryMySolicitOpinions?a=1", Page(user, "FlowRun/MySolicitOpinions?a=1"));
+            var rows = JObject.Parse(PostText(user, "FlowRun/QueryMySolicitOpinions", new Dictionary<string, string> { { "IsReturn", "0" }, { "rows", "1000" } }))["rows"];
+            var row = rows.Single(p => p.Value<string>("Opation").Contains("groupid=" + task.Value<string>("GroupId")));
+            Assert.Equal("请提意见", row.Value<string>("SendContents"));
+            var url = Regex.Match(row.Value<string>("Opation"), "edit\\('/LorbeRiaCore/([^']+)'").Groups[1].Value;
+            var page = Page(user, url);
+            Assert.Contains("id=\"comment\" name=\"comment\"", page);
+            Assert.Contains("未找到当前任务", Page(admin, url));
+            var id = row.Value<string>("id");
+            var saved = JObject.Parse(PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "同意" }, { "attachment", "" }, { "id", id } }));
+            Assert.Equal(1, saved.Value<int>("success"));
+            Assert.Equal(0, JObject.Parse(PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "再次" }, { "id", id } })).Value<int>("success"));
+            Assert.True(AppFactory.Get(admin, Api + "GetSolicitOpinion?taskid=" + task.Value<string>("Id"))["data"].Single().Value<bool>("isReturn"));
+            Assert.Contains("征求说明：", Page(user, url));
+            Assert.Contains("frame.formSubmit(opts)", Page(admin, "FlowRun/AddWrite?openerid=t1"));
+        }
+
+        [Fact]
+        public void ArchivePageListsTheArchivesOfArchiveSteps()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = Start(user, admin);
+            AppFactory.Post(admin, Api + "WaitBatchExecute", new Dictionary<string, string> { { "taskids", task.Value<string>("Id") }, { "comment", "归档" } });
+            Assert.Contains("query?appid=a", Page(admin, "FlowArchive/Index?appid=a"));
+            var rows = JObject.Parse(PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "FlowID", FlowId }, { "rows", "1000" } }))["rows"];
+            Assert.Contains(rows, p => p.Value<string>("Opation").Contains(task.Value<string>("Id")));
+            Assert.Empty(JObject.Parse(PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "flowTitle", "no such title" } }))["rows"]);
+            Assert.Contains("\"code\":403", user.GetStringAsync(Core + "FlowArchive/Index").Result);
+        }
+    }
+}
