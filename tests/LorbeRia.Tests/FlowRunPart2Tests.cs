@@ -166,5 +166,57 @@ namespace LorbeRia.Tests
             Assert.Empty(JObject.Parse(PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "flowTitle", "no such title" } }))["rows"]);
             Assert.Contains("\"code\":403", user.GetStringAsync(Core + "FlowArchive/Index").Result);
         }
+
+        private static object Scalar(string sql, params object[] args)
+        {
+            using (var dataContext = new LorbeRia.Mapper.DataContext())
+            {
+                var value = dataContext.ExecuteScalar(sql, args);
+                dataContext.SaveChanges();
+                return value;
+            }
+        }
+
+        private static JObject Submit(HttpClient client, string flowId, JObject task, string toStep, string member)
+        {
+            var steps = toStep == null ? "[]" : "[{\"id\":\"" + toStep + "\",\"member\":\"" + member + "\"}]";
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"submit\",\"steps\":" + steps + "}" }, { "flowid", flowId }, { "comment", "" },
+                { "taskid", task?.Value<string>("Id") ?? "" }, { "groupid", task?.Value<string>("GroupId") ?? "" }, { "stepid", task?.Value<string>("StepId") ?? "" }
+            };
+            return AppFactory.Post(client, Api + "Execute", form);
+        }
+
+        /// <summary>
+        /// A copy of the sample flow whose second step starts the sample flow as a sub-flow (activation event: TestController.SubFlowActive):
+        /// the step's receiver gets the sub-flow's first task, and when the sub-flow completes the main task is submitted and the main flow ends.
+        /// </summary>
+        [Fact]
+        public void SubFlowStartsOnAStepAndTheMainFlowContinuesWhenItCompletes()
+        {
+            const string mainFlowId = "f9000000-0000-4000-8000-000000000012";
+            Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子流程测试主流程',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
+                + "REPLACE(REPLACE(RunJSON,{1},{2}),'\"SubFlowId\":\"00000000-0000-0000-0000-000000000000\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":null',{3}),Note FROM RF_Flow WHERE Id={4}",
+                mainFlowId, "\"Id\":\"" + FlowId + "\"", "\"Id\":\"" + mainFlowId + "\"",
+                "\"SubFlowId\":\"" + FlowId + "\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":\"LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.SubFlowActive\"", FlowId);
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var before = Waits(admin).Select(p => p.Value<string>("Id")).ToList();
+            Assert.True(Submit(user, mainFlowId, null, Step2, "u_" + AppFactory.AdminId).Value<bool>("success"));
+            var added = Waits(admin).Where(p => !before.Contains(p.Value<string>("Id"))).ToList();
+            var mainTask = added.Single(p => p.Value<string>("FlowId") == mainFlowId);
+            var subTask = added.Single(p => p.Value<string>("FlowId") == FlowId);
+            Assert.Equal("填写请示", subTask.Value<string>("StepName"));
+            Assert.Equal(1L, System.Convert.ToInt64(Scalar("SELECT COUNT(*) FROM RF_Test WHERE Id={0}", Scalar("SELECT InstanceId FROM RF_FlowTask WHERE Id={0}", subTask.Value<string>("Id")))));
+            Assert.Equal(mainTask.Value<string>("Id"), AppFactory.Get(admin, Api + "GetMainFlowInfo?taskid=" + subTask.Value<string>("Id")).Value<string>("Id"));
+            Assert.Contains(subTask.Value<string>("GroupId"), Page(admin, "FlowTask/DetailSubFlow?taskid=" + mainTask.Value<string>("Id")));
+
+            Assert.True(Submit(admin, FlowId, subTask, Step2, "u_" + AppFactory.AdminId).Value<bool>("success"));
+            Assert.Equal(1, AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"].Count(p => p.Value<string>("Status") != "已完成"));
+            var subStep2 = Waits(admin).Single(p => p.Value<string>("GroupId") == subTask.Value<string>("GroupId"));
+            Assert.True(Submit(admin, FlowId, subStep2, null, null).Value<bool>("success"));
+            Assert.All(AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"], p => Assert.Equal("已完成", p.Value<string>("Status")));
+        }
     }
 }

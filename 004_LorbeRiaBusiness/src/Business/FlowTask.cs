@@ -542,10 +542,12 @@ namespace LorbeRia.Business
         public ExecuteResult Execute(Model.FlowRunModel.Execute executeModel, Model.FlowRun flowRun, IStringLocalizer localizer)
         {
             var groupLock = groupLocks.GetOrAdd(executeModel.GroupId, p => new FlowTaskLock { GroupId = p.ToString() });
+            ExecuteResult result;
             lock (groupLock)
             {
-                return ExecuteInGroup(executeModel, flowRun, localizer);
+                result = ExecuteInGroup(executeModel, flowRun, localizer);
             }
+            return SubFlowExecuted(result, flowRun);
         }
 
         private ExecuteResult ExecuteInGroup(Model.FlowRunModel.Execute executeModel, Model.FlowRun flowRun, IStringLocalizer localizer)
@@ -1076,6 +1078,71 @@ namespace LorbeRia.Business
         {
             var where = "ReceiveId={0} AND TaskType=11" + ("0".Equals(isReturn) ? " AND Status<2" : "1".Equals(isReturn) ? " AND Status=2" : string.Empty);
             return GetUserTasks(where, "ReceiveTime", size, number, userId, flowId, title, date1, date2, order, out total);
+        }
+
+        /// <summary>
+        /// 处理后：新任务的步骤设有子流程时启动子流程；实例组的任务已全部完成时，启动它的主流程任务继续（自动提交）
+        /// </summary>
+        private ExecuteResult SubFlowExecuted(ExecuteResult result, Model.FlowRun flowRun)
+        {
+            if (!result.IsSuccess || result.CurrentTask == null)
+            {
+                return result;
+            }
+            foreach (var task in result.NextTasks ?? new List<Model.FlowTask>())
+            {
+                var subFlow = flowRun.Steps.Find(p => p.Id == task.StepId)?.StepSubFlow;
+                if (subFlow != null && subFlow.SubFlowId.IsNotEmptyGuid())
+                {
+                    StartSubFlow(task, subFlow, flowRun);
+                }
+            }
+            if (GetListByGroupId(result.CurrentTask.GroupId).Exists(p => p.Status != 2 && p.TaskType != 5 && p.TaskType != 11))
+            {
+                return result;
+            }
+            foreach (var mainTask in GetListBySubFlowGroupId(result.CurrentTask.GroupId).Where(p => p.Status != 2))
+            {
+                var mainFlowRun = new Flow().GetFlowRunModel(mainTask.FlowId);
+                var sqls = new List<(string sql, object[] parameters, int when)>();
+                RunEvent(mainFlowRun?.Steps.Find(p => p.Id == mainTask.StepId)?.StepSubFlow.SubFlowCompletedAfter, SubFlowEventParam(mainTask, mainFlowRun), sqls, 1);
+                Update(null, null, null, sqls);
+                AutoSubmit(mainTask.Id);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// 启动子流程：任务的接收人收到子流程第一步的任务（实例ID和标题取激活前事件返回的{instanceId, title}），任务的SubFlowGroupId记子流程实例组
+        /// </summary>
+        private void StartSubFlow(Model.FlowTask task, StepSubFlow subFlow, Model.FlowRun flowRun)
+        {
+            var subFlowRun = new Flow().GetFlowRunModel(subFlow.SubFlowId);
+            var firstStep = subFlowRun?.Steps.Find(p => p.Id == subFlowRun.FirstStepId);
+            if (firstStep == null)
+            {
+                return;
+            }
+            var sqls = new List<(string sql, object[] parameters, int when)>();
+            var active = RunEvent(subFlow.SubFlowActiveBefore, SubFlowEventParam(task, flowRun), sqls, 0).ToJObject();
+            var execute = new Model.FlowRunModel.Execute
+            {
+                Sender = new Model.User { Id = task.SenderId, Name = task.SenderName },
+                InstanceId = active?.Value<string>("instanceId") ?? string.Empty,
+                Title = active?.Value<string>("title") ?? task.Title
+            };
+            var subTask = NewFirstTask(execute, subFlowRun, firstStep);
+            subTask.ReceiveId = task.ReceiveId;
+            subTask.ReceiveName = task.ReceiveName;
+            subTask.OpenTime = null;
+            SetStatus(subTask, 0, 0, false);
+            task.SubFlowGroupId = subTask.GroupId.ToString();
+            Update(null, new List<Model.FlowTask> { task }, new List<Model.FlowTask> { subTask }, sqls);
+        }
+
+        private static EventParam SubFlowEventParam(Model.FlowTask task, Model.FlowRun flowRun)
+        {
+            return new EventParam { FlowId = task.FlowId, GroupId = task.GroupId, TaskId = task.Id, StepId = task.StepId, InstanceId = task.InstanceId, TaskTitle = task.Title, FlowRunModel = flowRun, Other = flowRun?.Steps.Find(p => p.Id == task.StepId) };
         }
     }
 }
