@@ -66,9 +66,6 @@ using LorbeRia.Utility;
 #pragma warning restore 1998
 #line 1 "G:/WorkFiles/soltalio/LorbeRia.NET/LorbeRia.NET/LorbeRia_NET_AspNetCore/LorbeRia.Mvc.Views/Areas/LorbeRiaCore/Views/FlowTask/Designate.cshtml"
   
-    // With no layout, this output is the whole response, so the hosting window must already
-    // provide jQuery and the RoadUI scripts.
-    Layout = null;
 
 #line default
 #line hidden

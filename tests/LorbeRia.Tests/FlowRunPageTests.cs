@@ -21,14 +21,14 @@ namespace LorbeRia.Tests
             this.app = app;
         }
 
-        private static string Page(HttpClient client, string url)
+        internal static string Page(HttpClient client, string url)
         {
             var response = client.GetAsync(Core + url).Result;
             Assert.Equal(200, (int)response.StatusCode);
             return response.Content.ReadAsStringAsync().Result;
         }
 
-        private static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
+        internal static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
         {
             return client.PostAsync(Core + url, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result.Content.ReadAsStringAsync().Result;
         }

@@ -26,18 +26,6 @@ namespace LorbeRia.Tests
             this.app = app;
         }
 
-        private static string Page(HttpClient client, string url)
-        {
-            var response = client.GetAsync(Core + url).Result;
-            Assert.Equal(200, (int)response.StatusCode);
-            return response.Content.ReadAsStringAsync().Result;
-        }
-
-        private static string PostText(HttpClient client, string url, Dictionary<string, string> form = null)
-        {
-            return client.PostAsync(Core + url, new FormUrlEncodedContent(form ?? new Dictionary<string, string>())).Result.Content.ReadAsStringAsync().Result;
-        }
-
         private static string Token(string html)
         {
             return Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
@@ -96,16 +84,16 @@ namespace LorbeRia.Tests
             var admin = app.LoggedIn("admin");
             var task = Start(user, admin);
             var taskId = task.Value<string>("Id");
-            Assert.Contains("designate('" + taskId + "')", Page(admin, "FlowTask/InstanceManage?groupid=" + task.Value<string>("GroupId")));
-            Assert.Contains("SaveDesignate?taskid=" + taskId, Page(admin, "FlowTask/Designate?taskid=" + taskId));
-            Assert.Equal("没有选择指派人员", PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "" } }));
-            Assert.Equal("指派成功", PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "u_" + AppFactory.UserId } }));
+            Assert.Contains("designate('" + taskId + "')", FlowRunPageTests.Page(admin, "FlowTask/InstanceManage?groupid=" + task.Value<string>("GroupId")));
+            Assert.Contains("SaveDesignate?taskid=" + taskId, FlowRunPageTests.Page(admin, "FlowTask/Designate?taskid=" + taskId));
+            Assert.Equal("没有选择指派人员", FlowRunPageTests.PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "" } }));
+            Assert.Equal("指派成功", FlowRunPageTests.PostText(admin, "FlowTask/SaveDesignate?taskid=" + taskId, new Dictionary<string, string> { { "user", "u_" + AppFactory.UserId } }));
             var userTask = Waits(user).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId")).Value<string>("Id");
 
-            var goTo = Page(admin, "FlowTask/GoTo?taskid=" + userTask);
+            var goTo = FlowRunPageTests.Page(admin, "FlowTask/GoTo?taskid=" + userTask);
             Assert.Contains("name=\"member_" + Step1 + "\"", goTo);
             var form = new Dictionary<string, string> { { "__RequestVerificationToken", Token(goTo) }, { "step", Step1 }, { "member_" + Step1, "u_" + AppFactory.AdminId } };
-            Assert.Equal("跳转成功", PostText(admin, "FlowTask/SaveGoTo?taskid=" + userTask, form));
+            Assert.Equal("跳转成功", FlowRunPageTests.PostText(admin, "FlowTask/SaveGoTo?taskid=" + userTask, form));
             Assert.Equal("填写请示", Waits(admin).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId")).Value<string>("StepName"));
         }
 
@@ -117,16 +105,16 @@ namespace LorbeRia.Tests
             var task = Start(user, admin);
             var first = AppFactory.Get(user, Api + "GetProcess?groupid=" + task.Value<string>("GroupId"))["data"].First().Value<string>("Id");
             var query = "?hastentaskid=" + first + "&hastengroupid=" + task.Value<string>("GroupId");
-            var hasten = Page(user, "FlowTask/Hasten" + query);
+            var hasten = FlowRunPageTests.Page(user, "FlowTask/Hasten" + query);
             Assert.Contains("value=\"" + AppFactory.AdminId + "\"", hasten);
             var form = new Dictionary<string, string> { { "__RequestVerificationToken", Token(hasten) }, { "UserId", AppFactory.AdminId }, { "Model", "0" }, { "Contents", "请尽快审批" } };
-            Assert.Equal("催办成功", PostText(user, "FlowTask/HastenSave" + query, form));
-            Assert.Contains("alert('参数错误')", Page(user, "FlowTask/Hasten?hastentaskid=x&hastengroupid=x"));
+            Assert.Equal("催办成功", FlowRunPageTests.PostText(user, "FlowTask/HastenSave" + query, form));
+            Assert.Contains("alert('参数错误')", FlowRunPageTests.Page(user, "FlowTask/Hasten?hastentaskid=x&hastengroupid=x"));
 
-            Assert.Contains("QueryMyEntrust", Page(admin, "FlowTask/MyEntrust"));
-            Assert.Empty(JObject.Parse(PostText(user, "FlowTask/QueryMyEntrust", new Dictionary<string, string> { { "rows", "1000" }, { "flowid", FlowId }, { "title", "no such title" } }))["rows"]);
-            Assert.Equal("未找到当前任务", PostText(admin, "FlowTask/EntrustWithdrawTask?taskid=" + System.Guid.NewGuid()));
-            Assert.Contains("var rows = [];", Page(admin, "FlowTask/DetailSubFlow?taskid=" + task.Value<string>("Id")));
+            Assert.Contains("QueryMyEntrust", FlowRunPageTests.Page(admin, "FlowTask/MyEntrust"));
+            Assert.Empty(JObject.Parse(FlowRunPageTests.PostText(user, "FlowTask/QueryMyEntrust", new Dictionary<string, string> { { "rows", "1000" }, { "flowid", FlowId }, { "title", "no such title" } }))["rows"]);
+            Assert.Equal("未找到当前任务", FlowRunPageTests.PostText(admin, "FlowTask/EntrustWithdrawTask?taskid=" + System.Guid.NewGuid()));
+            Assert.Contains("var rows = [];", FlowRunPageTests.Page(admin, "FlowTask/DetailSubFlow?taskid=" + task.Value<string>("Id")));
         }
 
         [Fact]
@@ -136,21 +124,21 @@ namespace LorbeRia.Tests
             var admin = app.LoggedIn("admin");
             var task = Start(user, admin);
             Assert.True(AppFactory.Post(admin, Api + "SolicitOpinion?taskid=" + task.Value<string>("Id"), new Dictionary<string, string> { { "receiver", "u_" + AppFactory.UserId }, { "note", "请提意见" } }).Value<bool>("success"));
-            Assert.Contains("QueryMySolicitOpinions?a=1", Page(user, "FlowRun/MySolicitOpinions?a=1"));
-            var rows = JObject.Parse(PostText(user, "FlowRun/QueryMySolicitOpinions", new Dictionary<string, string> { { "IsReturn", "0" }, { "rows", "1000" } }))["rows"];
+            Assert.Contains("QueryMySolicitOpinions?a=1", FlowRunPageTests.Page(user, "FlowRun/MySolicitOpinions?a=1"));
+            var rows = JObject.Parse(FlowRunPageTests.PostText(user, "FlowRun/QueryMySolicitOpinions", new Dictionary<string, string> { { "IsReturn", "0" }, { "rows", "1000" } }))["rows"];
             var row = rows.Single(p => p.Value<string>("Opation").Contains("groupid=" + task.Value<string>("GroupId")));
             Assert.Equal("请提意见", row.Value<string>("SendContents"));
             var url = Regex.Match(row.Value<string>("Opation"), "edit\\('/LorbeRiaCore/([^']+)'").Groups[1].Value;
-            var page = Page(user, url);
+            var page = FlowRunPageTests.Page(user, url);
             Assert.Contains("id=\"comment\" name=\"comment\"", page);
-            Assert.Contains("未找到当前任务", Page(admin, url));
+            Assert.Contains("未找到当前任务", FlowRunPageTests.Page(admin, url));
             var id = row.Value<string>("id");
-            var saved = JObject.Parse(PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "同意" }, { "attachment", "" }, { "id", id } }));
+            var saved = JObject.Parse(FlowRunPageTests.PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "同意" }, { "attachment", "" }, { "id", id } }));
             Assert.Equal(1, saved.Value<int>("success"));
-            Assert.Equal(0, JObject.Parse(PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "再次" }, { "id", id } })).Value<int>("success"));
+            Assert.Equal(0, JObject.Parse(FlowRunPageTests.PostText(user, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "__RequestVerificationToken", Token(page) }, { "comment", "再次" }, { "id", id } })).Value<int>("success"));
             Assert.True(AppFactory.Get(admin, Api + "GetSolicitOpinion?taskid=" + task.Value<string>("Id"))["data"].Single().Value<bool>("isReturn"));
-            Assert.Contains("征求说明：", Page(user, url));
-            Assert.Contains("frame.formSubmit(opts)", Page(admin, "FlowRun/AddWrite?openerid=t1"));
+            Assert.Contains("征求说明：", FlowRunPageTests.Page(user, url));
+            Assert.Contains("frame.formSubmit(opts)", FlowRunPageTests.Page(admin, "FlowRun/AddWrite?openerid=t1"));
         }
 
         [Fact]
@@ -160,21 +148,11 @@ namespace LorbeRia.Tests
             var admin = app.LoggedIn("admin");
             var task = Start(user, admin);
             AppFactory.Post(admin, Api + "WaitBatchExecute", new Dictionary<string, string> { { "taskids", task.Value<string>("Id") }, { "comment", "归档" } });
-            Assert.Contains("query?appid=a", Page(admin, "FlowArchive/Index?appid=a"));
-            var rows = JObject.Parse(PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "FlowID", FlowId }, { "rows", "1000" } }))["rows"];
+            Assert.Contains("query?appid=a", FlowRunPageTests.Page(admin, "FlowArchive/Index?appid=a"));
+            var rows = JObject.Parse(FlowRunPageTests.PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "FlowID", FlowId }, { "rows", "1000" } }))["rows"];
             Assert.Contains(rows, p => p.Value<string>("Opation").Contains(task.Value<string>("Id")));
-            Assert.Empty(JObject.Parse(PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "flowTitle", "no such title" } }))["rows"]);
+            Assert.Empty(JObject.Parse(FlowRunPageTests.PostText(admin, "FlowArchive/Query", new Dictionary<string, string> { { "flowTitle", "no such title" } }))["rows"]);
             Assert.Contains("\"code\":403", user.GetStringAsync(Core + "FlowArchive/Index").Result);
-        }
-
-        private static object Scalar(string sql, params object[] args)
-        {
-            using (var dataContext = new LorbeRia.Mapper.DataContext())
-            {
-                var value = dataContext.ExecuteScalar(sql, args);
-                dataContext.SaveChanges();
-                return value;
-            }
         }
 
         private static JObject Submit(HttpClient client, string flowId, JObject task, string toStep, string member)
@@ -196,7 +174,7 @@ namespace LorbeRia.Tests
         public void SubFlowStartsOnAStepAndTheMainFlowContinuesWhenItCompletes()
         {
             const string mainFlowId = "f9000000-0000-4000-8000-000000000012";
-            Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子流程测试主流程',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
+            FlowRunTests.Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子流程测试主流程',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
                 + "REPLACE(REPLACE(RunJSON,{1},{2}),'\"SubFlowId\":\"00000000-0000-0000-0000-000000000000\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":null',{3}),Note FROM RF_Flow WHERE Id={4}",
                 mainFlowId, "\"Id\":\"" + FlowId + "\"", "\"Id\":\"" + mainFlowId + "\"",
                 "\"SubFlowId\":\"" + FlowId + "\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":\"LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.SubFlowActive\"", FlowId);
@@ -208,9 +186,9 @@ namespace LorbeRia.Tests
             var mainTask = added.Single(p => p.Value<string>("FlowId") == mainFlowId);
             var subTask = added.Single(p => p.Value<string>("FlowId") == FlowId);
             Assert.Equal("填写请示", subTask.Value<string>("StepName"));
-            Assert.Equal(1L, System.Convert.ToInt64(Scalar("SELECT COUNT(*) FROM RF_Test WHERE Id={0}", Scalar("SELECT InstanceId FROM RF_FlowTask WHERE Id={0}", subTask.Value<string>("Id")))));
+            Assert.Equal(1L, System.Convert.ToInt64(FlowRunTests.Scalar("SELECT COUNT(*) FROM RF_Test WHERE Id={0}", FlowRunTests.Scalar("SELECT InstanceId FROM RF_FlowTask WHERE Id={0}", subTask.Value<string>("Id")))));
             Assert.Equal(mainTask.Value<string>("Id"), AppFactory.Get(admin, Api + "GetMainFlowInfo?taskid=" + subTask.Value<string>("Id")).Value<string>("Id"));
-            Assert.Contains(subTask.Value<string>("GroupId"), Page(admin, "FlowTask/DetailSubFlow?taskid=" + mainTask.Value<string>("Id")));
+            Assert.Contains(subTask.Value<string>("GroupId"), FlowRunPageTests.Page(admin, "FlowTask/DetailSubFlow?taskid=" + mainTask.Value<string>("Id")));
 
             Assert.True(Submit(admin, FlowId, subTask, Step2, "u_" + AppFactory.AdminId).Value<bool>("success"));
             Assert.Equal(1, AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"].Count(p => p.Value<string>("Status") != "已完成"));

@@ -97,7 +97,7 @@ namespace LorbeRia.Tests
             Assert.Contains(finished, p => p.Value<string>("GroupId") == groupId);
         }
 
-        private static object Scalar(string sql, params object[] args)
+        internal static object Scalar(string sql, params object[] args)
         {
             using (var dataContext = new LorbeRia.Mapper.DataContext())
             {

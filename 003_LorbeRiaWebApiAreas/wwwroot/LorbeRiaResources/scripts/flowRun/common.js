@@ -57,3 +57,23 @@ function sign() {
     $("#signimg").show();
     $("#signbutton").hide();
 }
+
+// Closes the page as it was opened (openmodel: 0 tab, 1/2 layer, 3/4/5 window), as the processing result page does.
+function closeWindw(openmodel) {
+    try {
+        if ("3" === openmodel || "4" === openmodel || "5" === openmodel) {
+            window.close();
+        }
+        else if ("1" === openmodel || "2" === openmodel) {
+            top.mainDialog.close();
+        }
+        else {
+            top.mainTab.closeTab();
+        }
+    } catch (e) { }
+}
+
+// Add-write: the dialog chooses the add-write type, approval way and members and calls formSubmit.
+function flowAddWrite(a) {
+    new RoadUI.Window().open({ url: "AddWrite" + query + "&openerid=" + iframeid, width: 500, height: 260, title: "加签", opener: window });
+}
