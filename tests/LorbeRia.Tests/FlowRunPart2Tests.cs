@@ -196,5 +196,33 @@ namespace LorbeRia.Tests
             Assert.True(Submit(admin, FlowId, subStep2, null, null).Value<bool>("success"));
             Assert.All(AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"], p => Assert.Equal("已完成", p.Value<string>("Status")));
         }
+
+        /// <summary>
+        /// A solicited opinion asked with visibility 20 is private: the process shows it to the asker and the asked user only.
+        /// </summary>
+        [Fact]
+        public void PrivateSolicitedOpinionIsHiddenFromOthersInTheProcess()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = Start(user, admin);
+            foreach (var visibility in new[] { "20", "0" })
+            {
+                var asked = AppFactory.Post(admin, Api + "SolicitOpinion?taskid=" + task.Value<string>("Id"), new Dictionary<string, string> { { "receiver", "u_" + AppFactory.AdminId }, { "visibility", visibility } });
+                Assert.True(asked.Value<bool>("success"));
+            }
+            var opinions = JObject.Parse(FlowRunPageTests.PostText(admin, "FlowRun/QueryMySolicitOpinions", new Dictionary<string, string> { { "IsReturn", "0" }, { "rows", "1000" } }))["rows"]
+                .Where(p => p.Value<string>("Opation").Contains("groupid=" + task.Value<string>("GroupId"))).ToList();
+            Assert.Equal(2, opinions.Count);
+            foreach (var opinion in opinions)
+            {
+                var visibility = FlowRunTests.Scalar("SELECT OtherType FROM RF_FlowTask WHERE Id={0}", opinion.Value<string>("id")).ToString();
+                FlowRunPageTests.PostText(admin, "FlowRun/MySolicitOpinionsReturnSave", new Dictionary<string, string> { { "comment", "意见" + visibility }, { "id", opinion.Value<string>("id") } });
+            }
+            var comments = AppFactory.Get(user, Api + "GetProcess?groupid=" + task.Value<string>("GroupId"))["data"].Select(p => p.Value<string>("Comments")).ToList();
+            Assert.Contains("意见0", comments);
+            Assert.DoesNotContain("意见20", comments);
+            Assert.Contains("意见20", AppFactory.Get(admin, Api + "GetProcess?groupid=" + task.Value<string>("GroupId"))["data"].Select(p => p.Value<string>("Comments")));
+        }
     }
 }
