@@ -114,6 +114,19 @@ namespace LorbeRia.Tests
             Assert.Contains("QueryMyEntrust", FlowRunPageTests.Page(admin, "FlowTask/MyEntrust"));
             Assert.Empty(JObject.Parse(FlowRunPageTests.PostText(user, "FlowTask/QueryMyEntrust", new Dictionary<string, string> { { "rows", "1000" }, { "flowid", FlowId }, { "title", "no such title" } }))["rows"]);
             Assert.Equal("未找到当前任务", FlowRunPageTests.PostText(admin, "FlowTask/EntrustWithdrawTask?taskid=" + System.Guid.NewGuid()));
+            var entrustId = System.Guid.NewGuid().ToString();
+            FlowRunTests.Scalar("INSERT INTO RF_FlowEntrust(Id,UserId,ToUserId,FlowId,StartTime,EndTime,WriteTime) VALUES({0},{1},{2},{3},{4},{5},{4})",
+                entrustId, AppFactory.AdminId, "u_" + AppFactory.UserId, FlowId, System.DateTime.Now.AddDays(-1), System.DateTime.Now.AddDays(1));
+            try
+            {
+                Assert.True(Submit(user, FlowId, null, Step2, "u_" + AppFactory.AdminId).Value<bool>("success"));
+            }
+            finally
+            {
+                FlowRunTests.Scalar("DELETE FROM RF_FlowEntrust WHERE Id={0}", entrustId);
+            }
+            var entrusted = JObject.Parse(FlowRunPageTests.PostText(admin, "FlowTask/QueryMyEntrust", new Dictionary<string, string> { { "rows", "1000" } }))["rows"].First(p => p.Value<string>("Opation").Contains("withdraw("));
+            Assert.Equal("收回成功", FlowRunPageTests.PostText(admin, "FlowTask/EntrustWithdrawTask?taskid=" + entrusted.Value<string>("id")));
             Assert.Contains("var rows = [];", FlowRunPageTests.Page(admin, "FlowTask/DetailSubFlow?taskid=" + task.Value<string>("Id")));
         }
 

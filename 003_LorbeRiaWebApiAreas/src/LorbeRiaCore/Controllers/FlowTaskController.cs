@@ -307,13 +307,14 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 收回委托（Web API的收回委托）
+        /// 收回委托（Web API的收回委托），成功时为页面认的"收回成功"
         /// </summary>
         [HttpPost]
         [ApiValidate]
         public string EntrustWithdrawTask()
         {
-            return CallApi(api => api.WithdrawEntrust(), "?taskid=" + Request.Querys("taskid"));
+            var result = CallApiJson(api => api.WithdrawEntrust(), "?taskid=" + Request.Querys("taskid"));
+            return result.Value<bool>("success") ? "收回成功" : result.Value<string>("msg");
         }
 
         /// <summary>
