@@ -102,13 +102,14 @@ namespace LorbeRia.Tests
             var start = Page(user, "FlowRun/Index?flowid=" + FlowId);
             Assert.Contains("flowSend(a);", start);
             Assert.Contains("scripts/flowRun/common.js", start);
+            var waitsBefore = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "flowid", FlowId }, { "rows", "1000" } }))["rows"].Select(p => p.Value<string>("Id")).ToList();
             var result = PostText(user, "FlowRun/Execute?flowid=" + FlowId, new Dictionary<string, string>
             {
                 { "params", "{\"type\":\"submit\",\"steps\":[{\"id\":\"f9100000-0000-4000-8000-000000000002\",\"member\":\"u_" + AppFactory.AdminId + "\"}]}" },
                 { "comment", "页面发送" }, { "instanceid", "" }
             });
             Assert.Contains("var success = \"1\" === \"1\"", result);
-            var wait = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "flowid", FlowId }, { "rows", "1" } }))["rows"][0];
+            var wait = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "flowid", FlowId }, { "rows", "1000" } }))["rows"].First(p => !waitsBefore.Contains(p.Value<string>("Id")));
             var query = $"?flowid={FlowId}&stepid={wait["StepId"]}&taskid={wait["Id"]}&groupid={wait["GroupId"]}";
             var page = Page(admin, "FlowRun/Index" + query);
             Assert.Contains("flowBack(a);", page);
