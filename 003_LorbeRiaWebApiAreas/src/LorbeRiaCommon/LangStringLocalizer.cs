@@ -6,7 +6,7 @@ using LorbeRia.Utility;
 namespace LorbeRia.WebApi.LorbeRiaCommon
 {
     /// <summary>
-    /// 一个组的语言包文本，没有的键返回键名
+    /// 一个组的语言包文本：当前语言没有的键取zh-CN的文本，都没有时返回键名
     /// </summary>
     public class LangStringLocalizer : IStringLocalizer
     {
@@ -21,7 +21,8 @@ namespace LorbeRia.WebApi.LorbeRiaCommon
         {
             get
             {
-                var value = Config.LangConf?.GetSection(LorbeRia.Utility.Tools.GetCurrentLanguage()).GetSection(group).GetSection(name).Value;
+                var value = Config.LangConf?.GetSection(LorbeRia.Utility.Tools.GetCurrentLanguage()).GetSection(group).GetSection(name).Value
+                    ?? Config.LangConf?.GetSection("zh-CN").GetSection(group).GetSection(name).Value;
                 return new LocalizedString(name, value ?? name, value == null);
             }
         }
