@@ -473,16 +473,6 @@ namespace LorbeRia.Business
             return "1";
         }
 
-        /// <summary>
-        /// 按代码查询
-        /// </summary>
-        public Model.Dictionary GetByCode(string code)
-        {
-            using (var dataContext = new DataContext())
-            {
-                return dataContext.Query<Model.Dictionary>("SELECT * FROM RF_Dictionary WHERE Code={0}", code).FirstOrDefault();
-            }
-        }
 
         /// <summary>
         /// 当前语言的标题

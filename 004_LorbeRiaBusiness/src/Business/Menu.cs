@@ -36,11 +36,8 @@ namespace LorbeRia.Business
             {
                 var menuIds = GetByApplibraryId(appLibrary.Id).Select(p => p.Id).ToList();
                 var allowed = new MenuUser().GetAll().Where(p => menuIds.Contains(p.MenuId) && p.Users.ContainsIgnoreCase(userId.ToString())).Select(p => p.Buttons ?? string.Empty).ToList();
-                using (var dataContext = new DataContext())
-                {
-                    buttons = dataContext.Query<Model.AppLibraryButton>("SELECT * FROM RF_AppLibraryButton WHERE AppLibraryId={0} ORDER BY Sort", appLibrary.Id)
-                        .Where(button => allowed.Exists(p => p.ContainsIgnoreCase(button.Id.ToString()))).ToList();
-                }
+                buttons = new AppLibraryButton().GetListByApplibraryId(appLibrary.Id)
+                    .Where(button => allowed.Exists(p => p.ContainsIgnoreCase(button.Id.ToString()))).ToList();
             }
             var json = new JArray(buttons.Select(p => new JObject { { "id", p.Id }, { "title", p.Name }, { "ico", p.Ico }, { "events", p.Events }, { "showType", p.ShowType } }));
             return Tuple.Create(json.ToString(), buttons);

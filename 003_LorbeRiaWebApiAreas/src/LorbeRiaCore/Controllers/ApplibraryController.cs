@@ -52,7 +52,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         [ApiValidate(Url = Url)]
         public IActionResult Tree()
         {
-            ViewData["rootId"] = new Business.Dictionary().GetByCode("system_applibrarytype")?.Id.ToString() ?? string.Empty;
+            ViewData["rootId"] = new Business.Dictionary().Get("system_applibrarytype")?.Id.ToString() ?? string.Empty;
             ViewData["query"] = QueryText;
             return View();
         }
@@ -109,7 +109,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var model = new Business.AppLibrary().Get(Request.Querys("id").ToGuid()) ?? new Model.AppLibrary { Type = Request.Querys("typeid").ToGuid() };
             var dictionary = new Business.Dictionary();
             var language = Tools.GetCurrentLanguage(HttpContext);
-            var root = dictionary.GetByCode("system_applibrarytype");
+            var root = dictionary.Get("system_applibrarytype");
             var types = root == null ? new List<Model.Dictionary>() : dictionary.GetAllChildsId(root.Id, false).Select(dictionary.Get).ToList();
             ViewData["typeOptions"] = string.Concat(types.Select(p => Option(p.Id, dictionary.GetLanguageTitle(p, language), p.Id == model.Type)));
             ViewData["openModelOptions"] = string.Concat(dictionary.GetChilds("system_appopenmodel").Select(p => Option(p.Value, dictionary.GetLanguageTitle(p, language), p.Value == model.OpenMode.ToString())));

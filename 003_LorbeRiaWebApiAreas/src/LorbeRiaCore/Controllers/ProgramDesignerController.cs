@@ -49,7 +49,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public IActionResult Tree()
         {
             var dictionaryBll = new Business.Dictionary();
-            var root = dictionaryBll.GetByCode("system_applibrarytype");
+            var root = dictionaryBll.Get("system_applibrarytype");
             ViewData["types"] = root == null ? new List<Model.Dictionary>() : dictionaryBll.GetChilds(root.Id);
             ViewData["query"] = QueryText;
             return View();
