@@ -221,7 +221,7 @@ namespace LorbeRia.Tests
             }
             var url = Api + "GetFlowJson?flowid=F9000000-0000-4000-8000-000000000001&groupid=" + group;
             Assert.Equal("加签后", AppFactory.Get(client, url).Value<string>("name"));
-            Assert.Equal("0", AppFactory.Get(client, url).Value<string>("msg"));
+            Assert.Equal("1", AppFactory.Get(client, url).Value<string>("msg"));
             Assert.Null(AppFactory.Get(client, url + "&dynamicstepid=" + Guid.NewGuid()).Value<string>("name"));
             Assert.Equal("示例请示流程", AppFactory.Get(client, Api + "GetFlowJson?flowid=F9000000-0000-4000-8000-000000000001&groupid=" + Guid.NewGuid()).Value<string>("name"));
             using (var dataContext = new LorbeRia.Mapper.DataContext())

@@ -210,6 +210,78 @@ namespace LorbeRia.Tests
             Assert.All(AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"], p => Assert.Equal("已完成", p.Value<string>("Status")));
         }
 
+        private const string DynamicFlowId = "f9000000-0000-4000-8000-000000000013";
+
+        /// <summary>
+        /// In a copy of the sample flow whose second step is dynamic (Dynamic 2, members from field f2), the plain user saves a form
+        /// naming the administrator and himself in f2, then sends to the two steps the send dialog offers for them; returns the saved task.
+        /// </summary>
+        private JObject SendToDynamicSteps(HttpClient user, string parallelOrSerial)
+        {
+            FlowRunTests.Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'动态步骤测试',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
+                + "REPLACE(REPLACE(RunJSON,{1},{2}),'\"Archives\":1,\"Dynamic\":0','\"Archives\":0,\"Dynamic\":2,\"DynamicField\":\"f2\"'),Note FROM RF_Flow WHERE Id={3}",
+                DynamicFlowId, "\"Id\":\"" + FlowId + "\"", "\"Id\":\"" + DynamicFlowId + "\"", FlowId);
+            var title = "动态" + System.Guid.NewGuid().ToString("N");
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"save\"}" }, { "flowid", DynamicFlowId }, { "comment", "" }, { "form_instanceid", "" }, { "form_dbconnid", "F0000000-0000-4000-8000-000000000001" },
+                { "form_dbtable", "RF_Test" }, { "form_dbtableprimarykey", "Id" }, { "form_titlefield", "f1" }, { "RF_Test-f1", title }, { "RF_Test-f2", "u_" + AppFactory.AdminId + ",u_" + AppFactory.UserId }
+            };
+            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            var task = Waits(user).Single(p => p.Value<string>("Title") == title);
+            var query = $"?flowid={DynamicFlowId}&stepid={Step1}&taskid={task["Id"]}&groupid={task["GroupId"]}";
+            var dynamicSteps = AppFactory.Post(user, Api + "GetSendSteps" + query)["dynamicSteps"];
+            Assert.Equal(new[] { "领导审批(管理员)", "领导审批(" + FlowRunTests.Scalar("SELECT Name FROM RF_User WHERE Id={0}", AppFactory.UserId) + ")" }, dynamicSteps["steps"].Select(p => p.Value<string>("name")));
+            var steps = new JArray(new JObject { { "id", Step2 }, { "name", "dynamictask" } });
+            foreach (var step in dynamicSteps["steps"])
+            {
+                steps.Add(new JObject { { "id", step["id"] }, { "name", step["name"] }, { "beforestepid", step["beforestepid"] }, { "parallelorserial", parallelOrSerial }, { "member", step["members"] } });
+            }
+            form["params"] = new JObject { { "type", "submit" }, { "steps", steps } }.ToString();
+            form["taskid"] = task.Value<string>("Id");
+            form["groupid"] = task.Value<string>("GroupId");
+            form["stepid"] = Step1;
+            form["form_instanceid"] = task.Value<string>("InstanceId");
+            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            return task;
+        }
+
+        /// <summary>
+        /// Serial dynamic steps: only the first receiver gets a task, he sends on to the second step's member, who can send back;
+        /// the designer shows the group's flow with the dynamic step replaced.
+        /// </summary>
+        [Fact]
+        public void DynamicStepExpandsFromTheFieldValueIntoSerialSteps()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var task = SendToDynamicSteps(user, "0");
+            var first = Waits(admin).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            Assert.Equal("领导审批(管理员)", first.Value<string>("StepName"));
+            Assert.DoesNotContain(Waits(user), p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            var next = AppFactory.Post(admin, Api + $"GetSendSteps?flowid={DynamicFlowId}&stepid={first["StepId"]}&taskid={first["Id"]}&groupid={first["GroupId"]}")["steps"].Single();
+            Assert.Equal("u_" + AppFactory.UserId, next.Value<string>("members"));
+            Assert.True(Submit(admin, DynamicFlowId, first, next.Value<string>("id"), next.Value<string>("members")).Value<bool>("success"));
+            var second = Waits(user).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            var back = AppFactory.Post(user, Api + $"GetBackSteps?flowid={DynamicFlowId}&stepid={second["StepId"]}&taskid={second["Id"]}&groupid={second["GroupId"]}")["steps"].Single();
+            Assert.Equal(first.Value<string>("StepId"), back.Value<string>("id"));
+            var designer = AppFactory.Get(admin, "/LorbeRiaApi/FlowDesign/GetFlowJson?flowid=" + DynamicFlowId + "&groupid=" + task.Value<string>("GroupId"));
+            Assert.Equal(3, designer["steps"].Count());
+            Assert.DoesNotContain(designer["steps"], p => p.Value<string>("id") == Step2);
+        }
+
+        /// <summary>
+        /// Parallel dynamic steps (parallelorserial 1): both members get their task at once.
+        /// </summary>
+        [Fact]
+        public void ParallelDynamicStepsAreAllSentAtOnce()
+        {
+            var user = app.LoggedIn("user");
+            var task = SendToDynamicSteps(user, "1");
+            Assert.Single(Waits(app.LoggedIn("admin")), p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            Assert.Single(Waits(user), p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+        }
+
         /// <summary>
         /// A solicited opinion asked with visibility 20 is private: the process shows it to the asker and the asked user only.
         /// </summary>

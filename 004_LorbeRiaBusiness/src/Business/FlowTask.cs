@@ -495,11 +495,29 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 动态步骤：字段值中的步骤（动态步骤功能未启用时没有）
+        /// 动态步骤：主表中该实例DynamicField字段值（成员字符串）的每个成员一个步骤，beforestepid为该步骤；
+        /// flowtype、runedit为步骤的流转类型和运行时选择。未启用、没有字段或没有值时步骤为空
         /// </summary>
         public JObject GetDynamicStepFromFieldValue(Model.FlowRun flowRun, Step step, string instanceId)
         {
-            return new JObject { { "flowtype", -1 }, { "runedit", -1 }, { "steps", new JArray() } };
+            var result = new JObject { { "flowtype", -1 }, { "runedit", -1 }, { "steps", new JArray() } };
+            if (!Config.EnableDynamicStep || step.DynamicField.IsNullOrWhiteSpace() || flowRun.Databases.Count == 0 || instanceId.IsNullOrWhiteSpace())
+            {
+                return result;
+            }
+            var db = flowRun.Databases.First();
+            var table = new DbConnection().GetDataTable(db.Link, "SELECT " + step.DynamicField + " FROM " + db.Table + " WHERE " + db.PrimaryKey + "=@instanceid", new Dictionary<string, object> { { "@instanceid", instanceId } });
+            var members = table.Rows.Count == 0 ? string.Empty : table.Rows[0][0].ToString();
+            var organize = new Organize();
+            var steps = new JArray();
+            foreach (var member in members.Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries))
+            {
+                steps.Add(new JObject { { "id", GuidExtensions.NewGuid().ToString() }, { "name", step.Name + "(" + organize.GetNames(member) + ")" }, { "members", member }, { "beforestepid", step.Id.ToString() }, { "setTime", step.SendSetWorkTime }, { "time", "" }, { "dynamic", 0 }, { "parallelorserial", "0" } });
+            }
+            result["flowtype"] = step.StepBase.FlowType;
+            result["runedit"] = step.StepBase.RunSelect;
+            result["steps"] = steps;
+            return result;
         }
 
         /// <summary>
@@ -507,7 +525,7 @@ namespace LorbeRia.Business
         /// </summary>
         public (string selectMembers, string message, List<Step> steps) GetBackSteps(Guid flowId, Guid stepId, Guid groupId, Guid taskId, string instanceId, Guid userId)
         {
-            var flowRun = new Flow().GetFlowRunModel(flowId);
+            var flowRun = new Flow().GetFlowRunModel(flowId, true, GetDynamicTask(groupId).minTask);
             var task = Get(taskId);
             if (flowRun == null || task == null)
             {
@@ -904,7 +922,7 @@ namespace LorbeRia.Business
         {
             var task = Get(taskId);
             var result = new ExecuteResult();
-            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId);
+            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, true, GetDynamicTask(task.GroupId).minTask);
             if (flowRun == null)
             {
                 result.Messages = "未找到任务";

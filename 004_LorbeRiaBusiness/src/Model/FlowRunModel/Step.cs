@@ -38,7 +38,15 @@ namespace LorbeRia.Model
 
             public int Archives { get; set; }
 
+            /// <summary>
+            /// 动态步骤 2按字段值生成步骤
+            /// </summary>
             public int Dynamic { get; set; }
+
+            /// <summary>
+            /// Dynamic为2时取值的主表字段，字段值为成员字符串，每个成员生成一个步骤
+            /// </summary>
+            public string DynamicField { get; set; }
 
             public int SendSetWorkTime { get; set; }
 
