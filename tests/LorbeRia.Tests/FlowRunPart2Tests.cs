@@ -271,15 +271,17 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
-        /// Parallel dynamic steps (parallelorserial 1): both members get their task at once.
+        /// Parallel dynamic steps (parallelorserial 1): both members get their task at once; the go-to page offers the group's steps.
         /// </summary>
         [Fact]
         public void ParallelDynamicStepsAreAllSentAtOnce()
         {
             var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
             var task = SendToDynamicSteps(user, "1");
-            Assert.Single(Waits(app.LoggedIn("admin")), p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            var adminTask = Waits(admin).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
             Assert.Single(Waits(user), p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            Assert.Contains("领导审批(管理员)", FlowRunPageTests.Page(admin, "FlowTask/GoTo?taskid=" + adminTask.Value<string>("Id")));
         }
 
         /// <summary>

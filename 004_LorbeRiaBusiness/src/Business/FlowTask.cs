@@ -1072,7 +1072,7 @@ namespace LorbeRia.Business
         /// </summary>
         public string GoTo(Model.FlowTask task, Dictionary<Guid, List<Model.User>> steps, IStringLocalizer localizer)
         {
-            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId);
+            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, true, GetDynamicTask(task.GroupId).minTask);
             if (flowRun == null)
             {
                 return localizer["NotFoundCurrentTask"].Value;
