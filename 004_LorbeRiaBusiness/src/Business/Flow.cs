@@ -424,5 +424,13 @@ namespace LorbeRia.Business
             }
             return GetFlowRunModel(flowId);
         }
+
+        /// <summary>
+        /// 实例组的运行时模型：组有动态步骤时为该组的动态流程
+        /// </summary>
+        public Model.FlowRun GetFlowRunModel(Guid flowId, Guid groupId)
+        {
+            return GetFlowRunModel(flowId, true, new FlowTask().GetDynamicTask(groupId).minTask);
+        }
     }
 }

@@ -39,8 +39,7 @@ namespace LorbeRia.Business
             var current = new Flow().GetFlowRunModel(executeModel.FlowId, true, historyTasks?.LastOrDefault(p => p.BeforeStepId.HasValue));
             var flowRun = current == null ? null : Copy(current);
             var dynamicStep = flowRun?.Steps.Find(p => executeModel.Steps.Exists(s => s.name == DYNAMICTASK && s.nextStepId == p.Id));
-            var addSteps = dynamicStep == null ? new List<(Guid nextStepId, string name, Guid? beforeStepId, int? parallelOrSerial, List<Model.User> receiveUsers, DateTime? CompletedTime)>()
-                : executeModel.Steps.FindAll(p => p.name != DYNAMICTASK && p.beforeStepId == dynamicStep.Id);
+            var addSteps = executeModel.Steps.FindAll(p => dynamicStep != null && p.name != DYNAMICTASK && p.beforeStepId == dynamicStep.Id);
             if (addSteps.Count == 0)
             {
                 return null;

@@ -525,7 +525,7 @@ namespace LorbeRia.Business
         /// </summary>
         public (string selectMembers, string message, List<Step> steps) GetBackSteps(Guid flowId, Guid stepId, Guid groupId, Guid taskId, string instanceId, Guid userId)
         {
-            var flowRun = new Flow().GetFlowRunModel(flowId, true, GetDynamicTask(groupId).minTask);
+            var flowRun = new Flow().GetFlowRunModel(flowId, groupId);
             var task = Get(taskId);
             if (flowRun == null || task == null)
             {
@@ -922,7 +922,7 @@ namespace LorbeRia.Business
         {
             var task = Get(taskId);
             var result = new ExecuteResult();
-            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, true, GetDynamicTask(task.GroupId).minTask);
+            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, task.GroupId);
             if (flowRun == null)
             {
                 result.Messages = "未找到任务";
@@ -1072,7 +1072,7 @@ namespace LorbeRia.Business
         /// </summary>
         public string GoTo(Model.FlowTask task, Dictionary<Guid, List<Model.User>> steps, IStringLocalizer localizer)
         {
-            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, true, GetDynamicTask(task.GroupId).minTask);
+            var flowRun = task == null ? null : new Flow().GetFlowRunModel(task.FlowId, task.GroupId);
             if (flowRun == null)
             {
                 return localizer["NotFoundCurrentTask"].Value;

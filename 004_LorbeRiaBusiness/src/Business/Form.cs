@@ -270,7 +270,7 @@ namespace LorbeRia.Business
         public string GetFormData(string connId, string table, string primaryKey, string instanceId, string stepId, string flowId, string formatJson, out string validateJson, string groupId = "")
         {
             var validate = new JArray();
-            var step = flowId.IsGuid(out var flowGuid) && stepId.IsGuid(out var stepGuid) ? new Flow().GetFlowRunModel(flowGuid, true, new FlowTask().GetDynamicTask(groupId.ToGuid()).minTask)?.Steps.Find(p => p.Id == stepGuid) : null;
+            var step = flowId.IsGuid(out var flowGuid) && stepId.IsGuid(out var stepGuid) ? new Flow().GetFlowRunModel(flowGuid, groupId.ToGuid())?.Steps.Find(p => p.Id == stepGuid) : null;
             foreach (var status in step?.StepFieldStatuses ?? new List<Model.FlowRunModel.StepFieldStatus>())
             {
                 var parts = (status.Field ?? string.Empty).Split('.');

@@ -369,7 +369,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public IActionResult GoTo()
         {
             var task = new Business.FlowTask().Get(Request.Querys("taskid").ToGuid());
-            ViewData["steps"] = task == null ? new List<Model.FlowRunModel.Step>() : new Business.Flow().GetFlowRunModel(task.FlowId, true, new Business.FlowTask().GetDynamicTask(task.GroupId).minTask)?.Steps ?? new List<Model.FlowRunModel.Step>();
+            ViewData["steps"] = task == null ? new List<Model.FlowRunModel.Step>() : new Business.Flow().GetFlowRunModel(task.FlowId, task.GroupId)?.Steps ?? new List<Model.FlowRunModel.Step>();
             ViewData["queryString"] = Request.QueryString.Value;
             return View();
         }
