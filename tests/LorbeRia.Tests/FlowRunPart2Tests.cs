@@ -263,6 +263,7 @@ namespace LorbeRia.Tests
             Assert.Equal("u_" + AppFactory.UserId, next.Value<string>("members"));
             Assert.True(Submit(admin, DynamicFlowId, first, next.Value<string>("id"), next.Value<string>("members")).Value<bool>("success"));
             var second = Waits(user).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
+            Assert.Contains("flowCompleted", FlowRunPageTests.Page(user, $"FlowRun/Index?flowid={DynamicFlowId}&taskid={second["Id"]}&groupid={second["GroupId"]}&stepid={second["StepId"]}"));
             var back = AppFactory.Post(user, Api + $"GetBackSteps?flowid={DynamicFlowId}&stepid={second["StepId"]}&taskid={second["Id"]}&groupid={second["GroupId"]}")["steps"].Single();
             Assert.Equal(first.Value<string>("StepId"), back.Value<string>("id"));
             var designer = AppFactory.Get(admin, "/LorbeRiaApi/FlowDesign/GetFlowJson?flowid=" + DynamicFlowId + "&groupid=" + task.Value<string>("GroupId"));

@@ -41,7 +41,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var userId = Current.GetUserId(Request);
             var taskBll = new Business.FlowTask();
             var task = Request.Querys("taskid").IsGuid(out var taskId) ? taskBll.Get(taskId) : null;
-            var flowRun = new Business.Flow().GetFlowRunModel(Request.Querys("flowid").ToGuid(), true, task);
+            var flowRun = new Business.Flow().GetFlowRunModel(Request.Querys("flowid").ToGuid(), task?.GroupId ?? Guid.Empty);
             if (flowRun == null)
             {
                 return Content(localizer["NotFoundFlowRunModel"].Value);
@@ -245,7 +245,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             {
                 return Content(localizer["NotFoundCurrentTask"].Value);
             }
-            var step = new Business.Flow().GetFlowRunModel(task.FlowId, true, task)?.Steps.Find(p => p.Id == task.StepId);
+            var step = new Business.Flow().GetFlowRunModel(task.FlowId, task.GroupId)?.Steps.Find(p => p.Id == task.StepId);
             if (step == null)
             {
                 return Content(localizer["NotFoundFlowStep"].Value);
@@ -290,7 +290,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 Sender = Current.GetUser(Request),
                 Steps = new List<(Guid nextStepId, string name, Guid? beforeStepId, int? parallelOrSerial, List<Model.User> receiveUsers, DateTime? CompletedTime)>()
             };
-            var result = taskBll.Execute(execute, new Business.Flow().GetFlowRunModel(task.FlowId, true, task), localizer);
+            var result = taskBll.Execute(execute, new Business.Flow().GetFlowRunModel(task.FlowId, task.GroupId), localizer);
             return new JObject { { "success", result.IsSuccess ? 1 : 0 }, { "msg", result.IsSuccess ? localizer["HandleSuccess"].Value : result.Messages } }.ToString();
         }
     }
