@@ -43,6 +43,18 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void LanguageIsTheLangCookieElseChineseWhateverTheBrowserAsks()
+        {
+            var cookies = new System.Net.CookieContainer();
+            var client = app.NewClient(cookies);
+            app.Login(client, "admin", "111", "1");
+            client.DefaultRequestHeaders.Add("Accept-Language", "en-US,en;q=0.9");
+            Assert.Equal("任务ID错误", AppFactory.Get(client, "/LorbeRiaApi/FlowRun/GetSolicitOpinion?taskid=x").Value<string>("msg"));
+            cookies.Add(new Uri("http://localhost"), new System.Net.Cookie("lang", "en-US"));
+            Assert.Equal("Task ID error!", AppFactory.Get(client, "/LorbeRiaApi/FlowRun/GetSolicitOpinion?taskid=x").Value<string>("msg"));
+        }
+
+        [Fact]
         public void SecondLoginAsksThenForceEndsTheFirstSession()
         {
             var first = app.LoggedIn("admin");

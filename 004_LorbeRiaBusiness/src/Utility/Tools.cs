@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
@@ -30,7 +30,7 @@ namespace LorbeRia.Utility
         public static HttpContext HttpContext => httpContextAccessor?.HttpContext;
 
         /// <summary>
-        /// 当前语言：cookie lang，否则浏览器首选语言，否则zh-CN
+        /// 当前语言：程序或用户设置的cookie lang，否则zh-CN
         /// </summary>
         public static string GetCurrentLanguage(this HttpContext context)
         {
@@ -39,10 +39,6 @@ namespace LorbeRia.Utility
                 return "zh-CN";
             }
             var lang = context.Request.Cookies["lang"];
-            if (lang.IsNullOrWhiteSpace())
-            {
-                lang = context.Request.Headers["Accept-Language"].ToString().Split(',', ';')[0].Trim();
-            }
             return lang.IsNullOrWhiteSpace() || Config.LangConf == null || !Config.LangConf.GetSection(lang).Exists() ? "zh-CN" : lang;
         }
 
