@@ -86,6 +86,21 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void TreesGiveChildsOnlyToNodesWithChildsAndTheFlowTreeLeadsToTheFlows()
+        {
+            var client = factory.LoggedIn("admin");
+            var root = JArray.Parse(client.GetStringAsync("/LorbeRiaCore/Dictionary/Tree1?root=system_documentrank").Result).Single();
+            Assert.NotNull(root["childs"]);
+            Assert.All(root["childs"], p => Assert.Null(p["childs"]));
+
+            var page = client.GetStringAsync("/LorbeRiaCore/FlowDesigner/Tree?appid=a&tabid=t").Result;
+            var path = Regex.Match(page, "path: \"\\.\\./Dictionary/(Tree1[^\"]+)\"").Groups[1].Value;
+            var category = JArray.Parse(client.GetStringAsync("/LorbeRiaCore/Dictionary/" + path).Result).First(p => p.Value<string>("title") == "办公流程");
+            var flows = AppFactory.Post(client, "/LorbeRiaApi/FlowDesign/GetFlowList", Form("type", category.Value<string>("id")))["rows"];
+            Assert.Contains(flows, p => p.Value<string>("Name") == "示例请示流程");
+        }
+
+        [Fact]
         public void DbConnectionPagesSaveTestAndDelete()
         {
             var client = factory.LoggedIn("admin");

@@ -78,7 +78,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             }
             if (Request.Querys("tempitemid").IsGuid(out Guid tempId))
             {
-                nodes.Add(new JObject { { "id", tempId }, { "parentId", rootModel?.Id ?? Guid.Empty }, { "title", Request.Querys("tempitem") }, { "ico", "" }, { "type", "2" }, { "hasChilds", 0 }, { "open", false }, { "childs", new JArray() } });
+                nodes.Add(new JObject { { "id", tempId }, { "parentId", rootModel?.Id ?? Guid.Empty }, { "title", Request.Querys("tempitem") }, { "ico", "" }, { "type", "2" }, { "hasChilds", 0 }, { "open", false } });
             }
             return nodes.ToString(Newtonsoft.Json.Formatting.None);
         }
@@ -104,15 +104,20 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 节点：type 0根 1有下级 2无下级
+        /// 节点：type 0根 1有下级 2无下级；有下级的节点带空的childs，展开时加载
         /// </summary>
         private JObject GetNode(Business.Dictionary dict, Model.Dictionary model, string type, bool hasChilds)
         {
-            return new JObject
+            var node = new JObject
             {
                 { "id", model.Id }, { "parentId", model.ParentId }, { "title", dict.GetLanguageTitle(model, HttpContext.GetCurrentLanguage()) },
-                { "ico", "" }, { "type", type }, { "hasChilds", hasChilds ? 1 : 0 }, { "open", false }, { "childs", new JArray() }
+                { "ico", "" }, { "type", type }, { "hasChilds", hasChilds ? 1 : 0 }, { "open", false }
             };
+            if (hasChilds)
+            {
+                node["childs"] = new JArray();
+            }
+            return node;
         }
 
         /// <summary>
