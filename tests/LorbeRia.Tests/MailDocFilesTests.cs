@@ -335,6 +335,62 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void MailSendMailPageLoadsWhatTheLinkingPageOpens()
+        {
+            var admin = app.LoggedIn("admin");
+            var id = Guid.NewGuid().ToString();
+            Assert.Contains("var type = \"1\";", admin.GetStringAsync("/LorbeRiaCore/Mail/SendMail?appid=a&opation=return&mailid=" + id).Result);
+            Assert.Contains("var type = \"2\";", admin.GetStringAsync("/LorbeRiaCore/Mail/SendMail?opation=redirect&mailid=" + id).Result);
+            var againEdit = admin.GetStringAsync("/LorbeRiaCore/Mail/SendMail?mailid=" + id + "&opation=againedit").Result;
+            Assert.Contains("var type = \"0\";", againEdit);
+            Assert.Contains("var draftId = \"\";", againEdit);
+            var draft = admin.GetStringAsync("/LorbeRiaCore/Mail/SendMail?appid=a&id=" + id + "&refreshtabid=t").Result;
+            Assert.Contains("var mailId = \"" + id + "\";", draft);
+            Assert.Contains("var draftId = \"" + id + "\";", draft);
+            Assert.Contains("var query = \"appid=a\";", draft);
+            Assert.Contains("var type = \"\";", admin.GetStringAsync("/LorbeRiaCore/Mail/SendMail").Result);
+        }
+
+        [Fact]
+        public void AttachmentLinksOfMailAndDocumentsGoToFilesShow()
+        {
+            var admin = app.LoggedIn("admin");
+            var file = JObject.Parse(Upload(admin, "/LorbeRiaWeb/Files/SaveFiles", "link.txt", "linked")).Value<string>("id");
+            var subject = "l" + Guid.NewGuid().ToString("N");
+            AppFactory.Post(admin, "/LorbeRiaApi/Mail/Send", Form("Subject", subject, "ReceiveUsers", "u_" + AppFactory.AdminId, "Files", file, "Status", "1"));
+            var mailId = Row(admin, "/LorbeRiaApi/Mail/GetInBox", "Subject", subject).Value<string>("Id");
+            const string serverUrl = "http://h/LorbeRiaWeb";
+            var url = AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetInMail?serverurl=" + serverUrl + "&mailid=" + mailId)["Files"][0].Value<string>("url");
+            Assert.Equal(serverUrl + "/Files/Show?file=" + file, url);
+            Assert.Contains("href=\"" + url + "\"", AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetSendMail?type=2&serverurl=" + serverUrl + "&mailid=" + mailId).Value<string>("Contents"));
+            Assert.Equal("/LorbeRiaWeb/Files/Show?file=" + file, AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetInMail?mailid=" + mailId)["Files"][0].Value<string>("url"));
+            AppFactory.Post(admin, "/LorbeRiaApi/Document/Save", Form("DirId", Root, "Title", subject, "Files", file));
+            var docId = AppFactory.Post(admin, "/LorbeRiaApi/Document/GetList", Form("dirid", Root, "title", subject))["rows"][0].Value<string>("Id");
+            var shown = System.Text.RegularExpressions.Regex.Match(admin.GetStringAsync("/LorbeRiaCore/Doc/Show?docid=" + docId).Result, "href=\"(http://[^/]+)(/LorbeRiaWeb/Files/Show\\?file=[^\"]+)\"").Groups;
+            Assert.Equal("linked", Text(admin, shown[2].Value));
+            AppFactory.Get(admin, "/LorbeRiaApi/Document/DeleteDoc?docid=" + docId);
+        }
+
+        [Fact]
+        public void DocFramesetEditPagesAndTreeChildren()
+        {
+            var admin = app.LoggedIn("admin");
+            var index = admin.GetStringAsync("/LorbeRiaCore/Doc/Index?appid=a&tabid=t").Result;
+            Assert.True(index.IndexOf("src=\"Tree?appid=a&amp;tabid=t\"") < index.IndexOf("src=\"List?appid=a&amp;tabid=t\""));
+            Assert.Contains("GetWriteDoc", admin.GetStringAsync("/LorbeRiaCore/Doc/DocEdit?dirid=" + Root).Result);
+            var add = admin.GetStringAsync("/LorbeRiaCore/Doc/DirEdit?dirid=" + Root + "&appid=a").Result;
+            Assert.Contains("var isAdd = \"1\";", add);
+            Assert.DoesNotContain("删除栏目", add);
+            var name = "c" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            AppFactory.Post(admin, "/LorbeRiaApi/Document/SaveDir?isadd=1&dirid=" + Root, Form("Name", name, "ParentId", Root));
+            var dir = JArray.Parse(admin.GetStringAsync("/LorbeRiaCore/Doc/TreeRefresh?parentid=" + Root).Result).First(p => p.Value<string>("title") == name).Value<string>("id");
+            var edit = admin.GetStringAsync("/LorbeRiaCore/Doc/DirEdit?dirid=" + Root + "&currentdirid=" + dir).Result;
+            Assert.Contains("var dirId = \"" + dir + "\";", edit);
+            Assert.Contains("删除栏目", edit);
+            AppFactory.Get(admin, "/LorbeRiaApi/Document/DeleteDir?dirid=" + dir);
+        }
+
+        [Fact]
         public void DocPagesTreeListShowAndReaders()
         {
             var admin = app.LoggedIn("admin");
@@ -385,6 +441,32 @@ namespace LorbeRia.Tests
             Assert.Contains("ShowFile?file=x", user.GetStringAsync("/LorbeRiaCore/Controls/ShowFile1?file=x").Result);
             Assert.Equal("删除成功!", post("Delete", "", new[] { "files", dir }));
             Assert.DoesNotContain(JObject.Parse(post("QueryList", "", new string[0]))["rows"], p => p.Value<string>("Name1") == name);
+        }
+
+        [Fact]
+        public void UserFileFramesetShareAndUploadIntoFolder()
+        {
+            var user = app.LoggedIn("user");
+            var page = user.GetStringAsync("/LorbeRiaCore/UserFile/List").Result;
+            var token = System.Text.RegularExpressions.Regex.Match(page, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
+            Func<string, string[], string> post = (url, pairs) => Grid(user, "/LorbeRiaCore/UserFile/" + url, Form(pairs.Concat(new[] { "__RequestVerificationToken", token }).ToArray()));
+            var index = user.GetStringAsync("/LorbeRiaCore/UserFile/Index?appid=a").Result;
+            Assert.True(index.IndexOf("src=\"Tree?appid=a") < index.IndexOf("src=\"List?appid=a"));
+            Assert.Contains("function reLoad(id)", user.GetStringAsync("/LorbeRiaCore/UserFile/Tree").Result);
+            var name = "s" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            post("AddDir", new[] { "DirName", name });
+            var root = JArray.Parse(user.GetStringAsync("/LorbeRiaCore/UserFile/Tree1").Result)[0].Value<string>("id");
+            var dir = JArray.Parse(user.GetStringAsync("/LorbeRiaCore/UserFile/TreeRefresh?parentid=" + root).Result).Single(p => p.Value<string>("title") == name).Value<string>("id");
+            var upload = user.GetStringAsync("/LorbeRiaCore/Controls/UploadFiles_Index?id=" + root + "&filepath=" + dir).Result;
+            Upload(user, "/LorbeRiaWeb/Files/SaveFileManaeFiles", "in.txt", "i", "dir", System.Text.RegularExpressions.Regex.Match(upload, "dir: \"([^\"]+)\"").Groups[1].Value);
+            var file = JObject.Parse(post("QueryList?id=" + dir, new string[0]))["rows"].Single().Value<string>("id");
+            var share = user.GetStringAsync("/LorbeRiaCore/UserFile/Share?sharedir=" + file).Result;
+            Assert.Contains("in.txt", share);
+            var ids = System.Text.RegularExpressions.Regex.Match(share, "name=\"ids\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.Equal("共分享了1个文件。", AppFactory.Post(user, "/LorbeRiaApi/FileManage/Share", Form("ids", ids, "userId", "u_" + AppFactory.AdminId)).Value<string>("msg"));
+            Assert.Equal("参数错误！", AppFactory.Post(user, "/LorbeRiaApi/FileManage/Share", Form("ids", ids, "userId", "")).Value<string>("msg"));
+            AppFactory.Post(user, "/LorbeRiaApi/FileManage/CancelShare", Form("ids", file));
+            post("Delete", new[] { "files", dir });
         }
     }
 }

@@ -241,7 +241,7 @@ String.prototype.removeHtml = function ()
 
     RoadUI.Window.prototype = {
         /**
-         * 打开窗口：{id,title,width,height,url,elementid,opener,openerid,showico,resize,ismodal,showclose,top,left}
+         * 打开窗口：{id,title,width,height,url,data,elementid,opener,openerid,showico,resize,ismodal,showclose,top,left}，data的各项加到地址参数中
          */
         open: function (o)
         {
@@ -288,7 +288,8 @@ String.prototype.removeHtml = function ()
             else
             {
                 //相对地址按打开它的页面解析（框架放在顶层页面中）
-                h$('<iframe frameborder="0"></iframe>').attr({ id: id + "_iframe", name: id + "_iframe", src: new URL(o.url, window.location.href).href }).appendTo($body);
+                var url = o.data ? o.url + (o.url.indexOf("?") >= 0 ? "&" : "?") + $.param(o.data) : o.url;
+                h$('<iframe frameborder="0"></iframe>').attr({ id: id + "_iframe", name: id + "_iframe", src: new URL(url, window.location.href).href }).appendTo($body);
             }
             if (o.ismodal !== false)
             {
@@ -807,6 +808,98 @@ String.prototype.removeHtml = function ()
         setValue: function ($eles)
         {
             setTitles($eles, "/LorbeRiaApi/Dictionary/GetText", "、");
+        }
+    };
+
+    /**
+     * 附件框（myfile）：框的值为附件（加密路径以"|"分隔），隐藏框，后面显示附件链接（点×去掉）和文件选择框，选择的文件上传到/LorbeRiaWeb/Files/SaveFiles
+     */
+    RoadUI.File = function () { };
+    RoadUI.File.prototype = {
+        init: function ($eles)
+        {
+            var self = this;
+            $eles.each(function ()
+            {
+                var $ele = $(this).hide();
+                var $input = $('<input type="file" multiple="multiple" />').insertAfter($ele);
+                $('<span class="roadui_files"></span>').insertAfter($ele);
+                $input.change(function ()
+                {
+                    self.upload("/LorbeRiaWeb/Files/SaveFiles", this.files, { filetype: $ele.attr("filetype") || "" }, function (file, json)
+                    {
+                        if (json.error)
+                        {
+                            alert(json.error);
+                            return;
+                        }
+                        $ele.val($.grep(($ele.val() || "").split("|").concat(json.id), function (p) { return p.length > 0; }).join("|"));
+                        self.setValue($ele);
+                    });
+                    this.value = "";
+                });
+                self.setValue($ele);
+            });
+        },
+        /**
+         * 按框的值显示附件（/LorbeRiaApi/Files/GetShowFiels）
+         */
+        setValue: function ($eles)
+        {
+            var self = this;
+            $eles.each(function ()
+            {
+                var $ele = $(this), $list = $ele.next(".roadui_files").empty();
+                if ($.trim($ele.val() || "").length == 0)
+                {
+                    return;
+                }
+                $.ajax({
+                    url: "/LorbeRiaApi/Files/GetShowFiels", type: "post", data: { files: $ele.val(), host: RoadUI.Core.rooturl() + "/LorbeRiaWeb" }, dataType: "text", success: function (text)
+                    {
+                        var json = RoadUI.Core.checkLogin(text, false) ? $.parseJSON(text) : null;
+                        $.each(json && json.data || [], function (i, file)
+                        {
+                            $('<a target="_blank" style="margin-left:6px;"></a>').attr("href", file.url).text(file.name).appendTo($list);
+                            $('<i class="fa fa-remove" title="去掉" style="cursor:pointer;margin-left:2px;"></i>').appendTo($list).click(function ()
+                            {
+                                $ele.val($.grep($ele.val().split("|"), function (p) { return p != file.id; }).join("|"));
+                                self.setValue($ele);
+                            });
+                        });
+                    }
+                });
+            });
+        },
+        /**
+         * 上传文件（文件选择框的files）到url，fields为同时提交的字段，每个文件完成后调用done(文件, 返回的JSON)
+         */
+        upload: function (url, files, fields, done)
+        {
+            $.each(files || [], function (i, file)
+            {
+                var data = new FormData();
+                data.append("file", file);
+                $.each(fields || {}, function (name, value) { data.append(name, value); });
+                $.ajax({
+                    url: url, type: "post", data: data, processData: false, contentType: false, dataType: "text", success: function (text)
+                    {
+                        var json = null;
+                        try
+                        {
+                            json = $.parseJSON(text);
+                        }
+                        catch (e)
+                        {
+                            json = { error: text };
+                        }
+                        if (RoadUI.Core.checkLogin(json))
+                        {
+                            done(file, json);
+                        }
+                    }
+                });
+            });
         }
     };
 

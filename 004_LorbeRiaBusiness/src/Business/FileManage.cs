@@ -52,6 +52,7 @@ namespace LorbeRia.Business
         /// <summary>
         /// 附件（|分隔的加密相对路径）的显示数据：id、name、size、url
         /// </summary>
+        /// <param name="serverUrl">文件服务地址，如http://host/LorbeRiaWeb</param>
         public JArray GetFileShowArray(string files, string rootPath, string serverUrl)
         {
             var array = new JArray();
@@ -63,7 +64,7 @@ namespace LorbeRia.Business
                     { "id", file },
                     { "name", fileInfo.Name },
                     { "size", fileInfo.Exists ? fileInfo.Length.ToFileSize() : string.Empty },
-                    { "url", (serverUrl ?? string.Empty).TrimEnd('/') + "/LorbeRiaWeb/Files/Show?file=" + file }
+                    { "url", file.ToFilesShowUrl(serverUrl) }
                 });
             }
             return array;

@@ -351,7 +351,7 @@ namespace LorbeRia.Utility
         public static string ToVueFilesImgString(this string files, string serverurl, string style)
         {
             return files.IsNullOrWhiteSpace() ? string.Empty : string.Concat(files.Split('|', StringSplitOptions.RemoveEmptyEntries)
-                .Select(p => "<img src=\"" + serverurl + "/Files/Show?file=" + p + "\" border=\"0\"" + (style.IsNullOrWhiteSpace() ? string.Empty : " style=\"" + style + "\"") + "/>"));
+                .Select(p => "<img src=\"" + p.ToFilesShowUrl(serverurl) + "\" border=\"0\"" + (style.IsNullOrWhiteSpace() ? string.Empty : " style=\"" + style + "\"") + "/>"));
         }
 
         /// <summary>
@@ -363,8 +363,17 @@ namespace LorbeRia.Utility
         public static string ToVueFilesShowString(this string files, bool isedit, bool ishttp, string serverurl)
         {
             return files.IsNullOrWhiteSpace() ? string.Empty : string.Join(" ", files.Split('|', StringSplitOptions.RemoveEmptyEntries)
-                .Select(p => "<a target=\"_blank\" href=\"" + (ishttp ? serverurl : "/LorbeRiaWeb") + "/Files/Show?file=" + p + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
+                .Select(p => "<a target=\"_blank\" href=\"" + p.ToFilesShowUrl(ishttp ? serverurl : null) + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
                     + (isedit ? "<i class=\"fa fa-remove\" data-file=\"" + p + "\"></i>" : string.Empty)));
+        }
+
+        /// <summary>
+        /// 附件（加密路径）的显示地址
+        /// </summary>
+        /// <param name="serverurl">文件服务地址，如http://host/LorbeRiaWeb，为空时为本站的/LorbeRiaWeb</param>
+        public static string ToFilesShowUrl(this string file, string serverurl)
+        {
+            return (serverurl.IsNullOrWhiteSpace() ? "/LorbeRiaWeb" : serverurl.TrimEnd('/')) + "/Files/Show?file=" + file;
         }
 
         /// <summary>
@@ -415,7 +424,7 @@ namespace LorbeRia.Utility
         public static string ToFilesShowString(this string files, bool isedit, bool ishttp)
         {
             var request = Tools.HttpContext?.Request;
-            return files.ToVueFilesShowString(isedit, ishttp && request != null, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value);
+            return files.ToVueFilesShowString(isedit, ishttp, request == null ? string.Empty : request.Scheme + "://" + request.Host.Value + "/LorbeRiaWeb");
         }
 
         /// <summary>

@@ -129,6 +129,17 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
+        /// 上传文件到文件夹filepath（相对于文件根目录的路径加密串；上传地址要完整路径的加密串）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult UploadFiles_Index()
+        {
+            var filepath = Request.Querys("filepath");
+            ViewData["dir"] = filepath.IsNullOrWhiteSpace() ? string.Empty : Path.GetFullPath(Business.FileManage.RootPath + filepath.DESDecrypt()).DESEncrypt();
+            return View();
+        }
+
+        /// <summary>
         /// 显示文件（转到文件显示地址，参数原样带上）
         /// </summary>
         [ApiValidate]

@@ -17,6 +17,16 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
     {
         private readonly Business.DocDir docDir = new Business.DocDir();
 
+        /// <summary>
+        /// 文档框架页：左边栏目树，右边文档列表（parent.frames[1]）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Index()
+        {
+            ViewData["query"] = "appid=" + Request.Querys("appid").UrlEncode() + "&tabid=" + Request.Querys("tabid").UrlEncode();
+            return View();
+        }
+
         [ApiValidate]
         public IActionResult Tree()
         {
@@ -47,7 +57,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         [ApiValidate]
         public string TreeRefresh()
         {
-            return docDir.GetRefreshJArray(Request.Querys("refreshid").ToGuid(), Current.GetUserId(Request)).ToString(Newtonsoft.Json.Formatting.None);
+            return docDir.GetRefreshJArray(Request.Querys("parentid").ToGuid(), Current.GetUserId(Request)).ToString(Newtonsoft.Json.Formatting.None);
         }
 
         [ApiValidate]
@@ -147,6 +157,31 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             doc.Delete(model.Id);
             Business.Log.Add("删除了文档-" + model.Title, model.ToString());
             return "删除成功!";
+        }
+
+        /// <summary>
+        /// 发布文档（dirid为栏目）或编辑文档（docid）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult DocEdit()
+        {
+            ViewData["docid"] = Request.Querys("docid");
+            ViewData["dirid"] = Request.Querys("dirid");
+            ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        /// <summary>
+        /// 编辑栏目（currentdirid）或在栏目dirid下添加子栏目
+        /// </summary>
+        [ApiValidate]
+        public IActionResult DirEdit()
+        {
+            var currentDirId = Request.Querys("currentdirid");
+            ViewData["isadd"] = currentDirId.IsNullOrWhiteSpace() ? "1" : "0";
+            ViewData["dirid"] = currentDirId.IsNullOrWhiteSpace() ? Request.Querys("dirid") : currentDirId;
+            ViewData["query"] = "appid=" + Request.Querys("appid").UrlEncode() + "&tabid=" + Request.Querys("tabid").UrlEncode();
+            return View();
         }
 
         [ApiValidate]

@@ -285,6 +285,22 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
+        /// 写邮件：opation为return（回复）、redirect（转发）时mailid为收到的邮件，为againedit（再次编辑）时为发出的邮件，id为草稿
+        /// </summary>
+        [ApiValidate]
+        public IActionResult SendMail()
+        {
+            var opation = Request.Querys("opation");
+            var draftId = Request.Querys("id");
+            ViewData["type"] = "return" == opation ? "1" : "redirect" == opation ? "2" : "againedit" == opation || draftId.IsGuid() ? "0" : string.Empty;
+            ViewData["mailid"] = draftId.IsGuid() ? draftId : Request.Querys("mailid");
+            ViewData["draftid"] = draftId.IsGuid() ? draftId : string.Empty;
+            ViewData["refreshtabid"] = Request.Querys("refreshtabid");
+            ViewData["query"] = GetQuery("mailid", "id", "opation", "refreshtabid");
+            return View();
+        }
+
+        /// <summary>
         /// 当前地址栏参数（不含"?"），去掉keys
         /// </summary>
         private string GetQuery(params string[] keys)

@@ -42,6 +42,23 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             return path.Replace("\\", "/").Substring(FileManage.RootPath.Replace("\\", "/").Length).DESEncrypt();
         }
 
+        /// <summary>
+        /// "我的文件"框架页：左边文件夹树（parent.frames[0]），右边文件列表
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Index()
+        {
+            ViewData["query"] = "appid=" + Request.Querys("appid").UrlEncode() + "&tabid=" + Request.Querys("tabid").UrlEncode();
+            return View("~/Areas/LorbeRiaCore/Views/Doc/Index.cshtml");
+        }
+
+        [ApiValidate]
+        public IActionResult Tree()
+        {
+            ViewData["appid"] = Request.Querys("appid");
+            return View();
+        }
+
         [ApiValidate]
         public IActionResult List()
         {
@@ -184,6 +201,18 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
+        /// 分享所选（地址栏sharedir，逗号分隔）：分享接口以完整路径的加密串标识文件
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Share()
+        {
+            var paths = Request.Querys("sharedir").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(GetPath).Where(p => p.IsNotNullOrWhiteSpace()).ToList();
+            ViewData["ids"] = string.Join("|", paths.Select(p => p.DESEncrypt()));
+            ViewData["names"] = string.Join("、", paths.Select(Path.GetFileName));
+            return View();
+        }
+
+        /// <summary>
         /// 文件夹树（根为"我的文件"）
         /// </summary>
         [ApiValidate]
@@ -198,7 +227,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         [ApiValidate]
         public string TreeRefresh()
         {
-            var dir = GetPath(Request.Querys("refreshid"));
+            var dir = GetPath(Request.Querys("parentid"));
             return (Directory.Exists(dir) ? GetChilds(dir) : new JArray()).ToString(Newtonsoft.Json.Formatting.None);
         }
 
