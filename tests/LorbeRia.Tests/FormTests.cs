@@ -83,6 +83,7 @@ namespace LorbeRia.Tests
             Save(admin, name + "2", id, "Publish");
             var form = new Business.Form().Get(Guid.Parse(id));
             Assert.Equal("<div>" + name + "2</div>", form.RunHtml);
+            Assert.Equal(1, form.Status);
             var applib = new Business.AppLibrary().GetByCode(id);
             Assert.Equal((name + "2", id, Guid.Parse(FormType)), (applib.Title, applib.Address, applib.Type));
             Assert.Equal(name, applib.Title_en);
@@ -191,6 +192,7 @@ namespace LorbeRia.Tests
             Save(admin, name + "B");
             var query = "typeid=" + FormTypeRoot + "&appid=a1&iframeid=f1&openerid=o1";
             Assert.Contains(Guid.Parse(FormTypeRoot).ToString(), admin.GetStringAsync("/LorbeRiaCore/FormDesigner/Tree?appid=a1").Result);
+            Assert.Contains("src=\"List?appid=a1\"", admin.GetStringAsync("/LorbeRiaCore/FormDesigner/Index?appid=a1").Result);
             Assert.Contains("已删除表单", admin.GetStringAsync("/LorbeRiaCore/Dictionary/Tree1?ischild=1&root=system_applibrarytype_form&tempitemid=" + Guid.Empty + "&tempitem=已删除表单").Result);
             var list = admin.GetStringAsync("/LorbeRiaCore/FormDesigner/List?" + query).Result;
             Assert.Contains("QueryList?typeid=" + FormTypeRoot, list);

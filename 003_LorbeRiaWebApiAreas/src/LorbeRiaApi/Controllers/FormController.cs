@@ -365,6 +365,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             model.attribute = isnew ? json.ToString(Newtonsoft.Json.Formatting.None) : jsonstr;
             model.Html = html;
             model.RunHtml = runhtml;
+            model.Status = 1;
             model.EditDate = LorbeRia.Utility.DateExtensions.Now;
             LorbeRia.Business.Organize organizebll = new LorbeRia.Business.Organize();
             model.ManageUser = organizebll.GetAllUsersId(manageusers).ToLower();

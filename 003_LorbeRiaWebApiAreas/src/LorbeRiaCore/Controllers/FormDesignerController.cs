@@ -22,6 +22,15 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         /// </summary>
         public const string FormTypeCode = "system_applibrarytype_form";
 
+        /// <summary>
+        /// 左侧分类树（Tree）、右侧表单列表（List）：与应用程序设计相同的左树右表页面
+        /// </summary>
+        public IActionResult Index()
+        {
+            SetOpenerViewData();
+            return View("~/Areas/LorbeRiaCore/Views/ProgramDesigner/Index.cshtml");
+        }
+
         public IActionResult Tree()
         {
             SetOpenerViewData();
