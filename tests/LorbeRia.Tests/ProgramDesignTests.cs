@@ -151,6 +151,17 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void DataRowsTakeAListFieldOnTheIdColumn()
+        {
+            var client = app.LoggedIn("admin");
+            var id = NewProgram(client, "主键列测试");
+            AppFactory.Post(client, Api + "SaveField?programid=" + id, Form("Field", "Id", "ShowTitle", "ID", "ShowType", "0", "Sort", "5"));
+            var rows = (JArray)AppFactory.Post(client, Api + "GetData?programid=" + id, Form("size", "100"))["rows"];
+            Assert.Contains(rows, p => p.Value<string>("Id") == "12000000-0000-4000-8006-000000000001");
+            AppFactory.Post(client, Api + "ThoroughDelete", Form("ids", id));
+        }
+
+        [Fact]
         public void ValidationsListTheFormTableFieldsAndAreReplacedOnSave()
         {
             var client = app.LoggedIn("admin");

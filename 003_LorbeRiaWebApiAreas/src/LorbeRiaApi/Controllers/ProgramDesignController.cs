@@ -1341,7 +1341,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                                     break;
                             }
                         }
-                        rowItem.Add(f.Field, fieldValue);
+                        rowItem[f.Field] = fieldValue;
                     }
                 }
                 currentNumber++;
