@@ -159,8 +159,11 @@ INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
 
 INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
 ('12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','5'),
-('12000000-0000-4000-8008-000000000002','编辑','edit();','fa-edit','10'),
-('12000000-0000-4000-8008-000000000003','删除','del();','fa-remove','15');
+('12000000-0000-4000-8008-000000000002','编辑','edit(\'{<Id>}\');','fa-edit','10'),
+('12000000-0000-4000-8008-000000000003','删除','del(getSelectIds().join(\',\'));','fa-remove','15');
+-- Run page scripts: a list button's {<Id>} is its row's id, the toolbar delete sends the selected rows
+UPDATE RF_SystemButton SET Events='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8008-000000000002' AND Events='edit();';
+UPDATE RF_SystemButton SET Events='del(getSelectIds().join(\',\'));' WHERE Id='12000000-0000-4000-8008-000000000003' AND Events='del();';
 
 -- Rows of RF_Test for the sample program
 INSERT IGNORE INTO RF_Test(Id,f1,f2,f11,f16) VALUES
@@ -184,5 +187,6 @@ UPDATE RF_ProgramField SET CustomString='{<f11>}/{<f2>}' WHERE Id='12000000-0000
 INSERT IGNORE INTO RF_ProgramQuery(Id,ProgramId,Field,ShowTitle,Operators,ControlName,InputType,Sort) VALUES('12000000-0000-4000-8001-000000000201','12000000-0000-4000-8001-000000000001','f1','编号','like','query_f1','0','5');
 INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort,HideCondition) VALUES
 ('12000000-0000-4000-8001-000000000301','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','0','0','5',NULL),
-('12000000-0000-4000-8001-000000000302','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000002','编辑','edit();','fa-edit','2','0','10','LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.TestProgramDesignButtonHide');
+('12000000-0000-4000-8001-000000000302','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000002','编辑','edit(\'{<Id>}\');','fa-edit','2','0','10','LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.TestProgramDesignButtonHide');
+UPDATE RF_ProgramButton SET ClientScript='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8001-000000000302' AND ClientScript='edit();';
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000001','测试列表','/LorbeRiaCore/ProgramDesigner/Run?programid=12000000-0000-4000-8001-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','0','12000000-0000-4000-8001-000000000001');

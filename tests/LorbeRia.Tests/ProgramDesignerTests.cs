@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -102,6 +104,61 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void NewProgramGoesOnWithTheIdItIsSavedUnderAndItsValidationSaveSaysWhatIsMissing()
+        {
+            var client = app.LoggedIn("admin");
+            var page = client.GetStringAsync(Pages + "Set_Attr?programid=&typeid=t1").Result;
+            var id = Regex.Match(page, "name=\"Id\" value=\"([^\"]+)\"").Groups[1].Value;
+            Assert.NotEqual(Guid.Empty, Guid.Parse(id));
+            Assert.Contains("parent.location = \"Edit?programid=" + id + "&typeid=t1\"", page);
+            Assert.Equal("保存成功!", PostText(client, Pages + "SaveAttr?programid=&typeid=t1", new Dictionary<string, string>
+            {
+                { "Id", id }, { "Name", "新应用" + id }, { "Type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03" }, { "ConnId", "F0000000-0000-4000-8000-000000000001" },
+                { "SqlString", "SELECT Id,f1 FROM RF_Test" }, { "DefaultSort", "f1" }
+            }));
+            Assert.NotNull(new Business.Program().Get(Guid.Parse(id)));
+            Assert.Equal("应用程序未设置编辑表单！", PostText(client, Pages + "SaveSet_Validate?programid=" + id));
+            PostText(client, Pages + "Delete1", new Dictionary<string, string> { { "ids", id } });
+        }
+
+        [Fact]
+        public void RunPageEditsARowInTheProgramsFormAndPagesItsQuery()
+        {
+            var client = app.LoggedIn("admin");
+            var run = client.GetStringAsync(Pages + "Run" + SampleQuery).Result;
+            Assert.Contains("data = {pagesize:size||curPageSize,pagenumber:number||1,query_f1:", run);
+            Assert.Contains("<a href=\"javascript:void(0);\" onclick=\"add();\"><i class=\"fa fa-plus\"></i><label>新增</label></a>", run);
+            Assert.Contains("var edit_url = \"Run_Form\"", run);
+            var row = JObject.Parse(PostText(client, Pages + "Run_Query" + SampleQuery))["rows"].Single(p => p.Value<string>("f1") == "P12-100");
+            Assert.Contains("edit(&#39;12000000-0000-4000-8006-000000000002&#39;);", row.Value<string>("Opation"));
+            var view = client.GetStringAsync(Pages + "Run_Form" + SampleQuery + "&display=1&instanceid=12000000-0000-4000-8006-000000000002").Result;
+            Assert.Contains("{\"name\":\"RF_TEST-F1\",\"value\":\"P12-100\"}", view);
+            Assert.DoesNotContain("save();", view);
+
+            var add = client.GetStringAsync(Pages + "Run_Form" + SampleQuery + "&display=0&instanceid=").Result;
+            var form = Regex.Matches(add, "name=\"(form_\\w+)\" (?:id=\"\\w+\" )?value=\"([^\"]*)\"").ToDictionary(p => p.Groups[1].Value, p => p.Groups[2].Value);
+            var mark = "I19-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            form["RF_Test-f1"] = mark;
+            var action = WebUtility.HtmlDecode(Regex.Match(add, "action=\"../([^\"]+)\"").Groups[1].Value);
+            Assert.Contains("issuccess = \"1\" == \"1\"", PostText(client, "/LorbeRiaCore/" + action, form));
+            using (var conn = new Business.DbConnection().GetDataContext(Guid.Parse("F0000000-0000-4000-8000-000000000001")))
+            {
+                Assert.Equal(1, conn.Execute("DELETE FROM RF_Test WHERE f1={0}", mark));
+                conn.SaveChanges();
+            }
+        }
+
+        [Fact]
+        public void RunExportGivesTheExcelOfTheLastQuery()
+        {
+            var client = app.LoggedIn("admin");
+            PostText(client, Pages + "Run_Query" + SampleQuery, new Dictionary<string, string> { { "query_f1", "P12-2" } });
+            var path = Path.GetTempFileName() + ".xlsx";
+            File.WriteAllBytes(path, client.GetByteArrayAsync(Pages + "Run_Export" + SampleQuery).Result);
+            Assert.Equal(new[] { "P12-200" }, Utility.NPOIHelper.ReadToDataTable(path, 1).Rows.Cast<System.Data.DataRow>().Select(p => p[0].ToString()));
+        }
+
+        [Fact]
         public void RunPageDeletesRowsWithTheButtonGrant()
         {
             var rowId = Guid.NewGuid().ToString();
@@ -123,6 +180,10 @@ namespace LorbeRia.Tests
             var options = PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04" }, { "value", "12000000-0000-4000-8005-000000000002" } });
             Assert.Contains("<option value=\"12000000-0000-4000-8005-000000000002\" selected=\"selected\">测试表单</option>", options);
             Assert.Equal(string.Empty, PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "x" } }));
+            Assert.Contains(">测试表单<", PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a02" } }));
+            Assert.Contains(">　办公表单<", client.GetStringAsync(Pages + "Set_Attr" + SampleQuery).Result);
+            Assert.Contains("{\"name\":\"RF_Test\"}", client.GetStringAsync("/LorbeRiaCore/Dbconnection/GetTableOptions?connid=F0000000-0000-4000-8000-000000000001").Result);
+            Assert.Contains("{\"name\":\"f16\"}", client.GetStringAsync("/LorbeRiaCore/Dbconnection/GetFieldsOptions?connid=F0000000-0000-4000-8000-000000000001&table=RF_Test").Result);
             Assert.Contains("<option value=\"f16\">f16</option>", PostText(client, Pages + "Set_ListField_Options", new Dictionary<string, string> { { "applibaryid", "12000000-0000-4000-8005-000000000001" } }));
             Assert.Equal(string.Empty, PostText(client, Pages + "Set_ListField_Options", new Dictionary<string, string> { { "applibaryid", "12000000-0000-4000-8005-000000000002" } }));
         }

@@ -209,7 +209,8 @@ namespace LorbeRia.Business
                 data.Add(query.ControlName + ":$(\"#" + query.ControlName + "\").val()");
             }
             run.QueryHtml = html.ToString();
-            run.QueryData = "{" + string.Join(",", data) + "}";
+            //运行页面的query(size, number)提交的数据：每页条数（没有时为当前的）、页码（没有时第1页）及各查询字段
+            run.QueryData = "{" + string.Join(",", new[] { "pagesize:size||curPageSize", "pagenumber:number||1" }.Concat(data)) + "}";
         }
 
         /// <summary>
@@ -233,10 +234,11 @@ namespace LorbeRia.Business
 
         private static void SetButtons(Model.ProgramRun run, List<Model.ProgramButton> buttons)
         {
-            string ButtonHtml(Model.ProgramButton button) => "<a href=\"javascript:void(0);\" class=\"mybutton\" onclick=\"" + System.Net.WebUtility.HtmlEncode(button.ClientScript) + "\">"
-                + (button.Ico.IsNullOrWhiteSpace() ? string.Empty : "<i class=\"fa " + button.Ico + "\"></i>") + "<span>" + button.ButtonName + "</span></a>";
-            run.Button_Toolbar = string.Concat(buttons.Where(p => p.ShowType == 0).Select(ButtonHtml));
-            run.Button_Normal = string.Concat(buttons.Where(p => p.ShowType == 1).Select(ButtonHtml));
+            //工具栏按钮为工具栏中的链接（图标、文字），普通按钮为mybutton
+            string ButtonHtml(Model.ProgramButton button, string css) => "<a href=\"javascript:void(0);\"" + css + " onclick=\"" + System.Net.WebUtility.HtmlEncode(button.ClientScript) + "\">"
+                + (button.Ico.IsNullOrWhiteSpace() ? string.Empty : "<i class=\"fa " + button.Ico + "\"></i>") + "<label>" + button.ButtonName + "</label></a>";
+            run.Button_Toolbar = string.Concat(buttons.Where(p => p.ShowType == 0).Select(p => ButtonHtml(p, string.Empty)));
+            run.Button_Normal = string.Concat(buttons.Where(p => p.ShowType == 1).Select(p => ButtonHtml(p, " class=\"mybutton\"")));
             run.Button_List = new JArray(buttons.Where(p => p.ShowType == 2).Select(p => new JObject
             {
                 { "id", p.Id.ToString() }, { "name", p.ButtonName }, { "ico", p.Ico }, { "script", p.ClientScript }, { "hideCondition", p.HideCondition }

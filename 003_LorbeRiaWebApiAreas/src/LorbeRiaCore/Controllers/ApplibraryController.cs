@@ -251,7 +251,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 分类（type）下应用的选项，value为选中的应用
+        /// 分类（type）及其下级分类中应用的选项，value为选中的应用
         /// </summary>
         [HttpPost]
         [ApiValidate]
@@ -260,7 +260,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var appBll = new Business.AppLibrary();
             var language = Tools.GetCurrentLanguage(HttpContext);
             var value = Request.Forms("value");
-            return string.Concat(appBll.GetListByType(Request.Forms("type").ToGuid()).Select(p => Option(p.Id, appBll.GetLanguageTitle(p, language), p.Id.ToString().EqualsIgnoreCase(value))));
+            var type = Request.Forms("type").ToGuid();
+            var types = type.IsEmptyGuid() ? new List<Guid>() : new Business.Dictionary().GetAllChildsId(type);
+            return string.Concat(types.SelectMany(appBll.GetListByType).Select(p => Option(p.Id, appBll.GetLanguageTitle(p, language), p.Id.ToString().EqualsIgnoreCase(value))));
         }
     }
 }

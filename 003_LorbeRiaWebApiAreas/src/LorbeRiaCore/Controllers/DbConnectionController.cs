@@ -136,5 +136,23 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var result = dbConnection.TestSQL(id, Request.Forms("sql"));
             return result.IsInt() ? "1" : result;
         }
+
+        /// <summary>
+        /// 连接（connid）上的表：[{name}]
+        /// </summary>
+        [ApiValidate]
+        public string GetTableOptions()
+        {
+            return new JArray(new Business.DbConnection().GetTables(Request.Querys("connid").ToGuid()).Keys.Select(p => new JObject { { "name", p } })).ToString(Newtonsoft.Json.Formatting.None);
+        }
+
+        /// <summary>
+        /// 连接（connid）上表（table）的字段：[{name}]
+        /// </summary>
+        [ApiValidate]
+        public string GetFieldsOptions()
+        {
+            return new JArray(new Business.DbConnection().GetTableFields(Request.Querys("connid").ToGuid(), Request.Querys("table")).Select(p => new JObject { { "name", p.FieldName } })).ToString(Newtonsoft.Json.Formatting.None);
+        }
     }
 }

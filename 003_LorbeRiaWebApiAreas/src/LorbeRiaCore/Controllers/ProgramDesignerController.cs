@@ -197,14 +197,16 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         {
             var model = new Business.Program().Get(ProgramId) ?? new Model.Program
             {
-                Id = ProgramId, CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request), IsPager = 1, EditModel = 1
+                Id = ProgramId.IsEmptyGuid() ? GuidExtensions.NewGuid() : ProgramId, CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request), IsPager = 1, EditModel = 1
             };
             var formAppId = model.FormId.ToGuid();
             ViewData["appTypeOptions"] = Options(new Business.Dictionary().GetComboxOptions("system_applibrarytype", Business.Dictionary.ValueField.GUID), model.Type.ToString());
             ViewData["dbconnOptions"] = Options(new Business.DbConnection().GetOptionJArray(), model.ConnId.ToString());
-            ViewData["formTypeOptions"] = Options(new Business.Dictionary().GetComboxOptions("system_applibrarytype", Business.Dictionary.ValueField.GUID), new Business.AppLibrary().GetTypeId(formAppId).ToString());
+            var dictionaryBll = new Business.Dictionary();
+            ViewData["formTypeOptions"] = Options(dictionaryBll.GetArrayOptionsByID(dictionaryBll.GetIdByCode("system_applibrarytype"), Business.Dictionary.ValueField.GUID, string.Empty, true, true), new Business.AppLibrary().GetTypeId(formAppId).ToString());
             ViewData["queryString"] = Request.QueryString.Value;
-            ViewData["query"] = QueryText;
+            //保存后转到Edit?programid={Id}&query
+            ViewData["query"] = string.Join("&", QueryText.Split('&').Where(p => !p.StartsWith("programid=", StringComparison.OrdinalIgnoreCase)));
             return View(model);
         }
 
@@ -384,7 +386,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             ViewData["tabid"] = Request.Querys("tabid");
             ViewData["backUrl"] = Request.Path + Request.QueryString;
             ViewData["GroupHeaders"] = run.GroupHeaders;
-            ViewData["edit_url"] = editApp?.Address;
+            //设计的表单（应用的Code为表单ID）在Run_Form中运行，其它为自定义表单的地址
+            ViewData["edit_url"] = editApp != null && editApp.Code.IsGuid() ? "Run_Form" : editApp?.Address;
             ViewData["edit_model"] = run.EditModel.ToString();
             ViewData["edit_width"] = run.Width;
             ViewData["edit_height"] = run.Height;
@@ -407,6 +410,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             form["order"] = (Request.Forms("sidx") + " " + Request.Forms("sord")).Trim();
             Request.Form = new FormCollection(form);
             var data = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetData());
+            LorbeRia.Cache.IO.Insert(RunCacheKey, data.Value<string>("cachekey") ?? string.Empty, DateExtensions.Now.AddHours(2));
             var run = new Business.Program().VueGetRunModel(ProgramId, Current.GetUser(Request));
             var buttons = (run?.Button_List ?? string.Empty).ToJArray();
             var rows = new JArray();
@@ -416,11 +420,46 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 if (row["Opation"] is JObject opation)
                 {
                     row["Opation"] = string.Concat(opation["buttons"].Select(id => buttons.FirstOrDefault(b => b.Value<string>("id") == id.ToString())).Where(b => b != null)
-                        .Select(b => "<a class=\"list\" href=\"javascript:void(0);\" onclick=\"" + System.Net.WebUtility.HtmlEncode(b.Value<string>("script")) + "\">" + b.Value<string>("name") + "</a>"));
+                        .Select(b => "<a class=\"list\" href=\"javascript:void(0);\" onclick=\"" + System.Net.WebUtility.HtmlEncode(Business.Wildcard.Filter(b.Value<string>("script"), null, row)) + "\">" + b.Value<string>("name") + "</a>"));
                 }
                 rows.Add(row);
             }
             return GridJson(rows, data.Value<int?>("total") ?? 0, size, number);
+        }
+
+        /// <summary>
+        /// 人员最近一次运行查询（Run_Query）的缓存键
+        /// </summary>
+        private string RunCacheKey => "programdesigner_run_" + Current.GetUserId(Request).ToString() + ProgramId.ToString();
+
+        /// <summary>
+        /// 导出当前查询的Excel（LorbeRiaWeb/Export/ProgramDesignExportExcel）
+        /// </summary>
+        [ApiValidate]
+        public void Run_Export()
+        {
+            Request.QueryString = Request.QueryString.Add("cachekey", LorbeRia.Cache.IO.Get(RunCacheKey)?.ToString() ?? string.Empty);
+            new LorbeRiaWeb.Controllers.ExportController { ControllerContext = ControllerContext }.ProgramDesignExportExcel();
+        }
+
+        /// <summary>
+        /// 运行应用程序的编辑表单：instanceid为空时新增，提交到FlowRun/FormEditSave，display=1时只读
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Run_Form()
+        {
+            var program = new Business.Program().Get(ProgramId);
+            var app = program == null ? null : new Business.AppLibrary().Get(program.FormId.ToGuid());
+            var formBll = new Business.Form();
+            var form = formBll.GetRunJObject(app == null ? Guid.Empty : app.Code.ToGuid());
+            var instanceId = Request.Querys("instanceid");
+            form["data"] = formBll.GetFormData(form.Value<string>("conn"), form.Value<string>("table"), form.Value<string>("primaryKey"), instanceId, string.Empty, string.Empty, string.Empty, out var validate).ToJArray();
+            form["fieldStatus"] = validate.ToJArray();
+            form["instanceId"] = instanceId;
+            ViewData["form"] = form;
+            ViewData["display"] = Request.Querys("display");
+            ViewData["query"] = QueryText;
+            return View();
         }
 
         /// <summary>
@@ -431,9 +470,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         public async Task<string> SaveAttr()
         {
             var programBll = new Business.Program();
-            var model = programBll.Get(Request.Forms("Id").ToGuid());
+            var id = Request.Forms("Id").ToGuid();
+            var model = programBll.Get(id);
             var isAdd = model == null;
-            model ??= new Model.Program { Id = GuidExtensions.NewGuid(), CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request) };
+            model ??= new Model.Program { Id = id.IsEmptyGuid() ? GuidExtensions.NewGuid() : id, CreateTime = DateExtensions.Now, CreateUserId = Current.GetUserId(Request) };
             await TryUpdateModelAsync(model, string.Empty, p => p.Name, p => p.Type, p => p.ConnId, p => p.SqlString, p => p.FormId, p => p.EditModel, p => p.Width, p => p.Height,
                 p => p.ButtonLocation, p => p.IsPager, p => p.SelectColumn, p => p.RowNumber, p => p.ClientScript, p => p.ExportHeaderText, p => p.ExportFileName,
                 p => p.ExportTemplate, p => p.TableHead, p => p.DefaultSort, p => p.EditEvents, p => p.GroupHeaders, p => p.InDataNumberFiledName);
@@ -564,7 +604,12 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         [ApiValidate(Url = MenuUrl)]
         public string SaveSet_Validate()
         {
-            var list = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetValidList())["data"] as JArray ?? new JArray();
+            var result = JObject.Parse(new ProgramDesignController(localizer) { ControllerContext = ControllerContext }.GetValidList());
+            if (!result.Value<bool>("success"))
+            {
+                return result.Value<string>("msg");
+            }
+            var list = result["data"] as JArray ?? new JArray();
             new Business.ProgramValidate().Add(list.Select(p => p.Value<string>("tableName") + "_" + p.Value<string>("fieldName")).Zip(list, (key, p) => new Model.ProgramValidate
             {
                 Id = GuidExtensions.NewGuid(),
