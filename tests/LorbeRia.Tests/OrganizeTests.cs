@@ -14,7 +14,7 @@ namespace LorbeRia.Tests
     /// Organisation, users, work groups, menus and grants, app library and buttons, user settings, open-API cache clearing.
     /// </summary>
     [Collection("app")]
-    public class OrganizeTests
+    public class OrganizeTests : IClassFixture<StubServers>
     {
         private const string Root = "04f12beb-d99d-43df-ac9a-3042957d6bda";
         private const string Dept = "7aa58da8-5883-4cb3-8bbf-f68bb3a62545";
@@ -277,6 +277,55 @@ namespace LorbeRia.Tests
             Assert.Equal("删除成功!", Text(admin, "/LorbeRiaCore/Organize/DeleteUser?id=" + user, Form()));
             Assert.Contains("删除成功", Text(admin, "/LorbeRiaCore/Organize/Delete?id=" + dept, Form()));
             Assert.DoesNotContain("<form", Text(admin, "/LorbeRiaCore/Organize/Empty"));
+        }
+
+        [Fact]
+        public void OrganizeFramesetTreeRefreshesTheEditedNodesParent()
+        {
+            var admin = app.LoggedIn("admin");
+            var index = Text(admin, "/LorbeRiaCore/Organize/Index?tabid=t1");
+            Assert.Contains("src=\"Tree?tabid=t1\"", index);
+            Assert.Contains("src=\"Body?id=" + Root + "&tabid=t1\"", index);
+            Assert.Contains("function reLoad(id)", Text(admin, "/LorbeRiaCore/Organize/Tree?tabid=t1"));
+            Assert.Contains("parent.frames[0].reLoad('" + Root + "')", Text(admin, "/LorbeRiaCore/Organize/Body?id=" + Dept));
+        }
+
+        [Fact]
+        public void OrganizeSortAndMenuPagesReadTheirOrganizeOrUser()
+        {
+            var admin = app.LoggedIn("admin");
+            var sort = Text(admin, "/LorbeRiaCore/Organize/Sort?id=" + Dept);
+            Assert.Contains("/LorbeRiaApi/Organize/GetSortItems?id=" + Root, sort);
+            Assert.Contains("parent.frames[0].reLoad('" + Root + "')", sort);
+            Assert.Equal("未找到该组织!", Text(admin, "/LorbeRiaCore/Organize/Sort?id=" + Guid.NewGuid()));
+            Assert.Contains("/LorbeRiaApi/Organize/GetUserSortItems?id=" + Dept, Text(admin, "/LorbeRiaCore/Organize/UserSort?id=" + AppFactory.UserId));
+            Assert.Contains("var query = \"id=" + Dept + "\"", Text(admin, "/LorbeRiaCore/Organize/SetMenu?id=" + Dept));
+            var userMenu = Text(admin, "/LorbeRiaCore/Organize/SetMenu?id=D0000000-0000-4000-8000-000000000002");
+            Assert.Contains("var query = \"type=user&id=" + AppFactory.UserId + "\"", userMenu);
+            Assert.Contains("window.location='Users?id=D0000000-0000-4000-8000-000000000002'", userMenu);
+            Assert.Contains("GetUserMenu?id=" + AppFactory.UserId, Text(admin, "/LorbeRiaCore/Organize/ShowUserMenu?id=" + AppFactory.UserId + "&prevurl=%2Fback"));
+        }
+
+        [Fact]
+        public void SyncToEnterpriseWeChatSendsDepartmentsAndMembersToTheStandIn()
+        {
+            var admin = app.LoggedIn("admin");
+            var (isUse, isSync) = (Config.EnterpriseWeChatIsUse, Config.EnterpriseWeChatIsSyncOrganize);
+            try
+            {
+                Config.EnterpriseWeChatIsUse = Config.EnterpriseWeChatIsSyncOrganize = true;
+                Ok(AppFactory.Get(admin, Api + "Organize/SyncToEnterpriseWeChat"));
+            }
+            finally
+            {
+                (Config.EnterpriseWeChatIsUse, Config.EnterpriseWeChatIsSyncOrganize) = (isUse, isSync);
+            }
+            using (var client = new HttpClient { BaseAddress = new Uri(Config.EnterpriseWeChatApiUrl + "/") })
+            {
+                var token = AppFactory.Get(client, "gettoken?corpid=&corpsecret=x").Value<string>("access_token");
+                Assert.Contains(AppFactory.Get(client, "department/list?access_token=" + token)["department"], p => p.Value<string>("name") == "综合部" && p.Value<int>("parentid") == 1);
+                Assert.Equal(2, AppFactory.Get(client, "user/get?userid=user&access_token=" + token)["department"][0].Value<int>());
+            }
         }
 
         [Fact]

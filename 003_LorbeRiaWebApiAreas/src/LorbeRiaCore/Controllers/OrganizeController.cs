@@ -26,6 +26,120 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
+        /// 组织架构：左边树（Tree），右边编辑页（Body、Users）
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult Index()
+        {
+            ViewData["query"] = Request.QueryString.Value.TrimStart('?');
+            ViewData["rootId"] = new Business.Organize().GetRootId();
+            return View();
+        }
+
+        /// <summary>
+        /// 组织架构树，编辑页保存后调用它的reLoad刷新节点的下级
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult Tree()
+        {
+            ViewData["query"] = Request.QueryString.Value.TrimStart('?');
+            return View();
+        }
+
+        /// <summary>
+        /// 组织排序：与该组织同级的组织（接口GetSortItems、SaveSort）
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult Sort()
+        {
+            var model = new Business.Organize().Get(Request.Querys("id").ToGuid());
+            if (model == null)
+            {
+                return Content("未找到该组织!");
+            }
+            return SortView("GetSortItems", "SaveSort", model.ParentId, "Body");
+        }
+
+        /// <summary>
+        /// 人员排序：人员所在组织的人员（接口GetUserSortItems、SaveUserSort）
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult UserSort()
+        {
+            var (user, parentId) = GetUser(Request.Querys("id").ToGuid());
+            if (user == null)
+            {
+                return Content("未找到该人员!");
+            }
+            return SortView("GetUserSortItems", "SaveUserSort", parentId, "Users");
+        }
+
+        private IActionResult SortView(string itemsAction, string saveAction, Guid parentId, string backAction)
+        {
+            ViewData["itemsUrl"] = "/LorbeRiaApi/Organize/" + itemsAction + "?id=" + parentId;
+            ViewData["saveUrl"] = "/LorbeRiaApi/Organize/" + saveAction;
+            ViewData["refreshId"] = parentId;
+            ViewData["backUrl"] = backAction + Request.QueryString;
+            return View("Sort");
+        }
+
+        /// <summary>
+        /// 设置菜单：id为组织时设置组织的菜单，为人员或兼职关系时设置人员的菜单（接口Menu/GetTreeTable、Menu/SaveSet）
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult SetMenu()
+        {
+            var id = Request.Querys("id").ToGuid();
+            var organize = new Business.Organize().Get(id);
+            var user = organize == null ? GetUser(id).user : null;
+            if (organize == null && user == null)
+            {
+                return Content("未找到该组织或人员!");
+            }
+            ViewData["query"] = organize == null ? "type=user&id=" + user.Id : "id=" + organize.Id;
+            ViewData["title"] = organize?.Name ?? user.Name;
+            ViewData["backUrl"] = GetBackUrl(organize == null ? "Users" : "Body");
+            return View();
+        }
+
+        /// <summary>
+        /// 查看人员已分配的菜单（接口GetUserMenu、GetChildsUserMenu）
+        /// </summary>
+        [ApiValidate(Url = "/system/organize/index")]
+        public IActionResult ShowUserMenu()
+        {
+            var user = GetUser(Request.Querys("id").ToGuid()).user;
+            if (user == null)
+            {
+                return Content("未找到该人员!");
+            }
+            ViewData["userId"] = user.Id;
+            ViewData["userName"] = user.Name;
+            ViewData["backUrl"] = GetBackUrl("Users");
+            return View();
+        }
+
+        /// <summary>
+        /// 返回的地址：prevurl，没有时为编辑页
+        /// </summary>
+        private string GetBackUrl(string action)
+        {
+            var prevUrl = Request.Querys("prevurl");
+            return prevUrl.IsNullOrWhiteSpace() ? action + "?id=" + Request.Querys("id") : prevUrl;
+        }
+
+        /// <summary>
+        /// 人员（id为人员或兼职关系）及其所在组织（兼职关系的组织，否则为主职组织）
+        /// </summary>
+        private (Model.User user, Guid parentId) GetUser(Guid id)
+        {
+            var relation = new Business.OrganizeUser().Get(id);
+            var user = new Business.User().Get(relation?.UserId ?? id);
+            var parentId = user == null ? Guid.Empty : relation?.OrganizeId ?? new Business.OrganizeUser().GetMainByUserId(user.Id)?.OrganizeId ?? Guid.Empty;
+            return (user, parentId);
+        }
+
+        /// <summary>
         /// 组织编辑页（isadddept=1时为添加下级）
         /// </summary>
         [ApiValidate(Url = "/system/organize/index")]
@@ -41,7 +155,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             }
             ViewData["queryString"] = Request.QueryString.Value;
             ViewData["returnUrl"] = Request.Path + Request.QueryString;
-            ViewData["refreshId"] = isAdd ? model.ParentId : model.Id;
+            ViewData["refreshId"] = model.ParentId;
             ViewData["parentsName"] = string.Join(" / ", organize.GetParents(model.ParentId).Select(p => p.Name));
             ViewData["rootId"] = organize.GetRootId();
             ViewData["isAddDept"] = isAdd ? "1" : "0";
@@ -126,13 +240,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var userBll = new Business.User();
             var id = Request.Querys("id").ToGuid();
             var isAdd = "1".Equals(Request.Querys("isadduser"));
-            var relation = new Business.OrganizeUser().Get(id);
-            var model = isAdd ? new Model.User { Id = GuidExtensions.NewGuid() } : userBll.Get(relation?.UserId ?? id);
+            var (model, parentId) = isAdd ? (new Model.User { Id = GuidExtensions.NewGuid() }, id) : GetUser(id);
             if (model == null)
             {
                 return Content("未找到该人员!");
             }
-            var parentId = isAdd ? id : relation?.OrganizeId ?? new Business.OrganizeUser().GetMainByUserId(model.Id)?.OrganizeId ?? Guid.Empty;
             ViewData["isAddUser"] = isAdd ? "1" : "0";
             ViewData["organizes"] = isAdd ? string.Empty : userBll.GetOrganizesShowHtml(model.Id, true, true);
             ViewData["workgroups"] = isAdd ? string.Empty : userBll.GetWorkGroupsName(model.Id);

@@ -8,7 +8,7 @@ using LorbeRia.Utility;
 namespace LorbeRia.Business.EnterpriseWeChat
 {
     /// <summary>
-    /// 组织机构同步到企业微信（部门ID为组织的IntId，成员userid为人员帐号）
+    /// 组织机构同步到企业微信（接口地址为配置EnterpriseWeChatApiUrl，同消息发送；部门ID为组织的IntId，成员userid为人员帐号）
     /// </summary>
     public class Organize
     {
@@ -30,7 +30,7 @@ namespace LorbeRia.Business.EnterpriseWeChat
         /// </summary>
         private static string GetAccessToken()
         {
-            var json = Call("/cgi-bin/gettoken?corpid=" + Uri.EscapeDataString(Config.EnterpriseWeChatCorpId ?? string.Empty)
+            var json = Call("/gettoken?corpid=" + Uri.EscapeDataString(Config.EnterpriseWeChatCorpId ?? string.Empty)
                 + "&corpsecret=" + Uri.EscapeDataString(Config.EnterpriseWeChatSecret ?? string.Empty));
             return json.Value<int>("errcode") == 0 ? json.Value<string>("access_token") : throw new InvalidOperationException(json.Value<string>("errmsg"));
         }
@@ -49,13 +49,13 @@ namespace LorbeRia.Business.EnterpriseWeChat
             try
             {
                 var token = GetAccessToken();
-                var existIds = (Call("/cgi-bin/department/list?access_token=" + token)["department"] as JArray ?? new JArray()).Select(p => p.Value<int>("id")).ToList();
+                var existIds = (Call("/department/list?access_token=" + token)["department"] as JArray ?? new JArray()).Select(p => p.Value<int>("id")).ToList();
                 var all = new Business.Organize().GetAll();
                 foreach (var organize in all)
                 {
                     var parent = all.Find(p => p.Id == organize.ParentId);
                     var data = new JObject { { "id", organize.IntId }, { "name", organize.Name }, { "parentid", parent?.IntId ?? 0 }, { "order", organize.Sort } };
-                    var result = Result(Call((existIds.Contains(organize.IntId) ? "/cgi-bin/department/update" : "/cgi-bin/department/create") + "?access_token=" + token, data));
+                    var result = Result(Call((existIds.Contains(organize.IntId) ? "/department/update" : "/department/create") + "?access_token=" + token, data));
                     if (result != "1")
                     {
                         return organize.Name + "：" + result;
@@ -89,8 +89,8 @@ namespace LorbeRia.Business.EnterpriseWeChat
                         { "userid", user.Account }, { "name", user.Name }, { "mobile", user.Mobile ?? string.Empty }, { "email", user.Email ?? string.Empty },
                         { "gender", user.Sex == 1 ? "2" : "1" }, { "department", new JArray(departments) }, { "enable", user.Status == 0 ? 1 : 0 }
                     };
-                    var exist = Call("/cgi-bin/user/get?access_token=" + token + "&userid=" + Uri.EscapeDataString(user.Account)).Value<int>("errcode") == 0;
-                    var result = Result(Call((exist ? "/cgi-bin/user/update" : "/cgi-bin/user/create") + "?access_token=" + token, data));
+                    var exist = Call("/user/get?access_token=" + token + "&userid=" + Uri.EscapeDataString(user.Account)).Value<int>("errcode") == 0;
+                    var result = Result(Call((exist ? "/user/update" : "/user/create") + "?access_token=" + token, data));
                     if (result != "1")
                     {
                         return user.Name + "：" + result;
