@@ -157,6 +157,38 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void HomePageShowsTheSeededItemsToEveryUserInItsStyles()
+        {
+            var home = app.LoggedIn("user").GetStringAsync("/").Result;
+            Assert.Contains("<div class=\"homemessagetextword\" style=\"color:;\">未读邮件</div>", home);
+            Assert.Contains("<table class=\"hometable\"", home);
+            Assert.Contains("onclick=\"top.openApp('/LorbeRiaCore/FlowTask/Wait'", home);
+            Assert.Contains(".homemessagediv {", app.NewClient().GetStringAsync("/roadui/roadui.css").Result);
+        }
+
+        [Fact]
+        public void HomeSetEditPageShowsTheItemAndANewOnesSort()
+        {
+            var admin = app.LoggedIn("admin");
+            var page = admin.GetStringAsync("/LorbeRiaCore/HomeSet/Edit?id=F2000000-0000-4000-8000-000000000001&tabid=t1").Result;
+            Assert.Contains("value=\"待办事项数\"", page);
+            Assert.Contains("selected=\"selected\">系统数据库</option>", page);
+            Assert.Contains("window.location = 'Index?id=F2000000-0000-4000-8000-000000000001\\u0026tabid=t1'", page);
+            Assert.Contains("value=\"" + new LorbeRia.Business.HomeSet().GetMaxSort() + "\"", admin.GetStringAsync("/LorbeRiaCore/HomeSet/Edit").Result);
+        }
+
+        [Fact]
+        public void WorkDateCalendarMonthImagesAreServed()
+        {
+            var client = app.NewClient();
+            for (var month = 1; month <= 12; month++)
+            {
+                var response = client.GetAsync("/LorbeRiaResources/images/calendar/" + month + ".png").Result;
+                Assert.Equal("image/png", response.Content.Headers.ContentType.MediaType);
+            }
+        }
+
+        [Fact]
         public void TestEndpointsAndMethodsByName()
         {
             var client = app.NewClient();

@@ -31,6 +31,21 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
+        /// 编辑：id为空时添加（保存调用接口HomeSet/Save）
+        /// </summary>
+        [ApiValidate(Url = "/system/homeset/index")]
+        public IActionResult Edit()
+        {
+            var bll = new Business.HomeSet();
+            var model = (Request.Querys("id").IsGuid(out Guid id) ? bll.Get(id) : null) ?? new Model.HomeSet { Sort = bll.GetMaxSort() };
+            ViewData["backUrl"] = "Index" + Request.QueryString;
+            ViewData["types"] = new[] { localizer["index_typetop"].Value, localizer["index_typeleft"].Value, localizer["index_typeright"].Value };
+            ViewData["sourceTypes"] = new[] { localizer["edit_sql"].Value, localizer["edit_c"].Value, localizer["edit_vue"].Value };
+            ViewData["conns"] = new Business.DbConnection().GetAll();
+            return View(model);
+        }
+
+        /// <summary>
         /// 列表数据（jqGrid）
         /// </summary>
         [HttpPost]
