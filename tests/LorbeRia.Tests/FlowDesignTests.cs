@@ -71,6 +71,17 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void ButtonEditPageShowsTheButtonAndANewOnesSort()
+        {
+            var client = app.LoggedIn("admin");
+            var page = client.GetStringAsync("/LorbeRiaCore/FlowButton/Edit?buttonid=F1000000-0000-4000-8000-000000000001&appid=a&tabid=t").Result;
+            Assert.Contains("value=\"Send\"", page);
+            Assert.Contains(">flowSend(a);</textarea>", page);
+            var sort = new Business.FlowButton().GetAll().Max(p => p.Sort) + 5;
+            Assert.Contains("name=\"Sort\" id=\"Sort\" validate=\"int\" value=\"" + sort + "\"", client.GetStringAsync("/LorbeRiaCore/FlowButton/Edit?buttonid=").Result);
+        }
+
+        [Fact]
         public void ButtonsAreSavedListedAndDeleted()
         {
             var client = app.LoggedIn("admin");

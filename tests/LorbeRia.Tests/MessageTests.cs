@@ -142,6 +142,10 @@ namespace LorbeRia.Tests
             var read = AppFactory.Post(admin, "/LorbeRiaCore/Message/QuerySendRead?messageid=" + id, new Dictionary<string, string> { { "pagesize", "10" } });
             Assert.Equal("普通用户", read["rows"].Single().Value<string>("UserId"));
             Assert.Equal("未找到该消息!", admin.GetStringAsync("/LorbeRiaCore/Message/SendShow?messageid=x").Result);
+            Assert.Contains("url: \"/LorbeRiaApi/Message/Delete\", data: { ids: id }", page);
+            AppFactory.Post(admin, "/LorbeRiaApi/Message/Delete", new Dictionary<string, string> { { "ids", id } });
+            grid = AppFactory.Post(admin, "/LorbeRiaCore/Message/QuerySendList", new Dictionary<string, string> { { "__RequestVerificationToken", token }, { "Contents", text } });
+            Assert.Equal(0, grid["userdata"].Value<int>("total"));
         }
     }
 }

@@ -88,6 +88,19 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void ResultByUserPageListsThePartakersForResultViewersOnly()
+        {
+            var admin = app.LoggedIn("admin");
+            var topic = "按人员" + Guid.NewGuid().ToString("N");
+            var id = NewVote(admin, topic);
+            var page = admin.GetStringAsync("/LorbeRiaCore/Vote/ResultViewUser?id=" + id + "&tabid=t1").Result;
+            Assert.Contains(topic, page);
+            Assert.Contains("/LorbeRiaApi/Vote/GetResultUserList?voteid=", page);
+            Assert.Contains("ResultView?id=" + id + "\\u0026tabid=t1", page);
+            Assert.Equal("未找到问卷！", app.LoggedIn("user").GetStringAsync("/LorbeRiaCore/Vote/ResultViewUser?id=" + id).Result);
+        }
+
+        [Fact]
         public void PublishedVotesCannotBeChangedAndCancelNeedsNoAnswers()
         {
             var admin = app.LoggedIn("admin");

@@ -118,7 +118,29 @@ Write(Html.Raw(ViewData["queryString"]));
 #line hidden
             EndContext();
             BeginContext(3721, 23, true);
-            WriteLiteral("\");\r\n    }\r\n</script>\r\n");
+            WriteLiteral("\");\r\n    }\r\n");
+            // 删除所选：删除选中的消息（接口Message/Delete删除自己发送的消息及其接收记录）
+            WriteLiteral(@"    function del() {
+        var id = $(""#listtable"").jqGrid('getGridParam', 'selrow');
+        if (!id) {
+            alert(""您没有选择要删除的消息!"");
+            return false;
+        }
+        if (!confirm('您真的要删除所选消息吗?')) {
+            return false;
+        }
+        $.ajax({
+            url: ""/LorbeRiaApi/Message/Delete"", data: { ids: id }, type: ""post"", dataType: ""text"", success: function (text) {
+                if (RoadUI.Core.checkLogin(text, false)) {
+                    alert($.parseJSON(text).msg);
+                }
+                query(curPageSize, curPageNumber);
+            }
+        });
+        return true;
+    }
+</script>
+");
             EndContext();
         }
         #pragma warning restore 1998

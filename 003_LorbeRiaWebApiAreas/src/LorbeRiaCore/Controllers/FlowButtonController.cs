@@ -37,6 +37,22 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             return View();
         }
 
+        /// <summary>
+        /// 编辑按钮：buttonid为空时添加（保存调用接口FlowDesign/SaveButton）
+        /// </summary>
+        [ApiValidate(Url = "/flow/button/index")]
+        public IActionResult Edit()
+        {
+            var flowButton = new Business.FlowButton();
+            var model = flowButton.Get(Request.Querys("buttonid").ToGuid());
+            if (model == null)
+            {
+                var all = flowButton.GetAll();
+                model = new Model.FlowButton { Sort = all.Count == 0 ? 5 : all.Max(p => p.Sort) + 5 };
+            }
+            return View(model);
+        }
+
         [HttpPost]
         [ApiValidate(Url = "/flow/button/index")]
         public string Delete()

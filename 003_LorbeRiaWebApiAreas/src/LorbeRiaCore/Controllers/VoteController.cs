@@ -316,20 +316,44 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             return Tools.GetJqGridJsonString(count, size, number, rows);
         }
 
+        /// <summary>
+        /// 地址栏id的问卷，当前人员不能查看其结果时为空
+        /// </summary>
+        private Model.Vote GetResultVote(Business.Vote votes)
+        {
+            var voteId = Request.Querys("id").ToGuid();
+            return votes.IsViewResult(Current.GetUserId(Request), voteId) ? votes.GetVote(voteId) : null;
+        }
+
         [ApiValidate]
         public IActionResult ResultView()
         {
             var votes = new Business.Vote();
-            var voteId = Request.Querys("id").ToGuid();
-            if (!votes.IsViewResult(Current.GetUserId(Request), voteId))
+            var vote = GetResultVote(votes);
+            if (vote == null)
             {
                 return Content(localizer["NotFound"].Value);
             }
-            ViewData["vote"] = votes.GetVote(voteId);
-            ViewData["voteItemOptions"] = votes.GetVoteItemOptions(voteId);
-            ViewData["voteResults"] = votes.GetVoteResults(voteId);
+            ViewData["vote"] = vote;
+            ViewData["voteItemOptions"] = votes.GetVoteItemOptions(vote.Id);
+            ViewData["voteResults"] = votes.GetVoteResults(vote.Id);
             ViewData["query"] = QueryText;
-            return View(votes.GetVoteItems(voteId));
+            return View(votes.GetVoteItems(vote.Id));
+        }
+
+        /// <summary>
+        /// 按人员查看结果：参与人列表（接口GetResultUserList）和所选人员的提交（接口GetItems?isuserresult=1）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult ResultViewUser()
+        {
+            var vote = GetResultVote(new Business.Vote());
+            if (vote == null)
+            {
+                return Content(localizer["NotFound"].Value);
+            }
+            ViewData["query"] = QueryText;
+            return View(vote);
         }
     }
 }
