@@ -129,7 +129,7 @@ namespace LorbeRia.Tests
             Assert.Contains("data = {pagesize:size||curPageSize,pagenumber:number||1,query_f1:", run);
             Assert.Contains("<a href=\"javascript:void(0);\" onclick=\"add();\"><i class=\"fa fa-plus\"></i><label>新增</label></a>", run);
             Assert.Contains("var edit_url = \"Run_Form\"", run);
-            var row = JObject.Parse(PostText(client, Pages + "Run_Query" + SampleQuery))["rows"].Single(p => p.Value<string>("f1") == "P12-100");
+            var row = JObject.Parse(PostText(client, Pages + "Run_Query" + SampleQuery, new Dictionary<string, string> { { "query_f1", "P12-100" } }))["rows"].Single(p => p.Value<string>("f1") == "P12-100");
             Assert.Contains("edit(&#39;12000000-0000-4000-8006-000000000002&#39;);", row.Value<string>("Opation"));
             var view = client.GetStringAsync(Pages + "Run_Form" + SampleQuery + "&display=1&instanceid=12000000-0000-4000-8006-000000000002").Result;
             Assert.Contains("{\"name\":\"RF_TEST-F1\",\"value\":\"P12-100\"}", view);
