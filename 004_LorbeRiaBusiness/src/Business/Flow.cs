@@ -246,7 +246,7 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 卸载（status 2）或删除（status 3）流程，成功返回1，否则返回错误信息
+        /// 卸载（status 2）或删除（status 3）流程，运行时JSON的状态随之改变（不能再发起），成功返回1，否则返回错误信息
         /// </summary>
         public string UnInstall(string json, int status, IStringLocalizer localizer)
         {
@@ -260,6 +260,12 @@ namespace LorbeRia.Business
                 return localizer["NotFoundOpenFlow"].Value;
             }
             flow.Status = status;
+            if (flow.RunJSON.IsNotNullOrWhiteSpace())
+            {
+                var runJObject = flow.RunJSON.ToJObject();
+                runJObject["Status"] = status;
+                flow.RunJSON = runJObject.ToString(Formatting.None);
+            }
             Update(flow);
             ClearCache(flowId);
             Log.Add((status == 2 ? "卸载了流程-" : "删除了流程-") + flow.Name, flowId.ToString(), Log.Type.工作流);

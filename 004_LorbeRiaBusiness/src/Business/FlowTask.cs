@@ -578,6 +578,11 @@ namespace LorbeRia.Business
                 return result;
             }
             var isNew = executeModel.TaskId.IsEmptyGuid();
+            if (isNew && flowRun.Status != 1)
+            {
+                result.Messages = localizer["CannotStart"].Value + flowRun.Name + localizer["CannotStartFlow"].Value;
+                return result;
+            }
             var tasks = executeModel.GroupId.IsEmptyGuid() ? new List<Model.FlowTask>() : GetListByGroupId(executeModel.GroupId);
             var currentTask = isNew ? NewFirstTask(executeModel, flowRun, step) : tasks.Find(p => p.Id == executeModel.TaskId) ?? Get(executeModel.TaskId);
             if (currentTask == null)
@@ -663,7 +668,7 @@ namespace LorbeRia.Business
             {
                 return result;
             }
-            result.IsSuccess = currentTask.Status == 2 || executeModel.ExecuteType == Model.FlowRunModel.Execute.Type.Save;
+            result.IsSuccess = currentTask.Status == 2 || executeModel.ExecuteType == Model.FlowRunModel.Execute.Type.Save || (executeModel.ExecuteType == Model.FlowRunModel.Execute.Type.AddWrite && addTasks.Count > 0);
             if (!result.IsSuccess)
             {
                 result.Messages = message;
@@ -673,10 +678,11 @@ namespace LorbeRia.Business
             {
                 updateTasks.Add(currentTask);
             }
-            Update(null, isNew ? updateTasks.Where(p => p != currentTask).ToList() : updateTasks, isNew ? addTasks.Prepend(currentTask).ToList() : addTasks, sqls);
+            var newTasks = isNew ? addTasks.Prepend(currentTask).ToList() : addTasks;
+            Update(null, isNew ? updateTasks.Where(p => p != currentTask).ToList() : updateTasks, newTasks, sqls);
             result.Messages = message;
             result.CurrentTask = currentTask;
-            result.NextTasks = addTasks;
+            result.NextTasks = currentTask.Status == 2 ? addTasks : newTasks;
             return result;
         }
 
@@ -736,6 +742,11 @@ namespace LorbeRia.Business
         /// </summary>
         private string Submit(Model.FlowRunModel.Execute executeModel, Model.FlowRun flowRun, Model.FlowTask currentTask, List<Model.FlowTask> tasks, List<Model.FlowTask> updateTasks, List<Model.FlowTask> addTasks, IStringLocalizer localizer)
         {
+            var addWriteMessage = AddWriteSubmit(executeModel, currentTask, tasks, updateTasks, addTasks, localizer);
+            if (addWriteMessage != null)
+            {
+                return addWriteMessage;
+            }
             var hasNextLines = executeModel.ExecuteType == Model.FlowRunModel.Execute.Type.FreeSubmit || flowRun.Lines.Exists(p => p.From == currentTask.StepId);
             if (hasNextLines && executeModel.Steps.Count == 0)
             {
@@ -806,7 +817,8 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 加签：参数addwrite的member为加签人员，在当前步骤添加加签任务（TaskType 6）
+        /// 加签：参数addwrite的member为加签人员，在当前步骤添加加签任务（TaskType 6，OtherType为加签类型addtype*10+审批方式writetype）；
+        /// 按顺序审批（writetype 3）时只有第一个加签人的任务可处理，其余的Status为-1。前加签、后加签时当前任务置为已加签，并签时当前任务仍由当前处理人处理
         /// </summary>
         private string AddWrite(Model.FlowRunModel.Execute executeModel, Model.FlowTask currentTask, List<Model.FlowTask> addTasks, IStringLocalizer localizer)
         {
@@ -816,15 +828,66 @@ namespace LorbeRia.Business
             {
                 return localizer["NoReceiver"].Value;
             }
+            var addType = addWrite.Value<string>("addtype").ToInt(1);
+            var writeType = addWrite.Value<string>("writetype").ToInt(1);
             foreach (var user in users)
             {
                 var task = NextTask(executeModel, null, currentTask, currentTask.StepId, currentTask.StepName, user, currentTask.CompletedTime, currentTask.BeforeStepId);
                 task.TaskType = 6;
-                task.OtherType = addWrite.Value<string>("addtype").ToInt(1);
+                task.OtherType = addType * 10 + writeType;
+                task.Sort += addTasks.Count;
+                task.Status = writeType == 3 && addTasks.Count > 0 ? -1 : 0;
                 addTasks.Add(task);
             }
-            SetStatus(currentTask, 2, 13, true);
+            if (addType != 3)
+            {
+                SetStatus(currentTask, 2, 13, true);
+            }
             return localizer["AddWriteSuccessfully"].Value;
+        }
+
+        /// <summary>
+        /// 加签任务或有未完成并签任务的任务提交：审批方式1所有加签人都提交、2一个加签人提交（其他人置为他人已处理）、3按顺序（下一个加签人收到任务）都提交后本轮完成，
+        /// 并签时加签人自己的任务也在本轮中。本轮未完成时只完成当前任务；前加签完成时任务回到加签人；后加签、并签完成时返回null，由发送到后续步骤
+        /// </summary>
+        private string AddWriteSubmit(Model.FlowRunModel.Execute executeModel, Model.FlowTask currentTask, List<Model.FlowTask> tasks, List<Model.FlowTask> updateTasks, List<Model.FlowTask> addTasks, IStringLocalizer localizer)
+        {
+            var adder = currentTask.TaskType == 6 ? tasks.Find(p => p.Id == currentTask.PrevId) : currentTask;
+            var others = tasks.FindAll(p => p.TaskType == 6 && p.PrevId == adder?.Id && p.Status != 2 && p.Id != currentTask.Id);
+            if (adder == null || (currentTask.TaskType != 6 && others.Count == 0))
+            {
+                return null;
+            }
+            var type = currentTask.TaskType == 6 ? currentTask.OtherType : others[0].OtherType;
+            if (adder != currentTask && adder.Status != 2)
+            {
+                others.Add(adder);
+            }
+            if (type % 10 == 2)
+            {
+                CloseOthers(others, currentTask, p => true, 4, updateTasks);
+            }
+            var next = others.Where(p => p.Status == -1).OrderBy(p => p.Sort).FirstOrDefault();
+            if (next != null && currentTask.TaskType == 6)
+            {
+                next.Status = 0;
+                next.ReceiveTime = DateExtensions.Now;
+                updateTasks.Add(next);
+            }
+            var waiting = others.Exists(p => p.Status != 2);
+            if (!waiting && type / 10 != 1)
+            {
+                return null;
+            }
+            SetStatus(currentTask, 2, 2, true);
+            if (waiting)
+            {
+                return localizer["AddWriteWait"].Value;
+            }
+            var back = SameStepTask(executeModel, adder, new Model.User { Id = adder.ReceiveId, Name = adder.ReceiveName });
+            back.Sort = currentTask.Sort + 1;
+            addTasks.Add(back);
+            return localizer["SendTo"].Value + back.StepName + "(" + back.ReceiveName + ")";
         }
 
         /// <summary>
@@ -916,7 +979,7 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 自动提交任务（发送到后续步骤的默认处理人）
+        /// 自动提交任务（发送到后续步骤的默认处理人；executeType为completed时完成，back时退回到上一步的处理人）
         /// </summary>
         public ExecuteResult AutoSubmit(Guid taskId, string executeType = "submit", string comment = "")
         {
@@ -933,7 +996,7 @@ namespace LorbeRia.Business
             var (_, _, steps) = GetNextSteps(flowRun, task.StepId, task.GroupId, task.Id, task.InstanceId, task.ReceiveId);
             var executeModel = new Model.FlowRunModel.Execute
             {
-                ExecuteType = "completed".Equals(executeType) ? Model.FlowRunModel.Execute.Type.Completed : Model.FlowRunModel.Execute.Type.Submit,
+                ExecuteType = "completed".Equals(executeType) ? Model.FlowRunModel.Execute.Type.Completed : "back".Equals(executeType) ? Model.FlowRunModel.Execute.Type.Back : Model.FlowRunModel.Execute.Type.Submit,
                 IsAutoSubmit = true,
                 Comment = comment,
                 FlowId = task.FlowId,
@@ -943,7 +1006,7 @@ namespace LorbeRia.Business
                 InstanceId = task.InstanceId,
                 Title = task.Title,
                 Sender = sender ?? new Model.User { Id = task.ReceiveId, Name = task.ReceiveName },
-                Steps = steps.Select(p => (p.Id, p.Name, (Guid?)null, (int?)null, organize.GetAllUsers(p.RunDefaultMembers), (DateTime?)null)).ToList()
+                Steps = steps.Where(p => !"back".Equals(executeType)).Select(p => (p.Id, p.Name, (Guid?)null, (int?)null, organize.GetAllUsers(p.RunDefaultMembers), (DateTime?)null)).ToList()
             };
             return Execute(executeModel, flowRun, new WebApi.LorbeRiaCommon.LangStringLocalizer("FlowRunController"));
         }
@@ -1099,7 +1162,7 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 处理后：新任务的步骤设有子流程时启动子流程；实例组的任务已全部完成时，启动它的主流程任务继续（自动提交）
+        /// 处理后：新任务的步骤（当前步骤以外的，加签、转交不再启动）设有子流程时启动子流程；实例组的任务已全部完成时，启动它的主流程任务继续（自动提交）
         /// </summary>
         private ExecuteResult SubFlowExecuted(ExecuteResult result, Model.FlowRun flowRun)
         {
@@ -1107,7 +1170,7 @@ namespace LorbeRia.Business
             {
                 return result;
             }
-            foreach (var task in result.NextTasks ?? new List<Model.FlowTask>())
+            foreach (var task in (result.NextTasks ?? new List<Model.FlowTask>()).Where(p => p.StepId != result.CurrentTask.StepId))
             {
                 var subFlow = flowRun.Steps.Find(p => p.Id == task.StepId)?.StepSubFlow;
                 if (subFlow != null && subFlow.SubFlowId.IsNotEmptyGuid())
