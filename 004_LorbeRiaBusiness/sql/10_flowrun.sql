@@ -26,8 +26,9 @@ CREATE TABLE IF NOT EXISTS RF_FlowArchive (
   WriteTime datetime NOT NULL
 );
 
--- The seeded flow buttons run the flow page's functions (common.js); only buttons without a script get one.
+-- The seeded flow buttons run the flow page's functions (common.js); only buttons without a script get one
+-- (and the completed button's script of the name that FlowRun/Execute's top.flowCompleted hook met is renamed).
 UPDATE RF_FlowButton SET Script='flowSend(a);' WHERE Id='F1000000-0000-4000-8000-000000000001' AND (Script IS NULL OR Script='');
 UPDATE RF_FlowButton SET Script='flowSave(a);' WHERE Id='F1000000-0000-4000-8000-000000000002' AND (Script IS NULL OR Script='');
 UPDATE RF_FlowButton SET Script='flowBack(a);' WHERE Id='F1000000-0000-4000-8000-000000000003' AND (Script IS NULL OR Script='');
-UPDATE RF_FlowButton SET Script='flowCompleted(a);' WHERE Id='F1000000-0000-4000-8000-000000000004' AND (Script IS NULL OR Script='');
+UPDATE RF_FlowButton SET Script='flowFinish(a);' WHERE Id='F1000000-0000-4000-8000-000000000004' AND (Script IS NULL OR Script='' OR Script='flowCompleted(a);');

@@ -113,6 +113,8 @@ namespace LorbeRia.Tests
             var query = $"?flowid={FlowId}&stepid={wait["StepId"]}&taskid={wait["Id"]}&groupid={wait["GroupId"]}";
             var page = Page(admin, "FlowRun/Index" + query);
             Assert.Contains("flowBack(a);", page);
+            Assert.Contains("flowFinish(a);", page);
+            Assert.DoesNotContain("function flowCompleted(", admin.GetStringAsync("/LorbeRiaResources/scripts/flowRun/common.js").Result);
             Assert.Contains("页面发送", page);
             Assert.Contains("value=\"u_" + AppFactory.UserId + "\"", Page(admin, "FlowRun/FlowBack" + query));
             Assert.Contains("您不能处理该任务", Page(user, "FlowRun/Index" + query));
@@ -122,6 +124,69 @@ namespace LorbeRia.Tests
             });
             Assert.Contains("var success = \"1\" === \"1\"", back);
             Assert.Contains("var success = \"1\" === \"0\"", PostText(admin, "FlowRun/Execute" + query, new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" } }));
+        }
+
+        /// <summary>
+        /// The solicited user's task page has the buttons the Web API gives a solicited-opinion task (print, answer), not the step's.
+        /// </summary>
+        [Fact]
+        public void SolicitedOpinionTaskPageHasTheFixedButtons()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            var adminTask = JObject.Parse(PostText(admin, "FlowTask/QueryWait", new Dictionary<string, string> { { "rows", "1000" } }))["rows"].First(p => p.Value<string>("GroupId") == groupId);
+            Assert.True(AppFactory.Post(admin, "/LorbeRiaApi/FlowRun/SolicitOpinion?taskid=" + adminTask["Id"], new Dictionary<string, string> { { "receiver", "u_" + AppFactory.UserId } }).Value<bool>("success"));
+            var asked = JObject.Parse(PostText(user, "FlowTask/QueryWait", new Dictionary<string, string> { { "rows", "1000" } }))["rows"].First(p => p.Value<string>("GroupId") == groupId);
+            var page = Page(user, $"FlowRun/Index?flowid={FlowId}&taskid={asked["Id"]}&groupid={groupId}");
+            Assert.Contains("flowPrint(a);", page);
+            Assert.Contains("flowCopyForCompleted(a);", page);
+            Assert.DoesNotContain("flowFinish(a);", page);
+        }
+
+        /// <summary>
+        /// The process page (查看 of the task lists) lists the group's tasks; a bad group id is refused.
+        /// </summary>
+        [Fact]
+        public void DetailPageShowsTheProcess()
+        {
+            var user = app.LoggedIn("user");
+            var groupId = Start(user);
+            Assert.Contains("\"StepName\":\"领导审批\"", Page(user, $"FlowTask/Detail?flowid={FlowId}&groupid={groupId}"));
+            Assert.Equal("参数错误", Page(user, "FlowTask/Detail?flowid=x&groupid=x"));
+        }
+
+        /// <summary>
+        /// 退回 on the instance management page returns an open task to the previous step's handler, answering with the result text.
+        /// </summary>
+        [Fact]
+        public void InstanceManageBackReturnsTheTask()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            Assert.Contains("back('", Page(admin, "FlowTask/InstanceManage?groupid=" + groupId));
+            var task = AppFactory.Get(admin, "/LorbeRiaApi/FlowRun/GetInstanceManageTasks?groupid=" + groupId)["data"].Last().Value<string>("Id");
+            Assert.Equal("已退回到：填写请示(普通用户)", admin.GetStringAsync(Core + "FlowTask/Back?taskid=" + task + "&appid=").Result);
+            Assert.Equal("未找到任务", admin.GetStringAsync(Core + "FlowTask/Back?taskid=x").Result);
+        }
+
+        /// <summary>
+        /// 查看 on the archive list opens the archive written when the archiving step was completed.
+        /// </summary>
+        [Fact]
+        public void PrintPageShowsTheArchive()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            var task = AppFactory.Get(admin, "/LorbeRiaApi/FlowRun/GetInstanceManageTasks?groupid=" + groupId)["data"].Last().Value<string>("Id");
+            var comment = "归档意见" + task.Substring(0, 8);
+            var completed = PostText(admin, $"FlowRun/Execute?flowid={FlowId}&stepid=f9100000-0000-4000-8000-000000000002&taskid={task}&groupid={groupId}", new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" }, { "comment", comment } });
+            Assert.Contains("var success = \"1\" === \"1\"", completed);
+            var archive = FlowRunTests.Scalar("SELECT Id FROM RF_FlowArchive WHERE TaskId={0}", task).ToString();
+            Assert.Contains(comment, Page(admin, "FlowRun/Print?archiveid=" + archive));
+            Assert.Equal("ID错误", Page(admin, "FlowRun/Print?archiveid=x"));
         }
 
         [Fact]

@@ -186,11 +186,7 @@ namespace LorbeRia.Tests
         [Fact]
         public void SubFlowStartsOnAStepAndTheMainFlowContinuesWhenItCompletes()
         {
-            const string mainFlowId = "f9000000-0000-4000-8000-000000000012";
-            FlowRunTests.Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子流程测试主流程',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
-                + "REPLACE(REPLACE(RunJSON,{1},{2}),'\"SubFlowId\":\"00000000-0000-0000-0000-000000000000\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":null',{3}),Note FROM RF_Flow WHERE Id={4}",
-                mainFlowId, "\"Id\":\"" + FlowId + "\"", "\"Id\":\"" + mainFlowId + "\"",
-                "\"SubFlowId\":\"" + FlowId + "\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":\"LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.SubFlowActive\"", FlowId);
+            var mainFlowId = SubFlowMainFlow();
             var user = app.LoggedIn("user");
             var admin = app.LoggedIn("admin");
             var before = Waits(admin).Select(p => p.Value<string>("Id")).ToList();
@@ -208,6 +204,40 @@ namespace LorbeRia.Tests
             var subStep2 = Waits(admin).Single(p => p.Value<string>("GroupId") == subTask.Value<string>("GroupId"));
             Assert.True(Submit(admin, FlowId, subStep2, null, null).Value<bool>("success"));
             Assert.All(AppFactory.Get(user, Api + "GetProcess?groupid=" + mainTask.Value<string>("GroupId"))["data"], p => Assert.Equal("已完成", p.Value<string>("Status")));
+        }
+
+        /// <summary>
+        /// The copy of the sample flow whose second step starts the sample flow as a sub-flow; returns its id.
+        /// </summary>
+        private static string SubFlowMainFlow()
+        {
+            const string mainFlowId = "f9000000-0000-4000-8000-000000000012";
+            FlowRunTests.Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子流程测试主流程',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
+                + "REPLACE(REPLACE(RunJSON,{1},{2}),'\"SubFlowId\":\"00000000-0000-0000-0000-000000000000\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":null',{3}),Note FROM RF_Flow WHERE Id={4}",
+                mainFlowId, "\"Id\":\"" + FlowId + "\"", "\"Id\":\"" + mainFlowId + "\"",
+                "\"SubFlowId\":\"" + FlowId + "\",\"SubFlowStrategy\":0,\"TaskType\":0,\"SubFlowActiveBefore\":\"LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.SubFlowActive\"", FlowId);
+            return mainFlowId;
+        }
+
+        /// <summary>
+        /// Add-write on the sub-flow step: the added handler's task starts no second sub-flow.
+        /// </summary>
+        [Fact]
+        public void AddWriteOnASubFlowStepStartsNoSecondSubFlow()
+        {
+            var mainFlowId = SubFlowMainFlow();
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var before = Waits(admin).Select(p => p.Value<string>("Id")).ToList();
+            Assert.True(Submit(user, mainFlowId, null, Step2, "u_" + AppFactory.AdminId).Value<bool>("success"));
+            var mainTask = Waits(admin).Single(p => !before.Contains(p.Value<string>("Id")) && p.Value<string>("FlowId") == mainFlowId);
+            var form = new Dictionary<string, string>
+            {
+                { "params", "{\"type\":\"addwrite\",\"addwrite\":{\"addtype\":\"1\",\"writetype\":\"1\",\"member\":\"u_" + AppFactory.UserId + "\"}}" },
+                { "flowid", mainFlowId }, { "taskid", mainTask.Value<string>("Id") }, { "groupid", mainTask.Value<string>("GroupId") }, { "stepid", Step2 }, { "comment", "" }
+            };
+            Assert.True(AppFactory.Post(admin, Api + "Execute", form).Value<bool>("success"));
+            Assert.Equal(1L, System.Convert.ToInt64(FlowRunTests.Scalar("SELECT COUNT(*) FROM RF_FlowTask WHERE GroupId={0} AND SubFlowGroupId IS NOT NULL", mainTask.Value<string>("GroupId"))));
         }
 
         private const string DynamicFlowId = "f9000000-0000-4000-8000-000000000013";
@@ -263,7 +293,7 @@ namespace LorbeRia.Tests
             Assert.Equal("u_" + AppFactory.UserId, next.Value<string>("members"));
             Assert.True(Submit(admin, DynamicFlowId, first, next.Value<string>("id"), next.Value<string>("members")).Value<bool>("success"));
             var second = Waits(user).Single(p => p.Value<string>("GroupId") == task.Value<string>("GroupId"));
-            Assert.Contains("flowCompleted", FlowRunPageTests.Page(user, $"FlowRun/Index?flowid={DynamicFlowId}&taskid={second["Id"]}&groupid={second["GroupId"]}&stepid={second["StepId"]}"));
+            Assert.Contains("flowFinish(a);", FlowRunPageTests.Page(user, $"FlowRun/Index?flowid={DynamicFlowId}&taskid={second["Id"]}&groupid={second["GroupId"]}&stepid={second["StepId"]}"));
             var back = AppFactory.Post(user, Api + $"GetBackSteps?flowid={DynamicFlowId}&stepid={second["StepId"]}&taskid={second["Id"]}&groupid={second["GroupId"]}")["steps"].Single();
             Assert.Equal(first.Value<string>("StepId"), back.Value<string>("id"));
             var designer = AppFactory.Get(admin, "/LorbeRiaApi/FlowDesign/GetFlowJson?flowid=" + DynamicFlowId + "&groupid=" + task.Value<string>("GroupId"));

@@ -138,8 +138,8 @@ namespace LorbeRia.Tests
                 { "params", "{\"type\":\"save\"}" }, { "flowid", flowId }, { "form_instanceid", instanceId }, { "comment", "" }
             });
             Assert.True(saved.Value<bool>("success"), saved.ToString());
-            var task = AppFactory.Post(admin, Api + "GetWait", new Dictionary<string, string> { { "flow", flowId } })["rows"].Single();
-            string taskId = (string)task["Id"], groupId = (string)task["GroupId"];
+            Assert.Equal("refresh", saved.Value<string>("opation"));
+            string taskId = saved.Value<string>("taskid"), groupId = saved.Value<string>("groupid");
             var sendSteps = $"GetSendSteps?flowid={flowId}&stepid={s1}&taskid={taskId}&groupid={groupId}";
             Assert.Equal(new[] { "阅知" }, AppFactory.Post(admin, Api + sendSteps)["steps"].Select(p => p.Value<string>("name")));
             Scalar("UPDATE RF_Test SET f16=5 WHERE Id={0}", instanceId);
@@ -299,6 +299,110 @@ namespace LorbeRia.Tests
             Assert.False(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + Guid.NewGuid()).Value<bool>("success"));
             Assert.True(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + task.Value<string>("Id")).Value<bool>("success"));
             Assert.Equal(task.Value<string>("Id"), WaitTask(admin, groupId).Value<string>("Id"));
+        }
+
+        /// <summary>
+        /// A copy-for task is opened with the fixed print and complete buttons; completing it ends the copy only, the approver's task stays open.
+        /// </summary>
+        [Fact]
+        public void CopyForTaskGetsTheFixedButtonsAndCompletingEndsOnlyTheCopy()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = Start(user);
+            var adminTask = WaitTask(admin, groupId).Value<string>("Id");
+            Assert.True(AppFactory.Post(admin, Api + "CopyFor", new Dictionary<string, string> { { "taskId", adminTask }, { "receiveUserId", "u_" + AppFactory.UserId } }).Value<bool>("success"));
+            var copy = WaitTask(user, groupId);
+            var run = AppFactory.Post(user, Api + $"GetRun?flowid={FlowId}&taskid={copy["Id"]}&groupid={groupId}");
+            Assert.Equal(new[] { "flowPrint(a);", "flowCopyForCompleted(a);" }, run["flow"]["buttons"].Select(p => p.Value<string>("scripts")));
+            Assert.True(Execute(user, "copyforcompleted", null, (string)copy["Id"], groupId, Step2).Value<bool>("success"));
+            Assert.Equal(8, Convert.ToInt32(Scalar("SELECT ExecuteType FROM RF_FlowTask WHERE Id={0}", (string)copy["Id"])));
+            Assert.Equal(adminTask, WaitTask(admin, groupId).Value<string>("Id"));
+        }
+
+        /// <summary>
+        /// Adds write (加签) on the administrator's task of a new instance; returns the group id.
+        /// </summary>
+        private static string AddWrite(HttpClient user, HttpClient admin, string addType, string writeType, string members)
+        {
+            var groupId = Start(user);
+            var form = new Dictionary<string, string>
+            {
+                { "params", new JObject { { "type", "addwrite" }, { "addwrite", new JObject { { "addtype", addType }, { "writetype", writeType }, { "member", members } } } }.ToString() },
+                { "flowid", FlowId }, { "taskid", WaitTask(admin, groupId).Value<string>("Id") }, { "groupid", groupId }, { "stepid", Step2 }, { "comment", "" }
+            };
+            Assert.Equal("加签成功", AppFactory.Post(admin, Api + "Execute", form).Value<string>("msg"));
+            return groupId;
+        }
+
+        private static string SubmitWait(HttpClient client, string groupId)
+        {
+            return Execute(client, "submit", null, WaitTask(client, groupId).Value<string>("Id"), groupId, Step2).Value<string>("msg");
+        }
+
+        /// <summary>
+        /// 前加签 in order: the second signer gets his task when the first has submitted, and after him the task comes back to the one who added them.
+        /// </summary>
+        [Fact]
+        public void AddWriteBeforeInOrderComesBackToTheAdder()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = AddWrite(user, admin, "1", "3", "u_" + AppFactory.UserId + ",u_" + AppFactory.AdminId);
+            Assert.Null(WaitTask(admin, groupId));
+            Assert.Equal("已处理，等待其他加签人处理", SubmitWait(user, groupId));
+            Assert.Equal(6, Convert.ToInt32(Scalar("SELECT TaskType FROM RF_FlowTask WHERE Id={0}", WaitTask(admin, groupId).Value<string>("Id"))));
+            Assert.Equal("已发送到：领导审批(管理员)", SubmitWait(admin, groupId));
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT TaskType FROM RF_FlowTask WHERE Id={0}", WaitTask(admin, groupId).Value<string>("Id"))));
+        }
+
+        /// <summary>
+        /// 后加签, all must agree: the first signer's submit waits for the other, whose submit sends on (the sample flow's last step: completed).
+        /// </summary>
+        [Fact]
+        public void AddWriteAfterWithAllAgreeingSendsOnAfterTheLast()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = AddWrite(user, admin, "2", "1", "u_" + AppFactory.UserId + ",u_" + AppFactory.AdminId);
+            Assert.Equal("已处理，等待其他加签人处理", SubmitWait(user, groupId));
+            Assert.NotNull(WaitTask(admin, groupId));
+            Assert.Equal("流程已完成", SubmitWait(admin, groupId));
+            Assert.Null(WaitTask(admin, groupId));
+        }
+
+        /// <summary>
+        /// 并签, one agreeing is enough: the adder keeps his task; the signer's submit closes it (他人已处理) and sends on.
+        /// </summary>
+        [Fact]
+        public void AddWriteParallelWithOneAgreeingClosesTheAddersTask()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = AddWrite(user, admin, "3", "2", "u_" + AppFactory.UserId);
+            var adminTask = WaitTask(admin, groupId).Value<string>("Id");
+            Assert.Equal("流程已完成", SubmitWait(user, groupId));
+            Assert.Equal(4, Convert.ToInt32(Scalar("SELECT ExecuteType FROM RF_FlowTask WHERE Id={0}", adminTask)));
+        }
+
+        /// <summary>
+        /// An uninstalled flow (FlowDesign/SaveFlow uninstall) cannot be started: neither saved nor opened.
+        /// </summary>
+        [Fact]
+        public void UninstalledFlowCannotBeStarted()
+        {
+            var admin = app.LoggedIn("admin");
+            var user = app.LoggedIn("user");
+            var flowId = Guid.NewGuid().ToString();
+            var name = "卸载流程" + flowId.Substring(0, 8);
+            var flow = new JObject { { "id", flowId }, { "name", name }, { "type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04" }, { "steps", new JArray(new JObject { { "id", Guid.NewGuid() }, { "name", "申请" } }) } };
+            foreach (var opation in new[] { "install", "uninstall" })
+            {
+                Assert.True(AppFactory.Post(admin, "/LorbeRiaApi/FlowDesign/SaveFlow", new Dictionary<string, string> { { "opation", opation }, { "json", flow.ToString() } }).Value<bool>("success"));
+            }
+            var saved = AppFactory.Post(user, Api + "Execute", new Dictionary<string, string> { { "params", "{\"type\":\"save\"}" }, { "flowid", flowId }, { "comment", "" } });
+            Assert.Equal("不能发起" + name + "流程，流程未发布", saved.Value<string>("msg"));
+            Assert.Equal(0L, Convert.ToInt64(Scalar("SELECT COUNT(*) FROM RF_FlowTask WHERE FlowId={0}", flowId)));
         }
 
         /// <summary>

@@ -26,6 +26,14 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             this.localizer = localizer;
         }
 
+        /// <summary>
+        /// 处理这个请求的Web API流程处理控制器
+        /// </summary>
+        private LorbeRiaApi.Controllers.FlowRunController Api()
+        {
+            return new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
+        }
+
         [ApiValidate]
         public IActionResult Starts()
         {
@@ -33,38 +41,24 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 处理任务（或发起流程）：按钮、意见、签章、表单
+        /// 处理任务（或发起流程）：按钮（Web API打开任务时给的，抄送、征求意见和查看时为固定按钮）、意见、签章、表单
         /// </summary>
         [ApiValidate]
         public IActionResult Index()
         {
+            var run = JObject.Parse(Api().GetRun());
+            if (!run.Value<bool>("success"))
+            {
+                return Content(run.Value<string>("msg"));
+            }
             var userId = Current.GetUserId(Request);
-            var taskBll = new Business.FlowTask();
-            var task = Request.Querys("taskid").IsGuid(out var taskId) ? taskBll.Get(taskId) : null;
+            var task = Request.Querys("taskid").IsGuid(out var taskId) ? new Business.FlowTask().Get(taskId) : null;
             var flowRun = new Business.Flow().GetFlowRunModel(Request.Querys("flowid").ToGuid(), task?.GroupId ?? Guid.Empty);
-            if (flowRun == null)
-            {
-                return Content(localizer["NotFoundFlowRunModel"].Value);
-            }
-            if (taskBll.IsOpenTask(userId, task, flowRun) == -1)
-            {
-                return Content(localizer["YourCannotHandleTask"].Value);
-            }
             var stepId = Request.Querys("stepid").IsGuid(out var sid) ? sid : task?.StepId ?? flowRun.FirstStepId;
             var step = flowRun.Steps.Find(p => p.Id == stepId);
-            if (step == null)
-            {
-                return Content(localizer["NotFoundFlowStep"].Value);
-            }
-            if (task != null && task.Status == 0)
-            {
-                taskBll.UpdateStatus(task.Id, 1, 1, task.OpenTime.HasValue ? null : (DateTime?)DateExtensions.Now);
-            }
-            var display = "1".Equals(Request.Querys("display")) || task?.Status == 2;
-            var buttons = new Business.FlowButton().GetAll();
-            ViewData["flowButtons"] = display ? new List<Model.FlowButton>() : step.StepButtons.OrderBy(p => p.Sort).Select(p => buttons.Find(b => b.Id == p.Id)).Where(p => p != null).ToList();
+            ViewData["flowButtons"] = run["flow"]["buttons"].Select(p => new Model.FlowButton { Id = p.Value<string>("id").ToGuid(), Title = p.Value<string>("title"), Ico = p.Value<string>("ico"), Script = p.Value<string>("scripts"), Note = p.Value<string>("note") }).ToList();
             ViewData["ismobile"] = "0";
-            ViewData["display"] = display ? "1" : "0";
+            ViewData["display"] = run["flow"].Value<string>("isDisplay");
             ViewData["signType"] = step.SignatureType.ToString();
             ViewData["IsSolicit"] = task?.TaskType == 11 ? "1" : "0";
             ViewData["commentOptions"] = string.Concat(new Business.FlowComment().GetListByUserId(userId).Select(p => "<option value=\"" + System.Net.WebUtility.HtmlEncode(p.Comments) + "\">" + System.Net.WebUtility.HtmlEncode(p.Comments) + "</option>"));
@@ -120,8 +114,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 form["form_instanceid"] = Request.Forms("instanceid");
             }
             Request.Form = new FormCollection(form);
-            var api = new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
-            var result = JObject.Parse(api.Execute());
+            var result = JObject.Parse(Api().Execute());
             var success = result.Value<bool>("success");
             ViewData["success"] = success ? "1" : "0";
             ViewData["alertMsg"] = (result.Value<string>("msg") ?? string.Empty).Replace("\"", "\\\"");
@@ -159,8 +152,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         [ApiValidate]
         public IActionResult FormEditSave()
         {
-            var api = new LorbeRiaApi.Controllers.FlowRunController(localizer) { ControllerContext = ControllerContext };
-            var result = JObject.Parse(api.SaveEditData());
+            var result = JObject.Parse(Api().SaveEditData());
             ViewData["issuccess"] = result.Value<bool>("success") ? "1" : "0";
             ViewData["msg"] = result.Value<string>("msg");
             ViewData["url"] = GetSavedUrl(result.Value<string>("instanceid"));
@@ -185,6 +177,21 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var query = QueryHelpers.ParseQuery(index < 0 ? string.Empty : referer.Substring(index));
             query["instanceid"] = instanceId;
             return (index < 0 ? referer : referer.Substring(0, index)) + QueryString.Create(query);
+        }
+
+        /// <summary>
+        /// 查看、打印归档内容（Web API的归档）
+        /// </summary>
+        [ApiValidate(Url = "/flow/archive/index")]
+        public IActionResult Print()
+        {
+            var archive = JObject.Parse(Api().GetArchive());
+            if (!archive.Value<bool>("success"))
+            {
+                return Content(archive.Value<string>("msg"));
+            }
+            ViewData["archive"] = archive;
+            return View();
         }
 
         /// <summary>

@@ -166,7 +166,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 { "Comment", task.Comments },
                 { "Note", task.Note },
                 { "Opation", "<a href=\"javascript:void(0);\" onclick=\"cngStatus('" + task.Id + "');return false;\">状态</a>"
-                    + (task.ExecuteType.In(0, 1) && !task.TaskType.In(5, 11) ? "<a href=\"javascript:void(0);\" onclick=\"designate('" + task.Id + "');return false;\" style=\"margin-left:8px;\">指派</a>"
+                    + (task.ExecuteType.In(0, 1) && !task.TaskType.In(5, 11) ? "<a href=\"javascript:void(0);\" onclick=\"back('" + task.Id + "');return false;\" style=\"margin-left:8px;\">退回</a>"
+                    + "<a href=\"javascript:void(0);\" onclick=\"designate('" + task.Id + "');return false;\" style=\"margin-left:8px;\">指派</a>"
                     + "<a href=\"javascript:void(0);\" onclick=\"goTo('" + task.Id + "');return false;\" style=\"margin-left:8px;\">跳转</a>" : string.Empty)
                     + "<a href=\"javascript:void(0);\" onclick=\"del('" + task.Id + "');return false;\" style=\"margin-left:8px;\">删除</a>" }
             }));
@@ -174,6 +175,17 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             ViewData["appid"] = appId;
             ViewData["iframeid"] = Request.Querys("iframeid");
             return View();
+        }
+
+        /// <summary>
+        /// 退回一个任务（代处理人退回到上一步的处理人），返回退回的结果
+        /// </summary>
+        [ApiValidate(Url = "/flow/instance/index")]
+        public string Back()
+        {
+            var result = new Business.FlowTask().AutoSubmit(Request.Querys("taskid").ToGuid(), "back");
+            Business.Log.Add("管理员退回了任务-" + Request.Querys("taskid"), result.ToString(), Business.Log.Type.CenterOperate);
+            return result.Messages;
         }
 
         /// <summary>
@@ -408,6 +420,21 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             }));
             ViewData["json"] = rows.ToString(Newtonsoft.Json.Formatting.None);
             ViewData["ismobile"] = Request.Querys("ismobile");
+            return View();
+        }
+
+        /// <summary>
+        /// 实例组的处理过程（Web API的处理过程）
+        /// </summary>
+        [ApiValidate]
+        public IActionResult Detail()
+        {
+            var process = CallApiJson(api => api.GetProcess(), "?groupid=" + Request.Querys("groupid"));
+            if (!process.Value<bool>("success"))
+            {
+                return Content(process.Value<string>("msg"));
+            }
+            ViewData["json"] = process["data"].ToString(Newtonsoft.Json.Formatting.None);
             return View();
         }
 

@@ -18,8 +18,25 @@ function flowSave(a) {
     formSubmit({ type: "save", steps: [] });
 }
 
-// Send: to the next steps the flow chooses, each to its default handlers.
+// Send: to the next steps the flow chooses, each to its default handlers. A new instance is saved first (Web API
+// Execute, type save) and the page's query takes the saved task, so that the line conditions read the saved row.
 function flowSend(a) {
+    if (!flowQuery("taskid")) {
+        $("#params").val(JSON.stringify({ type: "save", steps: [] }));
+        $.ajax({
+            url: "/LorbeRiaApi/FlowRun/Execute", type: "post", dataType: "json", cache: false, data: $("#mainform").serialize() + "&" + query.substring(1),
+            success: function (json) {
+                if (!json.success || !json.taskid) {
+                    alert(json.msg);
+                    return;
+                }
+                query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
+                $("#instanceid,#form_instanceid").val(json.instanceid);
+                flowSend(a);
+            }
+        });
+        return;
+    }
     $.ajax({
         url: "/LorbeRiaApi/FlowRun/GetSendSteps" + query, type: "post", dataType: "json", cache: false,
         success: function (json) {
@@ -41,13 +58,19 @@ function flowSend(a) {
     });
 }
 
-// Back: the dialog lists the steps to return to and calls formSubmit.
-function flowBack(a) {
-    new RoadUI.Window().open({ url: "FlowBack" + query + "&openerid=" + iframeid, width: 500, height: 300, title: "退回", opener: window });
+// The id of the RoadUI window the page is in (its frame is named id + "_iframe"), by which the dialogs find the page;
+// iframeid is the tabid of the address, which the windows opened from the lists do not give.
+function flowWindowId() {
+    return iframeid || window.name.replace(/_iframe$/, "");
 }
 
-// Completed: ends the flow at this step.
-function flowCompleted(a) {
+// Back: the dialog lists the steps to return to and calls formSubmit.
+function flowBack(a) {
+    new RoadUI.Window().open({ url: "FlowBack" + query + "&openerid=" + flowWindowId(), width: 500, height: 300, title: "退回", opener: window });
+}
+
+// Completed: ends the flow at this step. (Not named flowCompleted: Execute calls top.flowCompleted, a hook of a page hosting this one.)
+function flowFinish(a) {
     formSubmit({ type: "completed", steps: [] });
 }
 
@@ -75,5 +98,57 @@ function closeWindw(openmodel) {
 
 // Add-write: the dialog chooses the add-write type, approval way and members and calls formSubmit.
 function flowAddWrite(a) {
-    new RoadUI.Window().open({ url: "AddWrite" + query + "&openerid=" + iframeid, width: 500, height: 260, title: "加签", opener: window });
+    new RoadUI.Window().open({ url: "AddWrite" + query + "&openerid=" + flowWindowId(), width: 500, height: 260, title: "加签", opener: window });
+}
+
+// A value of the page's query string.
+function flowQuery(name) {
+    var match = new RegExp("[?&]" + name + "=([^&]*)", "i").exec(query);
+    return match ? decodeURIComponent(match[1]) : "";
+}
+
+// Print: the page as it is shown.
+function flowPrint(a) {
+    window.print();
+}
+
+// Completes a copy-for task (read) or a solicited-opinion task (the opinion and attachment answer it); the instance goes on.
+function flowCopyForCompleted(a) {
+    formSubmit({ type: "copyforcompleted", steps: [] });
+}
+
+// Opens the member picker of the RoadUI kit for a hidden input of the given id; done gets the chosen members.
+function flowPickMembers(id, done) {
+    if (!flowQuery("taskid")) {
+        alert("请先保存任务");
+        return;
+    }
+    var $ele = $("#" + id);
+    if ($ele.size() == 0) {
+        $ele = $('<input type="text" dept="1" user="1" more="1" />').attr("id", id).appendTo($('<div style="display:none;"></div>').appendTo("body"));
+        new RoadUI.Member().init($ele);
+    }
+    $ele.val("");
+    $("#" + id + "_text").attr("onchange", "void(0);").unbind("change").change(function () {
+        if ($ele.val()) {
+            done($ele.val());
+        }
+    }).click();
+}
+
+// Copy for: the chosen members get a copy of this task (Web API CopyFor).
+function flowCopyFor(a) {
+    flowPickMembers("flow_copyfor", function (members) {
+        $.post("/LorbeRiaApi/FlowRun/CopyFor", { taskId: flowQuery("taskid"), receiveUserId: members }, function (json) { alert(json.msg); }, "json");
+    });
+}
+
+// Solicit opinion: the chosen members are asked for their opinion on this task, with a note (Web API SolicitOpinion).
+function flowSolicitOpinion(a) {
+    flowPickMembers("flow_solicitopinion", function (members) {
+        var note = prompt("征求意见说明", "");
+        if (note !== null) {
+            $.post("/LorbeRiaApi/FlowRun/SolicitOpinion?taskid=" + flowQuery("taskid"), { receiver: members, note: note }, function (json) { alert(json.msg); }, "json");
+        }
+    });
 }
