@@ -296,6 +296,7 @@ namespace LorbeRia.Tests
             Assert.Equal("领导审批", task.Value<string>("StepName"));
             var entrusted = AppFactory.Post(admin, Api + "GetMyEntrust", new Dictionary<string, string> { { "size", "100" } })["rows"];
             Assert.Contains(entrusted, p => p.Value<string>("Id") == task.Value<string>("Id"));
+            Assert.True(AppFactory.Get(admin, Api + "GetProcess?groupid=" + groupId).Value<bool>("success"));
             Assert.False(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + Guid.NewGuid()).Value<bool>("success"));
             Assert.True(AppFactory.Get(admin, Api + "WithdrawEntrust?taskid=" + task.Value<string>("Id")).Value<bool>("success"));
             Assert.Equal(task.Value<string>("Id"), WaitTask(admin, groupId).Value<string>("Id"));

@@ -164,11 +164,11 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 人员能否查看处理过程，-1不能：须是该组的发送者或接收者
+        /// 人员能否查看处理过程，-1不能：须是该组的发送者、接收者或委托人（我的委托列表查看过程）
         /// </summary>
         public int IsOpenProcess(Guid userId, List<Model.FlowTask> tasks)
         {
-            return tasks.Exists(p => p.ReceiveId == userId || p.SenderId == userId) ? 1 : -1;
+            return tasks.Exists(p => p.ReceiveId == userId || p.SenderId == userId || p.EntrustUserId == userId) ? 1 : -1;
         }
 
         /// <summary>
