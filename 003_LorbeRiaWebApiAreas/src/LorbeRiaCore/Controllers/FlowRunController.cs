@@ -113,6 +113,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             {
                 form["form_instanceid"] = Request.Forms("instanceid");
             }
+            form["archive_formHtml"] = Request.Forms("form_body_div_textarea");
+            form["archive_comments"] = Request.Forms("form_commentlist_div_textarea");
+            form["archive_serverurl"] = Request.Scheme + "://" + Request.Host.Value + "/LorbeRiaWeb";
             Request.Form = new FormCollection(form);
             var result = JObject.Parse(Api().Execute());
             var success = result.Value<bool>("success");

@@ -8,9 +8,23 @@
 function formSubmit(opts) {
     var f = document.getElementById("mainform");
     $("#params").val(JSON.stringify(opts));
+    setArchiveFormHtml(f);
     f.action = "Execute" + query;
     RoadUI.Core.showWait();
     f.submit();
+}
+
+// The form as shown, its values written into the markup, for an archiving step (the page's form_body_div_textarea).
+function setArchiveFormHtml(f) {
+    var $body = $("#form_body_div").clone(), sources = $("#form_body_div").find("input,textarea,select");
+    $body.find("input,textarea,select").each(function (i) {
+        if (this.type == "checkbox" || this.type == "radio") { $(this).attr("checked", sources[i].checked); }
+        else if (this.tagName == "SELECT") { $(this).find("option").eq(sources[i].selectedIndex).attr("selected", "selected"); }
+        else if (this.tagName == "TEXTAREA") { $(this).text(sources[i].value); }
+        else { $(this).attr("value", sources[i].value); }
+    });
+    $body.find("#form_commentlist_div,script,input[type=hidden]").remove();
+    $("#form_body_div_textarea", f).val($body.html());
 }
 
 // Save: keeps the form data and the opinion, the task stays open.
