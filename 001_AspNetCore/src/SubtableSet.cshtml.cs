@@ -50,7 +50,7 @@ namespace AspNetCore
             WriteLiteral(@"       <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""text_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('text_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""text_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('text_defaultvalue'), this.value);"" style=""width:190px""></select>
                                 <input type=""text"" class=""mytext"" id=""text_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
                         </tr>
@@ -94,7 +94,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""textarea_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('textarea_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""textarea_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('textarea_defaultvalue'), this.value);"" style=""width:190px""></select>
                                 <input type=""tex");
             WriteLiteral(@"t"" class=""mytext"" id=""textarea_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -138,7 +138,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""select_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('select_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""select_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('select_defaultvalue'), this.value);"" style=""width:190px""></select>
    ");
             WriteLiteral(@"                             <input type=""text"" class=""mytext"" id=""select_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -242,7 +242,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""checkbox_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('checkbox_defaultvalue'), this.value);"" style=""width:190px""></sele");
+                                <select class=""myselect"" id=""checkbox_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('checkbox_defaultvalue'), this.value);"" style=""width:190px""></sele");
             WriteLiteral(@"ct>
                                 <input type=""text"" class=""mytext"" id=""checkbox_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -304,7 +304,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""radio_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('radio_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""radio_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('radio_defaultvalue'), this.value);"" style=""width:190px""></select>
         ");
             WriteLiteral(@"                        <input type=""text"" class=""mytext"" id=""radio_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -365,7 +365,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""datetime_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('datetime_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""datetime_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('datetime_defaultvalue'), this.value);"" style=""width:190px""></select>
                   ");
             WriteLiteral(@"              <input type=""text"" class=""mytext"" id=""datetime_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -413,7 +413,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""org_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('org_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""org_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('org_defaultvalue'), this.value);"" style=""width:190px""></select>
                                 <input t");
             WriteLiteral(@"ype=""text"" class=""mytext"" id=""org_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -470,7 +470,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""dict_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('dict_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""dict_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('dict_defaultvalue'), this.value);"" style=""width:190px""></select>
                                 <input t");
             WriteLiteral(@"ype=""text"" class=""mytext"" id=""dict_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
@@ -531,7 +531,7 @@ namespace AspNetCore
                         <tr>
                             <th style=""width:100px;"">默认值：</th>
                             <td>
-                                <select class=""myselect"" id=""popdiv_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('popdiv_defaultvalue'), this.value);"" style=""width:190px""></select>
+                                <select class=""myselect"" id=""popdiv_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('popdiv_defaultvalue'), this.value);"" style=""width:190px""></select>
                                 <input type=""text"" class=""mytext"" id=""popdiv_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                             </td>
                         </tr>
@@ -650,7 +650,7 @@ namespace AspNetCore
                 <tr>
                     <th style=""width:100px;"">默认值：</th>
                     <td>
-                        <select class=""myselect"" id=""hidden_defaultvalueselect"" name=""defaultvalueselect"" onchange=""parent.insertElementText(document.getElementById('hidden_defaultvalue'), this.value);"" style=""width:190px""></select>
+                        <select class=""myselect"" id=""hidden_defaultvalueselect"" name=""defaultvalueselect"" onchange=""insertElementText(document.getElementById('hidden_defaultvalue'), this.value);"" style=""width:190px""></select>
                         <input type=""text"" class=""mytext"" id=""hidden_defaultvalue"" style=""width:380px; margin-right:6px;"" />
                     </td>
                 </tr>

@@ -13,6 +13,21 @@ String.prototype.removeHtml = function ()
     return this.replace(/<[^>]*>/g, "");
 };
 
+/**
+ * 删除数组中的一项，参数为序号或该项（不可枚举，for...in不会遍历到它）
+ */
+Object.defineProperty(Array.prototype, "remove", {
+    configurable: true, writable: true, value: function (item)
+    {
+        var i = typeof item == "number" ? item : this.indexOf(item);
+        if (i >= 0 && i < this.length)
+        {
+            this.splice(i, 1);
+        }
+        return this;
+    }
+});
+
 (function ($)
 {
     /**
@@ -933,6 +948,17 @@ String.prototype.removeHtml = function ()
             catch (e) { }
         });
     }
+
+    /**
+     * 日期框（type为date）的值取"yyyy-MM-dd HH:mm:ss"的日期部分，表单数据中的日期时间也能填入
+     */
+    $.valHooks.date = {
+        set: function (elem, value)
+        {
+            elem.value = String(value == null ? "" : value).substring(0, 10);
+            return elem.value;
+        }
+    };
 
     $(function ()
     {

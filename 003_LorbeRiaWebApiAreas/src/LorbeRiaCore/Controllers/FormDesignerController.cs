@@ -147,6 +147,17 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             return File(Encoding.UTF8.GetBytes(json), "application/octet-stream", "exportform.json");
         }
 
+        /// <summary>
+        /// 表单设计：formid为要编辑的表单，isnewform为1时新建（分类默认typeid）；设计内容由LorbeRiaApi/Form读取、保存和发布
+        /// </summary>
+        public IActionResult Index1()
+        {
+            ViewData["formId"] = Request.Querys("formid");
+            ViewData["isNewForm"] = "1".Equals(Request.Querys("isnewform")) ? "1" : "0";
+            ViewData["typeId"] = Request.Querys("typeid");
+            return View();
+        }
+
         public IActionResult Import()
         {
             ViewData["queryString"] = Request.QueryString.Value;

@@ -3,6 +3,7 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using Microsoft.AspNetCore.Mvc;
+using Newtonsoft.Json.Linq;
 using LorbeRia.Utility;
 using LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers;
 
@@ -74,11 +75,15 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 预览：formurl为要显示的视图
+        /// 预览：formurl为要显示的视图，FlowRun的表单视图显示formid发布的运行HTML（没有数据）
         /// </summary>
         public IActionResult PreView1()
         {
             ViewData["formUrl"] = Request.Querys("formurl");
+            var form = new Business.Form().GetRunJObject(Request.Querys("formid").ToGuid());
+            form["data"] = new JArray();
+            form["fieldStatus"] = new JArray();
+            ViewData["form"] = form;
             return View();
         }
 
