@@ -1,19 +1,17 @@
 /*
- * Form designer (FormDesigner/Index1): the design HTML in a CKEditor area; the toolbar opens the form attributes and each
- * control's dialog (FormDesignerPlugin/*, with its Events page) in a RoadUI window on this page, so the dialogs find
- * their opener as parent. The dialogs call insertElementText, getTables, getFields, testSql, getDefaultValueOptions,
- * getValueTypeOptions, getEventsOptions and read or write formAttributeJSON, formEventsJSON and typeId. On OK a control
- * is built from the dialog's fields and put at the caret; it keeps those fields in its rf_attr attribute, and a double
- * click opens its dialog again with them. Save and Publish post to LorbeRiaApi/Form (runHtml: the design without the
- * design attributes, plus a script that binds the events, shows the names of picked members and dictionary items and
- * fills the sub-tables' rows). The page defines formId, isNewForm and typeId.
+ * 表单设计（FormDesigner/Index1）：设计HTML在CKEditor编辑区中；工具栏在本页的RoadUI窗口中打开表单属性和各控件的对话框
+ * （FormDesignerPlugin/*，带事件页），对话框的parent就是本页。对话框调用本页的insertElementText、getTables、getFields、testSql、
+ * getDefaultValueOptions、getValueTypeOptions、getEventsOptions，读写formAttributeJSON、formEventsJSON、typeId。
+ * 确定时按对话框的字段生成控件放到光标处，控件的rf_attr属性保存这些字段，双击控件再次打开它的对话框。
+ * 保存、发布调用LorbeRiaApi/Form（runHtml为去掉设计属性的HTML，加上绑定事件、显示所选人员和字典名称、取子表数据行的脚本）。
+ * 页面定义formId、isNewForm、typeId。
  */
 var formAttributeJSON = {};
 var formEventsJSON = [];
 var editor = null;
 var jsonCache = {};
 
-// The three CKEditor toolbars, named by the HTML editor dialog as formLoad.ckeditor_toolbar...Groups.
+// CKEditor的三种工具栏，HTML编辑器对话框以formLoad.ckeditor_toolbar…Groups的名称选择
 var formLoad = {
     ckeditor_toolbarFullGroups: [
         { name: "clipboard", groups: ["clipboard", "undo"] }, { name: "editing", groups: ["find", "selection"] }, { name: "links" }, { name: "insert" },
@@ -24,7 +22,7 @@ var formLoad = {
     ckeditor_toolbarMobileGroups: [{ name: "basicstyles", groups: ["basicstyles"] }]
 };
 
-// Controls: dialog page, height of its page, whether it has the Events page, and the element built from the dialog's values a.
+// 控件：对话框页面、页面高度、是否有事件页（events）、由对话框的值a生成的元素（build）、运行HTML中的改变（run）
 var plugins = {
     rf_text: { page: "Hidden", height: 200, build: function (a) { return field('<input type="text" class="mytext" />', a).attr("value", a.defaultvalue); } },
     rf_hidden: {
@@ -112,7 +110,8 @@ function loadForm()
 }
 
 /**
- * 在本页的RoadUI窗口中打开对话框：name为控件名，pages为[{title, url, name}]，onload(框架名, 窗口)在各页加载后调用，ok(属性页窗口)为确定
+ * 在本页的RoadUI窗口中打开对话框：pages为[{title, url, name}]（name为页的div名，框架id为name+"_iframe"），onload(name, 框架窗口)在各页加载后调用，
+ * ok(第一页的框架窗口)为确定，返回false时不关闭
  */
 function openDialog(title, width, height, pages, onload, ok)
 {
@@ -165,9 +164,9 @@ function openAttribute()
 }
 
 /**
- * 控件对话框：属性页和事件页；element为再次打开的控件（CKEditor元素），确定时更新它，否则在光标处插入新控件
+ * 控件对话框：属性页和事件页，link为工具栏上的链接（窗口标题），element为再次打开的控件（CKEditor元素），确定时更新它，否则在光标处插入新控件
  */
-function openPlugin(name, a1, element)
+function openPlugin(name, link, element)
 {
     var plugin = plugins[name];
     var values = element ? JSON.parse(element.getAttribute("rf_attr") || "{}") : {};
@@ -176,8 +175,9 @@ function openPlugin(name, a1, element)
     {
         pages.push({ title: "事件", url: "../FormDesignerPlugin/Events?pluginName=" + name, name: name + "_event" });
     }
+    var title = link ? $(link).text() : element.getAttribute("rf_title");
     editor.lockSelection();
-    openDialog(a1 ? $(a1).text() : (element.getAttribute("rf_title") || "控件"), plugin.width || 700, plugin.height, pages, function (page, w)
+    openDialog(title, plugin.width || 700, plugin.height, pages, function (page, w)
     {
         if (page == name + "_event")
         {
@@ -202,7 +202,7 @@ function openPlugin(name, a1, element)
     }, function (w)
     {
         var a = name == "rf_subtable" ? readSubtable(w, values) : readFields(w);
-        var html = $("<div></div>").append(plugin.build(a).attr({ rf_plugin: name, rf_attr: JSON.stringify(a), rf_title: a1 ? $(a1).text() : element.getAttribute("rf_title") })).html();
+        var html = $("<div></div>").append(plugin.build(a).attr({ rf_plugin: name, rf_attr: JSON.stringify(a), rf_title: title })).html();
         var newElement = CKEDITOR.dom.element.createFromHtml(html, editor.document);
         editor.unlockSelection(true);
         if (element)
@@ -286,14 +286,14 @@ function writeFields(w, a)
 }
 
 /**
- * 控件元素：绑定了字段时id和name为"表-字段"（大写，事件按它对应），宽度取对话框的宽度
+ * 控件元素：绑定了字段时id和name为"表-字段"（保存时按表名和字段名取值），宽度取对话框的宽度
  */
 function field(html, a)
 {
     var $e = a.width ? $(html).css("width", size(a.width)) : $(html);
     if (a.bindfiled)
     {
-        var id = ((formAttributeJSON.dbTable || "") + "-" + a.bindfiled).toUpperCase();
+        var id = (formAttributeJSON.dbTable || "") + "-" + a.bindfiled;
         $e.attr({ id: id, name: id });
     }
     return $e;
