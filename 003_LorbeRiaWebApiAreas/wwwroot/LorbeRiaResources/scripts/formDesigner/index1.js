@@ -63,7 +63,7 @@ var plugins = {
 $(function ()
 {
     editor = CKEDITOR.replace("formeditor", {
-        language: "zh-cn", allowedContent: true, clipboard_handleImages: false, toolbarGroups: formLoad.ckeditor_toolbarFullGroups, height: $(window).height() - 110,
+        language: "zh-cn", allowedContent: true, versionCheck: false, clipboard_handleImages: false, toolbarGroups: formLoad.ckeditor_toolbarFullGroups, height: $(window).height() - 110,
         uploadUrl: "/LorbeRiaWeb/Files/SaveCKEditorFiles", filebrowserImageUploadUrl: "/LorbeRiaWeb/Files/SaveCKEditorFiles"
     });
     //双击设计的控件打开它的对话框（代替编辑器自己的表格等对话框）
