@@ -53,6 +53,53 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void DesignerPageHoldsTheFlowForTheLineDialog()
+        {
+            var client = app.LoggedIn("admin");
+            var page = Page(client, "FlowDesigner/Index1?flowid=" + SampleFlow);
+            Assert.Contains("root=\"b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04\"", page);
+            Assert.Contains("var formTypeRoot = \"b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a08\"", page);
+            var script = client.GetStringAsync("/LorbeRiaResources/scripts/flowDesigner/index1.js").Result;
+            Assert.Contains("var wf_json = null;", script);
+            Assert.Contains("function addLine(line)", script);
+            Assert.Contains("\"code\":403", app.LoggedIn("user").GetStringAsync(Core + "FlowDesigner/Index1").Result);
+        }
+
+        /// <summary>
+        /// The designer JSON in the shape the designer page writes (a new step's defaults, the step settings, a line from Set_Line) installs and runs.
+        /// </summary>
+        [Fact]
+        public void DesignerJsonIsWhatSaveFlowTakes()
+        {
+            var client = app.LoggedIn("admin");
+            var empty = Guid.Empty.ToString();
+            JObject Step(string name) => JObject.Parse("{'id':'" + Guid.NewGuid() + "','name':'" + name + "','type':'normal','note':'','signatureType':0,'archives':0,"
+                + "'stepBase':{'flowType':0,'handlerType':'0','defaultHandler':'u_" + AppFactory.AdminId + "','selectRange':'','runSelect':0},"
+                + "'stepForm':{'id':'" + empty + "','name':'','mobileId':'" + empty + "','mobileName':''},"
+                + "'stepEvent':{'submitBefore':'','backBefore':'','backAfter':'','backPassAfter':''},"
+                + "'stepButtons':[{'id':'F1000000-0000-4000-8000-000000000001','showTitle':'发送','note':'','sort':5}],"
+                + "'stepFieldStatuses':[{'field':'F0000000-0000-4000-8000-000000000001.RF_Test.f1','status':1,'check':2}],"
+                + "'stepSubFlow':{'subFlowId':'" + empty + "','subFlowActiveBefore':'','subFlowCompletedAfter':''}}");
+            var s1 = Step("申请");
+            var s2 = Step("审批");
+            var id = Guid.NewGuid();
+            var line = JObject.Parse("{'id':'" + Guid.NewGuid() + "','from':'" + s1["id"] + "','to':'" + s2["id"] + "','customMethod':'','sql':'f16>1','text':'大于1','judagType':'1',"
+                + "'organize':[{'khleft':'','usertype':'0','in1':'0','users':'0','selectorganize':'u_" + AppFactory.AdminId + "','tjand':'','khright':''}]}");
+            var json = new JObject
+            {
+                { "id", id }, { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04" }, { "manager", "u_" + AppFactory.AdminId }, { "instanceManager", "" }, { "name", "页面设计" + id.ToString("N") }, { "note", "" },
+                { "databases", JArray.Parse("[{'link':'F0000000-0000-4000-8000-000000000001','table':'RF_Test','primaryKey':'Id'}]") },
+                { "steps", new JArray(s1, s2) }, { "lines", new JArray(line) }
+            };
+            var reply = AppFactory.Post(client, "/LorbeRiaApi/FlowDesign/SaveFlow", new Dictionary<string, string> { { "opation", "install" }, { "json", json.ToString() } });
+            Assert.Equal("发布成功", reply.Value<string>("msg"));
+            var run = new LorbeRia.Business.Flow().GetFlowRunModel(id);
+            Assert.Equal(s1.Value<string>("id"), run.FirstStepId.ToString());
+            Assert.Equal((2, "f16>1", 1), (run.Steps[1].StepFieldStatuses[0].Check, run.Lines[0].Sql, run.Lines[0].Organize.Count));
+            AppFactory.Post(client, "/LorbeRiaApi/FlowDesign/ThoroughDeleteFlow", new Dictionary<string, string> { { "ids", id.ToString() } });
+        }
+
+        [Fact]
         public void FlowListExportImportDeleteAndRestore()
         {
             var client = app.LoggedIn("admin");

@@ -14,7 +14,7 @@ using Current = LorbeRia.WebApi.LorbeRiaCommon.Current;
 namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
 {
     /// <summary>
-    /// 流程管理页面（设计器画布FlowDesigner/Index1不在其中）
+    /// 流程管理页面
     /// </summary>
     [Area("LorbeRiaCore")]
     public class FlowDesignerController : Controller
@@ -213,6 +213,18 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             }
             ViewData["errmsg"] = errmsg;
             ViewData["queryString"] = Request.QueryString.Value;
+            return View();
+        }
+
+        /// <summary>
+        /// 流程设计：流程属性、步骤和连线（连线条件在Set_Line中设置），由LorbeRiaApi/FlowDesign保存和发布
+        /// </summary>
+        [ApiValidate(Url = "/flow/design/index")]
+        public IActionResult Index1()
+        {
+            var dictionary = new Business.Dictionary();
+            ViewData["flowTypeRoot"] = dictionary.GetIdByCode("system_applibrarytype_flow");
+            ViewData["formTypeRoot"] = dictionary.GetIdByCode("system_applibrarytype_form");
             return View();
         }
 
