@@ -72,7 +72,7 @@ namespace LorbeRia.Tests
     }
 
     [CollectionDefinition("app")]
-    public class AppCollection : ICollectionFixture<AppFactory>
+    public class AppCollection : ICollectionFixture<AppFactory>, ICollectionFixture<StubServers>
     {
     }
 }

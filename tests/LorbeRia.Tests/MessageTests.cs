@@ -12,7 +12,7 @@ namespace LorbeRia.Tests
     /// Messages: send by type (internal, SMS and WeChat through the stand-ins), sent and received lists, read marks, delete.
     /// </summary>
     [Collection("app")]
-    public class MessageTests : IClassFixture<StubServers>
+    public class MessageTests
     {
         private const string RootOrganize = "04F12BEB-D99D-43DF-AC9A-3042957D6BDA";
 

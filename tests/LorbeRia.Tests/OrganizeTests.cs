@@ -14,7 +14,7 @@ namespace LorbeRia.Tests
     /// Organisation, users, work groups, menus and grants, app library and buttons, user settings, open-API cache clearing.
     /// </summary>
     [Collection("app")]
-    public class OrganizeTests : IClassFixture<StubServers>
+    public class OrganizeTests
     {
         private const string Root = "04f12beb-d99d-43df-ac9a-3042957d6bda";
         private const string Dept = "7aa58da8-5883-4cb3-8bbf-f68bb3a62545";
