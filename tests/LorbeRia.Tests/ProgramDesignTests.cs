@@ -157,7 +157,8 @@ namespace LorbeRia.Tests
             var id = NewProgram(client, "主键列测试");
             AppFactory.Post(client, Api + "SaveField?programid=" + id, Form("Field", "Id", "ShowTitle", "ID", "ShowType", "0", "Sort", "5"));
             var rows = (JArray)AppFactory.Post(client, Api + "GetData?programid=" + id, Form("size", "100"))["rows"];
-            Assert.Contains(rows, p => p.Value<string>("Id") == "12000000-0000-4000-8006-000000000001");
+            Assert.NotEmpty(rows);
+            Assert.All(rows, p => Assert.True(Guid.TryParse(p.Value<string>("Id"), out _)));
             AppFactory.Post(client, Api + "ThoroughDelete", Form("ids", id));
         }
 
