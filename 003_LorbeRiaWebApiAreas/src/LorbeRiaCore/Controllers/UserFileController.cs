@@ -98,7 +98,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 {
                     var ico = fileManage.GetFileIco(file.Extension.TrimStart('.'), out string type, localizer);
                     var id = GetId(file.FullName);
-                    rows.Add(GetRow(file.FullName, "<i class=\"" + ico + "\" style=\"margin-right:4px;\"></i><a target=\"_blank\" href=\"/LorbeRiaWeb/Files/Show?file=" + id + "\">" + WebUtility.HtmlEncode(file.Name) + "</a>", file.Name, file.LastWriteTime, type, file.Length.ToFileSize()));
+                    rows.Add(GetRow(file.FullName, "<i class=\"" + ico + "\" style=\"margin-right:4px;\"></i><a target=\"_blank\" href=\"" + id.ToFilesShowUrl(null) + "\">" + WebUtility.HtmlEncode(file.Name) + "</a>", file.Name, file.LastWriteTime, type, file.Length.ToFileSize()));
                 }
             }
             return new JObject { { "userdata", new JObject { { "total", rows.Count } } }, { "rows", rows } }.ToString(Newtonsoft.Json.Formatting.None);
