@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Text;
@@ -227,6 +228,19 @@ namespace LorbeRia.Tests
             {
                 Assert.Contains("bindfiled", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/" + plugin).Result.Replace("event_table", "bindfiled"));
             }
+        }
+
+        /// <summary>
+        /// 弹出选择: the dialog's 弹出页面 lists the app-library types (whose programs it then offers), and a program run for
+        /// the pop-up gives its rows the key field's value as id, which confirmSelect writes into the form's field.
+        /// </summary>
+        [Fact]
+        public void SelectDivOffersProgramsWhoseRowsTakeTheKeyField()
+        {
+            var admin = app.LoggedIn("admin");
+            Assert.Contains(">系统管理</option>", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/SelectDiv").Result);
+            var run = AppFactory.Post(admin, "/LorbeRiaCore/ProgramDesigner/Run_Query?programid=12000000-0000-4000-8001-000000000001&pkfield=f1", new Dictionary<string, string> { { "query_f1", "P12-100" } });
+            Assert.Equal("P12-100", run["rows"].First(p => p.Value<string>("f1") == "P12-100").Value<string>("id"));
         }
     }
 }

@@ -736,7 +736,8 @@ Object.defineProperty(Array.prototype, "remove", {
     };
 
     /**
-     * 选择框（人员、字典）公用：隐藏原输入框（保存值），显示名称框（id为原id+"_text"），点击时在窗口中打开选择页面path，
+     * 选择框（人员、字典、弹出选择）公用：隐藏原输入框（保存值），显示名称框（id为原id+"_text"），点击时在窗口中打开选择页面path
+     * （或path(原输入框)返回的以?或&结尾的地址，窗口大小取windowwidth、windowheight属性），
      * 参数为eid（原输入框id）、values（当前值）和params中的各项（参数名: 取值的属性名，几个属性名以空格分开时取第一个有值的）
      */
     function initPicker($eles, title, path, params, setValue)
@@ -753,14 +754,14 @@ Object.defineProperty(Array.prototype, "remove", {
             $ele.hide().after($button).after($text);
             $text.add($button).click(function ()
             {
-                var url = path + "?eid=" + encodeURIComponent($ele.attr("id"));
+                var url = (typeof path == "function" ? path($ele) : path + "?") + "eid=" + encodeURIComponent($ele.attr("id"));
                 $.each(params, function (name, attrs)
                 {
                     var values = $.map(attrs.split(" "), function (attr) { return $ele.attr(attr) || null; });
                     url += "&" + name + "=" + encodeURIComponent(values[0] || "");
                 });
                 url += "&values=" + encodeURIComponent($ele.val() || "");
-                new RoadUI.Window().open({ id: "roadui_picker_" + $ele.attr("id"), title: title, width: 800, height: 480, url: url, opener: window });
+                new RoadUI.Window().open({ id: "roadui_picker_" + $ele.attr("id"), title: title, width: $ele.attr("windowwidth") || 800, height: $ele.attr("windowheight") || 480, url: url, opener: window });
             });
             setValue($ele);
         });
@@ -919,6 +920,52 @@ Object.defineProperty(Array.prototype, "remove", {
     };
 
     /**
+     * 弹出选择（myselectdiv）：框的值为关键字段pkfield的值，名称框显示标题字段titlefield；点击时在窗口（标题为title属性）中打开应用程序库中
+     * appid的地址（程序的运行页，/LorbeRiaApi/Applibrary/GetUrl），参数加上paramsname=脚本paramsvalue的值，运行页的confirmSelect填回两个框
+     */
+    RoadUI.SelectDiv = function () { };
+    RoadUI.SelectDiv.prototype = {
+        init: function ($eles)
+        {
+            var self = this;
+            $eles.each(function ()
+            {
+                initPicker($(this), $(this).attr("title") || "弹出选择", function ($ele)
+                {
+                    var url = "", name = $ele.attr("paramsname");
+                    $.ajax({
+                        url: "/LorbeRiaApi/Applibrary/GetUrl", data: { appid: $ele.attr("appid") || "" }, dataType: "json", async: false, cache: false, success: function (json)
+                        {
+                            url = json.url || "";
+                        }
+                    });
+                    return url + (url.indexOf("?") >= 0 ? "&" : "?") + (name ? name + "=" + encodeURIComponent(eval($ele.attr("paramsvalue") || "")) + "&" : "");
+                }, { pkfield: "pkfield", titlefield: "titlefield" }, function ($ele) { self.setValue($ele); });
+            });
+        },
+        /**
+         * 按框的值在名称框显示标题（/LorbeRiaApi/ProgramDesign/GetSelectdivTitle，标题在msg中）
+         */
+        setValue: function ($eles)
+        {
+            $eles.each(function ()
+            {
+                var $ele = $(this), $text = $("#" + this.id + "_text").val("");
+                if ($.trim($ele.val() || "").length > 0)
+                {
+                    $.ajax({
+                        url: "/LorbeRiaApi/ProgramDesign/GetSelectdivTitle?appid=" + encodeURIComponent($ele.attr("appid") || ""), type: "post", dataType: "json",
+                        data: { values: $ele.val(), valuefield: $ele.attr("pkfield") || "", titlefield: $ele.attr("titlefield") || "" }, success: function (json)
+                        {
+                            $text.val(json.msg || $ele.val());
+                        }
+                    });
+                }
+            });
+        }
+    };
+
+    /**
      * 图标选择：{obj: 输入框}，点击输入框前的按钮在窗口中打开图标选择页面（字体图标和图片两页，选好后图标放进这个按钮）；
      * setIco在按钮中显示输入框中的图标
      */
@@ -1063,5 +1110,6 @@ Object.defineProperty(Array.prototype, "remove", {
         new RoadUI.Dict().init($(".mydict"));
         new RoadUI.SelectIco({ obj: $(".myico") });
         initCalendar($(".mycalendar"));
+        new RoadUI.SelectDiv().init($(".myselectdiv"));
     });
 })(jQuery);

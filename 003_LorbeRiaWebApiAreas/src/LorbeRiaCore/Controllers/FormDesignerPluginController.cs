@@ -51,9 +51,12 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
 
         public IActionResult Signature() => View();
 
+        /// <summary>
+        /// 弹出选择：弹出页面为应用程序库（各分类）中的程序
+        /// </summary>
         public IActionResult SelectDiv()
         {
-            ViewData["formTypes"] = GetFormTypeOptions();
+            ViewData["formTypes"] = GetFormTypeOptions("system_applibrarytype");
             return View();
         }
 
@@ -96,13 +99,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 表单分类选项（分类根以下各级，按层级缩进）
+        /// 表单分类选项（分类根以下各级，按层级缩进），code为其它分类根时为它以下的分类
         /// </summary>
-        private static string GetFormTypeOptions()
+        private static string GetFormTypeOptions(string code = FormDesignerController.FormTypeCode)
         {
             var dictionary = new Business.Dictionary();
             var options = new StringBuilder();
-            AddOptions(dictionary, dictionary.GetIdByCode(FormDesignerController.FormTypeCode), 0, options);
+            AddOptions(dictionary, dictionary.GetIdByCode(code), 0, options);
             return options.ToString();
         }
 

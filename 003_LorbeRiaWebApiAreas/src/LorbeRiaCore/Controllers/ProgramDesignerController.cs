@@ -396,7 +396,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
         }
 
         /// <summary>
-        /// 运行数据（jqGrid）：取自LorbeRiaApi/ProgramDesign/GetData（查询字段的值、排序、分页、显示格式、列表按钮）
+        /// 运行数据（jqGrid）：取自LorbeRiaApi/ProgramDesign/GetData（查询字段的值、排序、分页、显示格式、列表按钮）；弹出选择时（pkfield）行的id为关键字段的值
         /// </summary>
         [HttpPost]
         [ApiValidate]
@@ -416,7 +416,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var rows = new JArray();
             foreach (JObject row in data["rows"] as JArray ?? new JArray())
             {
-                row["id"] = row["Id"];
+                row["id"] = row[Request.Querys("pkfield")] ?? row["Id"];
                 if (row["Opation"] is JObject opation)
                 {
                     row["Opation"] = string.Concat(opation["buttons"].Select(id => buttons.FirstOrDefault(b => b.Value<string>("id") == id.ToString())).Where(b => b != null)

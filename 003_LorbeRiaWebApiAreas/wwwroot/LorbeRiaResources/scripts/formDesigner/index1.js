@@ -54,7 +54,15 @@ var plugins = {
     rf_button: { page: "Button", height: 220, build: function (a) { return field('<input type="button" class="mybutton" />', a).attr({ value: a.value, style: a.style || null }); } },
     rf_files: { page: "Files", height: 260, build: function (a) { return field('<input type="text" class="myfile" />', a).attr({ filetype: a.fileType || null }); } },
     rf_html: { page: "Html", height: 220, build: function (a) { return field('<textarea class="mytextarea"></textarea>', a).attr("toolbar", a.toolbar || null).css("height", size(a.height)); } },
-    rf_selectdiv: { page: "SelectDiv", height: 460, build: function (a) { return field('<input type="text" class="mytext" />', a).attr({ value: a.defaultvalue, title: a.windowtitle || null }); } },
+    rf_selectdiv: {
+        page: "SelectDiv", height: 460, build: function (a)
+        {
+            return field('<input type="text" class="mytext myselectdiv" />', a).attr({
+                value: a.defaultvalue, title: a.windowtitle || null, appid: a.form_forms || null, pkfield: a.pkfield || null, titlefield: a.titlefield || null,
+                windowwidth: a.windowwidth || null, windowheight: a.windowheight || null, paramsname: a.paramsname || null, paramsvalue: a.paramsvalue || null
+            });
+        }
+    },
     rf_serialnumber: { page: "SerialNumber", height: 400, build: function (a) { return field('<input type="text" class="mytext" readonly="readonly" />', a).attr("placeholder", a.placeholdertext || null); } },
     rf_signature: { page: "Signature", height: 160, build: function (a) { return field('<input type="text" class="mytext" readonly="readonly" />', a).attr("ispassword", a.ispassword || null); } },
     rf_subtable: { page: "SubTable", height: 500, width: 1000, events: false, build: function (a) { return subtable(a); } }
@@ -230,6 +238,12 @@ function initPluginFields(w, a)
         return '<input type="radio" name="datasource" id="datasource_' + i + '" value="' + i + '" onclick="dsChange(' + i + ');" /><label for="datasource_' + i + '">' + title + '</label>';
     }).join(""));
     a.datasource = a.datasource || "0";
+    if (w.loadFields)
+    {
+        //弹出选择：先列出原来所选分类的程序和程序的字段
+        w.form_types_change(a.form_types);
+        w.loadFields(a.form_forms);
+    }
     writeFields(w, a);
     if (w.dsChange)
     {
@@ -575,7 +589,7 @@ function getDesign()
 }
 
 /**
- * 运行HTML的脚本：绑定事件（events为formEventsJSON），选择框显示所选人员、字典项的名称，按子表设置取实例的子表数据行
+ * 运行HTML的脚本：绑定事件（events为formEventsJSON），选择框显示所选人员、字典项的名称和弹出选择的标题，按子表设置取实例的子表数据行
  */
 function formRun(events, subtables, conn)
 {
@@ -610,6 +624,7 @@ function formRun(events, subtables, conn)
     {
         new RoadUI.Member().setValue($(".mymember"));
         new RoadUI.Dict().setValue($(".mydict"));
+        new RoadUI.SelectDiv().setValue($(".myselectdiv"));
     });
 }
 
