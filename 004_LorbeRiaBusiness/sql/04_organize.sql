@@ -28,4 +28,3 @@ CREATE TABLE IF NOT EXISTS RF_UserShortcut (
 
 -- Reusable buttons
 INSERT IGNORE INTO RF_SystemButton(Id,Name,Name_en,Events,Ico,Sort) VALUES('D1000000-0000-4000-8000-000000000001','添加','Add','add();','fa-plus','5');
-INSERT IGNORE INTO RF_SystemButton(Id,Name,Name_en,Events,Ico,Sort) VALUES('D1000000-0000-4000-8000-000000000002','删除','Delete','del();','fa-remove','10');

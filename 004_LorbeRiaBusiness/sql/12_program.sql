@@ -164,16 +164,104 @@ INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
 -- Run page scripts: a list button's {<Id>} is its row's id, the toolbar delete sends the selected rows
 UPDATE RF_SystemButton SET Events='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8008-000000000002' AND Events='edit();';
 UPDATE RF_SystemButton SET Events='del(getSelectIds().join(\',\'));' WHERE Id='12000000-0000-4000-8008-000000000003' AND Events='del();';
+-- One 删除: programs that took the organisation seed's del(); button take this one
+UPDATE RF_ProgramButton SET ButtonId='12000000-0000-4000-8008-000000000003',ClientScript=IF(ClientScript='del();','del(getSelectIds().join(\',\'));',ClientScript) WHERE ButtonId='D1000000-0000-4000-8000-000000000002';
+DELETE FROM RF_SystemButton WHERE Id='D1000000-0000-4000-8000-000000000002';
 
 -- Rows of RF_Test for the sample program
 INSERT IGNORE INTO RF_Test(Id,f1,f2,f11,f16) VALUES
-('12000000-0000-4000-8006-000000000001','P12-433','甲','undefined,','1'),
+('12000000-0000-4000-8006-000000000001','P12-433','甲','正常','1'),
 ('12000000-0000-4000-8006-000000000002','P12-100','乙','正常','2'),
 ('12000000-0000-4000-8006-000000000003','P12-200','丙','正常','3');
+UPDATE RF_Test SET f11='正常' WHERE Id='12000000-0000-4000-8006-000000000001' AND f11='undefined,';
 
 -- A form over RF_Test and its app-library entry (the program's edit form)
 INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"F0000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000002','测试表单','/LorbeRiaCore/FlowRun/Index?formid=12000000-0000-4000-8004-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','0','12000000-0000-4000-8004-000000000001');
+-- The form under 办公表单 (表单分类), its design and run HTML as FormDesigner/Index1 saves and publishes them, its entry as publishing makes it
+UPDATE RF_Form SET FormType='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09',ManageUser='eb03262c-ab60-4bc6-a4c0-96e66a4229fe',EventJSON='[]',SubtableJSON='[]',
+  attribute='{"id":"12000000-0000-4000-8004-000000000001","name":"测试表单","dbConn":"f0000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1","dbTableTitleExpression":"","formType":"b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a09","validatePromptType":"0"}',
+  Html='<table border="0" cellpadding="0" cellspacing="1" class="formtable" width="99%">
+	<tbody>
+		<tr>
+			<th style="width:100px;">编号：</th>
+			<td><input class="mytext" id="RF_Test-f1" name="RF_Test-f1" rf_attr="{&quot;bindfiled&quot;:&quot;f1&quot;,&quot;defaultvalueselect&quot;:&quot;&quot;,&quot;defaultvalue&quot;:&quot;&quot;}" rf_plugin="rf_text" rf_title="文本框" type="text" value="" /></td>
+		</tr>
+		<tr>
+			<th>名称：</th>
+			<td><input class="mytext" id="RF_Test-f2" name="RF_Test-f2" rf_attr="{&quot;bindfiled&quot;:&quot;f2&quot;,&quot;defaultvalueselect&quot;:&quot;&quot;,&quot;defaultvalue&quot;:&quot;&quot;}" rf_plugin="rf_text" rf_title="文本框" type="text" value="" /></td>
+		</tr>
+		<tr>
+			<th>状态：</th>
+			<td><select class="myselect" id="RF_Test-f11" name="RF_Test-f11" rf_attr="{&quot;bindfiled&quot;:&quot;f11&quot;,&quot;defaultvalueselect&quot;:&quot;&quot;,&quot;defaultvalue&quot;:&quot;正常&quot;,&quot;width&quot;:&quot;&quot;,&quot;hasempty&quot;:&quot;&quot;,&quot;hasselect2&quot;:&quot;&quot;,&quot;emptytitle&quot;:&quot;&quot;,&quot;ds_dict_value_select&quot;:&quot;&quot;,&quot;ds_dict_ischild&quot;:&quot;&quot;,&quot;ds_dict_valuefield&quot;:&quot;id&quot;,&quot;ds_custom_string&quot;:&quot;正常,正常;暂停,暂停&quot;,&quot;ds_sql_dbconn&quot;:&quot;&quot;,&quot;ds_sql_value&quot;:&quot;&quot;,&quot;ds_url_address&quot;:&quot;&quot;,&quot;linkage_field&quot;:&quot;&quot;,&quot;linkage_source_sql_conn&quot;:&quot;&quot;,&quot;linkage_source_text&quot;:&quot;&quot;,&quot;datasource&quot;:&quot;1&quot;}" rf_plugin="rf_select" rf_title="下拉选择"><option selected="selected" value="正常">正常</option><option value="暂停">暂停</option></select></td>
+		</tr>
+		<tr>
+			<th>序号：</th>
+			<td><input class="mytext" id="RF_Test-f16" name="RF_Test-f16" rf_attr="{&quot;bindfiled&quot;:&quot;f16&quot;,&quot;defaultvalueselect&quot;:&quot;&quot;,&quot;defaultvalue&quot;:&quot;&quot;}" rf_plugin="rf_text" rf_title="文本框" type="text" value="" /></td>
+		</tr>
+	</tbody>
+</table>',
+  RunHtml='<table border="0" cellpadding="0" cellspacing="1" class="formtable" width="99%">
+	<tbody>
+		<tr>
+			<th style="width:100px;">编号：</th>
+			<td><input class="mytext" id="RF_Test-f1" name="RF_Test-f1" rf_plugin="rf_text" type="text" value=""></td>
+		</tr>
+		<tr>
+			<th>名称：</th>
+			<td><input class="mytext" id="RF_Test-f2" name="RF_Test-f2" rf_plugin="rf_text" type="text" value=""></td>
+		</tr>
+		<tr>
+			<th>状态：</th>
+			<td><select class="myselect" id="RF_Test-f11" name="RF_Test-f11" rf_plugin="rf_select"><option selected="selected" value="正常">正常</option><option value="暂停">暂停</option></select></td>
+		</tr>
+		<tr>
+			<th>序号：</th>
+			<td><input class="mytext" id="RF_Test-f16" name="RF_Test-f16" rf_plugin="rf_text" type="text" value=""></td>
+		</tr>
+	</tbody>
+</table>
+<script type="text/javascript">(function formRun(events, subtables, conn)
+{
+    $(function ()
+    {
+        $.each(events, function (i, e)
+        {
+            var fun = new Function("srcElement", e.scripts || "");
+            $("[id=\'" + e.id + "\' i]").bind((e.event || "").replace(/^on/i, ""), function () { return fun.call(this, this); });
+        });
+        $.each(subtables, function (i, s)
+        {
+            $.post("/LorbeRiaApi/FlowRun/GetSubtableData", { subtablejson: JSON.stringify(s), instanceid: $("#form_instanceid").val() || "", connid: s.secondtabledbconn || conn }, function (json)
+            {
+                var $body = $("[id=\'" + s.id + "\'] tbody").empty();
+                $.each(json.data || [], function (j, row)
+                {
+                    var $tr = $("<tr></tr>").appendTo($body);
+                    $.each(s.showindex == "1" ? [j + 1] : [], function (k, n) { $("<td></td>").text(n).appendTo($tr); });
+                    $.each(s.colnums, function (k, c)
+                    {
+                        if (c.isshow == "1")
+                        {
+                            $("<td></td>").text(row[c.name] || "").appendTo($tr);
+                        }
+                    });
+                });
+            }, "json");
+        });
+    });
+    $(window).load(function ()
+    {
+        new RoadUI.Member().setValue($(".mymember"));
+        new RoadUI.Dict().setValue($(".mydict"));
+    });
+})([],[],"f0000000-0000-4000-8000-000000000001");</script>'
+WHERE Id='12000000-0000-4000-8004-000000000001' AND Html IS NULL;
+UPDATE RF_AppLibrary SET Title_en=Title,Title_zh=Title,Address=Code,Type='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09' WHERE Id='12000000-0000-4000-8005-000000000002' AND Type='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04';
+-- The sample flow's steps use it
+UPDATE RF_Flow SET DesignerJSON=REPLACE(DesignerJSON,'"stepForm":{"id":"00000000-0000-0000-0000-000000000000","name":""','"stepForm":{"id":"12000000-0000-4000-8005-000000000002","name":"测试表单"'),
+  RunJSON=REPLACE(RunJSON,'"StepForm":{"Id":"00000000-0000-0000-0000-000000000000","Name":""','"StepForm":{"Id":"12000000-0000-4000-8005-000000000002","Name":"测试表单"')
+WHERE Id='F9000000-0000-4000-8000-000000000001';
 
 -- A published program over RF_Test: list fields, one query field, a toolbar and a row button, its app-library entry
 INSERT IGNORE INTO RF_Program(Id,Name,Type,ConnId,SqlString,FormId,EditModel,IsPager,SelectColumn,RowNumber,DefaultSort,ExportFileName,CreateTime,CreateUserId,Status) VALUES('12000000-0000-4000-8001-000000000001','测试列表','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','F0000000-0000-4000-8000-000000000001','SELECT Id,f1,f2,f11,f16 FROM RF_Test','12000000-0000-4000-8005-000000000002','1','1','2','1','f16 asc','测试列表.xlsx',NOW(),'EB03262C-AB60-4BC6-A4C0-96E66A4229FE','1');
@@ -188,5 +276,6 @@ INSERT IGNORE INTO RF_ProgramQuery(Id,ProgramId,Field,ShowTitle,Operators,Contro
 INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort,HideCondition) VALUES
 ('12000000-0000-4000-8001-000000000301','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','0','0','5',NULL),
 ('12000000-0000-4000-8001-000000000302','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000002','编辑','edit(\'{<Id>}\');','fa-edit','2','0','10','LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.TestProgramDesignButtonHide');
+INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort) VALUES('12000000-0000-4000-8001-000000000303','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000003','删除','del(getSelectIds().join(\',\'));','fa-remove','0','0','15');
 UPDATE RF_ProgramButton SET ClientScript='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8001-000000000302' AND ClientScript='edit();';
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000001','测试列表','/LorbeRiaCore/ProgramDesigner/Run?programid=12000000-0000-4000-8001-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','0','12000000-0000-4000-8001-000000000001');

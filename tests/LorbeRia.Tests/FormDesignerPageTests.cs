@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -50,6 +51,19 @@ namespace LorbeRia.Tests
             Assert.Contains(run, preview);
             Assert.Contains("name=\"form_dbtable\" value=\"RF_Test\"", preview);
             Assert.Contains("name=\"form_id\" value=\"\"", admin.GetStringAsync("/LorbeRiaCore/FormDesignerPlugin/PreView1?formurl=/Areas/LorbeRiaCore/Views/FlowRun/Form.cshtml").Result);
+        }
+
+        [Fact]
+        public void SeededFormIsListedUnderItsCategoryAndRunsInThePreviewTheSampleFlowAndTheProgram()
+        {
+            var admin = app.LoggedIn("admin");
+            var list = admin.PostAsync("/LorbeRiaCore/FormDesigner/QueryList?typeid=" + FormTests.FormType, new FormUrlEncodedContent(new Dictionary<string, string> { { "form_name", "测试表单" }, { "rows", "1000" } })).Result.Content.ReadAsStringAsync().Result;
+            Assert.Contains("openform('12000000-0000-4000-8004-000000000001','测试表单')", list);
+            foreach (var page in new[] { "FormDesignerPlugin/PreView1?formurl=/Areas/LorbeRiaCore/Views/FlowRun/Form.cshtml&formid=12000000-0000-4000-8004-000000000001",
+                "FlowRun/Index?flowid=f9000000-0000-4000-8000-000000000001", "ProgramDesigner/Run_Form?programid=12000000-0000-4000-8001-000000000001&instanceid=" })
+            {
+                Assert.Contains("<select class=\"myselect\" id=\"RF_Test-f11\" name=\"RF_Test-f11\"", admin.GetStringAsync("/LorbeRiaCore/" + page).Result);
+            }
         }
 
         [Fact]

@@ -78,7 +78,7 @@ namespace LorbeRia.Tests
             var attr = AppFactory.Get(client, Api + "GetAttr?programid=" + id);
             Assert.Equal("f16 asc", attr.Value<string>("DefaultSort"));
             Assert.Contains(attr["DbConnOptions"], p => p.Value<string>("value") == Conn);
-            Assert.Equal("b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04", attr.Value<string>("FormType"));
+            Assert.Equal("b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a09", attr.Value<string>("FormType"));
             Assert.Contains("设计中", ListRows(client, name).Single().Value<string>("Status"));
 
             Assert.True(AppFactory.Get(client, Api + "Publish?programid=" + id).Value<bool>("success"));

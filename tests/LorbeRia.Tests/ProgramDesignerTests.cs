@@ -149,6 +149,21 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void OneDeleteButtonIsOfferedAndTheSeededRunPageDeletesTheSelectedRows()
+        {
+            var client = app.LoggedIn("admin");
+            Assert.Single(Regex.Matches(client.GetStringAsync(Pages + "Set_Button_Edit" + SampleQuery).Result, ">删除<"));
+            Assert.Contains("onclick=\"del(getSelectIds().join(&#39;,&#39;));\"", client.GetStringAsync(Pages + "Run" + SampleQuery).Result);
+        }
+
+        [Fact]
+        public void SeededRowShowsItsState()
+        {
+            var rows = JObject.Parse(PostText(app.LoggedIn("admin"), Pages + "Run_Query" + SampleQuery, new Dictionary<string, string> { { "query_f1", "P12-433" } }))["rows"];
+            Assert.Equal("正常/甲", rows.Single().Value<string>("f11"));
+        }
+
+        [Fact]
         public void RunExportGivesTheExcelOfTheLastQuery()
         {
             var client = app.LoggedIn("admin");
@@ -177,7 +192,7 @@ namespace LorbeRia.Tests
         public void DesignerOptionsListACategorysAppsAndTheFieldsOfAnAppsProgram()
         {
             var client = app.LoggedIn("admin");
-            var options = PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a04" }, { "value", "12000000-0000-4000-8005-000000000002" } });
+            var options = PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a09" }, { "value", "12000000-0000-4000-8005-000000000002" } });
             Assert.Contains("<option value=\"12000000-0000-4000-8005-000000000002\" selected=\"selected\">测试表单</option>", options);
             Assert.Equal(string.Empty, PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "x" } }));
             Assert.Contains(">测试表单<", PostText(client, "/LorbeRiaCore/Applibrary/GetOptionsByAppType", new Dictionary<string, string> { { "type", "b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a02" } }));

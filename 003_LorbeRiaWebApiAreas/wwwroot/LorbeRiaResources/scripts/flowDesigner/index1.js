@@ -342,7 +342,7 @@ function openLine(line)
 }
 
 /**
- * 保存（save）、发布（install）、卸载（uninstall）、删除（delete），显示返回的信息
+ * 保存（save）、发布（install）、卸载（uninstall）、删除（delete），显示返回的信息，刷新打开本页的流程列表（打开者为左树右表的框架页，列表在它的第二个框架中）
  */
 function saveFlow(opation)
 {
@@ -354,5 +354,10 @@ function saveFlow(opation)
     api(designApi + "SaveFlow", { opation: opation, json: JSON.stringify(wf_json) }, function (json)
     {
         alert(json.msg);
+        var list = new RoadUI.Window().getOpenerWindow().frames[1];
+        if (list && list.query)
+        {
+            list.query();
+        }
     });
 }

@@ -635,7 +635,9 @@ function saveForm(action)
             {
                 formAttributeJSON.id = json.id;
                 isNewForm = false;
+                //表单列表打开本页时打开者是左树右表的框架页，列表在它的第二个框架中
                 var opener = new RoadUI.Window().getOpenerWindow();
+                opener = opener && !opener.query && opener.frames[1] || opener;
                 if (opener && opener !== window && opener.query)
                 {
                     opener.query();
