@@ -74,6 +74,19 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void FailedSaveReportsTheDatabaseErrorAndStoresNothing()
+        {
+            var admin = app.LoggedIn("admin");
+            var form = FormData("", "类型错误" + Guid.NewGuid().ToString("N"));
+            form["RF_Test-f16"] = "abc";
+            var failed = AppFactory.Post(admin, Api + "SaveEditData", form);
+            Assert.Equal((false, null), (failed.Value<bool>("success"), failed.Value<string>("instanceid")));
+            Assert.StartsWith("保存失败：Incorrect integer value: 'abc'", failed.Value<string>("msg"));
+            Assert.Contains("var issuccess = \"1\" == \"0\";", admin.PostAsync("/LorbeRiaCore/FlowRun/FormEditSave", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal(0, new Business.DbConnection().GetDataContext(Guid.Parse(Conn)).GetDataTable("SELECT * FROM RF_Test WHERE f1={0}", form["RF_Test-f1"]).Rows.Count);
+        }
+
+        [Fact]
         public void StepInfoGivesFieldStatusAndNextStepsToTheHandlerOnly()
         {
             var admin = app.LoggedIn("admin");

@@ -41,6 +41,20 @@ namespace LorbeRia.Tests
             });
         }
 
+        /// <summary>
+        /// Publishes a form on RF_Test whose design gives f1 the default {&lt;UserName&gt;} and f16 the value type int; returns its app-library id.
+        /// </summary>
+        public static Guid PublishWithDefaults(HttpClient client)
+        {
+            var att = new JObject { { "id", "" }, { "name", "默认值" + Guid.NewGuid().ToString("N") }, { "formType", FormType }, { "dbConn", "F0000000-0000-4000-8000-000000000001" }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } };
+            var html = "<input rf_attr=\"{&quot;bindfiled&quot;:&quot;f1&quot;,&quot;defaultvalue&quot;:&quot;{&lt;UserName&gt;}&quot;}\" /><input rf_attr=\"{&quot;bindfiled&quot;:&quot;f16&quot;,&quot;valuetype&quot;:&quot;int&quot;}\" />";
+            var id = AppFactory.Post(client, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
+            {
+                { "attJSON", att.ToString() }, { "eventJSON", "[]" }, { "subtableJSON", "[]" }, { "html", html }, { "runHtml", "" }, { "isnew", "1" }
+            }).Value<string>("id");
+            return new Business.AppLibrary().GetByCode(id).Id;
+        }
+
         private static JObject List(HttpClient client, string name, string action = "GetList")
         {
             return AppFactory.Post(client, "/LorbeRiaApi/Form/" + action, new Dictionary<string, string> { { "name", name }, { "type", FormTypeRoot } });
@@ -87,6 +101,14 @@ namespace LorbeRia.Tests
             var applib = new Business.AppLibrary().GetByCode(id);
             Assert.Equal((name + "2", id, Guid.Parse(FormType)), (applib.Title, applib.Address, applib.Type));
             Assert.Equal(name, applib.Title_en);
+        }
+
+        [Fact]
+        public void PublishedFormGivesANewRowItsControlsDefaultsAndValueTypes()
+        {
+            var admin = app.LoggedIn("admin");
+            var form = AppFactory.Post(admin, "/LorbeRiaApi/FlowRun/GetEditRun?applibraryid=" + PublishWithDefaults(admin))["form"];
+            Assert.Equal(("管理员", "int"), (form["data"].Value<string>("RF_TEST-F1"), form["valueTypeJson"].Value<string>("RF_TEST-F16")));
         }
 
         [Fact]

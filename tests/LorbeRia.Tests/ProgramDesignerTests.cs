@@ -149,6 +149,24 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void RunFormGivesANewRowItsDefaultsAndTheProgramsValidation()
+        {
+            var client = app.LoggedIn("admin");
+            var id = Guid.NewGuid().ToString();
+            PostText(client, Pages + "SaveAttr?programid=", new Dictionary<string, string>
+            {
+                { "Id", id }, { "Name", "验证" + id }, { "Type", "B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03" }, { "ConnId", "F0000000-0000-4000-8000-000000000001" },
+                { "SqlString", "SELECT Id,f1 FROM RF_Test" }, { "DefaultSort", "f1" }, { "FormId", FormTests.PublishWithDefaults(client).ToString() }
+            });
+            PostText(client, Pages + "SaveSet_Validate?programid=" + id, new Dictionary<string, string> { { "valdate_RF_Test_f1", "2" }, { "status_RF_Test_f2", "2" } });
+            var page = client.GetStringAsync(Pages + "Run_Form?instanceid=&programid=" + id).Result;
+            Assert.Contains("{\"name\":\"RF_TEST-F1\",\"value\":\"管理员\"}", page);
+            Assert.Contains("{\"name\":\"RF_TEST-F1\",\"status\":0,\"check\":2}", page);
+            Assert.Contains("{\"name\":\"RF_TEST-F2\",\"status\":2,\"check\":0}", page);
+            PostText(client, Pages + "Delete1", new Dictionary<string, string> { { "ids", id } });
+        }
+
+        [Fact]
         public void RunExportGivesTheExcelOfTheLastQuery()
         {
             var client = app.LoggedIn("admin");

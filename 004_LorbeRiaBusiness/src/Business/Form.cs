@@ -298,7 +298,7 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 表单运行对象：id、conn、table、primaryKey、titleField、titleExpression、validatePromptType、html、subtableJson、eventJson、script；表单ID为空时各项为空
+        /// 表单运行对象：id、conn、table、primaryKey、titleField、titleExpression、validatePromptType、html、subtableJson、eventJson、script、defaultValueJson、valueTypeJson；表单ID为空时各项为空
         /// </summary>
         public JObject GetRunJObject(Guid formId)
         {
@@ -307,12 +307,32 @@ namespace LorbeRia.Business
                 return (JObject)cached.DeepClone();
             }
             var form = formId.IsEmptyGuid() ? null : Get(formId);
-            var runJObject = GetRunJObject(form?.Id ?? Guid.Empty, form?.attribute, form?.EventJSON, form?.SubtableJSON, form?.RunHtml);
+            var runJObject = GetRunJObject(form?.Id ?? Guid.Empty, form?.attribute, form?.EventJSON, form?.SubtableJSON, form?.RunHtml, form?.Html);
             if (form != null)
             {
                 Cache.IO.Insert(RunJObjectCacheKey + formId.ToString(), runJObject, DateExtensions.Now.AddDays(1));
             }
             return (JObject)runJObject.DeepClone();
+        }
+
+        /// <summary>
+        /// 表单数据[{name, value}]中没有或为空的字段取运行对象defaultValueJson的默认值（通配符按人员替换）
+        /// </summary>
+        public JArray AddDefaultValues(JObject runJObject, JArray data, Model.User user)
+        {
+            foreach (var item in runJObject.Value<JObject>("defaultValueJson") ?? new JObject())
+            {
+                var field = data.FirstOrDefault(p => p.Value<string>("name") == item.Key);
+                if (field == null)
+                {
+                    data.Add(field = new JObject { { "name", item.Key } });
+                }
+                if (field.Value<string>("value").IsNullOrEmpty())
+                {
+                    field["value"] = Wildcard.Filter(item.Value.ToString(), user);
+                }
+            }
+            return data;
         }
 
         /// <summary>
@@ -439,10 +459,27 @@ namespace LorbeRia.Business
             }
         }
 
-        private static JObject GetRunJObject(Guid formId, string attribute, string eventJSON, string subtableJSON, string runHtml)
+        /// <param name="html">设计HTML：各控件的rf_attr（绑定字段bindfiled、默认值defaultvalue、值类型valuetype）给出defaultValueJson、valueTypeJson（键为"表-字段"大写）</param>
+        private static JObject GetRunJObject(Guid formId, string attribute, string eventJSON, string subtableJSON, string runHtml, string html)
         {
             var attr = attribute.ToJObject() ?? new JObject();
             var events = eventJSON.ToJArray() ?? new JArray();
+            var defaultValues = new JObject();
+            var valueTypes = new JObject();
+            foreach (Match match in Regex.Matches(html ?? string.Empty, "rf_attr=\"([^\"]*)\""))
+            {
+                var control = System.Net.WebUtility.HtmlDecode(match.Groups[1].Value).ToJObject() ?? new JObject();
+                var name = (attr.Value<string>("dbTable") + "-" + control.Value<string>("bindfiled")).ToUpper();
+                var bound = control.Value<string>("bindfiled").IsNotNullOrWhiteSpace();
+                if (bound && control.Value<string>("defaultvalue").IsNotNullOrWhiteSpace())
+                {
+                    defaultValues[name] = control.Value<string>("defaultvalue");
+                }
+                if (bound && control.Value<string>("valuetype").IsNotNullOrWhiteSpace())
+                {
+                    valueTypes[name] = control.Value<string>("valuetype");
+                }
+            }
             return new JObject
             {
                 { "id", formId.IsEmptyGuid() ? string.Empty : formId.ToString() },
@@ -456,7 +493,9 @@ namespace LorbeRia.Business
                 { "html", runHtml ?? string.Empty },
                 { "subtableJson", subtableJSON.ToJArray() ?? new JArray() },
                 { "eventJson", events },
-                { "script", string.Concat(events.Select(p => "function " + p.Value<string>("functionName") + "(){" + p.Value<string>("scripts") + "}\n")) }
+                { "script", string.Concat(events.Select(p => "function " + p.Value<string>("functionName") + "(){" + p.Value<string>("scripts") + "}\n")) },
+                { "defaultValueJson", defaultValues },
+                { "valueTypeJson", valueTypes }
             };
         }
 
@@ -466,7 +505,7 @@ namespace LorbeRia.Business
         public JObject GetRunJObject(Guid formId, string attribute, string eventJSON)
         {
             var form = Get(formId);
-            return GetRunJObject(formId, attribute.IsNullOrWhiteSpace() ? form?.attribute : attribute, eventJSON.IsNullOrWhiteSpace() ? form?.EventJSON : eventJSON, form?.SubtableJSON, form?.RunHtml);
+            return GetRunJObject(formId, attribute.IsNullOrWhiteSpace() ? form?.attribute : attribute, eventJSON.IsNullOrWhiteSpace() ? form?.EventJSON : eventJSON, form?.SubtableJSON, form?.RunHtml, form?.Html);
         }
     }
 }

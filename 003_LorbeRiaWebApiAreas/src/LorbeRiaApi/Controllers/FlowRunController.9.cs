@@ -304,7 +304,12 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         {
             try
             {
-                (string instanceid, string fileidlist) = new Business.Form().SaveDataVue(Request, localizer);
+                (string instanceid, string errorMeg) = new Business.Form().SaveDataVue(Request, localizer);
+                if (!errorMeg.IsNullOrEmpty())
+                {
+                    Business.Log.Add("直接保存表单数据时发生了错误", errorMeg, Business.Log.Type.系统异常);
+                    return LorbeRiaCommon.Tools.GetReturnJsonString(false, localizer["SaveFail"].Value + "：" + errorMeg);
+                }
 
                 JObject jo1 = new JObject()
                 {

@@ -91,7 +91,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var form = formBll.GetRunJObject(app == null || isCustome ? Guid.Empty : app.Code.ToGuid());
             var instanceId = task?.InstanceId ?? Request.Querys("instanceid");
             var data = formBll.GetFormData(form.Value<string>("conn"), form.Value<string>("table"), form.Value<string>("primaryKey"), instanceId, step.Id.ToString(), step == null ? string.Empty : Request.Querys("flowid"), string.Empty, out var validate);
-            form["data"] = data.ToJArray();
+            form["data"] = formBll.AddDefaultValues(form, data.ToJArray(), Current.GetUser(Request));
             form["fieldStatus"] = validate.ToJArray();
             form["instanceId"] = instanceId;
             ViewData["form"] = form;

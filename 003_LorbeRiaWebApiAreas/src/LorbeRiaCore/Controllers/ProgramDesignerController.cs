@@ -453,8 +453,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
             var formBll = new Business.Form();
             var form = formBll.GetRunJObject(app == null ? Guid.Empty : app.Code.ToGuid());
             var instanceId = Request.Querys("instanceid");
-            form["data"] = formBll.GetFormData(form.Value<string>("conn"), form.Value<string>("table"), form.Value<string>("primaryKey"), instanceId, string.Empty, string.Empty, string.Empty, out var validate).ToJArray();
-            form["fieldStatus"] = validate.ToJArray();
+            var data = formBll.GetFormData(form.Value<string>("conn"), form.Value<string>("table"), form.Value<string>("primaryKey"), instanceId, string.Empty, string.Empty, string.Empty, out _).ToJArray();
+            form["data"] = data.Count == 0 ? formBll.AddDefaultValues(form, data, Current.GetUser(Request)) : data;
+            //应用程序的验证（Set_Validate）：字段状态和检查
+            form["fieldStatus"] = new JArray(new Business.ProgramValidate().GetAll(ProgramId).Select(p => new JObject { { "name", (p.TableName + "-" + p.FieldName).ToUpper() }, { "status", p.Status }, { "check", p.ValidateType } }));
             form["instanceId"] = instanceId;
             ViewData["form"] = form;
             ViewData["display"] = Request.Querys("display");

@@ -27,14 +27,24 @@ function setArchiveFormHtml(f) {
     $("#form_body_div_textarea", f).val($body.html());
 }
 
+// The form's fields checked by their validate rules (the step's field checks, FlowRun/Form.cshtml); false shows the messages.
+function flowValidate() {
+    return new RoadUI.Validate().validateForm(document.getElementById("mainform"));
+}
+
 // Save: keeps the form data and the opinion, the task stays open.
 function flowSave(a) {
-    formSubmit({ type: "save", steps: [] });
+    if (flowValidate()) {
+        formSubmit({ type: "save", steps: [] });
+    }
 }
 
 // Send: to the next steps the flow chooses, each to its default handlers. A new instance is saved first (Web API
 // Execute, type save) and the page's query takes the saved task, so that the line conditions read the saved row.
 function flowSend(a) {
+    if (!flowValidate()) {
+        return;
+    }
     if (!flowQuery("taskid")) {
         $("#params").val(JSON.stringify({ type: "save", steps: [] }));
         $.ajax({

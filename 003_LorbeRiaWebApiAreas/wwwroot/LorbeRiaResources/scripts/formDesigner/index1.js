@@ -197,6 +197,11 @@ function openPlugin(name, link, element)
         }
         else
         {
+            if (name == "rf_text")
+            {
+                //文本框的值类型：运行时要检查的字段按它验证
+                w.$("#defaultvalue").closest("tr").after('<tr><th>值类型：</th><td><select class="myselect" id="valuetype">' + getValueTypeOptions() + '</select></td></tr>');
+            }
             initPluginFields(w, values);
         }
     }, function (w)
@@ -438,7 +443,7 @@ function getDefaultValueOptions()
 }
 
 /**
- * 值类型选项（子表文本框）：RoadUI验证的类型
+ * 值类型选项（文本框、子表文本框）：RoadUI验证的类型
  */
 function getValueTypeOptions()
 {
