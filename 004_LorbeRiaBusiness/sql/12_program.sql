@@ -178,7 +178,8 @@ UPDATE RF_Test SET f11='正常' WHERE Id='12000000-0000-4000-8006-000000000001' 
 -- A form over RF_Test and its app-library entry (the program's edit form)
 INSERT IGNORE INTO RF_Form(Id,Name,FormType,CreateUserId,CreateUserName,CreateDate,EditDate,attribute,Status) VALUES('12000000-0000-4000-8004-000000000001','测试表单','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','EB03262C-AB60-4BC6-A4C0-96E66A4229FE','管理员',NOW(),NOW(),'{"dbConn":"F0000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1"}','1');
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000002','测试表单','/LorbeRiaCore/FlowRun/Index?formid=12000000-0000-4000-8004-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04','0','12000000-0000-4000-8004-000000000001');
--- The form under 办公表单 (表单分类), its design and run HTML as FormDesigner/Index1 saves and publishes them, its entry as publishing makes it
+-- The form under 办公表单 (表单分类), its design and run HTML as FormDesigner/Index1 saves and publishes them (without the run script, which
+-- only events, sub-tables and pickers need; publishing it again adds the script), its entry as publishing makes it
 UPDATE RF_Form SET FormType='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09',ManageUser='eb03262c-ab60-4bc6-a4c0-96e66a4229fe',EventJSON='[]',SubtableJSON='[]',
   attribute='{"id":"12000000-0000-4000-8004-000000000001","name":"测试表单","dbConn":"f0000000-0000-4000-8000-000000000001","dbTable":"RF_Test","dbTablePrimaryKey":"Id","dbTableTitle":"f1","dbTableTitleExpression":"","formType":"b2ec6e1a-4a3b-4c2a-9d0a-1f0c2c3b2a09","validatePromptType":"0"}',
   Html='<table border="0" cellpadding="0" cellspacing="1" class="formtable" width="99%">
@@ -220,42 +221,7 @@ UPDATE RF_Form SET FormType='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09',ManageUser='e
 			<td><input class="mytext" id="RF_Test-f16" name="RF_Test-f16" rf_plugin="rf_text" type="text" value=""></td>
 		</tr>
 	</tbody>
-</table>
-<script type="text/javascript">(function formRun(events, subtables, conn)
-{
-    $(function ()
-    {
-        $.each(events, function (i, e)
-        {
-            var fun = new Function("srcElement", e.scripts || "");
-            $("[id=\'" + e.id + "\' i]").bind((e.event || "").replace(/^on/i, ""), function () { return fun.call(this, this); });
-        });
-        $.each(subtables, function (i, s)
-        {
-            $.post("/LorbeRiaApi/FlowRun/GetSubtableData", { subtablejson: JSON.stringify(s), instanceid: $("#form_instanceid").val() || "", connid: s.secondtabledbconn || conn }, function (json)
-            {
-                var $body = $("[id=\'" + s.id + "\'] tbody").empty();
-                $.each(json.data || [], function (j, row)
-                {
-                    var $tr = $("<tr></tr>").appendTo($body);
-                    $.each(s.showindex == "1" ? [j + 1] : [], function (k, n) { $("<td></td>").text(n).appendTo($tr); });
-                    $.each(s.colnums, function (k, c)
-                    {
-                        if (c.isshow == "1")
-                        {
-                            $("<td></td>").text(row[c.name] || "").appendTo($tr);
-                        }
-                    });
-                });
-            }, "json");
-        });
-    });
-    $(window).load(function ()
-    {
-        new RoadUI.Member().setValue($(".mymember"));
-        new RoadUI.Dict().setValue($(".mydict"));
-    });
-})([],[],"f0000000-0000-4000-8000-000000000001");</script>'
+</table>'
 WHERE Id='12000000-0000-4000-8004-000000000001' AND Html IS NULL;
 UPDATE RF_AppLibrary SET Title_en=Title,Title_zh=Title,Address=Code,Type='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09' WHERE Id='12000000-0000-4000-8005-000000000002' AND Type='B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A04';
 -- The sample flow's steps use it

@@ -39,13 +39,14 @@ function flowSave(a) {
     }
 }
 
-// Send: to the next steps the flow chooses, each to its default handlers. A new instance is saved first (Web API
-// Execute, type save) and the page's query takes the saved task, so that the line conditions read the saved row.
-function flowSend(a) {
+// Send: to the next steps the flow chooses, each to its default handlers. The form is saved first (Web API Execute,
+// type save; a new instance's task goes into the page's query), so that the line conditions read the saved row and a
+// step whose flow type is decided by the system (0, 5), which the submit itself does not save, keeps the edits.
+function flowSend(a, saved) {
     if (!flowValidate()) {
         return;
     }
-    if (!flowQuery("taskid")) {
+    if (!saved) {
         $("#params").val(JSON.stringify({ type: "save", steps: [] }));
         $.ajax({
             url: "/LorbeRiaApi/FlowRun/Execute", type: "post", dataType: "json", cache: false, data: $("#mainform").serialize() + "&" + query.substring(1),
@@ -56,7 +57,7 @@ function flowSend(a) {
                 }
                 query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
                 $("#instanceid,#form_instanceid").val(json.instanceid);
-                flowSend(a);
+                flowSend(a, true);
             }
         });
         return;
