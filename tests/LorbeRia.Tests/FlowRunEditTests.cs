@@ -73,6 +73,61 @@ namespace LorbeRia.Tests
             Assert.Equal("请先保存再预览", AppFactory.Post(admin, Api + "GetEditRun?applibraryid=x").Value<string>("msg"));
         }
 
+        /// <summary>
+        /// A form's sub-table rows ("子表ID_表-字段", "子表ID_rowid") are saved with the main row (link field = instance id): added, changed, the missing one deleted;
+        /// a row with a wrong value type is not stored; GetEditRun reads them back with the new rows' default value.
+        /// </summary>
+        [Fact]
+        public void SubTableRowsAreSavedWithTheFormAndReadBack()
+        {
+            var admin = app.LoggedIn("admin");
+            var subtable = new JObject { { "id", "st" }, { "secondtable", "RF_Test" }, { "secondtableprimarykey", "Id" }, { "secondtablerelationfield", "f2" },
+                { "colnums", new JArray(new JObject { { "name", "RF_TEST-F16" }, { "editmode", new JObject { { "text_defaultvalue", "%7B%3CUserName%3E%7D" } } } }) } };
+            var formId = AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
+            {
+                { "attJSON", new JObject { { "name", "子表" + Guid.NewGuid() }, { "formType", FormTests.FormType }, { "dbConn", Conn }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
+                { "subtableJSON", new JArray(subtable).ToString() }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
+            }).Value<string>("id");
+            string Save(string instanceId, params (string id, string f16)[] rows)
+            {
+                var form = new List<KeyValuePair<string, string>>(FormData(instanceId, "主")) { new("form_id", formId), new("rf_subtable", "st") };
+                form.AddRange(rows.SelectMany(p => new[] { new KeyValuePair<string, string>("st_rowid", p.id), new("st_RF_TEST-F16", p.f16) }));
+                return JObject.Parse(admin.PostAsync(Api + "SaveEditData", new FormUrlEncodedContent(form)).Result.Content.ReadAsStringAsync().Result).Value<string>("instanceid");
+            }
+            string Rows(string instanceId) => string.Join(",", ((JArray)AppFactory.Post(admin, Api + $"GetEditRun?previewformid={formId}&instanceid={instanceId}")["form"]["data"]["st"]["rows"])
+                .Select(p => p.Value<string>("RF_TEST-F16")).OrderBy(p => p));
+
+            var instanceId = Save("", ("", "1"), ("", "2"));
+            Assert.Equal("1,2", Rows(instanceId));
+            var first = FlowRunTests.Scalar("SELECT Id FROM RF_Test WHERE f2={0} AND f16=1", instanceId).ToString();
+            Save(instanceId, (first, "5"), ("", "3"));
+            Assert.Equal("3,5", Rows(instanceId));
+            Save(instanceId, (first, "5"), ("", "x"));
+            Assert.Equal("5", Rows(instanceId));
+            var run = AppFactory.Post(admin, Api + "GetEditRun?previewformid=" + formId)["form"]["data"];
+            Assert.Equal("管理员", run["subtableDefaultValue"][0]["values"].Value<string>("RF_TEST-F16"));
+        }
+
+        /// <summary>
+        /// The form's file control: an upload of a type outside the control's types is refused, an allowed one is saved in the bound field and shown by name.
+        /// </summary>
+        [Fact]
+        public void FileControlUploadIsSavedInTheBoundFieldAndShown()
+        {
+            var admin = app.LoggedIn("admin");
+            JObject Upload(string name) => JObject.Parse(admin.PostAsync("/LorbeRiaWeb/Files/SaveFiles", new MultipartFormDataContent
+            {
+                { new ByteArrayContent(new byte[] { 65 }), "file", name }, { new StringContent("txt,png"), "filetype" }
+            }).Result.Content.ReadAsStringAsync().Result);
+            Assert.Equal("不能上传该类型的文件！", Upload("a.exe").Value<string>("error"));
+            var file = Upload("h25.txt").Value<string>("id");
+            var form = FormData("", "附件");
+            form["RF_Test-f3"] = file;
+            var instanceId = AppFactory.Post(admin, Api + "SaveEditData", form).Value<string>("instanceid");
+            var saved = FlowRunTests.Scalar("SELECT f3 FROM RF_Test WHERE Id={0}", instanceId).ToString();
+            Assert.StartsWith("h25", AppFactory.Post(admin, "/LorbeRiaApi/Files/GetShowFiels", new Dictionary<string, string> { { "files", saved } })["data"][0].Value<string>("name"));
+        }
+
         [Fact]
         public void StepInfoGivesFieldStatusAndNextStepsToTheHandlerOnly()
         {

@@ -827,14 +827,15 @@ Object.defineProperty(Array.prototype, "remove", {
     };
 
     /**
-     * 附件框（myfile）：框的值为附件（加密路径以"|"分隔），隐藏框，后面显示附件链接（点×去掉）和文件选择框，选择的文件上传到/LorbeRiaWeb/Files/SaveFiles
+     * 附件框（myfile）：框的值为附件（加密路径以"|"分隔），隐藏框，后面显示附件链接（点×去掉）和文件选择框，选择的文件上传到/LorbeRiaWeb/Files/SaveFiles；
+     * 已设置过的框不再设置
      */
     RoadUI.File = function () { };
     RoadUI.File.prototype = {
         init: function ($eles)
         {
             var self = this;
-            $eles.each(function ()
+            $eles.not(function () { return $(this).next(".roadui_files").size() > 0; }).each(function ()
             {
                 var $ele = $(this).hide();
                 var $input = $('<input type="file" multiple="multiple" />').insertAfter($ele);
@@ -873,6 +874,7 @@ Object.defineProperty(Array.prototype, "remove", {
                     url: "/LorbeRiaApi/Files/GetShowFiels", type: "post", data: { files: $ele.val(), host: RoadUI.Core.rooturl() + "/LorbeRiaWeb" }, dataType: "text", success: function (text)
                     {
                         var json = RoadUI.Core.checkLogin(text, false) ? $.parseJSON(text) : null;
+                        $list.empty();
                         $.each(json && json.data || [], function (i, file)
                         {
                             $('<a target="_blank" style="margin-left:6px;"></a>').attr("href", file.url).text(file.name).appendTo($list);
@@ -915,6 +917,85 @@ Object.defineProperty(Array.prototype, "remove", {
                     }
                 });
             });
+        }
+    };
+
+    /**
+     * 子表编辑：$table为表单运行HTML中的子表，s为它的设置（SubtableJSON的一项），列出实例的行（/LorbeRiaApi/FlowRun/GetSubtableData），显示的列为输入框
+     * （按列的编辑方式：文本域、下拉选择、日期，其它为文本框；值类型为验证），可添加、删除行。各行字段名为"子表ID_表-字段"，"子表ID_rowid"为行的主键值（新行为空），
+     * 随表单提交，由Business.Form.SaveSubTableData保存；新行的值为RoadUI.SubTable.defaults（[{id, values}]）中这个子表的默认值
+     */
+    RoadUI.SubTable = function () { };
+    RoadUI.SubTable.defaults = [];
+    RoadUI.SubTable.prototype = {
+        init: function ($table, s, conn)
+        {
+            var self = this, $body = $("tbody", $table).empty();
+            var values = $.grep(RoadUI.SubTable.defaults, function (d) { return d.id == s.id; }).concat({ values: {} })[0].values;
+            $("thead tr", $table).append("<th></th>");
+            $('<input type="hidden" name="rf_subtable" />').val(s.id).insertAfter($table);
+            $('<a href="javascript:void(0);"><i class="fa fa-plus"></i>添加</a>').insertAfter($table).click(function () { self.addRow($body, s, values); });
+            $.post("/LorbeRiaApi/FlowRun/GetSubtableData", { subtablejson: JSON.stringify(s), instanceid: $("#form_instanceid").val() || "", connid: s.secondtabledbconn || conn }, function (json)
+            {
+                $.each(json.data || [], function (i, row) { self.addRow($body, s, row); });
+            }, "json");
+        },
+        /**
+         * 添加一行，row为各列的值（"表-字段"，大写）
+         */
+        addRow: function ($body, s, row)
+        {
+            var self = this, $tr = $("<tr></tr>").appendTo($body);
+            $.each(s.showindex == "1" ? [{ isshow: "1" }].concat(s.colnums) : s.colnums, function (i, c)
+            {
+                if (c.isshow == "1")
+                {
+                    $("<td></td>").append(c.name ? self.field(s, c, row[c.name]) : "").appendTo($tr);
+                }
+            });
+            var $td = $("<td></td>").appendTo($tr);
+            $('<input type="hidden" />').attr("name", s.id + "_rowid").val(row[(s.secondtable + "-" + s.secondtableprimarykey).toUpperCase()] || "").appendTo($td);
+            $('<a href="javascript:void(0);">删除</a>').appendTo($td).click(function () { $tr.remove(); self.number($body, s); });
+            self.number($body, s);
+        },
+        /**
+         * 显示序号时重排各行的序号
+         */
+        number: function ($body, s)
+        {
+            if (s.showindex == "1")
+            {
+                $body.children().each(function (i) { $(this).children().first().text(i + 1); });
+            }
+        },
+        /**
+         * 列c的输入框，按列的编辑方式（SubtableSet的设置）
+         */
+        field: function (s, c, value)
+        {
+            var e = c.editmode || {}, mode = e.editmode || "text", $f = $(mode == "textarea" ? '<textarea class="mytextarea"></textarea>' : mode == "select" ? '<select class="myselect"></select>'
+                : mode == "datetime" && e.datetime_istime != "1" ? '<input type="date" class="mycalendar" />' : '<input type="text" class="mytext" />');
+            var fill = function (list)
+            {
+                $.each(list, function (i, o) { $("<option></option>").attr("value", o.value).text(o.title).appendTo($f); });
+                $f.val(value);
+            };
+            $f.attr({ name: s.id + "_" + c.name, validate: e[mode + "_valuetype"] || null, readonly: e[mode + "_readonly"] == "1" ? "readonly" : null }).val(value);
+            if (mode == "select")
+            {
+                $f.append(e.select_hasempty == "1" ? "<option></option>" : "");
+                if (e.select_ds == "select_dsstring")
+                {
+                    fill($.map(RoadUI.Core.unescape(e.select_ds_string).split(";"), function (o) { var p = o.split(","); return $.trim(o) ? { title: p[0], value: p.length > 1 ? p[1] : p[0] } : null; }));
+                }
+                else
+                {
+                    $.post(e.select_ds == "select_dssql" ? "/LorbeRiaApi/Form/GetOpitonsBySql" : "/LorbeRiaApi/Dictionary/GetOptions", {
+                        connid: s.secondtabledbconn, sql: RoadUI.Core.unescape(e.select_ds_sql), dictid: e.select_ds_dict, childs: e.select_ds_dict_ischild, valuefield: e.select_ds_dict_valuefield
+                    }, function (json) { fill(json.data || []); }, "json");
+                }
+            }
+            return $f;
         }
     };
 
@@ -1061,6 +1142,7 @@ Object.defineProperty(Array.prototype, "remove", {
         new RoadUI.Select().init2($(".myselect2"));
         new RoadUI.Member().init($(".mymember"));
         new RoadUI.Dict().init($(".mydict"));
+        new RoadUI.File().init($(".myfile"));
         new RoadUI.SelectIco({ obj: $(".myico") });
         initCalendar($(".mycalendar"));
     });

@@ -316,7 +316,7 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
-        /// 各子表新行的默认值：[{id, values:{"表-字段":值}}]，值中的通配符按人员替换
+        /// 各子表新行的默认值：[{id, values:{"表-字段":值}}]，值（子表设置中为编码的）中的通配符按人员替换
         /// </summary>
         public JArray GetSubTableDefaultValueJArray(JArray subtables, Model.User user)
         {
@@ -331,7 +331,7 @@ namespace LorbeRia.Business
                     var defaultValue = editMode?.Properties().FirstOrDefault(p => p.Name.EndsWith("_defaultvalue") && p.Value.ToString().IsNotNullOrWhiteSpace())?.Value.ToString();
                     if (defaultValue != null)
                     {
-                        values[column.Value<string>("name") ?? (table + "-" + column.Value<string>("field")).ToUpper()] = Wildcard.Filter(defaultValue, user);
+                        values[column.Value<string>("name") ?? (table + "-" + column.Value<string>("field")).ToUpper()] = Wildcard.Filter(Uri.UnescapeDataString(defaultValue), user);
                     }
                 }
                 array.Add(new JObject { { "id", subtable.Value<string>("id") }, { "values", values } });
@@ -360,6 +360,45 @@ namespace LorbeRia.Business
                 rows.Add(new JObject(dataTable.Columns.Cast<DataColumn>().Select(p => new JProperty((table + "-" + p.ColumnName).ToUpper(), row[p] is DateTime time ? time.ToDateTimeString() : row[p].ToString()))));
             }
             return rows;
+        }
+
+        /// <summary>
+        /// 保存请求中的子表行：rf_subtable为页面上编辑的子表ID，行的字段为"子表ID_表-字段"，"子表ID_rowid"为行的主键值（新行为空，主键为新Guid）；
+        /// 行的关联字段为主表的实例ID，实例下不在请求中的行删除
+        /// </summary>
+        public void SaveSubTableData(HttpRequest request, string instanceId)
+        {
+            var dbConnection = new DbConnection();
+            var ids = request.Form["rf_subtable"].ToList();
+            foreach (var subtable in GetRunJObject(request.Forms("form_id").ToGuid()).Value<JArray>("subtableJson").OfType<JObject>().Where(p => ids.Contains(p.Value<string>("id"))))
+            {
+                var id = subtable.Value<string>("id");
+                var table = subtable.Value<string>("secondtable");
+                var primaryKey = subtable.Value<string>("secondtableprimarykey");
+                var relationField = subtable.Value<string>("secondtablerelationfield");
+                var conn = subtable.Value<string>("secondtabledbconn").IsGuid(out var subConnId) ? subConnId : request.Forms("form_dbconnid").ToGuid();
+                var rowIds = request.Form[id + "_rowid"].ToList();
+                foreach (var rowId in GetSubTableJarray(subtable, conn, instanceId).Select(p => p.Value<string>((table + "-" + primaryKey).ToUpper())).Except(rowIds))
+                {
+                    dbConnection.Execute(conn, "DELETE FROM " + table + " WHERE " + primaryKey + "=@id", new Dictionary<string, object> { { "@id", rowId } });
+                }
+                var fields = dbConnection.GetTableFields(conn, table).Select(p => p.FieldName)
+                    .Where(p => !p.EqualsIgnoreCase(primaryKey) && !p.EqualsIgnoreCase(relationField) && request.Form.ContainsKey(id + "_" + (table + "-" + p).ToUpper())).ToList();
+                for (var i = 0; i < rowIds.Count; i++)
+                {
+                    var args = fields.Select((p, j) => ("@p" + j.ToString(), (object)request.Form[id + "_" + (table + "-" + p).ToUpper()][i])).ToDictionary(p => p.Item1, p => p.Item2);
+                    var isAdd = rowIds[i].IsNullOrWhiteSpace();
+                    args["@id"] = isAdd ? GuidExtensions.NewGuid().ToString() : rowIds[i];
+                    args["@instanceid"] = instanceId;
+                    var sql = isAdd
+                        ? "INSERT INTO " + table + "(" + string.Join(",", fields.Append(primaryKey).Append(relationField)) + ") VALUES(" + string.Join(",", args.Keys) + ")"
+                        : "UPDATE " + table + " SET " + string.Join(",", fields.Select((p, j) => p + "=@p" + j.ToString())) + " WHERE " + primaryKey + "=@id AND " + relationField + "=@instanceid";
+                    if (isAdd || fields.Count > 0)
+                    {
+                        dbConnection.Execute(conn, sql, args);
+                    }
+                }
+            }
         }
 
         /// <summary>
@@ -431,6 +470,7 @@ namespace LorbeRia.Business
                 {
                     dbConnection.Execute(connGuid, sql, args);
                 }
+                SaveSubTableData(request, instanceId);
                 return (instanceId, string.Empty);
             }
             catch (Exception ex)

@@ -3,7 +3,7 @@
  * （FormDesignerPlugin/*，带事件页），对话框的parent就是本页。对话框调用本页的insertElementText、getTables、getFields、testSql、
  * getDefaultValueOptions、getValueTypeOptions、getEventsOptions，读写formAttributeJSON、formEventsJSON、typeId。
  * 确定时按对话框的字段生成控件放到光标处，控件的rf_attr属性保存这些字段，双击控件再次打开它的对话框。
- * 保存、发布调用LorbeRiaApi/Form（runHtml为去掉设计属性的HTML，加上绑定事件、显示所选人员和字典名称、取子表数据行的脚本）。
+ * 保存、发布调用LorbeRiaApi/Form（runHtml为去掉设计属性的HTML，加上绑定事件、显示所选人员和字典名称、编辑子表数据行的脚本）。
  * 页面定义formId、isNewForm、typeId。
  */
 var formAttributeJSON = {};
@@ -575,7 +575,7 @@ function getDesign()
 }
 
 /**
- * 运行HTML的脚本：绑定事件（events为formEventsJSON），选择框显示所选人员、字典项的名称，按子表设置取实例的子表数据行
+ * 运行HTML的脚本：绑定事件（events为formEventsJSON），选择框显示所选人员、字典项的名称，按子表设置编辑实例的子表数据行（RoadUI.SubTable）
  */
 function formRun(events, subtables, conn)
 {
@@ -588,22 +588,7 @@ function formRun(events, subtables, conn)
         });
         $.each(subtables, function (i, s)
         {
-            $.post("/LorbeRiaApi/FlowRun/GetSubtableData", { subtablejson: JSON.stringify(s), instanceid: $("#form_instanceid").val() || "", connid: s.secondtabledbconn || conn }, function (json)
-            {
-                var $body = $("[id='" + s.id + "'] tbody").empty();
-                $.each(json.data || [], function (j, row)
-                {
-                    var $tr = $("<tr></tr>").appendTo($body);
-                    $.each(s.showindex == "1" ? [j + 1] : [], function (k, n) { $("<td></td>").text(n).appendTo($tr); });
-                    $.each(s.colnums, function (k, c)
-                    {
-                        if (c.isshow == "1")
-                        {
-                            $("<td></td>").text(row[c.name] || "").appendTo($tr);
-                        }
-                    });
-                });
-            }, "json");
+            new RoadUI.SubTable().init($("[id='" + s.id + "']"), s, conn);
         });
     });
     $(window).load(function ()
