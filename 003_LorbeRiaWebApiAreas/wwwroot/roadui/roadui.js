@@ -359,11 +359,15 @@ Object.defineProperty(Array.prototype, "remove", {
             return RoadUI.Window.current() || host.jQuery(".roadui_window:last", host.document).get(0) || null;
         },
         /**
-         * 关闭窗口，不在窗口中的页面关闭浏览器窗口
+         * 关闭窗口，不在窗口中的页面关闭浏览器窗口；窗口中页面的框架（如提交结果的隐藏框架）不关闭这个页面所在的窗口
          */
         close: function (id)
         {
             var div = this.target(id);
+            for (var w = window; div && !id && !this.div && !RoadUI.Window.current() && w !== w.parent; w = w.parent)
+            {
+                div = w.frameElement && div.contains(w.frameElement) ? null : div;
+            }
             if (!div)
             {
                 if (!id && window.opener)

@@ -51,12 +51,14 @@ function flowSend(a, saved) {
         $.ajax({
             url: "/LorbeRiaApi/FlowRun/Execute", type: "post", dataType: "json", cache: false, data: $("#mainform").serialize() + "&" + query.substring(1),
             success: function (json) {
-                if (!json.success || !json.taskid) {
+                if (!json.success || !json.taskid && !flowQuery("taskid")) {
                     alert(json.msg);
                     return;
                 }
-                query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
-                $("#instanceid,#form_instanceid").val(json.instanceid);
+                if (json.taskid) {
+                    query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
+                    $("#instanceid,#form_instanceid").val(json.instanceid);
+                }
                 flowSend(a, true);
             }
         });
