@@ -509,13 +509,16 @@ namespace LorbeRia.Business
             foreach (Match match in Regex.Matches(html ?? string.Empty, "rf_attr=\"([^\"]*)\""))
             {
                 var control = System.Net.WebUtility.HtmlDecode(match.Groups[1].Value).ToJObject() ?? new JObject();
+                if (control.Value<string>("bindfiled").IsNullOrWhiteSpace())
+                {
+                    continue;
+                }
                 var name = (attr.Value<string>("dbTable") + "-" + control.Value<string>("bindfiled")).ToUpper();
-                var bound = control.Value<string>("bindfiled").IsNotNullOrWhiteSpace();
-                if (bound && control.Value<string>("defaultvalue").IsNotNullOrWhiteSpace())
+                if (control.Value<string>("defaultvalue").IsNotNullOrWhiteSpace())
                 {
                     defaultValues[name] = control.Value<string>("defaultvalue");
                 }
-                if (bound && control.Value<string>("valuetype").IsNotNullOrWhiteSpace())
+                if (control.Value<string>("valuetype").IsNotNullOrWhiteSpace())
                 {
                     valueTypes[name] = control.Value<string>("valuetype");
                 }
