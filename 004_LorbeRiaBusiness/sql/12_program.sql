@@ -160,7 +160,8 @@ INSERT IGNORE INTO RF_Dictionary(Id,ParentId,Title,Value,Sort,Status) VALUES
 INSERT IGNORE INTO RF_SystemButton(Id,Name,Events,Ico,Sort) VALUES
 ('12000000-0000-4000-8008-000000000001','新增','add();','fa-plus','5'),
 ('12000000-0000-4000-8008-000000000002','编辑','edit(\'{<Id>}\');','fa-edit','10'),
-('12000000-0000-4000-8008-000000000003','删除','del(getSelectIds().join(\',\'));','fa-remove','15');
+('12000000-0000-4000-8008-000000000003','删除','del(getSelectIds().join(\',\'));','fa-remove','15'),
+('12000000-0000-4000-8008-000000000004','查询','query();','fa-search','20');
 -- Run page scripts: a list button's {<Id>} is its row's id, the toolbar delete sends the selected rows
 UPDATE RF_SystemButton SET Events='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8008-000000000002' AND Events='edit();';
 UPDATE RF_SystemButton SET Events='del(getSelectIds().join(\',\'));' WHERE Id='12000000-0000-4000-8008-000000000003' AND Events='del();';
@@ -244,4 +245,7 @@ INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScrip
 ('12000000-0000-4000-8001-000000000302','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000002','编辑','edit(\'{<Id>}\');','fa-edit','2','0','10','LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers.TestController.TestProgramDesignButtonHide');
 INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort) VALUES('12000000-0000-4000-8001-000000000303','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000003','删除','del(getSelectIds().join(\',\'));','fa-remove','0','0','15');
 UPDATE RF_ProgramButton SET ClientScript='edit(\'{<Id>}\');' WHERE Id='12000000-0000-4000-8001-000000000302' AND ClientScript='edit();';
+-- 查询 as a normal button beside the query field
+UPDATE RF_Program SET ButtonLocation=1 WHERE Id='12000000-0000-4000-8001-000000000001' AND NOT EXISTS(SELECT 1 FROM RF_ProgramButton WHERE Id='12000000-0000-4000-8001-000000000304');
+INSERT IGNORE INTO RF_ProgramButton(Id,ProgramId,ButtonId,ButtonName,ClientScript,Ico,ShowType,IsValidateShow,Sort) VALUES('12000000-0000-4000-8001-000000000304','12000000-0000-4000-8001-000000000001','12000000-0000-4000-8008-000000000004','查询','query();','fa-search','1','0','20');
 INSERT IGNORE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES('12000000-0000-4000-8005-000000000001','测试列表','/LorbeRiaCore/ProgramDesigner/Run?programid=12000000-0000-4000-8001-000000000001','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A03','0','12000000-0000-4000-8001-000000000001');

@@ -109,6 +109,41 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
+        /// A flow step checking a field of a form with a sub-table (the designer's secondtable and colnums) opens, and the checked sub-table column gets its title.
+        /// </summary>
+        [Fact]
+        public void StepCheckOnASubTableFormGivesTheColumnTitle()
+        {
+            var admin = app.LoggedIn("admin");
+            var formId = AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
+            {
+                { "attJSON", new JObject { { "name", "子表验证" + Guid.NewGuid() }, { "formType", FormTests.FormType }, { "dbConn", Conn }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
+                { "subtableJSON", "[{\"id\":\"st\",\"secondtable\":\"RF_Test\",\"colnums\":[{\"name\":\"RF_TEST-F1\",\"showname\":\"子表编号\"}]}]" }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
+            }).Value<string>("id");
+            const string appId = "12000000-0000-4000-8005-000000000029";
+            const string flowId = "f9000000-0000-4000-8000-000000000029";
+            FlowRunTests.Scalar("REPLACE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES({0},'子表验证','','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09',0,{1})", appId, formId);
+            FlowRunTests.Scalar("INSERT IGNORE INTO RF_Flow(Id,Name,FlowType,Status,CreateDate,CreateUser,DesignerJSON,RunJSON,Note) SELECT {0},'子表验证',FlowType,Status,CreateDate,CreateUser,DesignerJSON,"
+                + "REPLACE(REPLACE(REPLACE(RunJSON,{1},{2}),{3},{4}),'\"Status\":0,\"Check\":0','\"Status\":0,\"Check\":2'),Note FROM RF_Flow WHERE Id={5}", flowId, FlowId, flowId, FormApp, appId, FlowId);
+            var validate = AppFactory.Post(admin, Api + $"GetRun?flowid={flowId}&stepid=f9100000-0000-4000-8000-000000000001")["form"]["validate"]["RF_TEST-F1"];
+            Assert.Equal(("子表编号", true, 1), (validate.Value<string>("title"), validate.Value<bool>("required"), validate.Value<int>("issubtable")));
+        }
+
+        /// <summary>
+        /// An empty value of a number column is stored as NULL and reopens empty.
+        /// </summary>
+        [Fact]
+        public void EmptyNumberFieldIsStoredAsNullAndReopensEmpty()
+        {
+            var admin = app.LoggedIn("admin");
+            var form = FormData("", "空序号");
+            form["RF_Test-f16"] = "";
+            var instanceId = AppFactory.Post(admin, Api + "SaveEditData", form).Value<string>("instanceid");
+            Assert.Equal(DBNull.Value, FlowRunTests.Scalar("SELECT f16 FROM RF_Test WHERE Id={0}", instanceId));
+            Assert.Equal("", AppFactory.Post(admin, Api + $"GetEditRun?applibraryid={FormApp}&instanceid={instanceId}")["form"]["data"].Value<string>("RF_TEST-F16"));
+        }
+
+        /// <summary>
         /// The form's file control: an upload of a type outside the control's types is refused, an allowed one is saved in the bound field and shown by name.
         /// </summary>
         [Fact]

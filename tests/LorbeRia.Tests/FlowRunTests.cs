@@ -387,6 +387,19 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
+        /// 完成 on a 前加签 task goes through the add-write round: the task comes back to the adder instead of ending the flow.
+        /// </summary>
+        [Fact]
+        public void CompletingABeforeAddWriteTaskComesBackToTheAdder()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            var groupId = AddWrite(user, admin, "1", "1", "u_" + AppFactory.UserId);
+            Assert.Equal("已发送到：领导审批(管理员)", Execute(user, "completed", null, WaitTask(user, groupId).Value<string>("Id"), groupId, Step2).Value<string>("msg"));
+            Assert.NotNull(WaitTask(admin, groupId));
+        }
+
+        /// <summary>
         /// An uninstalled flow (FlowDesign/SaveFlow uninstall) cannot be started: neither saved nor opened.
         /// </summary>
         [Fact]

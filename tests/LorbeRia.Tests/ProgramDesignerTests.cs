@@ -157,6 +157,13 @@ namespace LorbeRia.Tests
         }
 
         [Fact]
+        public void SeededRunPageHasAQueryButtonBesideItsQueryField()
+        {
+            Assert.Matches("id=\"query_f1\"[^<]*/>\\s*<a href=\"javascript:void\\(0\\);\" class=\"mybutton\" onclick=\"query\\(\\);\"><i class=\"fa fa-search\"></i><label>查询</label></a>",
+                app.LoggedIn("admin").GetStringAsync(Pages + "Run" + SampleQuery).Result);
+        }
+
+        [Fact]
         public void SeededRowShowsItsState()
         {
             var rows = JObject.Parse(PostText(app.LoggedIn("admin"), Pages + "Run_Query" + SampleQuery, new Dictionary<string, string> { { "query_f1", "P12-433" } }))["rows"];
@@ -178,6 +185,7 @@ namespace LorbeRia.Tests
             Assert.Contains("{\"name\":\"RF_TEST-F1\",\"value\":\"管理员\"}", page);
             Assert.Contains("{\"name\":\"RF_TEST-F1\",\"status\":0,\"check\":2}", page);
             Assert.Contains("{\"name\":\"RF_TEST-F2\",\"status\":2,\"check\":0}", page);
+            Assert.Contains("<option value=\\\"2\\\" selected=\\\"selected\\\">不允许为空,并检查</option>", client.GetStringAsync(Pages + "Set_Validate?programid=" + id).Result);
             PostText(client, Pages + "Delete1", new Dictionary<string, string> { { "ids", id } });
         }
 

@@ -641,9 +641,13 @@ namespace LorbeRia.Business
                     RunEvent(step.StepEvent?.BackAfter, eventParam, sqls, 1);
                     break;
                 case Model.FlowRunModel.Execute.Type.Completed:
-                    SetStatus(currentTask, 2, 2, true);
-                    CloseOthers(tasks, currentTask, p => p.Status != 2, 4, updateTasks);
-                    message = localizer["FlowCompleted"].Value;
+                    message = AddWriteSubmit(executeModel, currentTask, tasks, updateTasks, addTasks, localizer);
+                    if (message == null)
+                    {
+                        SetStatus(currentTask, 2, 2, true);
+                        CloseOthers(tasks, currentTask, p => p.Status != 2, 4, updateTasks);
+                        message = localizer["FlowCompleted"].Value;
+                    }
                     break;
                 case Model.FlowRunModel.Execute.Type.TaskEnd:
                     SetStatus(currentTask, 2, 11, true);
@@ -848,7 +852,7 @@ namespace LorbeRia.Business
 
         /// <summary>
         /// 加签任务或有未完成并签任务的任务提交：审批方式1所有加签人都提交、2一个加签人提交（其他人置为他人已处理）、3按顺序（下一个加签人收到任务）都提交后本轮完成，
-        /// 并签时加签人自己的任务也在本轮中。本轮未完成时只完成当前任务；前加签完成时任务回到加签人；后加签、并签完成时返回null，由发送到后续步骤
+        /// 并签时加签人自己的任务也在本轮中。本轮未完成时只完成当前任务；前加签完成时任务回到加签人；后加签、并签完成时返回null，由发送到后续步骤（完成时结束流程）
         /// </summary>
         private string AddWriteSubmit(Model.FlowRunModel.Execute executeModel, Model.FlowTask currentTask, List<Model.FlowTask> tasks, List<Model.FlowTask> updateTasks, List<Model.FlowTask> addTasks, IStringLocalizer localizer)
         {

@@ -402,11 +402,12 @@ namespace LorbeRia.Business
                 {
                     dbConnection.Execute(conn, "DELETE FROM " + table + " WHERE " + primaryKey + "=@id", new Dictionary<string, object> { { "@id", rowId } });
                 }
-                var fields = dbConnection.GetTableFields(conn, table).Select(p => p.FieldName)
-                    .Where(p => !p.EqualsIgnoreCase(primaryKey) && !p.EqualsIgnoreCase(relationField) && request.Form.ContainsKey(id + "_" + (table + "-" + p).ToUpper())).ToList();
+                var tableFields = dbConnection.GetTableFields(conn, table)
+                    .Where(p => !p.FieldName.EqualsIgnoreCase(primaryKey) && !p.FieldName.EqualsIgnoreCase(relationField) && request.Form.ContainsKey(id + "_" + (table + "-" + p.FieldName).ToUpper())).ToList();
+                var fields = tableFields.Select(p => p.FieldName).ToList();
                 for (var i = 0; i < rowIds.Count; i++)
                 {
-                    var args = fields.Select((p, j) => ("@p" + j.ToString(), (object)request.Form[id + "_" + (table + "-" + p).ToUpper()][i])).ToDictionary(p => p.Item1, p => p.Item2);
+                    var args = tableFields.Select((p, j) => ("@p" + j.ToString(), FieldValue(p, request.Form[id + "_" + (table + "-" + p.FieldName).ToUpper()][i]))).ToDictionary(p => p.Item1, p => p.Item2);
                     var isAdd = rowIds[i].IsNullOrWhiteSpace();
                     args["@id"] = isAdd ? GuidExtensions.NewGuid().ToString() : rowIds[i];
                     args["@instanceid"] = instanceId;
@@ -472,8 +473,8 @@ namespace LorbeRia.Business
             try
             {
                 var dbConnection = new DbConnection();
-                var fields = dbConnection.GetTableFields(connGuid, table).Select(p => p.FieldName).Where(p => !p.EqualsIgnoreCase(primaryKey)).ToList();
-                var values = fields.Where(p => request.Form.ContainsKey(table + "-" + p)).ToDictionary(p => p, p => (object)request.Forms(table + "-" + p));
+                var fields = dbConnection.GetTableFields(connGuid, table).Where(p => !p.FieldName.EqualsIgnoreCase(primaryKey)).ToList();
+                var values = fields.Where(p => request.Form.ContainsKey(table + "-" + p.FieldName)).ToDictionary(p => p.FieldName, p => FieldValue(p, request.Forms(table + "-" + p.FieldName)));
                 var isAdd = instanceId.IsNullOrWhiteSpace();
                 if (isAdd)
                 {
@@ -497,6 +498,14 @@ namespace LorbeRia.Business
             {
                 return (instanceId, ex.Message);
             }
+        }
+
+        /// <summary>
+        /// 字段的保存值：空值在非文本列中存为NULL
+        /// </summary>
+        private static object FieldValue(Model.TableField field, string value)
+        {
+            return value.IsNullOrEmpty() && !field.Type.Contains("char") && !field.Type.Contains("text") ? null : value;
         }
 
         /// <param name="html">设计HTML：各控件的rf_attr（绑定字段bindfiled、默认值defaultvalue、值类型valuetype）给出defaultValueJson、valueTypeJson（键为"表-字段"大写）</param>

@@ -461,22 +461,23 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                         // Sub-table column names carry the upper-cased sub-table name plus a dash
                         // as prefix; for example, with sub-table "items" the name "ITEMS-PRICE"
                         // gives field "PRICE", and its title is the fieldName of the row whose
-                        // field matches ignoring case. Only the first matching sub-table is used.
+                        // field matches ignoring case (the MVC designer's secondtable, colnums,
+                        // name and showname). Only the first matching sub-table is used.
                         if (!subTableJArray.IsEmptyJArray())
                         {
                             foreach (var sybTJArray in subTableJArray)
                             {
-                                var sybtablename = sybTJArray.Value<string>("subTable");
+                                var sybtablename = sybTJArray.Value<string>("subTable") ?? sybTJArray.Value<string>("secondtable");
                                 if (name.StartsWith(sybtablename.ToUpper() + "-"))
                                 {
                                     issubtable = 1;
                                     subtableid = sybTJArray.Value<string>("id");
                                     var fieldname = name.Replace(sybtablename.ToUpper() + "-", "");
-                                    foreach (var ja in sybTJArray.Value<JArray>("rows"))
+                                    foreach (var ja in sybTJArray.Value<JArray>("rows") ?? sybTJArray.Value<JArray>("colnums"))
                                     {
-                                        if (ja.Value<string>("field").EqualsIgnoreCase(fieldname))
+                                        if ((ja.Value<string>("field") ?? ja.Value<string>("name").Replace(sybtablename.ToUpper() + "-", "")).EqualsIgnoreCase(fieldname))
                                         {
-                                            subtableTitle = ja.Value<string>("fieldName");
+                                            subtableTitle = ja.Value<string>("fieldName") ?? ja.Value<string>("showname");
                                             break;
                                         }
                                     }

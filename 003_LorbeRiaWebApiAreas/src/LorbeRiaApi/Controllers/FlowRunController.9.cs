@@ -224,17 +224,17 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                         var fieldTitle = string.Empty;
                         foreach (JObject jo in subTableArray)
                         {
-                            var value = jo.Value<string>("subTable");
+                            var value = jo.Value<string>("subTable") ?? jo.Value<string>("secondtable");
                             if (fieldname.StartsWith($"{value.ToUpper()}-"))
                             {
                                 subtable = 1;
                                 subtableid = jo.Value<string>("id");
                                 var name = fieldname.Replace($"{value.ToUpper()}-", "");
-                                foreach (var f in jo.Value<JArray>("rows"))
+                                foreach (var f in jo.Value<JArray>("rows") ?? jo.Value<JArray>("colnums"))
                                 {
-                                    if (f.Value<string>("field").EqualsIgnoreCase(name))
+                                    if ((f.Value<string>("field") ?? f.Value<string>("name").Replace($"{value.ToUpper()}-", "")).EqualsIgnoreCase(name))
                                     {
-                                        fieldTitle = f.Value<string>("fieldName");
+                                        fieldTitle = f.Value<string>("fieldName") ?? f.Value<string>("showname");
                                         break;
                                     }
                                 }

@@ -293,7 +293,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaCore.Controllers
                 {
                     { "tableName", item["tableName"] }, { "fieldName", item["fieldName"] }, { "fieldNote", item["fieldNote"] },
                     { "Status", Select("status_" + key, item.Value<int>("status"), "编辑", "只读", "隐藏") },
-                    { "validateType", Select("valdate_" + key, item.Value<int>("validateType"), "不验证", "不能为空", "数字", "整数", "日期") }
+                    { "validateType", Select("valdate_" + key, item.Value<int>("validateType"), "不检查", "允许为空,非空时检查", "不允许为空,并检查") }
                 });
             }
             ViewData["list"] = rows.ToString(Formatting.None);
