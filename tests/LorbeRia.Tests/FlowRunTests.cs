@@ -230,7 +230,9 @@ namespace LorbeRia.Tests
             Assert.Contains("1", batch.Value<string>("msg"));
             Assert.Null(WaitTask(admin, groupId));
             var archives = AppFactory.Post(admin, Api + "GetArchives", new Dictionary<string, string> { { "FlowId", FlowId }, { "size", "100" } })["rows"];
-            var one = AppFactory.Get(admin, Api + "GetArchive?archiveid=" + archives.First().Value<string>("Id"));
+            var archiveId = Scalar("SELECT Id FROM RF_FlowArchive WHERE TaskId={0}", adminTask).ToString();
+            Assert.Contains(archives, p => p.Value<string>("Id") == archiveId);
+            var one = AppFactory.Get(admin, Api + "GetArchive?archiveid=" + archiveId);
             Assert.Equal(adminTask, one["TaskId"].ToString());
             Assert.False(AppFactory.Get(admin, Api + "GetArchive?archiveid=x").Value<bool>("success"));
         }
@@ -443,7 +445,8 @@ namespace LorbeRia.Tests
             form["stepid"] = Step1;
             form["form_instanceid"] = instanceId;
             form["RF_Test-f16"] = "7";
-            Assert.True(AppFactory.Post(user, Api + "Execute", form).Value<bool>("success"));
+            var saved = AppFactory.Post(user, Api + "Execute", form);
+            Assert.Equal(("refresh", task.Value<string>("Id")), (saved.Value<string>("opation"), saved.Value<string>("taskid")));
             Assert.Equal(7, Convert.ToInt32(Scalar("SELECT f16 FROM RF_Test WHERE Id={0}", instanceId)));
             form["RF_Test-f16"] = "x";
             Assert.Equal("保存数据时发生了错误", AppFactory.Post(user, Api + "Execute", form).Value<string>("msg"));

@@ -686,7 +686,7 @@ namespace LorbeRia.Business
             Update(null, isNew ? updateTasks.Where(p => p != currentTask).ToList() : updateTasks, newTasks, sqls);
             result.Messages = message;
             result.CurrentTask = currentTask;
-            result.NextTasks = currentTask.Status == 2 ? addTasks : newTasks;
+            result.NextTasks = currentTask.Status == 2 ? addTasks : addTasks.Prepend(currentTask).ToList();
             return result;
         }
 
