@@ -389,16 +389,20 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
-        /// 完成 on a 前加签 task goes through the add-write round: the task comes back to the adder instead of ending the flow.
+        /// 完成 on an add-write task goes through the round: after 前加签 the task comes back to the adder; after 后加签 the flow ends only with the last signer.
         /// </summary>
         [Fact]
-        public void CompletingABeforeAddWriteTaskComesBackToTheAdder()
+        public void CompletingAnAddWriteTaskFollowsTheRound()
         {
             var user = app.LoggedIn("user");
             var admin = app.LoggedIn("admin");
-            var groupId = AddWrite(user, admin, "1", "1", "u_" + AppFactory.UserId);
-            Assert.Equal("已发送到：领导审批(管理员)", Execute(user, "completed", null, WaitTask(user, groupId).Value<string>("Id"), groupId, Step2).Value<string>("msg"));
-            Assert.NotNull(WaitTask(admin, groupId));
+            string Complete(HttpClient client, string groupId) => Execute(client, "completed", null, WaitTask(client, groupId).Value<string>("Id"), groupId, Step2).Value<string>("msg");
+            var before = AddWrite(user, admin, "1", "1", "u_" + AppFactory.UserId);
+            Assert.Equal("已发送到：领导审批(管理员)", Complete(user, before));
+            Assert.NotNull(WaitTask(admin, before));
+            var after = AddWrite(user, admin, "2", "1", "u_" + AppFactory.UserId + ",u_" + AppFactory.AdminId);
+            Assert.Equal("已处理，等待其他加签人处理", Complete(user, after));
+            Assert.Equal("流程已完成", Complete(admin, after));
         }
 
         /// <summary>
