@@ -74,6 +74,18 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
+        /// Publishes a form on RF_Test with the one sub-table; returns its id.
+        /// </summary>
+        private static string PublishWithSubTable(HttpClient admin, JObject subtable)
+        {
+            return AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
+            {
+                { "attJSON", new JObject { { "name", "子表" + Guid.NewGuid() }, { "formType", FormTests.FormType }, { "dbConn", Conn }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
+                { "subtableJSON", new JArray(subtable).ToString() }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
+            }).Value<string>("id");
+        }
+
+        /// <summary>
         /// A form's sub-table rows ("子表ID_表-字段", "子表ID_rowid") are saved with the main row (link field = instance id): added, changed, the missing one deleted;
         /// a row with a wrong value type is not stored; GetEditRun reads them back with the new rows' default value.
         /// </summary>
@@ -83,11 +95,7 @@ namespace LorbeRia.Tests
             var admin = app.LoggedIn("admin");
             var subtable = new JObject { { "id", "st" }, { "secondtable", "RF_Test" }, { "secondtableprimarykey", "Id" }, { "secondtablerelationfield", "f2" },
                 { "colnums", new JArray(new JObject { { "name", "RF_TEST-F16" }, { "editmode", new JObject { { "text_defaultvalue", "%7B%3CUserName%3E%7D" } } } }) } };
-            var formId = AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
-            {
-                { "attJSON", new JObject { { "name", "子表" + Guid.NewGuid() }, { "formType", FormTests.FormType }, { "dbConn", Conn }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
-                { "subtableJSON", new JArray(subtable).ToString() }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
-            }).Value<string>("id");
+            var formId = PublishWithSubTable(admin, subtable);
             string Save(string instanceId, params (string id, string f16)[] rows)
             {
                 var form = new List<KeyValuePair<string, string>>(FormData(instanceId, "主")) { new("form_id", formId), new("rf_subtable", "st") };
@@ -115,11 +123,7 @@ namespace LorbeRia.Tests
         public void StepCheckOnASubTableFormGivesTheColumnTitle()
         {
             var admin = app.LoggedIn("admin");
-            var formId = AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
-            {
-                { "attJSON", new JObject { { "name", "子表验证" + Guid.NewGuid() }, { "formType", FormTests.FormType }, { "dbConn", Conn }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
-                { "subtableJSON", "[{\"id\":\"st\",\"secondtable\":\"RF_Test\",\"colnums\":[{\"name\":\"RF_TEST-F1\",\"showname\":\"子表编号\"}]}]" }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
-            }).Value<string>("id");
+            var formId = PublishWithSubTable(admin, JObject.Parse("{\"id\":\"st\",\"secondtable\":\"RF_Test\",\"colnums\":[{\"name\":\"RF_TEST-F1\",\"showname\":\"子表编号\"}]}"));
             const string appId = "12000000-0000-4000-8005-000000000029";
             const string flowId = "f9000000-0000-4000-8000-000000000029";
             FlowRunTests.Scalar("REPLACE INTO RF_AppLibrary(Id,Title,Address,Type,OpenMode,Code) VALUES({0},'子表验证','','B2EC6E1A-4A3B-4C2A-9D0A-1F0C2C3B2A09',0,{1})", appId, formId);
