@@ -329,13 +329,18 @@ namespace LorbeRia.Tests
         private static string AddWrite(HttpClient user, HttpClient admin, string addType, string writeType, string members)
         {
             var groupId = Start(user);
+            AddWriteOn(admin, groupId, Step2, addType, writeType, members);
+            return groupId;
+        }
+
+        private static void AddWriteOn(HttpClient adder, string groupId, string stepId, string addType, string writeType, string members)
+        {
             var form = new Dictionary<string, string>
             {
                 { "params", new JObject { { "type", "addwrite" }, { "addwrite", new JObject { { "addtype", addType }, { "writetype", writeType }, { "member", members } } } }.ToString() },
-                { "flowid", FlowId }, { "taskid", WaitTask(admin, groupId).Value<string>("Id") }, { "groupid", groupId }, { "stepid", Step2 }, { "comment", "" }
+                { "flowid", FlowId }, { "taskid", WaitTask(adder, groupId).Value<string>("Id") }, { "groupid", groupId }, { "stepid", stepId }, { "comment", "" }
             };
-            Assert.Equal("加签成功", AppFactory.Post(admin, Api + "Execute", form).Value<string>("msg"));
-            return groupId;
+            Assert.Equal("加签成功", AppFactory.Post(adder, Api + "Execute", form).Value<string>("msg"));
         }
 
         private static string SubmitWait(HttpClient client, string groupId)
@@ -403,6 +408,28 @@ namespace LorbeRia.Tests
             var after = AddWrite(user, admin, "2", "1", "u_" + AppFactory.UserId + ",u_" + AppFactory.AdminId);
             Assert.Equal("已处理，等待其他加签人处理", Complete(user, after));
             Assert.Equal("流程已完成", Complete(admin, after));
+        }
+
+        /// <summary>
+        /// Tasks passed on within the first step (the task back from 前加签, 转交) have no previous task either: 我发起的 and its count
+        /// hold the instance once, under the one who started it, not under the signer.
+        /// </summary>
+        [Fact]
+        public void FirstStepTasksPassedOnLeaveMyStartsToTheStarter()
+        {
+            var user = app.LoggedIn("user");
+            var admin = app.LoggedIn("admin");
+            int Count() => AppFactory.Get(admin, "/LorbeRiaApi/Mobile/GetNavigationTotal").Value<int>("task_myflow");
+            var before = MyStartGroups(admin);
+            var count = Count();
+            Assert.True(Execute(admin, "save", null).Value<bool>("success"));
+            var groupId = MyStartGroups(admin).Except(before).Single();
+            AddWriteOn(admin, groupId, Step1, "1", "1", "u_" + AppFactory.UserId);
+            Assert.Equal("已发送到：填写请示(管理员)", Execute(user, "submit", null, WaitTask(user, groupId).Value<string>("Id"), groupId, Step1).Value<string>("msg"));
+            Assert.True(Execute(admin, "redirect", To(Step1, "u_" + AppFactory.UserId), WaitTask(admin, groupId).Value<string>("Id"), groupId, Step1).Value<bool>("success"));
+            Assert.DoesNotContain(groupId, MyStartGroups(user));
+            Assert.Single(MyStartGroups(admin), groupId);
+            Assert.Equal(count + 1, Count());
         }
 
         /// <summary>

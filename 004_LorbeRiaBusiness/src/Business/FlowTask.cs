@@ -289,13 +289,18 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
+        /// 实例组的发起任务：第一步上转交、指派、前加签返回的任务也没有上一任务，发起任务在其中排在最前（顺序号、接收时间，同一秒时发送者即接收者）
+        /// </summary>
+        private const string StartTaskOfGroup = " AND T.Id=(SELECT S.Id FROM RF_FlowTask S WHERE S.GroupId=T.GroupId AND S.PrevId=T.PrevId ORDER BY S.Sort,S.ReceiveTime,S.SenderId<>S.ReceiveId LIMIT 1)";
+
+        /// <summary>
         /// 我发起的流程（每个实例组一行），status 0未完成 1已完成，CurrentStepName为当前未完成的步骤
         /// </summary>
         public DataTable GetMyStartList(int size, int number, Guid userId, string flowId, string title, string date1, string date2, string status, string order, out int total)
         {
             var sql = new StringBuilder("SELECT T.Id,T.FlowId,T.StepId,T.InstanceId,T.GroupId,T.Title,T.FlowName,T.ReceiveTime,"
                 + "(SELECT GROUP_CONCAT(DISTINCT S.StepName) FROM RF_FlowTask S WHERE S.GroupId=T.GroupId AND S.Status IN(0,1) AND S.TaskType NOT IN(5,11)) AS CurrentStepName"
-                + " FROM RF_FlowTask T WHERE T.SenderId={0} AND T.PrevId={5}");
+                + " FROM RF_FlowTask T WHERE T.SenderId={0} AND T.PrevId={5}" + StartTaskOfGroup);
             AppendFilter(sql, "T.", "ReceiveTime", flowId, title, date1, date2, out var d1, out var d2);
             if ("0".Equals(status) || "1".Equals(status))
             {
@@ -314,7 +319,7 @@ namespace LorbeRia.Business
         {
             using (var dataContext = new DataContext())
             {
-                return Convert.ToInt32(dataContext.ExecuteScalar("SELECT COUNT(*) FROM RF_FlowTask WHERE SenderId={0} AND PrevId={1}", userId, Guid.Empty));
+                return Convert.ToInt32(dataContext.ExecuteScalar("SELECT COUNT(*) FROM RF_FlowTask T WHERE T.SenderId={0} AND T.PrevId={1}" + StartTaskOfGroup, userId, Guid.Empty));
             }
         }
 
