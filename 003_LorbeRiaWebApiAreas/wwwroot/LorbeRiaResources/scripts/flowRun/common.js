@@ -4,8 +4,13 @@
  * "submiter" frame, whose Execute page reports the result.
  */
 
-// Posts the form with the processing parameters {type, steps:[{id, member}], ...} to Execute.
-function formSubmit(opts) {
+// Posts the form with the processing parameters {type, steps:[{id, member}], ...} to Execute. Completed, back and
+// add-write (the dialogs call this) keep the form as shown: it is saved first (flowSaveFirst), as send does.
+function formSubmit(opts, saved) {
+    if (!saved && /^(completed|back|addwrite)$/.test(opts.type)) {
+        flowSaveFirst(function () { formSubmit(opts, true); });
+        return;
+    }
     var f = document.getElementById("mainform");
     $("#params").val(JSON.stringify(opts));
     setArchiveFormHtml(f);
@@ -39,29 +44,35 @@ function flowSave(a) {
     }
 }
 
-// Send: to the next steps the flow chooses, each to its default handlers. The form is saved first (Web API Execute,
-// type save; a new instance's task goes into the page's query), so that the line conditions read the saved row and a
-// step whose flow type is decided by the system (0, 5), which the submit itself does not save, keeps the edits.
+// Saves the form (Web API Execute, type save; a new instance's task goes into the page's query), then calls done.
+// A step whose flow type is decided by the system (0, 5) does not save on submit, completed, back or add-write,
+// so these save first to keep the edits.
+function flowSaveFirst(done) {
+    $("#params").val(JSON.stringify({ type: "save", steps: [] }));
+    $.ajax({
+        url: "/LorbeRiaApi/FlowRun/Execute", type: "post", dataType: "json", cache: false, data: $("#mainform").serialize() + "&" + query.substring(1),
+        success: function (json) {
+            if (!json.success || !json.taskid && !flowQuery("taskid")) {
+                alert(json.msg);
+                return;
+            }
+            if (json.taskid) {
+                query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
+                $("#instanceid,#form_instanceid").val(json.instanceid);
+            }
+            done();
+        }
+    });
+}
+
+// Send: to the next steps the flow chooses, each to its default handlers. The form is saved first, so that the line
+// conditions read the saved row.
 function flowSend(a, saved) {
     if (!flowValidate()) {
         return;
     }
     if (!saved) {
-        $("#params").val(JSON.stringify({ type: "save", steps: [] }));
-        $.ajax({
-            url: "/LorbeRiaApi/FlowRun/Execute", type: "post", dataType: "json", cache: false, data: $("#mainform").serialize() + "&" + query.substring(1),
-            success: function (json) {
-                if (!json.success || !json.taskid && !flowQuery("taskid")) {
-                    alert(json.msg);
-                    return;
-                }
-                if (json.taskid) {
-                    query = query.replace(/&?\b(stepid|taskid|groupid|instanceid)=[^&]*/gi, "") + "&stepid=" + json.stepid + "&taskid=" + json.taskid + "&groupid=" + json.groupid + "&instanceid=" + json.instanceid;
-                    $("#instanceid,#form_instanceid").val(json.instanceid);
-                }
-                flowSend(a, true);
-            }
-        });
+        flowSaveFirst(function () { flowSend(a, true); });
         return;
     }
     $.ajax({
@@ -98,7 +109,9 @@ function flowBack(a) {
 
 // Completed: ends the flow at this step. (Not named flowCompleted: Execute calls top.flowCompleted, a hook of a page hosting this one.)
 function flowFinish(a) {
-    formSubmit({ type: "completed", steps: [] });
+    if (flowValidate()) {
+        formSubmit({ type: "completed", steps: [] });
+    }
 }
 
 // Stamp: the handler's signature goes with the opinion.
