@@ -68,11 +68,10 @@ function flowSaveFirst(done) {
 // Send: to the next steps the flow chooses, each to its default handlers. The form is saved first, so that the line
 // conditions read the saved row.
 function flowSend(a, saved) {
-    if (!flowValidate()) {
-        return;
-    }
     if (!saved) {
-        flowSaveFirst(function () { flowSend(a, true); });
+        if (flowValidate()) {
+            flowSaveFirst(function () { flowSend(a, true); });
+        }
         return;
     }
     $.ajax({
