@@ -289,7 +289,7 @@ WriteAttributeValue("", 2117, b.Id, 2117, 10, false);
     <script type=""text/javascript"">
         function addbutton() {
             var $table = $(""#button_listtable"");
-            var index = $(""tbody tr"", $table).size() + 1;
+            var index = addbutton.seq = (addbutton.seq || $(""tbody tr"", $table).size()) + 1;
             var maxsort = parseInt($(""tbody tr:last td:eq(5) input"", $table).val() || ""5"") + 5;
             var tr = '<tr>';
             tr += '<td>';
