@@ -60,7 +60,7 @@ namespace AspNetCore
 #line default
 #line hidden
 #nullable disable
-            WriteLiteral(" \';\r\n    var iframeid = \'");
+            WriteLiteral("\';\r\n    var iframeid = \'");
 #nullable restore
 #line 10 "C:\VS2017Project\LorbeRia.Mvc\LorbeRia.Mvc\Areas\LorbeRiaCore\Views\FlowDesigner\Tree.cshtml"
                Write(ViewData["tabId"]);
