@@ -99,9 +99,9 @@ namespace AspNetCore
 #line default
 #line hidden
 #nullable disable
-            // Reaching top can throw when the top window belongs to another origin. Only in that
-            // case is a new RoadUI.Window used as the dialog.
-            WriteLiteral("\" == \"1\";\r\n    var curPageSize;\r\n    var curPageNumber;\r\n    try {\r\n        if (top && top.mainDialog) {\r\n            dialog = top.mainDialog;\r\n        }\r\n    } catch (e) {\r\n        dialog = new RoadUI.Window();\r\n    }\r\n    $(function () {\r\n        $(\"#listtable\").jqGrid({\r\n            url: \"Query?");
+            // Reaching top can throw when the top window belongs to another origin. In that case,
+            // or when top has no mainDialog, a new RoadUI.Window is used as the dialog.
+            WriteLiteral("\" == \"1\";\r\n    var curPageSize;\r\n    var curPageNumber;\r\n    try {\r\n        if (top && top.mainDialog) {\r\n            dialog = top.mainDialog;\r\n        } else {\r\n            dialog = new RoadUI.Window();\r\n        }\r\n    } catch (e) {\r\n        dialog = new RoadUI.Window();\r\n    }\r\n    $(function () {\r\n        $(\"#listtable\").jqGrid({\r\n            url: \"Query?");
 #nullable restore
 #line 36 "C:\VS2017Project\LorbeRia.Mvc\LorbeRia.Mvc\Areas\LorbeRiaCore\Views\FlowEntrust\Index.cshtml"
               // query is escaped for JavaScript and then passed through Html.Raw, so it is not
