@@ -252,6 +252,7 @@ WriteAttributeValue("", 3770, option.InputStyle, 3770, 26, false);
     function addOption() {
         var $table = $(""#optionsTable"");
         var trIndex = $(""tbody tr"", $table).size() + 1;
+        while ($(""input[name='title_"" + trIndex + ""']"", $table).size() > 0) { trIndex++; }
         var html = '<tr>';
         html += '<td><input type=""hidden"" name=""trindex"" value=""' + trIndex + '""/><input type=""text"" class=""mytext"" name=""title_' + trIndex + '"" style=""width:98%;""/></td>';
         html += '<td><input type=""radio"" name=""isinput_' + trIndex + '"" id=""isinput_' + trIndex + '_0"" value=""0"" checked=""checked""/><label for=""isinput_' + trIndex + '_0"">无</label>';
