@@ -224,7 +224,7 @@ WriteAttributeValue("", 1438, ismobile ? "255" : "367", 1438, 23, false);
             WriteLiteral(@"       return;
         }
 
-        $(""#SelectDiv"").append('<div onclick=""currentDel=this;showinfo(\'' + value + '\');"" class=""selectorDiv"" ondblclick=""currentDel=this;del();"" value=""' + value + '"">' + current.title + '</div>');
+        $(""#SelectDiv"").append($('<div onclick=""currentDel=this;showinfo($(this).attr(\'value\'));"" class=""selectorDiv"" ondblclick=""currentDel=this;del();""></div>').attr(""value"", value).text(current.title));
     }
     function showinfo(id) {
         //$.ajax({
@@ -237,6 +237,7 @@ WriteAttributeValue("", 1438, ismobile ? "255" : "367", 1438, 23, false);
     function del() {
         if (!currentDel) {
             alert(""没有选择要删除的项"");
+            return;
         }
         $(currentDel).remove();
         window.setTimeout('$(""#SelectNote"").html(\'<span style=""color:#ccc;"">单击已选择项可显示该项详细信息</span>\')', 1);
