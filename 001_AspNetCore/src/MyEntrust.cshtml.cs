@@ -76,7 +76,7 @@ WriteLiteral(@"(url, openModel, title, ""tab_"" + id, width, height, false);
     }
     function detail(flowid, groupid, taskid) {
         new RoadUI.Window().open({
-            url: 'Detail?flowid=' + flowid + ""&groupid="" + groupid + ""&taskid="" + taskid + '");
+            url: 'Detail?flowid=' + flowid + ""&groupid="" + groupid + ""&taskid="" + taskid + '&");
  Write(Html.Raw(global::System.Text.Encodings.Web.JavaScriptEncoder.Default.Encode(global::System.Convert.ToString(ViewData["query"]))));
 WriteLiteral(@"',
             width: 1024, height: 510, title: ""查看流程处理过程"", opener: window
