@@ -158,7 +158,9 @@ namespace AspNetCore
                 {
                     var $tr = $(but).parent().parent();
                     var $tr1 = $tr.clone();
-                    var index = $('tr', $tr.parent()).size() + 1;
+                    var index = 0;
+                    $(""[name='organize_names']"", $tr.parent()).each(function () { index = Math.max(index, parseInt(this.value, 10) || 0); });
+                    index = index + 1;
                     $(""[name='organize_names']"", $tr1).val(index);
                     $(""[name^='organize_khleft_");
             WriteLiteral(@"']"", $tr1).attr(""name"", ""organize_khleft_"" + index);
@@ -412,7 +414,7 @@ namespace AspNetCore
             return;
         }
         var sql = ""select "" + dbtablepk + "" from "" + dbtable + "" where ""
-            + ($.trim(where).toLowerCase().indexOf(""and"") == 0 ? ""1=1 "" + $.trim(where) : $.trim(where));
+            + (/^and[\s(]/i.test($.trim(where)) ? ""1=1 "" + $.trim(where) : $.trim(where));
         $.ajax({
             url: ""../Dbconnection/TestSql"", method: ""POST"",
             data: { ""connid"": dbconnid, ""sql"": sql },
