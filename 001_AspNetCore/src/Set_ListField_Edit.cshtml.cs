@@ -155,7 +155,7 @@ using LorbeRia.Utility;
             // the message shown.
             WriteLiteral("\", data: o, type: \"post\", success: function (text) {\r\n                    alert(text);\r\n                    $(but).prop(\"disabled\", false);\r\n                    if (text.indexOf(\'成功!\') >= 0) {\r\n                        window.location = \"Set_ListField");
             Write(Html.Raw(JavaScriptEncoder.Default.Encode(Convert.ToString(ViewData["queryString"]))));
-            WriteLiteral("\";\r\n                    }\r\n                }\r\n            });\r\n        }\r\n    }\r\n</script>");
+            WriteLiteral("\";\r\n                    }\r\n                },\r\n                error: function () {\r\n                    $(but).prop(\"disabled\", false);\r\n                }\r\n            });\r\n        }\r\n    }\r\n</script>");
         }
         #pragma warning restore 1998
         [global::Microsoft.AspNetCore.Mvc.Razor.Internal.RazorInjectAttribute]
