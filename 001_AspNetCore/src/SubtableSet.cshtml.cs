@@ -1028,7 +1028,7 @@ namespace AspNetCore
                 break;
             case ""popdiv"":
                 edittxt = ""弹出选择"";
-                editjson.dict_defaultvalue = RoadUI.Core.escape($(""#popdiv_defaultvalue"").val() || """");
+                editjson.popdiv_defaultvalue = RoadUI.Core.escape($(""#popdiv_defaultvalue"").val() || """");
                 editjson.popdiv_windowtitle = $(""#popdiv_windowtitle"").val();
                 editjson.popdiv_width = $(""#popdiv_width"").val();
                 editjson.popdiv_windowwidth = $(""#popdiv_windowwidth"").val();
