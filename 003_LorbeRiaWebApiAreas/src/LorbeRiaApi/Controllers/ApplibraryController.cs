@@ -172,7 +172,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 var oldModel = applibrary.Get(appid);
                 applibrary.Update(appModel);
-                Business.Log.Add($"修改了应用程序库-{appModel.Title}", "", Business.Log.Type.系统管理, oldModel.ToString(), appModel.ToString());
+                Business.Log.Add($"修改了应用程序库-{appModel.Title}", "", Business.Log.Type.系统管理, oldModel == null ? string.Empty : oldModel.ToString(), appModel.ToString());
             }
             else
             {
