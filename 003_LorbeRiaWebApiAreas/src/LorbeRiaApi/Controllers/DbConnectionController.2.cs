@@ -124,6 +124,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (Request.Querys("id").IsGuid(out Guid guid))
             {
                 Model.DbConnection model = dbconnBll.Get(guid);
+                if (model == null)
+                {
+                    return Tools.GetReturnJsonString(false, localizer["ConnectionIdError"].Value, null);
+                }
                 dbconnBll.Update(dbConnectionModel);
                 Business.Log.Add("修改了数据连接-" + dbConnectionModel.Name, "", Business.Log.Type.系统管理, model.ToString(), dbConnectionModel.ToString());
             }
