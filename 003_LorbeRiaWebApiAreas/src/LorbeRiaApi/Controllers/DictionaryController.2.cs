@@ -384,7 +384,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
             foreach(string f in files.Split(',')) {
                 string filePath = Config.FilePath + f.DESDecrypt();
                 if(System.IO.File.Exists(filePath)) {
-                    var fs = System.IO.File.OpenRead(filePath);
+                    using var fs = System.IO.File.OpenRead(filePath);
                     int length = (int)fs.Length;
                     byte[] buffur = new byte[length];
                     fs.Read(buffur, 0, length);
