@@ -590,7 +590,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 var oldDictModel = dict.Get(gid);
                 dict.Update(dictModel);
-                Log.Add("修改了数据字典-" + dictModel.Title, "", Log.Type.编辑, oldDictModel.ToString(), dictModel.ToString());
+                Log.Add("修改了数据字典-" + dictModel.Title, "", Log.Type.编辑, oldDictModel?.ToString() ?? string.Empty, dictModel.ToString());
             }
             else
             {
@@ -692,7 +692,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 // add no message, so they do not affect the success flag.
                 if (IsInFolder(fileName, Config.FilePath) && System.IO.File.Exists(fileName))
                 {
-                    System.IO.FileStream str = System.IO.File.OpenRead(fileName);
+                    using System.IO.FileStream str = System.IO.File.OpenRead(fileName);
                     int intLength = (int)str.Length;
                     var byData = new byte[intLength];
                     str.Read(byData, 0, intLength);
