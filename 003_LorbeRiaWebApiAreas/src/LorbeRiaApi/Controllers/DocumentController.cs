@@ -98,7 +98,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 JObject row = new JObject
                 {
                     { "Id",dr["Id"].ToString() },
-                    { "Title", (isRead?"":"<span class=\"roadui_new\">"+ localizer["NoRead"].Value + "</span>")+dr["Title"].ToString()},
+                    { "Title", (isRead?"":"<span class=\"roadui_new\">"+ localizer["NoRead"].Value + "</span>")+System.Net.WebUtility.HtmlEncode(dr["Title"].ToString())},
                     { "DirName", dr["DirName"].ToString() } ,
                     { "WriteUserName", dr["WriteUserName"].ToString()} ,
                     { "WriteTime",dr["WriteTime"].ToString().ToDateTime().ToShortDateTimeString() } ,
@@ -267,6 +267,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 return Tools.GetReturnJsonString(false, localizer["NotFoundDoc"].Value);
             }
+            var docDirBll = new DocDir();
+            var docDirModel = docDirBll.Get(model.DirId);
+            var currentUserId = Current.GetUserId(Request);
+            if (!docDirBll.IsPublish(docDirModel, currentUserId))
+            {
+                return Tools.GetReturnJsonString(false, localizer["NoPublishAuth"].Value);
+            }
             bll.Delete(gdocid);
             Log.Add(string.Concat("删除了文档-", model.Title, "-", docid), model.ToString(), Log.Type.流程设计);
             return Tools.GetReturnJsonString(true, localizer["DeleteSuccessfully"].Value);
@@ -374,7 +381,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string oldValues = string.Empty;
             if (isAdd)
             {
-                if (!bll.IsManage(bll.Get(gdirid), Current.GetUserId(Request)))
+                if (!bll.IsManage(bll.Get(gdirid), Current.GetUserId(Request)) || !bll.IsManage(bll.Get(parentId.ToGuid()), Current.GetUserId(Request)))
                 {
                     return Tools.GetReturnJsonString(false, localizer["NoDirManage"].Value);
                 }
@@ -435,6 +442,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (gdirid == bll.GetRoot().Id)
             {
                 return Tools.GetReturnJsonString(false, localizer["CannotDeleteRootDir"].Value);
+            }
+            if (!bll.IsManage(bll.Get(gdirid), Current.GetUserId(Request)))
+            {
+                return Tools.GetReturnJsonString(false, localizer["NoDirManage"].Value);
             }
             if (bll.HasDoc(gdirid))
             {
