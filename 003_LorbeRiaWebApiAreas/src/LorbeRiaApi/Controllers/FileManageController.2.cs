@@ -23,17 +23,15 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         private static readonly string rootDir = FileManage.RootPath;
         private readonly FileManage fileManage = new FileManage();
         private readonly IStringLocalizer<FileManageController> localizer;
-        private readonly string userRootDir;
-        private readonly Guid userId;
-        private static string rootName;
+        private string userRootDir => fileManage.GetUserRoot(userId);
+        private Guid userId => Current.GetUserId(Request);
+        private string rootName;
 
         /// <summary>
         /// 构造方法
         /// </summary>
         public FileManageController(IStringLocalizer<FileManageController> _localizer)
         {
-            userId = Current.GetUserId(Request);
-            userRootDir = fileManage.GetUserRoot(userId);
             localizer = _localizer;
             rootName = localizer["MyFiles"].Value;
         }
@@ -172,6 +170,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 return Tools.GetReturnJsonString(false, localizer["FolderNotExists"].Value, null, null);
             }
             var keyword = Request.Querys("keyword");
+            if (!keyword.IsNullOrWhiteSpace() && (keyword.Contains('/') || keyword.Contains('\\')))
+            {
+                return Tools.GetReturnJsonString(false, localizer["ParamError"].Value, null, null);
+            }
             if (!keyword.IsNullOrWhiteSpace() && !keyword.Contains('*') && !keyword.Contains('?') && !keyword.Contains('<') && !keyword.Contains('>'))
             {
                 keyword = "*" + keyword + "*";
@@ -211,7 +213,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             }
             return Tools.GetReturnJsonString(true, "", null, new JObject
             {
-                {"total",dirs.Length},
+                {"total",dirs.Length + files.Length},
                 {"path",fileManage.GetDirectoryNavigation(dInfo, new DirectoryInfo(userRootDir), rootName)},
                 {"rows",data}
             });
@@ -302,7 +304,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             var bll = new Business.UserFileShare();
             foreach (var fileId in files)
             {
-                bll.DeleteByFileId(fileId);
+                if (bll.GetMyShareUsers(fileId, Current.GetUserId(Request)).Rows.Count > 0)
+                {
+                    bll.DeleteByFileId(fileId);
+                }
             }
             return Tools.GetReturnJsonString(true, localizer["CancelSuccessfully"].Value, null, null);
         }
