@@ -214,6 +214,7 @@ namespace LorbeRia.Tests
             Upload(admin, "/LorbeRiaWeb/Files/SaveFileManaeFiles", "one.txt", "1", "dir", dir);
             Upload(admin, "/LorbeRiaWeb/Files/SaveFileManaeFiles", "two.txt", "22", "dir", dir);
             var files = List(admin, dir);
+            Assert.Equal(2, AppFactory.Get(admin, "/LorbeRiaApi/FileManage/GetList?id=" + dir).Value<int>("total"));
             Assert.Equal(new[] { "one.txt", "two.txt" }, files.Select(p => p.Value<string>("Name").Split("</i>")[1]).OrderBy(p => p));
             var one = files.First(p => p.Value<string>("Name").EndsWith("one.txt"));
             Assert.True(AppFactory.Post(admin, "/LorbeRiaApi/FileManage/ReName", Form("id", one.Value<string>("Id"), "newName", folder + "x")).Value<bool>("success"));

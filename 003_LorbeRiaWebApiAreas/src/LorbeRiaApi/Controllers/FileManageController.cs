@@ -27,7 +27,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 
         private string userRootDir => fileManage.GetUserRoot(userId);
         private Guid userId => Current.GetUserId(Request);
-        private static string rootName;
+        private readonly string rootName;
         private readonly FileManage fileManage = new FileManage();
 
         public FileManageController(IStringLocalizer<FileManageController> _localizer)
@@ -179,6 +179,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             }
 
             var keyword = Request.Querys("keyword");
+            if (!keyword.IsNullOrWhiteSpace() && (keyword.Contains('/') || keyword.Contains('\\')))
+            {
+                return Tools.GetReturnJsonString(false, localizer["ParamError"].Value, null, null);
+            }
             if (!keyword.IsNullOrWhiteSpace() && !keyword.Contains('*') && !keyword.Contains('?') && !keyword.Contains('<') && !keyword.Contains('>'))
             {
                 keyword = "*" + keyword + "*";
@@ -219,7 +223,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 
             return Tools.GetReturnJsonString(true, "", null, new JObject
             {
-                { "total", dirs.Length },
+                { "total", dirs.Length + files.Length },
                 { "path", fileManage.GetDirectoryNavigation(dirInfo,new DirectoryInfo(userRootDir),rootName) },
                 { "rows", array }
             });
@@ -565,8 +569,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         {
             var ids = Request.Forms("ids").Split('|');
             Business.UserFileShare bll = new Business.UserFileShare();
+            var thisUserId = Current.GetUserId(Request);
             foreach (var item in ids)
             {
+                if (bll.GetMyShareUsers(item, thisUserId).Rows.Count == 0)
+                {
+                    continue;
+                }
                 bll.DeleteByFileId(item);
             }
             return Tools.GetReturnJsonString(true, localizer["CancelSuccessfully"].Value);
