@@ -440,7 +440,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 formModelJObject.Value<string>("table"),
                 formModelJObject.Value<string>("primaryKey"),
                 taskModel == null ? "" : taskModel.InstanceId,
-                stepIdstr,
+                stepGuid.ToString(),
                 flowIdstr,
                 dataJson,
                 out var jsonTmp,
