@@ -117,7 +117,8 @@ namespace LorbeRia.Tests
         }
 
         /// <summary>
-        /// A flow step checking a field of a form with a sub-table (the designer's secondtable and colnums) opens, and the checked sub-table column gets its title.
+        /// A flow step checking a field of a form with a sub-table (the designer's secondtable and colnums) opens, and the checked sub-table column gets its title,
+        /// also where the step is not named and the flow's first step is taken.
         /// </summary>
         [Fact]
         public void StepCheckOnASubTableFormGivesTheColumnTitle()
@@ -131,6 +132,7 @@ namespace LorbeRia.Tests
                 + "REPLACE(REPLACE(REPLACE(RunJSON,{1},{2}),{3},{4}),'\"Status\":0,\"Check\":0','\"Status\":0,\"Check\":2'),Note FROM RF_Flow WHERE Id={5}", flowId, FlowId, flowId, FormApp, appId, FlowId);
             var validate = AppFactory.Post(admin, Api + $"GetRun?flowid={flowId}&stepid=f9100000-0000-4000-8000-000000000001")["form"]["validate"]["RF_TEST-F1"];
             Assert.Equal(("子表编号", true, 1), (validate.Value<string>("title"), validate.Value<bool>("required"), validate.Value<int>("issubtable")));
+            Assert.Equal(validate.ToString(), AppFactory.Post(admin, Api + $"GetRun?flowid={flowId}")["form"]["validate"]["RF_TEST-F1"]?.ToString());
         }
 
         /// <summary>

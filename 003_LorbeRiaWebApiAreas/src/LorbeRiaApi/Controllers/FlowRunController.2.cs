@@ -400,7 +400,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 
             // The result is parsed as an array of name/value pairs, and the validation rules come
             // back through vali_str; without a task the instance id and group id are empty.
-            var fieldsJArray = formBll.GetFormData(formJObject.Value<string>("conn"), formJObject.Value<string>("table"), formJObject.Value<string>("primaryKey"), nextModel == null ? "" : nextModel.InstanceId, stepid, flowid, formatJson, out var vali_str, nextModel == null ? "" : nextModel.GroupId.ToString()).ToJArray();
+            var fieldsJArray = formBll.GetFormData(formJObject.Value<string>("conn"), formJObject.Value<string>("table"), formJObject.Value<string>("primaryKey"), nextModel == null ? "" : nextModel.InstanceId, stepGuid.ToString(), flowid, formatJson, out var vali_str, nextModel == null ? "" : nextModel.GroupId.ToString()).ToJArray();
             foreach (var jobj in fieldsJArray)
             {
                 // Field names must not repeat or match the form_ and id keys above, because
