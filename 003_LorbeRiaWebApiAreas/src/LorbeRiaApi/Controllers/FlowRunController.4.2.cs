@@ -155,7 +155,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                                 if (nextStep.StepBase.HanlderModelGroup == 2)
                                 {
                                     users = new List<LorbeRia.Model.User>();
-                                    var pmembers = pmember.Split(',', StringSplitOptions.RemoveEmptyEntries);
+                                    var pmembers = (pmember ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries);
                                     foreach (var item in pmembers)
                                     {
                                         var rd = LorbeRia.Utility.Tools.GetRandomInt(1, 100000);
