@@ -105,7 +105,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                     if (now > time) {
                         status = ismobile ? "<span class=\"roadui_new_red\">" + localizer["Overdue"].Value + "</span>" : "<span title='" + localizer["RequiredCompletionTime"].Value + time.ToString("yyyy-MM-dd HH:mm") + "' class=\"roadui_liststatus roadui_liststatusovertime\">" + localizer["Overdue"].Value + "</span>";
                     } else if ((time - now).Days < 3) {
-                        var day = Math.Ceiling((time - now).TotalDays);
+                        var day = Math.Floor((time - now).TotalDays);
                         string v = day == 0 ? (time - now).Hours.ToString() + localizer["Hour"].Value : day.ToString() + localizer["Day"].Value;
                         status = ismobile ? "<span class=\"roadui_new_warning\">" + v + localizer["Expire"].Value + "</span>" : "<span title='" + localizer["RequiredCompletionTime"].Value + time.ToString("yyyy-MM-dd HH:mm") + "' class=\"roadui_liststatus roadui_liststatuswarning\">" + v + localizer["Expire"].Value + "</span>";
                     } else {
@@ -240,7 +240,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                     if (now > time) {
                         status = "<span title='" + localizer["RequiredCompletionTime"].Value + time.ToString("yyyy-MM-dd HH:mm") + "' class=\"roadui_liststatus roadui_liststatusovertime\">" + localizer["Overdue"].Value + "</span>";
                     } else if ((time - now).Days < 3) {
-                        var day = Math.Ceiling((time - now).TotalDays);
+                        var day = Math.Floor((time - now).TotalDays);
                         string v = day == 0 ? (time - now).Hours.ToString() + localizer["Hour"].Value : day.ToString() + localizer["Day"].Value;
                         status = "<span title='" + localizer["RequiredCompletionTime"].Value + time.ToString("yyyy-MM-dd HH:mm") + "' class=\"roadui_liststatus roadui_liststatuswarning\">" + v + localizer["Expire"].Value + "</span>";
                     } else {
