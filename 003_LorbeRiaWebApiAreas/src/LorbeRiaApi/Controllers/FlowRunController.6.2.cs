@@ -59,8 +59,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                             List<Model.FlowTask> nextDynamicTasks = dynamicTasks.nextDynamicTasks;//撤销驳回动作的时候的下一步任务列表
 
                             Model.FlowRun flowModel = flowBLL.GetFlowRunModel(currentTask.FlowId, true, dynamicTask);
-                            var step = flowModel.Steps.Find(p => p.Id == currentTask.StepId);
-                            if (step.Archives == 1)//是否要归档
+                            var step = flowModel?.Steps?.Find(p => p.Id == currentTask.StepId);
+                            if (step != null && step.Archives == 1)//是否要归档
                             {
                                 Business.FlowArchive archive = new Business.FlowArchive();
                                 var dblist = flowModel.Databases;
@@ -78,8 +78,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                                             @"<td style=""width:23%;"">" + localizer["CompletedTime"].Value + "：" + q.CompletedTime1.ToDateTimeString() + @"</td>" +
                                             @"<td style=""width:15%;"">" + localizer["HandleType"].Value + "：" + taskBll.GetExecuteTypeTitle(q.ExecuteType) + @"</td>" +
                                             @"</tr>" +
-                                            (q.Comments.IsNullOrEmpty() ? "" : @"<tr><td colspan=""5""><span>" + localizer["HandleOpinion"].Value + "：" + q.Comments + @"</span>") +
-                                            (q.IsSign == 1 ? @"<span><img src=""" + archive_serverurl.Replace("/LorbeRiaWeb", "") + "/lorberia-files/user-signs/" + q.ReceiveId.ToLowerString() + @"/default.png"" border=""0"" class=""roadui_flowcommentsignimg""/></span>" : "") +
+                                            (q.Comments.IsNullOrEmpty() ? "" : @"<tr><td colspan=""5""><span>" + localizer["HandleOpinion"].Value + "：" + System.Net.WebUtility.HtmlEncode(q.Comments) + @"</span>") +
+                                            (q.IsSign == 1 ? @"<span><img src=""" + System.Net.WebUtility.HtmlEncode(archive_serverurl.Replace("/LorbeRiaWeb", "")) + "/lorberia-files/user-signs/" + q.ReceiveId.ToLowerString() + @"/default.png"" border=""0"" class=""roadui_flowcommentsignimg""/></span>" : "") +
                                             (q.Comments.IsNullOrEmpty() ? "" : "</td></tr>") +
                                             (q.Attachment.IsNullOrWhiteSpace() ? "" : @"<tr><td colspan=""5"">" + localizer["Accessories"].Value + "：" + @"<span><span style=""margin-right:10px;"">" + q.Attachment.ToVueFilesShowString(false, true, archive_serverurl) + @"</span></span></td></tr>") +
                                             @"</table></div>");
@@ -208,7 +208,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                                                 {
                                                     string subId = sJson.Value<string>("id");
                                                     var subjson = formBLL.GetSubTableJarray(sJson, uiJson.Value<string>("conn").ToGuid(), currentTask.InstanceId);
-                                                    if (comJson.ContainsKey(item))
+                                                    if (comJson.ContainsKey(subId))
                                                     {
                                                         comJson[subId] = new JObject { { "rows", subjson } };
                                                     }
