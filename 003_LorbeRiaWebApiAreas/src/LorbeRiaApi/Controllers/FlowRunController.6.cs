@@ -51,8 +51,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                             var sameStepTask = taskList.sameStepTask;
                             var flowRunModel = flowBll.GetFlowRunModel(currentTask.FlowId, true, minTask);
 
-                            var stepModel = flowRunModel.Steps.Find(p => p.Id == currentTask.StepId);
-                            if (stepModel.Archives == 1)
+                            var stepModel = flowRunModel?.Steps?.Find(p => p.Id == currentTask.StepId);
+                            if (stepModel != null && stepModel.Archives == 1)
                             {
                                 var archiveBll = new LorbeRia.Business.FlowArchive();
                                 var databases = flowRunModel.Databases;
@@ -71,8 +71,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                                 "<td style=\"width:15%;\">" + localizer["HandleType"].Value + "：" + taskBll.GetExecuteTypeTitle(item.ExecuteType) + "</td>" +
                                 "</tr>" +
                                 (item.Comments.IsNullOrEmpty() ? "" : "<tr>" +
-                                "<td colspan=\"5\"><span>" + localizer["HandleOpinion"].Value + "：" + item.Comments + "</span>") +
-                                (item.IsSign == 1 ? "<span>" + "<img src=\"" + serverurl.Replace("/LorbeRiaWeb", "") + "/lorberia-files/user-signs/" + item.ReceiveId.ToLowerString() + "/default.png\" border=\"0\" class=\"roadui_flowcommentsignimg\"/></span>" : "") +
+                                "<td colspan=\"5\"><span>" + localizer["HandleOpinion"].Value + "：" + System.Net.WebUtility.HtmlEncode(item.Comments) + "</span>") +
+                                (item.IsSign == 1 ? "<span>" + "<img src=\"" + System.Net.WebUtility.HtmlEncode(serverurl.Replace("/LorbeRiaWeb", "")) + "/lorberia-files/user-signs/" + item.ReceiveId.ToLowerString() + "/default.png\" border=\"0\" class=\"roadui_flowcommentsignimg\"/></span>" : "") +
                                 (item.Comments.IsNullOrEmpty() ? "" : "</td></tr>") +
                                 (item.Attachment.IsNullOrWhiteSpace() ? "" : "<tr><td colspan=\"5\">" + localizer["Accessories"].Value + "：<span><span style=\"margin-right:10px;\">" + item.Attachment.ToVueFilesShowString(false, true, serverurl) + "</span></span></td></tr>") +
                                 "</table></div>"
