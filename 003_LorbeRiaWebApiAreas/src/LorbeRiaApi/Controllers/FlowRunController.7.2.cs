@@ -72,43 +72,43 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     if (step.StepEvent.BackBefore.Trim().StartsWith("[sql]"))
                     {
                         eventSqls.Add((
-                            Wildcard.Filter(step.StepEvent.BackBefore.Trim()).TrimStart("[sql]".ToCharArray()),
+                            Wildcard.Filter(step.StepEvent.BackBefore.Trim().Substring(5)),
                             new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 0));
                     }
                     else
                     {
                         var (_, exception) = LorbeRia.Utility.Tools.ExecuteMethod(step.StepEvent.BackBefore.Trim(), new object[] { eventParam });
                         if (exception != null)
-                            Log.Add("撤回任务时执行退回前事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore,
+                            Log.Add("撤回任务时执行退回前事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.BackBefore,
                                 "参数：" + eventParam + " 错误：" + exception.Message + exception.StackTrace + exception.Source);
                     }
                 }
                 if (!step.StepEvent.BackAfter.IsNullOrWhiteSpace() && step.StepEvent.BackAfter.Trim().StartsWith("[sql]"))
                 {
                     eventSqls.Add((
-                        Wildcard.Filter(step.StepEvent.BackAfter.Trim()).TrimStart("[sql]".ToCharArray()),
+                        Wildcard.Filter(step.StepEvent.BackAfter.Trim().Substring(5)),
                         new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 1));
                 }
                 if (!step.StepEvent.BackPassAfter.IsNullOrWhiteSpace() && step.StepEvent.BackPassAfter.Trim().StartsWith("[sql]"))
                 {
                     eventSqls.Add((
-                        Wildcard.Filter(step.StepEvent.BackPassAfter.Trim()).TrimStart("[sql]".ToCharArray()),
+                        Wildcard.Filter(step.StepEvent.BackPassAfter.Trim().Substring(5)),
                         new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 1));
                 }
             }
             bll.Update(deleteTasks, updateTasks, null, eventSqls);
-            if (!step.StepEvent.BackAfter.IsNullOrWhiteSpace() && !step.StepEvent.BackAfter.Trim().StartsWith("[sql]"))
+            if (step != null && !step.StepEvent.BackAfter.IsNullOrWhiteSpace() && !step.StepEvent.BackAfter.Trim().StartsWith("[sql]"))
             {
                 var (_, exception) = LorbeRia.Utility.Tools.ExecuteMethod(step.StepEvent.BackAfter.Trim(), new object[] { eventParam });
                 if (exception != null)
-                    Log.Add("撤回任务时执行退回后事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore,
+                    Log.Add("撤回任务时执行退回后事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.BackAfter,
                         "参数：" + eventParam + " 错误：" + exception.Message + exception.StackTrace + exception.Source);
             }
-            if (!step.StepEvent.BackPassAfter.IsNullOrWhiteSpace() && !step.StepEvent.BackPassAfter.Trim().StartsWith("[sql]"))
+            if (step != null && !step.StepEvent.BackPassAfter.IsNullOrWhiteSpace() && !step.StepEvent.BackPassAfter.Trim().StartsWith("[sql]"))
             {
                 var (_, exception) = LorbeRia.Utility.Tools.ExecuteMethod(step.StepEvent.BackPassAfter.Trim(), new object[] { eventParam });
                 if (exception != null)
-                    Log.Add("撤回任务时执行退回通过后事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore,
+                    Log.Add("撤回任务时执行退回通过后事件发生了错误-" + flowRunModel.Name + "-" + step.Name + "-" + step.StepEvent.BackPassAfter,
                         "参数：" + eventParam + " 错误：" + exception.Message + exception.StackTrace + exception.Source);
             }
 
@@ -130,6 +130,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 return Tools.GetReturnJsonString(false, localizer["NotFoundCurrentTask"].Value, null, null);
             if (task.EntrustUserId == null)
                 return Tools.GetReturnJsonString(false, localizer["TaskIsNotWtTask"].Value, null, null);
+            if (task.EntrustUserId.Value != Current.GetUserId(Request))
+                return Tools.GetReturnJsonString(false, localizer["YourCannotHandleTask"].Value, null, null);
             task.ReceiveId = task.EntrustUserId.Value;
             task.ReceiveName = new User().GetName(task.EntrustUserId.Value);
             task.EntrustUserId = null;
@@ -159,7 +161,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             foreach (var o in currentNextTasks)
             {
                 var user = new JObject { { "value", o.ReceiveId }, { "title", o.ReceiveName } };
-                if (o.Status.In(new int[] { 0, 1 }) && !users.Contains(user))
+                if (o.Status.In(new int[] { 0, 1 }) && !users.Any(u => JToken.DeepEquals(u, user)))
                 {
                     users.Add(user);
                 }
