@@ -191,6 +191,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             Model.Form model = isnew ? null : form.Get(formId);
             if (model == null)
             {
+                isnew = true;
                 model = new Model.Form
                 {
                     Id = GuidExtensions.NewGuid(),
@@ -345,6 +346,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             Model.Form model = isnew ? null : form.Get(formId);
             if (model == null)
             {
+                isnew = true;
                 model = new Model.Form
                 {
                     Id = GuidExtensions.NewGuid(),
@@ -480,7 +482,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string url = Request.Forms("url");
             string value = Request.Forms("value");
             string parentvalue = Request.Forms("parentvalue");
-            string p = "value=" + value + "&parentvalue=" + parentvalue;
+            string p = "value=" + System.Net.WebUtility.UrlEncode(value) + "&parentvalue=" + System.Net.WebUtility.UrlEncode(parentvalue);
 
             url = url.Contains('?') ? url + "&" + p : url + "?" + p;
             Business.Form form = new Business.Form();
@@ -507,7 +509,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 string filePath = Config.FilePath + file.DESDecrypt();
                 if (System.IO.File.Exists(filePath))
                 {
-                    FileStream fs = System.IO.File.OpenRead(filePath);
+                    using FileStream fs = System.IO.File.OpenRead(filePath);
                     int length = (int)fs.Length;
                     byte[] buffer = new byte[length];
                     _ = fs.Read(buffer, 0, length);
