@@ -127,6 +127,8 @@ namespace LorbeRia.Tests
             Assert.Equal("未找到要恢复的表单", AppFactory.Get(admin, "/LorbeRiaApi/Form/Recovery?id=" + Guid.NewGuid()).Value<string>("msg"));
             AppFactory.Post(admin, "/LorbeRiaApi/Form/ThoroughDelete", new Dictionary<string, string> { { "ids", id2 } });
             Assert.Null(new Business.Form().Get(Guid.Parse(id2)));
+            // The design still open after the thorough delete is saved again as a new form.
+            Assert.NotNull(new Business.Form().Get(Guid.Parse(Save(admin, name + "B", id2).Value<string>("id"))));
             Assert.Equal("另存成功", AppFactory.Post(admin, "/LorbeRiaApi/Form/SaveAs", new Dictionary<string, string> { { "id", id1 }, { "name", name + "C" } }).Value<string>("msg"));
             Assert.Equal("名称不能为空", AppFactory.Post(admin, "/LorbeRiaApi/Form/SaveAs", new Dictionary<string, string> { { "id", id1 } }).Value<string>("msg"));
             var copy = List(admin, name + "C")["rows"][0].Value<string>("Id");

@@ -198,6 +198,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     CreateUserId = userId,
                     CreateUserName = Current.GetUserName(Request)
                 };
+                isnew = true;
                 if (json.ContainsKey("id"))
                 {
                     json["id"] = model.Id;
@@ -353,6 +354,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     CreateUserId = userId,
                     CreateUserName = Current.GetUserName(Request)
                 };
+                isnew = true;
                 if (json.ContainsKey("id"))
                 { json["id"] = model.Id; }
                 else
@@ -478,7 +480,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string url = Request.Forms("url");
             string val = Request.Forms("value");
             string parentVal = Request.Forms("parentvalue");
-            string totalval = "value=" + val + "&parentvalue=" + parentVal;
+            string totalval = "value=" + System.Net.WebUtility.UrlEncode(val) + "&parentvalue=" + System.Net.WebUtility.UrlEncode(parentVal);
             url += url.Contains('?') ? "&" + totalval : "?" + totalval;
 
             LorbeRia.Business.Form bll = new LorbeRia.Business.Form();
@@ -508,7 +510,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 string filename = LorbeRia.Utility.Config.FilePath + file.DESDecrypt();
                 if (System.IO.File.Exists(filename))
                 {
-                    System.IO.FileStream fs = System.IO.File.OpenRead(filename);
+                    using System.IO.FileStream fs = System.IO.File.OpenRead(filename);
                     int filelenth = (int)fs.Length;
                     byte[] buff = new byte[filelenth];
                     fs.Read(buff, 0, filelenth);
