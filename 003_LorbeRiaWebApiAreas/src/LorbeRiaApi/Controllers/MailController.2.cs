@@ -43,6 +43,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             MailOutBox outBox = null;
             bool isAdd = false;
             if (mailid.IsGuid(out Guid mid)) { outBox = mObj.GetMailOutBox(mid); }
+            if (outBox != null && outBox.UserId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["DataValidError"].Value);
+            }
             if (outBox == null)
             {
                 isAdd = true;
@@ -102,7 +106,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 }
 
 
-                haveFiles.Append(dr["SubjectColor"].ToString().IsNullOrWhiteSpace() ? dr["Subject"].ToString() : "<span style=\"color:" + dr["SubjectColor"].ToString() + ";\">" + dr["Subject"].ToString() + "</span>");
+                haveFiles.Append(dr["SubjectColor"].ToString().IsNullOrWhiteSpace() ? System.Net.WebUtility.HtmlEncode(dr["Subject"].ToString()) : "<span style=\"color:" + System.Net.WebUtility.HtmlEncode(dr["SubjectColor"].ToString()) + ";\">" + System.Net.WebUtility.HtmlEncode(dr["Subject"].ToString()) + "</span>");
                 var row = new JObject() { { "Id", dr["Id"].ToString() }, {"Subject",haveFiles.ToString()}
                     , { "SendUserId",userObj.GetName( dr["SendUserId"].ToString().ToGuid())+"<span style=\"color:#999;\">-"
                     +userObj.GetOrganizeMainShowHtml( dr["SendUserId"].ToString().ToGuid())+"</span>"}
@@ -124,6 +128,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string serverUrl = Request.Querys("serverurl");
             var mObj = new Business.Mail();
             var mainBox = mObj.GetMailInBox(mailid.ToGuid());
+            if (mainBox != null && mainBox.UserId != Current.GetUserId(Request))
+            {
+                mainBox = null;
+            }
             var data = mainBox.ToJObject();
             if (mainBox != null)
             {
@@ -229,6 +237,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             var mObj = new Business.Mail();
             var orgObj = new Business.Organize();
             var outBox = mObj.GetMailOutBox(mailid.ToGuid());
+            if (outBox != null && outBox.UserId != Current.GetUserId(Request))
+            {
+                outBox = null;
+            }
             var data = outBox.ToJObject();
             if (outBox != null)
             {
@@ -340,7 +352,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 return Tools.GetReturnJsonString(false, localizer["EmailIdError"].Value);
             }
-            var result = new Business.Mail().Withdraw(mid);
+            var mObj = new Business.Mail();
+            var outBox = mObj.GetMailOutBox(mid);
+            if (outBox == null || outBox.UserId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["WithdrawFailed"].Value);
+            }
+            var result = mObj.Withdraw(mid);
             if (result)
             {
                 return Tools.GetReturnJsonString(true, localizer["WithdrawSuccessfully"].Value);
@@ -358,7 +376,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 if (item.IsGuid(out Guid id))
                 {
-                    mObj.DeleteMailOutBox(id);
+                    var outBox = mObj.GetMailOutBox(id);
+                    if (outBox != null && outBox.UserId == Current.GetUserId(Request))
+                    {
+                        mObj.DeleteMailOutBox(id);
+                    }
                 }
             }
             return Tools.GetReturnJsonString(true, localizer["DeleteSuccessfully"].Value);
