@@ -363,7 +363,9 @@ namespace LorbeRia.Tests
             const string serverUrl = "http://h/LorbeRiaWeb";
             var url = AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetInMail?serverurl=" + serverUrl + "&mailid=" + mailId)["Files"][0].Value<string>("url");
             Assert.Equal(serverUrl + "/Files/Show?file=" + file, url);
-            Assert.Contains("href=\"" + url + "\"", AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetSendMail?type=2&serverurl=" + serverUrl + "&mailid=" + mailId).Value<string>("Contents"));
+            var forward = AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetSendMail?type=2&serverurl=" + serverUrl + "&mailid=" + mailId);
+            Assert.Contains("href=\"" + url + "\"", forward.Value<string>("Contents"));
+            Assert.Equal("", forward.Value<string>("ReceiveUsers"));
             Assert.Equal("/LorbeRiaWeb/Files/Show?file=" + file, AppFactory.Get(admin, "/LorbeRiaApi/Mail/GetInMail?mailid=" + mailId)["Files"][0].Value<string>("url"));
             AppFactory.Post(admin, "/LorbeRiaApi/Document/Save", Form("DirId", Root, "Title", subject, "Files", file));
             var docId = AppFactory.Post(admin, "/LorbeRiaApi/Document/GetList", Form("dirid", Root, "title", subject))["rows"][0].Value<string>("Id");

@@ -61,6 +61,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (id.IsGuid(out Guid guid))
             {
                 mailoutBox = mail.GetMailOutBox(guid);
+                if (mailoutBox != null && mailoutBox.UserId != Current.GetUserId(Request))
+                {
+                    return Tools.GetReturnJsonString(false, localizer["DataValidError"], null, null);
+                }
             }
             if (mailoutBox == null)
             {
@@ -151,6 +155,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string serverurl = Request.Querys("serverurl");
             LorbeRia.Business.Mail bllMail = new LorbeRia.Business.Mail();
             LorbeRia.Model.MailInBox model = bllMail.GetMailInBox(id.ToGuid());
+            if (model != null && model.UserId != Current.GetUserId(Request))
+            {
+                model = null;
+            }
             JObject jObject = model.ToJObject();
             if (model != null)
             {
@@ -260,6 +268,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             LorbeRia.Business.Mail bllMail = new LorbeRia.Business.Mail();
             LorbeRia.Business.Organize bllOrg = new LorbeRia.Business.Organize();
             MailOutBox model = bllMail.GetMailOutBox(id.ToGuid());
+            if (model != null && model.UserId != Current.GetUserId(Request))
+            {
+                model = null;
+            }
             JObject jObject = model.ToJObject();
             if (model != null)
             {
@@ -295,7 +307,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if ("0".Equals(type))
             {
                 MailOutBox mailOutBox = bllMail.GetMailOutBox(id.ToGuid());
-                if (mailOutBox != null)
+                if (mailOutBox != null && mailOutBox.UserId == Current.GetUserId(Request))
                 {
                     result.Add("ReceiveUsers", mailOutBox.ReceiveUsers);
                     result.Add("CarbonCopy", mailOutBox.CarbonCopy);
@@ -315,9 +327,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             else if ("1".Equals(type) || "2".Equals(type))
             {
                 MailInBox mailInBox = bllMail.GetMailInBox(id.ToGuid());
-                if (mailInBox != null)
+                if (mailInBox != null && mailInBox.UserId == Current.GetUserId(Request))
                 {
-                    result.Add("ReceiveUsers", "u_" + mailInBox.SendUserId.ToString());
+                    result.Add("ReceiveUsers", "1".Equals(type) ? "u_" + mailInBox.SendUserId.ToString() : "");
                     result.Add("CarbonCopy", "");
                     result.Add("SecretCopy", "");
                     result.Add("Subject", ("1".Equals(type) ? localizer["Reply"].Value : localizer["Forward"].Value) + mailInBox.Subject);
@@ -375,6 +387,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 return Tools.GetReturnJsonString(false, localizer["EmailIdError"], null, null);
             }
+            var outBox = new LorbeRia.Business.Mail().GetMailOutBox(gid);
+            if (outBox == null || outBox.UserId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["DataValidError"], null, null);
+            }
             if (new LorbeRia.Business.Mail().Withdraw(gid))
             {
                 return Tools.GetReturnJsonString(true, localizer["WithdrawSuccessfully"], null, null);
@@ -392,7 +409,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string ids = Request.Forms("ids");
             foreach (string id in ids.Split(','))
             {
-                if (id.IsGuid(out Guid gid))
+                if (id.IsGuid(out Guid gid) && bllMail.GetMailOutBox(gid)?.UserId == Current.GetUserId(Request))
                 {
                     bllMail.DeleteMailOutBox(gid);
                 }
