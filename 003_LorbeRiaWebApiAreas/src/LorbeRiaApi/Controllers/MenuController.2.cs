@@ -251,7 +251,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 var oldMenuModel = menu.Get(guid);
                 menu.Update(menuModel);
 
-                Business.Log.Add("修改了菜单-" + menuModel.Title, "", Business.Log.Type.系统, oldMenuModel.ToString(), menuModel.ToString());
+                Business.Log.Add("修改了菜单-" + menuModel.Title, "", Business.Log.Type.系统, oldMenuModel?.ToString() ?? "", menuModel.ToString());
             }
             else
             {
