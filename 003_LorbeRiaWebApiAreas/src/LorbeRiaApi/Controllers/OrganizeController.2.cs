@@ -344,7 +344,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
             if (id.IsGuid(out Guid gid) && type == 0) {
                 var temp = organize.Get(gid);
                 organize.Update(organizeModel);
-                Log.Add($"修改了组织架构-{organizeModel.Name}", "", Log.Type.组织架构, temp.ToString(), organizeModel.ToString());
+                Log.Add($"修改了组织架构-{organizeModel.Name}", "", Log.Type.组织架构, temp?.ToString() ?? "", organizeModel.ToString());
             } else {
                 organize.Add(organizeModel);
                 Log.Add($"添加了组织架构-{organizeModel.Name}", organizeModel.ToString(), Log.Type.组织架构);
@@ -559,11 +559,12 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
             string img = Request.Forms("img");
             var imgBase64 = img.Split(',');
             byte[] arr = Convert.FromBase64String(imgBase64[1]);
-            var ms = new System.IO.MemoryStream(arr, 0, arr.Length);
+            using var ms = new System.IO.MemoryStream(arr, 0, arr.Length);
             ms.Write(arr, 0, arr.Length);
-            var postedFile = System.Drawing.Image.FromStream(ms);
+            using var postedFile = System.Drawing.Image.FromStream(ms);
             string fileName = "header-" + DateTime.Now.ToString("yyMMddHHmmss");
             var hPath = Config.ContentRootPath + "/wwwroot/lorberia-files/user-headers/" + userId.ToLowerString() + "/";
+            System.IO.Directory.CreateDirectory(hPath);
             postedFile.Save(hPath + fileName + ".png");
             return Tools.GetReturnJsonString(true, localizer["SaveSuccess"].Value);
         }
@@ -580,7 +581,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                 return Tools.GetReturnJsonString(false, localizer["NotFoundCurrentUser"].Value);
             }
             string hPath = Config.ContentRootPath + "/wwwroot/lorberia-files/user-headers/" + userId.ToLowerString() + "\\";
-            System.IO.Directory.Delete(hPath, true);
+            if (System.IO.Directory.Exists(hPath)) {
+                System.IO.Directory.Delete(hPath, true);
+            }
             return Tools.GetReturnJsonString(true, localizer["OperationSuccess"].Value);
         }
 
@@ -619,7 +622,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                     userModel.Password = temp.Password;
                 }
                 user.Update(userModel);
-                Log.Add($"修改了人员-{userModel.Name}", "", Log.Type.组织架构, temp.ToString(), userModel.ToString());
+                Log.Add($"修改了人员-{userModel.Name}", "", Log.Type.组织架构, temp?.ToString() ?? "", userModel.ToString());
             } else if (parentId.IsGuid(out Guid parentGuid)) {
                 userModel.Id = GuidExtensions.NewGuid();
                 userModel.Password = user.GetInitPassword(userModel.Id);
@@ -709,7 +712,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                     Id = GuidExtensions.NewGuid(),
                     IsMain = 0,
                     OrganizeId = toGuid,
-                    Sort = orgUserBus.GetMaxSort(org.ParentId),
+                    Sort = orgUserBus.GetMaxSort(toGuid),
                     UserId = guid
                 };
                 orgUserBus.Add(orgUser);
@@ -719,7 +722,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                 foreach (var item in oldTo) {
                     if (item.IsMain == 1) {
                         item.OrganizeId = toGuid;
-                        item.Sort = orgUserBus.GetMaxSort(org.ParentId);
+                        item.Sort = orgUserBus.GetMaxSort(toGuid);
                         orgUserList.Add(new Tuple<Model.OrganizeUser, int>(item, 2));
                     } else {
                         orgUserList.Add(new Tuple<Model.OrganizeUser, int>(item, 0));
@@ -889,7 +892,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
                 rootJson.Add("childs", childs);
                 retJson.Add(rootJson);
             } else {
-                retJson.Add(childs);
+                foreach (var item in childs) {
+                    retJson.Add(item);
+                }
             }
             return Tools.GetReturnJsonString(0, "", retJson);
         }
@@ -1008,7 +1013,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers {
             if (!isAdd && id.IsGuid(out Guid guid)) {
                 var temp = workGroup.Get(guid);
                 workGroup.Update(workGroupModel);
-                Log.Add($"修改了工作组-{workGroupModel.Name}", "", Log.Type.组织架构, temp.ToString(), workGroupModel.ToString());
+                Log.Add($"修改了工作组-{workGroupModel.Name}", "", Log.Type.组织架构, temp?.ToString() ?? "", workGroupModel.ToString());
             } else {
                 workGroupModel.Id = GuidExtensions.NewGuid();
                 workGroupModel.Sort = workGroup.GetMaxSort();
