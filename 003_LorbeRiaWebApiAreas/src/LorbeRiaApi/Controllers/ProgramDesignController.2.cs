@@ -1435,13 +1435,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
 
             Business.Log.Add($"删除了表单数据 应用名称：{model.Name} 应用ID：{model.Id.ToString()}", Newtonsoft.Json.JsonConvert.SerializeObject(ms), Business.Log.Type.表单, "", "", $"ID：{ids}");
 
-            if (ms.Count > 0 && "1".Equals(ms.First()))
+            if (ms.Count > 0 && ms.All(m => "1".Equals(m)))
             {
                 return Tools.GetReturnJsonString(true, localizer["DeleteSuccessfully"].Value);
             }
             else
             {
-                return Tools.GetReturnJsonString(false, ms.Count > 0 ? ms.First() : localizer["DeleteFailed"].Value);
+                return Tools.GetReturnJsonString(false, ms.FirstOrDefault(m => !"1".Equals(m)) ?? localizer["DeleteFailed"].Value);
             }
         }
 
