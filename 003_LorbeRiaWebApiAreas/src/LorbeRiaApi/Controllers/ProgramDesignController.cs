@@ -1407,11 +1407,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 }
             }
             Business.Log.Add("删除了表单数据 应用名称：" + run.Name + " 应用ID：" + run.Id.ToString(), Newtonsoft.Json.JsonConvert.SerializeObject(results), Business.Log.Type.数据操作, "", "", "ID：" + ids);
-            if (results.Count > 0 && "1".Equals(results.First()))
+            if (results.Count > 0 && results.All(r => "1".Equals(r)))
             {
                 return Tools.GetReturnJsonString(true, localizer["DeleteSuccessfully"].Value, null, null);
             }
-            return Tools.GetReturnJsonString(false, results.Count > 0 ? results.First() : localizer["DeleteFailed"].Value, null, null);
+            return Tools.GetReturnJsonString(false, results.Count > 0 ? results.First(r => !"1".Equals(r)) : localizer["DeleteFailed"].Value, null, null);
         }
         #endregion
 
