@@ -282,6 +282,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         {
             var voteid = Request.Querys("voteid");
             var vote = new LorbeRia.Business.Vote().GetVote(voteid.ToGuid());
+            if (vote == null)
+            {
+                return Tools.GetReturnJsonString(false, localizer["NotFound"].Value);
+            }
             var jo = vote.ToJObject();
             if (vote.EndTime.Year == DateExtensions.MaxValue.Year)
             {
@@ -311,6 +315,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (id.IsGuid(out Guid gid))
             {
                 model = bll.GetVote(gid);
+                if (model != null && model.CreateUserId != userid)
+                {
+                    return Tools.GetReturnJsonString(false, localizer["CannotEdit"].Value);
+                }
             }
             if (model == null)
             {
@@ -635,7 +643,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             }
             var bll = new LorbeRia.Business.Vote();
             var vote = bll.GetVote(gVoteId);
-            if (vote == null || vote.Status != 0)
+            var item = bll.GetVoteItem(gItemId);
+            if (vote == null || vote.Status != 0 || vote.CreateUserId != Current.GetUserId(Request) || (item != null && item.VoteId != gVoteId))
             {
                 return Tools.GetReturnJsonString(false, localizer["CannotDelete"].Value);
             }
@@ -658,6 +667,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (!voteid.IsGuid(out Guid gVoteId))
             {
                 return Tools.GetReturnJsonString(false, localizer["IdError"].Value);
+            }
+            var vote = new LorbeRia.Business.Vote().GetVote(gVoteId);
+            if (vote != null && vote.CreateUserId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["CannotEdit"].Value);
             }
             var msg = status.Equals("1") ? new LorbeRia.Business.Vote().Publish(gVoteId, localizer) : new LorbeRia.Business.Vote().UnPublish(gVoteId, localizer);
             return Tools.GetReturnJsonString("1".Equals(msg), "1".Equals(msg) ? (status.Equals("1") ? localizer["Publish"].Value : localizer["Cancel"].Value) + localizer["Successfully"].Value : msg);
