@@ -362,6 +362,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         {
             string id = Request.Querys("voteid");
             var data = new Vote().GetVote(id.ToGuid());
+            if (data == null)
+            {
+                return Tools.GetReturnJsonString(0, "", null, new JObject());
+            }
             var obj = data.ToJObject();
             if (data.EndTime.Year == DateExtensions.MaxValue.Year)
             {
@@ -417,7 +421,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             vote.Note = note;
             if (!isNew)
             {
-                if (vote.Status != 0)
+                if (vote.Status != 0 || vote.CreateUserId != userid)
                 {
                     return Tools.GetReturnJsonString(false, localizer["CannotEdit"].Value, null, null);
                 }
@@ -457,7 +461,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     OK++;
                 }
             }
-            return Tools.GetReturnJsonString(true, localizer["DeleteSuccessfully"].Value, null, null);
+            return Tools.GetReturnJsonString(OK > 0, OK > 0 ? localizer["DeleteSuccessfully"].Value : localizer["DeleteFailed"].Value, null, null);
         }
 
         /// <summary>
@@ -495,6 +499,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (itemid.IsGuid(out Guid itemId))
             {
                 voteItem = votes.GetVoteItem(itemId);
+            }
+            if (voteItem != null && voteItem.VoteId != voteId)
+            {
+                return Tools.GetReturnJsonString(false, localizer["CannotEdit"].Value, null, null);
             }
             if (voteItem == null)
             {
@@ -700,7 +708,9 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             }
             var votes = new Vote();
             var vote = votes.GetVote(voteId);
-            if (vote == null || vote.Status != 0)
+            var voteItem = votes.GetVoteItem(id);
+            if (vote == null || vote.Status != 0 || vote.CreateUserId != Current.GetUserId(Request)
+                || (voteItem != null && voteItem.VoteId != voteId))
             {
                 return Tools.GetReturnJsonString(false, localizer["CannotDelete"].Value, null, null);
             }
@@ -721,6 +731,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (!voteid.IsGuid(out Guid id))
             {
                 return Tools.GetReturnJsonString(false, localizer["IdError"].Value, null, null);
+            }
+            var vote = new Vote().GetVote(id);
+            if (vote != null && vote.CreateUserId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["NotFound"].Value, null, null);
             }
             var success = status.Equals("1") ?
                 new Vote().Publish(id, localizer) : new Vote().UnPublish(id, localizer);
@@ -747,6 +762,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (vote == null)
             {
                 return Tools.GetReturnJsonString(false, localizer["NotFound"].Value, null, null);
+            }
+            if (vote.Status == 0)
+            {
+                return Tools.GetReturnJsonString(false, localizer["Unpublished"].Value, null, null);
             }
             if (vote.EndTime < DateExtensions.Now)
             {
