@@ -28,7 +28,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             // The query text and its parameters are read from cache entries named by the caller's
             // cachekey plus the suffixes "sql" and "paramter", so whoever caches them must use
             // exactly these suffixes, spelling included.
-            string sql = Cache.IO.Get(cacheKey + "sql").ToString();
+            string sql = Cache.IO.Get(cacheKey + "sql")?.ToString();
+            if (sql == null)
+            {
+                return;
+            }
             var para = Cache.IO.Get(cacheKey + "paramter");
             List<DbParameter> paras = null;
             // Parameters stay null unless the cached value is a List<DbParameter>; a value of any
@@ -65,8 +69,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             // The length counts UTF-8 bytes, not characters: three Chinese characters encode to 9
             // bytes, so json.Length would be too short.
             this.Response.Headers.Add("Content-Length", bytes.Length.ToString());
-            this.Response.Body.WriteAsync(bytes);
-            this.Response.Body.FlushAsync();
+            this.Response.Body.WriteAsync(bytes).GetAwaiter().GetResult();
+            this.Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -80,8 +84,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             this.Response.ContentType = "application/octet-stream";
             this.Response.Headers.Add("Content-Disposition", "attachment; filename=exportform.json");
             this.Response.Headers.Add("Content-Length", bytes.Length.ToString());
-            this.Response.Body.WriteAsync(bytes);
-            this.Response.Body.FlushAsync();
+            this.Response.Body.WriteAsync(bytes).GetAwaiter().GetResult();
+            this.Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -95,8 +99,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             this.Response.ContentType = "application/octet-stream";
             this.Response.Headers.Add("Content-Disposition", "attachment; filename=dictionary.json");
             this.Response.Headers.Add("Content-Length", bytes.Length.ToString());
-            this.Response.Body.WriteAsync(bytes);
-            this.Response.Body.FlushAsync();
+            this.Response.Body.WriteAsync(bytes).GetAwaiter().GetResult();
+            this.Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -110,8 +114,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             this.Response.ContentType = "application/octet-stream";
             this.Response.Headers.Add("Content-Disposition", "attachment; filename=applibrary.json");
             this.Response.Headers.Add("Content-Length", bytes.Length.ToString());
-            this.Response.Body.WriteAsync(bytes);
-            this.Response.Body.FlushAsync();
+            this.Response.Body.WriteAsync(bytes).GetAwaiter().GetResult();
+            this.Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
     }
 }
