@@ -25,7 +25,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
         {
             string id = Request.Querys("programid");
             string key = Request.Querys("cachekey");
-            string sql = Cache.IO.Get(key + "sql").ToString();
+            string sql = Cache.IO.Get(key + "sql")?.ToString();
+            if (sql == null)
+            {
+                return;
+            }
             object paramter = Cache.IO.Get(key + "paramter");
             List<DbParameter> paramters = null;
             if (paramter is List<DbParameter>)
@@ -60,8 +64,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             Response.ContentType = "application/octet-stream";
             Response.Headers.Add("Content-Disposition", "attachment; filename=exportflow.json");
             Response.Headers.Add("Content-Length", jsonBytes.Length.ToString());
-            Response.Body.WriteAsync(jsonBytes);
-            Response.Body.FlushAsync();
+            Response.Body.WriteAsync(jsonBytes).GetAwaiter().GetResult();
+            Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -75,8 +79,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             Response.ContentType = "application/octet-stream";
             Response.Headers.Add("Content-Disposition", "attachment; filename=exportform.json");
             Response.Headers.Add("Content-Length", jsonBytes.Length.ToString());
-            Response.Body.WriteAsync(jsonBytes);
-            Response.Body.FlushAsync();
+            Response.Body.WriteAsync(jsonBytes).GetAwaiter().GetResult();
+            Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -90,8 +94,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             Response.ContentType = "application/octet-stream";
             Response.Headers.Add("Content-Disposition", "attachment; filename=dictionary.json");
             Response.Headers.Add("Content-Length", jsonBytes.Length.ToString());
-            Response.Body.WriteAsync(jsonBytes);
-            Response.Body.FlushAsync();
+            Response.Body.WriteAsync(jsonBytes).GetAwaiter().GetResult();
+            Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
 
         /// <summary>
@@ -105,8 +109,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             Response.ContentType = "application/octet-stream";
             Response.Headers.Add("Content-Disposition", "attachment; filename=applibrary.json");
             Response.Headers.Add("Content-Length", jsonBytes.Length.ToString());
-            Response.Body.WriteAsync(jsonBytes);
-            Response.Body.FlushAsync();
+            Response.Body.WriteAsync(jsonBytes).GetAwaiter().GetResult();
+            Response.Body.FlushAsync().GetAwaiter().GetResult();
         }
     }
 }
