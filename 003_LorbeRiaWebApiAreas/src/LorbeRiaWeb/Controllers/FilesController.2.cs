@@ -250,6 +250,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
                 }
                 var fromDir = Request.Forms("dir").DESDecrypt();
                 var saveDir = fromDir.IsNullOrWhiteSpace() ? rootPath + "/files/" + userId.ToLowerString() + "/files/" : fromDir + "/";
+                if (!fromDir.IsNullOrWhiteSpace() && !UserFile.HasAccess(Path.GetFullPath(fromDir).TrimEnd('/', '\\')))
+                {
+                    json.Add("error", "不能访问！");
+                    return json.ToString();
+                }
                 var fileName = Path.GetFileName(file.FileName).Replace(" ", "");
                 var uploadFileName = GetUploadFileName(saveDir, fileName);
 
@@ -283,7 +288,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             }
             else
             {
-                return !(",exe,msi,bat,cshtml,html,asp,aspx,ashx,ascx,cs,dll,js,vbs,css,").ContainsIgnoreCase("," + extName + ",");
+                return !(",exe,msi,bat,cshtml,html,htm,shtml,xhtml,xht,mht,mhtml,svg,svgz,asp,aspx,ashx,ascx,cs,dll,js,vbs,css,").ContainsIgnoreCase("," + extName + ",");
             }
         }
 
@@ -441,8 +446,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             IO.Insert("rf_vue_validcode_" + guid, code, DateExtensions.Now.AddMinutes(30));
             Response.Clear();
             Response.ContentType = "image/png";
-            Response.Body.WriteAsync(ms.GetBuffer(), 0, (int)ms.Length);
-            Response.Body.DisposeAsync();
+            Response.Body.WriteAsync(ms.GetBuffer(), 0, (int)ms.Length).GetAwaiter().GetResult();
+            Response.Body.DisposeAsync().GetAwaiter().GetResult();
         }
     }
 }
