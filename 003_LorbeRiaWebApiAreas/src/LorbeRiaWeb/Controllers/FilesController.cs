@@ -296,7 +296,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             }
             else
             {
-                return !",exe,msi,bat,cshtml,html,asp,aspx,ashx,ascx,cs,dll,js,vbs,css,".ContainsIgnoreCase("," + extName + ",");
+                return !",exe,msi,bat,cshtml,html,htm,shtml,xhtml,xht,mht,mhtml,svg,svgz,asp,aspx,ashx,ascx,cs,dll,js,vbs,css,".ContainsIgnoreCase("," + extName + ",");
             }
         }
 
@@ -458,8 +458,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaWeb.Controllers
             IO.Insert("rf_vue_validcode_" + guid, code, DateExtensions.Now.AddMinutes(30));
             Response.Clear();
             Response.ContentType = "image/png";
-            Response.Body.WriteAsync(stream.GetBuffer(), 0, (int)stream.Length);
-            Response.Body.DisposeAsync();
+            Response.Body.WriteAsync(stream.GetBuffer(), 0, (int)stream.Length).GetAwaiter().GetResult();
+            Response.Body.DisposeAsync().AsTask().GetAwaiter().GetResult();
         }
     }
 }
