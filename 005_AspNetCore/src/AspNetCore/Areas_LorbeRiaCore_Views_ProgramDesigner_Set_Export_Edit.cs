@@ -257,7 +257,7 @@ WriteAttributeValue("", 3171, JsString(ViewData["queryString"]), 3171, 36, false
             Write(Html.Raw(JsString(ViewData["queryString"])));
             EndContext();
             BeginContext(4233, 68, true);
-            WriteLiteral("\";\r\n                }\r\n            }});\r\n        }\r\n    }\r\n</script>");
+            WriteLiteral("\";\r\n                }\r\n            }, error:function () {\r\n                alert(\"保存失败!\");\r\n                $(but).prop(\"disabled\", false);\r\n            }});\r\n        }\r\n    }\r\n</script>");
             EndContext();
         }
         #pragma warning restore 1998
