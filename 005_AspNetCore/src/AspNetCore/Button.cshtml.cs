@@ -26,8 +26,8 @@ using LorbeRia.Data;
 
     /// <summary>
     /// Renders the button list of one application as an editable table. Every row's fields share
-    /// one suffix: the stored button Id for existing rows, and the row's 1-based position for rows
-    /// added in the browser. The hidden "buttonindex" field carries that suffix so the posted form
+    /// one suffix: the stored button Id for existing rows, and for rows added in the browser the row
+    /// count plus one, raised past any suffix already in use. The hidden "buttonindex" field carries that suffix so the posted form
     /// can be read row by row.
     /// </summary>
     [Microsoft.AspNetCore.Razor.Hosting.RazorSourceChecksumAttribute(@"SHA1", @"e32f70a1b044e8348d435256cc36dca698a64e6b", @"/Areas/LorbeRiaCore/Views/Applibrary/Button.cshtml")]
@@ -285,7 +285,8 @@ EndContext();
 #line default
 #line hidden
 BeginContext(2431, 655, true);
-// The new row's suffix is the row count plus one: with 3 rows present it is 4. Its sort is the
+// The new row's suffix starts at the row count plus one and is raised until no row uses it: with 3
+// rows present it is 4 unless 4 is taken. Its sort is the
 // last row's sort plus 5: a last sort of 20 gives 25, and an empty table falls back to "5", giving
 // 10. The last row's sort field must be the sixth cell (td:eq(5)).
 WriteLiteral(@"        </tbody>
@@ -295,6 +296,7 @@ WriteLiteral(@"        </tbody>
         {
             var $table = $(""#button_listtable"");
             var index = $(""tbody tr"", $table).size() + 1;
+            while ($(""input[name='buttonindex'][value='"" + index + ""']"", $table).size() > 0) index++;
             var maxsort = parseInt($(""tbody tr:last td:eq(5) input"", $table).val() || ""5"") + 5;
             var tr = '<tr>';
             tr += '<td>';
