@@ -46,15 +46,16 @@ namespace AspNetCore
 
     var pageNumber = 1;
     var loading = false;//状态标记
+    var xhr = null;
     function loadData() {
         if (l");
             WriteLiteral(@"oading) return;
         $("".weui-loadmore"").show();
         $(""#nodata"").hide();
         loading = true;
-        $.ajax({
+        xhr = $.ajax({
             url: ""../Api/Mobile/QueryCompletedTask"", async: true, type: ""post"", data: { ""title"": $(""#search_title"").val(), ""pagenumber"": pageNumber++ }, dataType: ""json"", success: function (json) {
-                $(""#tasktotal"").html(json.total);
+                if (json) $(""#tasktotal"").html(json.total);
                 if (!json || json.data.length == 0) {
                     $("".weui-loadmore"").hide();
                     $(""#nodata"").show();
@@ -69,7 +70,7 @@ namespace AspNetCore
                ");
             WriteLiteral(@"     html += '<a class=""weui-cell weui-cell_access"" href=""' + address + '"">';
                     html += '<div class=""weui-cell__bd"">';
-                    html += '<p>' + j[""Title""] + '</p><p class=""list_date""><span style=""margin-right:12px;"">完成时间：' + j[""CompletedTime1""] + '</span><span>发送人：' + j[""SenderName""] + '</span></p>';
+                    html += '<p>' + $(""<div>"").text(j[""Title""]).html() + '</p><p class=""list_date""><span style=""margin-right:12px;"">完成时间：' + j[""CompletedTime1""] + '</span><span>发送人：' + $(""<div>"").text(j[""SenderName""]).html() + '</span></p>';
                     html += '</div>';
                     html += '<div class=""weui-cell__ft"">';
                     html += '</div>';
@@ -83,17 +84,22 @@ namespace AspNetCore
                     return;
                 }
                 loading = false;
+            }, error: function (x, status) {
+                if (status == ""abort"") return;
+                $("".weui-loadmore"").hide();
+                loading = false;
             }
         });
     }
     //点查询按钮
     function query(but)
     {
+        if (xhr) xhr.abort();
         pageNumber = 1;
         loading = false;
         $(but).prop(""disabled"", true);
         $(""#");
-            WriteLiteral("waitdiv\").html(\"\");\r\n        loadData();\r\n        $(but).prop(\"disabled\", false);\r\n        $(document.body).infinite().on(\"infinite\", function () {\r\n            loadData();\r\n        });\r\n    }\r\n</script>\r\n\r\n");
+            WriteLiteral("waitdiv\").html(\"\");\r\n        loadData();\r\n        $(but).prop(\"disabled\", false);\r\n        $(document.body).destroyInfinite();\r\n        $(document.body).off(\"infinite\").infinite().on(\"infinite\", function () {\r\n            loadData();\r\n        });\r\n    }\r\n</script>\r\n\r\n");
             EndContext();
         }
         #pragma warning restore 1998
