@@ -152,6 +152,8 @@ WriteAttributeValue("", 1473, ismobile?"255":"367", 1473, 23, false);
             BeginContext(2044, 4499, true);
             WriteLiteral(@"';
     var roadTree = null;
+    var current = null;
+    var currentDel = null;
     $(function ()
     {
         switch (datasource)
@@ -232,7 +234,13 @@ WriteAttributeValue("", 1473, ismobile?"255":"367", 1473, 23, false);
             WriteLiteral(@"       return;
         }
 
-        $(""#SelectDiv"").append('<div onclick=""currentDel=this;showinfo(\'' + value + '\');"" class=""selectorDiv"" ondblclick=""currentDel=this;del();"" value=""' + value + '"">' + current.title + '</div>');
+        $(""#SelectDiv"").append('<div onclick=""currentDel=this;showinfo(\'' + htmlEncode(jsEncode(value)) + '\');"" class=""selectorDiv"" ondblclick=""currentDel=this;del();"" value=""' + htmlEncode(value) + '"">' + htmlEncode(current.title) + '</div>');
+    }
+    function htmlEncode(s) {
+        return String(s).replace(/&/g, '&amp;').replace(/</g, '&lt;').replace(/>/g, '&gt;').replace(/""/g, '&quot;').replace(/'/g, '&#39;');
+    }
+    function jsEncode(s) {
+        return String(s).replace(/\\/g, '\\\\').replace(/'/g, ""\\'"").replace(/\r/g, '\\r').replace(/\n/g, '\\n');
     }
     function showinfo(id) {
         //$.ajax({
@@ -245,6 +253,7 @@ WriteAttributeValue("", 1473, ismobile?"255":"367", 1473, 23, false);
     function del() {
         if (!currentDel) {
             alert(""没有选择要删除的项"");
+            return;
         }
         $(currentDel).remove();
         window.setTimeout('$(""#SelectNote"").html(\'<span style=""color:#ccc;"">单击已选择项可显示该项详细信息</span>\')', 1);
