@@ -72,7 +72,7 @@ Write(Html.AntiForgeryToken());
                 colModel: [
                     { name: 'Name', index: 'Name', width:50 },
                     { name: 'Organize', index: 'Organize' },
-                    { name: 'LoginTime', index: 'LastTime', width:80 },
+                    { name: 'LoginTime', index: 'LoginTime', width:80 },
                     { name: 'LastTime', index: 'LastTime', width:80 },
                     { name: 'LastUrl', index: 'LastUrl', },
                     { name: 'IP', index: 'IP', width:40 },
