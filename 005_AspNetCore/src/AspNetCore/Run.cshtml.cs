@@ -277,7 +277,7 @@ using LorbeRia.Utility;
             BeginContext(3225, 549, true);
             // Each comma-separated id in ViewData values is selected as a row id, so values picked
             // earlier show as checked when the picker reopens.
-            WriteLiteral("\";\r\n                if(values.length>0)\r\n                {\r\n                    var valueArray = values.split(',');\r\n                    for(i=0;i<valueArray.length;i++)\r\n                    {\r\n                        $(\"#listtable\").jqGrid('setSelection',valueArray[i]);\r\n                    }\r\n                }\r\n            },\r\n            onSortCol: function () {\r\n                girdInitLoad = false;\r\n            },\r\n            gridComplete: function () {\r\n                //如果有合并表头\r\n                if (girdInitLoad) {\r\n                    ");
+            WriteLiteral("\";\r\n                if(values.length>0)\r\n                {\r\n                    var valueArray = values.split(',');\r\n                    for(i=0;i<valueArray.length;i++)\r\n                    {\r\n                        $(\"#listtable\").jqGrid('setSelection',valueArray[i]);\r\n                    }\r\n                }\r\n            },\r\n            onSortCol: function () {\r\n                girdInitLoad = false;\r\n            },\r\n            gridComplete: function () {\r\n                hideSelectAll();\r\n                //如果有合并表头\r\n                if (girdInitLoad) {\r\n                    ");
             EndContext();
             BeginContext(3775, 34, false);
             Write(Html.Raw(ViewData["GroupHeaders"]));
@@ -307,7 +307,7 @@ using LorbeRia.Utility;
             WriteLiteral("\") {\r\n            return;\r\n        }\r\n        $(\"#cb_listtable\").hide();\r\n        return (true);\r\n    }\r\n    //得到选择行的ID\r\n    function getSelectIds() {\r\n        var rowIds = $(\"#listtable\").jqGrid('getGridParam', 'selarrrow');\r\n        return rowIds;\r\n    }\r\n    //新增数据\r\n    function add()\r\n    {\r\n        edit();\r\n    }\r\n    //新增编辑数据\r\n    function edit(id, display) {\r\n        var edit_url = \"");
             EndContext();
             BeginContext(4786, 20, false);
-            Write(ViewData["edit_url"]);
+            Write(Html.Raw(JsStringContent(ViewData["edit_url"])));
             EndContext();
             BeginContext(4806, 30, true);
             WriteLiteral("\";\r\n        var edit_model = \"");
