@@ -107,7 +107,7 @@ namespace AspNetCore
                 {
                     var $tr = $(but).parent().parent();
                     var $tr1 = $tr.clone();
-                    var index = $('tr', $tr.parent()).size() + 1;
+                    var index = 0; $(""[name='organize_names']"", $tr.parent()).each(function () { index = Math.max(index, parseInt(this.value, 10) || 0); }); index++;
                     $(""[name='organize_names']"", $tr1).val(index);
                     $(""[name^='organize_khleft_']"", $tr1).attr(""name"", ""organize_khleft_"" + index);
                     $(""[name^='organize_in_']"", $tr1).attr(""name"", ""organize_in_"" + index);
@@ -344,7 +344,7 @@ namespace AspNetCore
             return;
         }
         var sql = ""select "" + dbtablepk + "" from "" + dbtable + "" where ""
-            + ($.trim(where).toLowerCase().indexOf(""and"") == 0 ? ""1=1 "" + $.trim(where) : $.trim(where));
+            + (/^and[\s(]/i.test($.trim(where)) ? ""1=1 "" + $.trim(where) : $.trim(where));
         $.ajax({
             url: ""../Dbconnection/TestSql"", method: ""POST"",
             data: { ""connid"": dbconnid, ""sql"": sql },
