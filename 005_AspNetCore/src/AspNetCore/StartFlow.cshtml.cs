@@ -50,9 +50,9 @@ namespace AspNetCore
                         html += '</div>';
                         html += '<p class=""weui-grid__label"">';
                         html += $(""<div>"").text(flow.name).html();
-                        html += '</p>';
+                        html += '</p></a>';
                     }
-                    html += '</a></div>';
+                    html += '</div>';
                 }
                 $(""#flowsdiv"").html(html);
                 $("".weui-loadmore"").hide();
