@@ -229,7 +229,7 @@ using System;
             WriteLiteral(@"ield_width_' + filed + '"" value=""' + width + '"" />' + '</td>';
             tr += '<td style=""background-color:#ffffff;""><input type=""hidden"" value="""" id=""set_' + filed + '_hidden""/><input type=""text"" class=""mytext"" readonly=""readonly"" style=""width:100px;mraing-right:0;border-right:none 0;"" name=""set_' + filed + '"" id=""set_' + filed + '"" value=""' + showtype + '""/><input type=""button"" class=""mybutton"" style=""margin:0;"" value=""设置"" onclick=""filedEditSet(\'' + filed + '\');""/>' + '</td>';
             tr += '<td style=""background-color:#ffffff;""><select class=""myselect"" style=""width:130px;"" onchange=""setDisplayModel(this);"" id=""field_display_' + filed + '"">' + getDisplayModelOptions(displaymode) + '</select></td>';
-            tr += '<td style=""background-color:#ffffff;""><input type=""checkbox"" name=""field_count"" value=""' + filed + '"" id=""field_count_' + index + '"" ' + (issum ? 'checked=""checked""' : '') + ' style=""vertical-align:middle;"" /></td>';
+            tr += '<td style=""background-color:#ffffff;""><input type=""checkbox"" name=""field_count"" value=""' + filed + '"" id=""field_count_' + filed + '"" ' + (issum ? 'checked=""checked""' : '') + ' style=""vertical-align:middle;"" /></td>';
             tr += '<td style=""background-color:#ffffff;""><input t");
             // Show name and edit mode JSON are set with val() after the row is parsed, not in the
             // markup string. A quote inside them therefore cannot end the attribute early.
