@@ -43,15 +43,16 @@ namespace AspNetCore
  
     var pageNumber = 1;
     var loading = false;//状态标记
+    var xhr = null;
     function loadData() {
        ");
             WriteLiteral(@" if (loading) return;
         $("".weui-loadmore"").show();
         $(""#nodata"").hide();
         loading = true;
-        $.ajax({
+        xhr = $.ajax({
             url: ""../Api/Mobile/QueryWaitTask"", async: true, type: ""post"", data: { ""title"": $(""#search_title"").val(), ""pagenumber"": pageNumber++ }, dataType: ""json"", success: function (json) {
-                $(""#tasktotal"").html(json.total);
+                if (json) $(""#tasktotal"").html(json.total);
                 if (!json || json.data.length == 0) {
                     $("".weui-loadmore"").hide();
                     $(""#nodata"").show();
@@ -80,17 +81,22 @@ namespace AspNetCore
                     return;
                 }
                 loading = false;
+            }, error: function (x, status) {
+                if (status == ""abort"") return;
+                $("".weui-loadmore"").hide();
+                loading = false;
             }
         });
     }
     //点查询按钮
     function query(but)
     {
+        if (xhr) xhr.abort();
         pageNumber = 1;
         loading = false;
         $(but).prop(""disabled"", true);
         $(""#waitdiv"").h");
-            WriteLiteral("tml(\"\");\r\n        loadData();\r\n        $(but).prop(\"disabled\", false);\r\n        $(document.body).infinite().on(\"infinite\", function () {\r\n            loadData();\r\n        });\r\n    }\r\n</script>");
+            WriteLiteral("tml(\"\");\r\n        loadData();\r\n        $(but).prop(\"disabled\", false);\r\n        $(document.body).destroyInfinite();\r\n        $(document.body).off(\"infinite\").infinite().on(\"infinite\", function () {\r\n            loadData();\r\n        });\r\n    }\r\n</script>");
             EndContext();
         }
         #pragma warning restore 1998
