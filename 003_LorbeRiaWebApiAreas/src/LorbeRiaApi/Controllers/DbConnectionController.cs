@@ -88,6 +88,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (_id.IsGuid(out Guid id))
             {
                 var oldDbConnectionModel = db.Get(id);
+                if (oldDbConnectionModel == null)
+                {
+                    return Tools.GetReturnJsonString(false, localizer["ConnectionIdError"], null, null);
+                }
                 db.Update(dbConnectionModel);
                 Log.Add($"修改了数据连接-{dbConnectionModel.Name}", "", Log.Type.修改, oldDbConnectionModel.ToString(), dbConnectionModel.ToString());
             }
