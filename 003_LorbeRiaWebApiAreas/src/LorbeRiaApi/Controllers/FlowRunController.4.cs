@@ -150,7 +150,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                             if (step != null && step.StepBase.HanlderModelGroup == 2)
                             {
                                 _users = new List<LorbeRia.Model.User>();
-                                foreach (var x in member.Split(',', StringSplitOptions.RemoveEmptyEntries))
+                                foreach (var x in (member ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries))
                                 {
                                     var random = LorbeRia.Utility.Tools.GetRandomInt(1, 100000);
                                     var tUsers = organizeBll.GetAllUsers(x);
