@@ -122,7 +122,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                         var ex = method.ex;
                         if (ex != null)
                         {
-                            Business.Log.Add("撤回任务时执行退回前事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore, "参数：" + parameter.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
+                            Business.Log.Add("撤回任务时执行退回前事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.BackBefore, "参数：" + parameter.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
                         }
                     }
                 }
@@ -160,7 +160,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 var ex = method.ex;
                 if (ex != null)
                 {
-                    Business.Log.Add("撤回任务时执行退回后事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore, "参数：" + parameter1.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
+                    Business.Log.Add("撤回任务时执行退回后事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.BackAfter, "参数：" + parameter1.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
                 }
             }
             //驳回通过后
@@ -181,7 +181,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 var ex = method.ex;
                 if (ex != null)
                 {
-                    Business.Log.Add("撤回任务时执行退回通过后事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.SubmitBefore, "参数：" + parameter1.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
+                    Business.Log.Add("撤回任务时执行退回通过后事件发生了错误-" + flowRun.Name + "-" + step.Name + "-" + step.StepEvent.BackPassAfter, "参数：" + parameter1.ToString() + " 错误：" + ex.Message + ex.StackTrace + ex.Source);
                 }
             }
 
@@ -218,6 +218,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             if (task.EntrustUserId == null)
             {
                 return Tools.GetReturnJsonString(false, localizer["TaskIsNotWtTask"].Value);
+            }
+            if (task.EntrustUserId.Value != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["YourCannotHandleTask"].Value);
             }
             task.ReceiveId = task.EntrustUserId.Value;
             task.ReceiveName = new Business.User().GetName(task.EntrustUserId.Value);
@@ -266,7 +270,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     ["value"] = item.ReceiveId,
                     ["title"] = item.ReceiveName
                 };
-                if (item.Status.In(0, 1) && !arr.Contains(obj1))
+                if (item.Status.In(0, 1) && !arr.Any(u => JToken.DeepEquals(u, obj1)))
                 {
                     arr.Add(obj1);
                 }
