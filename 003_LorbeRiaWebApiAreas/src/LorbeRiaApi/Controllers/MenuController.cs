@@ -262,7 +262,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 var oldmodel = menu.Get(idGuid);
                 menu.Update(menuModel);
 
-                Log.Add("修改了菜单-" + menuModel.Title, "", Log.Type.管理日志, oldmodel.ToString(), menuModel.ToString());
+                Log.Add("修改了菜单-" + menuModel.Title, "", Log.Type.管理日志, oldmodel?.ToString() ?? "", menuModel.ToString());
             }
             else
             {
