@@ -594,7 +594,7 @@ public class OrganizeController : ControllerBase
             Organize? oldOrgModel = Organize.Get(idGuid);
             Organize.Update(organizeModel);
             // 添加系统日志
-            Business.Log.Add("修改了组织架构-" + organizeModel.Name, "", Business.Log.Type.系统日志, oldOrgModel!.ToString(), organizeModel.ToString()
+            Business.Log.Add("修改了组织架构-" + organizeModel.Name, "", Business.Log.Type.系统日志, oldOrgModel?.ToString() ?? "", organizeModel.ToString()
             , ""
             , ""
             , ""
@@ -839,10 +839,10 @@ public class OrganizeController : ControllerBase
         string img = Request.Forms("img");
         var imgarr = img.Split(',');
         byte[] arr = Convert.FromBase64String(imgarr[1]);
-        MemoryStream ms2 = new MemoryStream(arr, 0, arr.Length);
+        using MemoryStream ms2 = new MemoryStream(arr, 0, arr.Length);
         ms2.Write(arr, 0, arr.Length);
 
-        System.Drawing.Image headImage = System.Drawing.Image.FromStream(ms2);
+        using System.Drawing.Image headImage = System.Drawing.Image.FromStream(ms2);
 
         string fileName = "header-" + DateTime.Now.ToString("yyMMddHHmmss");
         string filePath = Config.ContentRootPath + "/wwwroot/lorberia-files/user-headers/" + userId.ToLowerString() + "/";
@@ -902,7 +902,7 @@ public class OrganizeController : ControllerBase
             }
             User? oldUserModel = userBll.Get(idGuid);
             userBll.Update(userModel);
-            Business.Log.Add("修改了人员-" + userModel.Name, "", Business.Log.Type.系统日志, oldUserModel!.ToString(), userModel.ToString()
+            Business.Log.Add("修改了人员-" + userModel.Name, "", Business.Log.Type.系统日志, oldUserModel?.ToString() ?? "", userModel.ToString()
             , ""
             , ""
             , ""
@@ -1010,7 +1010,7 @@ public class OrganizeController : ControllerBase
                 Id = Guid.NewGuid(),
                 IsMain = 0,
                 OrganizeId = toidGuid,
-                Sort = ouBll.GetMaxSort(organizeModel.ParentId),
+                Sort = ouBll.GetMaxSort(toidGuid),
                 UserId = idGuid
             };
             ouBll.Add(relationModel);
@@ -1024,7 +1024,7 @@ public class OrganizeController : ControllerBase
                 if (ou.IsMain == 1)
                 {
                     ou.OrganizeId = toidGuid;
-                    ou.Sort = ouBll.GetMaxSort(organizeModel.ParentId);
+                    ou.Sort = ouBll.GetMaxSort(toidGuid);
                     users.Add(new Tuple<OrganizeUser, int>(ou, 2));
                 }
                 else
@@ -1387,7 +1387,7 @@ public class OrganizeController : ControllerBase
         {
             WorkGroup? oldModel = groupBll.Get(idGuid);
             groupBll.Update(workGroupModel);
-            Business.Log.Add("修改了工作组-" + workGroupModel.Name, "", Business.Log.Type.系统日志, oldModel!.ToString(), workGroupModel.ToString());
+            Business.Log.Add("修改了工作组-" + workGroupModel.Name, "", Business.Log.Type.系统日志, oldModel?.ToString() ?? "", workGroupModel.ToString());
         }
         else
         {
