@@ -72,7 +72,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                     if (step.StepEvent.BackBefore.Trim().StartsWith("[sql]"))
                     {
                         eventSqls.Add((
-                            Wildcard.Filter(step.StepEvent.BackBefore.Trim().Substring(5)),
+                            Wildcard.Filter(step.StepEvent.BackBefore.Trim().Substring("[sql]".Length)),
                             new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 0));
                     }
                     else
@@ -86,13 +86,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                 if (!step.StepEvent.BackAfter.IsNullOrWhiteSpace() && step.StepEvent.BackAfter.Trim().StartsWith("[sql]"))
                 {
                     eventSqls.Add((
-                        Wildcard.Filter(step.StepEvent.BackAfter.Trim().Substring(5)),
+                        Wildcard.Filter(step.StepEvent.BackAfter.Trim().Substring("[sql]".Length)),
                         new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 1));
                 }
                 if (!step.StepEvent.BackPassAfter.IsNullOrWhiteSpace() && step.StepEvent.BackPassAfter.Trim().StartsWith("[sql]"))
                 {
                     eventSqls.Add((
-                        Wildcard.Filter(step.StepEvent.BackPassAfter.Trim().Substring(5)),
+                        Wildcard.Filter(step.StepEvent.BackPassAfter.Trim().Substring("[sql]".Length)),
                         new object[] { eventParam.TaskId, eventParam.InstanceId, eventParam.GroupId }, 1));
                 }
             }
