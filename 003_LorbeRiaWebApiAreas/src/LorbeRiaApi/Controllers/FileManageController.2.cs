@@ -304,7 +304,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             var bll = new Business.UserFileShare();
             foreach (var fileId in files)
             {
-                if (bll.GetMyShareUsers(fileId, Current.GetUserId(Request)).Rows.Count > 0)
+                if (bll.GetMyShareUsers(fileId, userId).Rows.Count > 0)
                 {
                     bll.DeleteByFileId(fileId);
                 }
