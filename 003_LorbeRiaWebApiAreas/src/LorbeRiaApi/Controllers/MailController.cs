@@ -387,12 +387,13 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 return Tools.GetReturnJsonString(false, localizer["EmailIdError"], null, null);
             }
-            var outBox = new LorbeRia.Business.Mail().GetMailOutBox(gid);
+            var bllMail = new LorbeRia.Business.Mail();
+            var outBox = bllMail.GetMailOutBox(gid);
             if (outBox == null || outBox.UserId != Current.GetUserId(Request))
             {
                 return Tools.GetReturnJsonString(false, localizer["DataValidError"], null, null);
             }
-            if (new LorbeRia.Business.Mail().Withdraw(gid))
+            if (bllMail.Withdraw(gid))
             {
                 return Tools.GetReturnJsonString(true, localizer["WithdrawSuccessfully"], null, null);
             }
