@@ -182,11 +182,11 @@ namespace LorbeRia.Tests
             var groupId = Start(user);
             var task = AppFactory.Get(admin, "/LorbeRiaApi/FlowRun/GetInstanceManageTasks?groupid=" + groupId)["data"].Last().Value<string>("Id");
             var comment = "归档意见" + task.Substring(0, 8);
-            var completed = PostText(admin, $"FlowRun/Execute?flowid={FlowId}&stepid=f9100000-0000-4000-8000-000000000002&taskid={task}&groupid={groupId}", new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" }, { "comment", comment }, { "form_body_div_textarea", "<p>表单" + comment + "</p>" } });
+            var completed = PostText(admin, $"FlowRun/Execute?flowid={FlowId}&stepid=f9100000-0000-4000-8000-000000000002&taskid={task}&groupid={groupId}", new Dictionary<string, string> { { "params", "{\"type\":\"completed\"}" }, { "comment", comment + "<i>同意</i>" }, { "form_body_div_textarea", "<p>表单" + comment + "</p>" } });
             Assert.Contains("var success = \"1\" === \"1\"", completed);
             var archive = FlowRunTests.Scalar("SELECT Id FROM RF_FlowArchive WHERE TaskId={0}", task).ToString();
             var print = Page(admin, "FlowRun/Print?archiveid=" + archive);
-            Assert.Contains(comment, print);
+            Assert.Contains(comment + "&lt;i&gt;同意&lt;/i&gt;", print);
             Assert.Contains("<p>表单" + comment + "</p>", print);
             Assert.Equal("ID错误", Page(admin, "FlowRun/Print?archiveid=x"));
         }

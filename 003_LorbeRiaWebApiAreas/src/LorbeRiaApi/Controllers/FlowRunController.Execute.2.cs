@@ -298,8 +298,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
                             "<td style=\"width:23%;\">" + this.localizer["CompletedTime"].Value + "：" + result.CurrentTask.CompletedTime1.ToDateTimeString() + "</td>" +
                             "<td style=\"width:15%;\">" + this.localizer["HandleType"].Value + "：" + flowTaskBll.GetExecuteTypeTitle(result.CurrentTask.ExecuteType, null) + "</td>" +
                             "</tr>" +
-                            (excuteModel.Comment.IsNullOrEmpty() ? "" : "<tr><td colspan=\"5\"><span>" + this.localizer["HandleOpinion"].Value + "：" + excuteModel.Comment + "</span>") +
-                            (excuteModel.IsSign == 1 ? "<span><img src=\"" + serverURL.Replace("/LorbeRiaWeb", "") + "/lorberia-files/user-signs/" + result.CurrentTask.ReceiveId.ToLowerString() + "/default.png\" border=\"0\" class=\"roadui_flowcommentsignimg\"/></span>" : "") +
+                            (excuteModel.Comment.IsNullOrEmpty() ? "" : "<tr><td colspan=\"5\"><span>" + this.localizer["HandleOpinion"].Value + "：" + System.Net.WebUtility.HtmlEncode(excuteModel.Comment) + "</span>") +
+                            (excuteModel.IsSign == 1 ? "<span><img src=\"" + System.Net.WebUtility.HtmlEncode(serverURL.Replace("/LorbeRiaWeb", "")) + "/lorberia-files/user-signs/" + result.CurrentTask.ReceiveId.ToLowerString() + "/default.png\" border=\"0\" class=\"roadui_flowcommentsignimg\"/></span>" : "") +
                             (excuteModel.Comment.IsNullOrEmpty() ? "" : "</td></tr>") +
                             (excuteModel.Attachment.IsNullOrWhiteSpace() ? "" :
                             "<tr><td colspan=\"5\">" + this.localizer["Accessories"].Value + "：<span><span style=\"margin-right:10px;\">" + excuteModel.Attachment.ToVueFilesShowString(false, true, serverURL) + "</span></span></td></tr>") +
