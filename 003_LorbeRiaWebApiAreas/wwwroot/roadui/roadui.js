@@ -1042,7 +1042,7 @@ Object.defineProperty(Array.prototype, "remove", {
                 else
                 {
                     $.post(e.select_ds == "select_dssql" ? "/LorbeRiaApi/Form/GetOpitonsBySql" : "/LorbeRiaApi/Dictionary/GetOptions", {
-                        connid: s.secondtabledbconn, sql: RoadUI.Core.unescape(e.select_ds_sql), dictid: e.select_ds_dict, childs: e.select_ds_dict_ischild, valuefield: e.select_ds_dict_valuefield
+                        connid: s.secondtabledbconn, sql: RoadUI.Core.unescape(e.select_ds_sql), form_id: $("input[name='form_id']").val() || "", dictid: e.select_ds_dict, childs: e.select_ds_dict_ischild, valuefield: e.select_ds_dict_valuefield
                     }, function (json) { fill(json.data || []); }, "json");
                 }
             }

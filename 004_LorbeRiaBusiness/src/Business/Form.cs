@@ -130,6 +130,15 @@ namespace LorbeRia.Business
         }
 
         /// <summary>
+        /// 表单的子表中是否有列以这条SQL（在数据连接connId上）为下拉选项来源
+        /// </summary>
+        public bool IsSubtableOptionsSQL(Guid formId, string connId, string sql)
+        {
+            return GetRunJObject(formId).Value<JArray>("subtableJson").OfType<JObject>().Any(s => connId.EqualsIgnoreCase(s.Value<string>("secondtabledbconn"))
+                && (s["colnums"] as JArray ?? new JArray()).OfType<JObject>().Any(c => sql == Uri.UnescapeDataString((c["editmode"] as JObject)?.Value<string>("select_ds_sql") ?? string.Empty)));
+        }
+
+        /// <summary>
         /// 请求地址得到选项JSON，相对地址按当前请求的站点补全
         /// </summary>
         public string GetOptionsByUrl(string url)

@@ -468,6 +468,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string sql = Request.Forms("sql");
             string value = Request.Forms("value");
             Business.Form form = new Business.Form();
+            var (userId, _, _, loginType) = Current.GetLoginInfo(Request, "");
+            //表单设计者可试任意SQL，其他人只能取表单子表设置的SQL
+            if (!form.IsSubtableOptionsSQL(Request.Forms("form_id").ToGuid(), connId, sql) && !new LorbeRia.WebApi.ApiValidate().CheckUrl("/form/index", userId.ToString(), loginType))
+                return Tools.GetReturnJsonString(LorbeRiaWebApiCode.NoPermission, "");
             JArray ja = form.GetJArrayOptionsBySQL(connId, sql, value);
             return Tools.GetReturnJsonString(0, "", ja, null);
         }
@@ -475,7 +479,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         /// 通过Url动态获取下拉选项
         /// </summary>
         /// <returns></returns>
-        [LorbeRia.WebApi.ApiValidate]
+        [LorbeRia.WebApi.ApiValidate(Url = "/form/index")]
         [HttpPost("GetOpitonsByUrl")]
         public string GetOpitonsByUrl()
         {

@@ -465,6 +465,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             string sql = Request.Forms("sql");
             string val = Request.Forms("value");
             LorbeRia.Business.Form bll = new LorbeRia.Business.Form();
+            var (userId, _, _, loginType) = Current.GetLoginInfo(Request, "");
+            //表单设计者可试任意SQL，其他人只能取表单子表设置的SQL
+            if (!bll.IsSubtableOptionsSQL(Request.Forms("form_id").ToGuid(), connid, sql) && !new ApiValidateAttribute().CheckUrl("/form/index", userId.ToString(), loginType))
+                return Tools.GetReturnJsonString(LorbeRiaWebApiCode.NoPermission, "");
             var array = bll.GetJArrayOptionsBySQL(connid, sql, val);
             return LorbeRia.WebApi.LorbeRiaCommon.Tools.GetReturnJsonString(0, "", array, null);
         }
@@ -474,7 +478,7 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
         /// </summary>
         /// <returns></returns>
         [HttpPost("GetOpitonsByUrl")]
-        [ApiValidate]
+        [ApiValidate(Url ="/form/index")]
         public string GetOpitonsByUrl()
         {
             string url = Request.Forms("url");
