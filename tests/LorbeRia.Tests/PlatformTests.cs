@@ -97,8 +97,9 @@ namespace LorbeRia.Tests
             Assert.Equal(0, JObject.Parse(client.SendAsync(request).Result.Content.ReadAsStringAsync().Result).Value<int>("code"));
             var system = PostJson("/LorbeRiaOpenApi/Token/Get", "{\"code\":\"demo\",\"key\":\"demo-key\"}").Value<string>("token");
             Assert.Equal((Guid.Empty, "demo|demo-key", 7), Read(system));
-            var refresh = AppFactory.Get(client, "/LorbeRiaOpenApi/Token/GetRefreshOrgToken?code=org").Value<string>("token");
-            Assert.Equal("org", Read(refresh).Item2);
+            Assert.Equal("key错误", AppFactory.Get(client, "/LorbeRiaOpenApi/Token/GetRefreshOrgToken?code=demo").Value<string>("msg"));
+            var refresh = AppFactory.Get(client, "/LorbeRiaOpenApi/Token/GetRefreshOrgToken?code=demo&key=demo-key").Value<string>("token");
+            Assert.Equal("demo", Read(refresh).Item2);
         }
 
         private static (Guid, string, int) Read(string token)

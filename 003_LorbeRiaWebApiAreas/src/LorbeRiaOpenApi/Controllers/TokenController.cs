@@ -67,6 +67,11 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaOpenApi.Controllers
         {
             var userId = GuidExtensions.NewGuid();
             var code = Request.Querys("code");
+            var systemModel = new FlowApiSystem().Get(code);
+            if (systemModel == null)
+                return "{\"success\":false,\"msg\":\"code标识错误\"}";
+            if (!systemModel.SystemIP.Equals(Request.Querys("key")))
+                return "{\"success\":false,\"msg\":\"key错误\"}";
             var expire = DateExtensions.Now.AddHours(1);
             var token = WebApiToken.GetToken(userId, code, expire, -1);
             return "{\"success\":true,\"msg\":\"\",\"token\":\"" + token + "\", \"expire\":\"" + expire.ToShortDateTimeString() + "\"}";
