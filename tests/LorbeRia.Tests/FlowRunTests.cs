@@ -261,6 +261,7 @@ namespace LorbeRia.Tests
             Assert.False(AppFactory.Get(user, Api + "GetSolicitOpinion?taskid=" + adminTask).Value<bool>("success"));
 
             var preset = new Dictionary<string, string> { { "0[id]", Step2 }, { "0[member]", "u_" + AppFactory.UserId } };
+            Assert.Equal("您不能处理该任务", AppFactory.Post(admin, Api + "SaveStepsProcessor?length=1&taskid=" + first, preset).Value<string>("msg"));
             Assert.True(AppFactory.Post(user, Api + "SaveStepsProcessor?length=1&taskid=" + first, preset).Value<bool>("success"));
             var nextSteps = AppFactory.Get(user, Api + $"GetNextSteps?flowid={FlowId}&stepid={Step1}&taskid={first}&groupid={groupId}")["data"];
             Assert.Equal("u_" + AppFactory.UserId, nextSteps.Single().Value<string>("member"));

@@ -317,6 +317,8 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             var task = bll.Get(taskGuid);
             if (task == null)
                 return Tools.GetReturnJsonString(false, localizer["NotFoundCurrentTask"].Value, null, null);
+            if (task.ReceiveId != Current.GetUserId(Request))
+                return Tools.GetReturnJsonString(false, localizer["YourCannotHandleTask"].Value, null, null);
             var result = new JArray();
             for (int i = 0; i < length; i++)
             {

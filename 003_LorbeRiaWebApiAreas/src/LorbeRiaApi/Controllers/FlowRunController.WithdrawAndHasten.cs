@@ -494,6 +494,10 @@ namespace LorbeRia.WebApi.Areas.LorbeRiaApi.Controllers
             {
                 return Tools.GetReturnJsonString(false, localizer["NotFoundCurrentTask"].Value);
             }
+            if (task.ReceiveId != Current.GetUserId(Request))
+            {
+                return Tools.GetReturnJsonString(false, localizer["YourCannotHandleTask"].Value);
+            }
             var arr = new JArray();
             for (int i = 0; i < length; i++)
             {
