@@ -266,7 +266,9 @@ namespace LorbeRia.Tests
             Assert.Equal("保存成功!", Text(admin, "/LorbeRiaCore/Organize/SaveUser?isadduser=1&id=" + dept, Form("Name", "页面人员", "Account", account)));
             Assert.Equal("帐号已被使用!", Text(admin, "/LorbeRiaCore/Organize/CheckAccount?id=" + Guid.Empty + "&value=" + account));
             var user = new Business.User().GetAll().First(p => p.Account == account).Id.ToString();
-            Assert.Contains("页面部门", Text(admin, "/LorbeRiaCore/Organize/Users?id=" + user));
+            var edit = Text(admin, "/LorbeRiaCore/Organize/Users?id=" + user);
+            Assert.Contains("页面部门", edit);
+            Assert.Contains("name=\"password\" value=\"\"", edit);
             Assert.Equal("调动成功!", Text(admin, "/LorbeRiaCore/Organize/MoveUser?id=" + user, Form("toOrgId", Dept, "isjz", "1")));
             Assert.Contains("111", Text(admin, "/LorbeRiaCore/Organize/InitUserPassword?id=" + user, Form()));
             Assert.Contains(user, Text(admin, "/LorbeRiaCore/Organize/TreeRefresh?parentid=" + dept));

@@ -44,7 +44,7 @@ WriteAttributeValue("", 268, Model.Id, 268, 9, false);
             EndContext();
             BeginWriteAttribute("value", " value=\"", 323, "\"", 346, 1);
 #line 8 "..\..\Areas\LorbeRiaCore\Views\Organize\Users.cshtml"
-WriteAttributeValue("", 331, Model.Password, 331, 15, false);
+WriteAttributeValue("", 331, string.Empty, 331, 15, false);
 
 #line default
 #line hidden
