@@ -363,7 +363,7 @@ namespace LorbeRia.Utility
         public static string ToVueFilesShowString(this string files, bool isedit, bool ishttp, string serverurl)
         {
             return files.IsNullOrWhiteSpace() ? string.Empty : string.Join(" ", files.Split('|', StringSplitOptions.RemoveEmptyEntries)
-                .Select(p => "<a target=\"_blank\" href=\"" + p.ToFilesShowUrl(ishttp ? serverurl : null) + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
+                .Select(p => "<a target=\"_blank\" href=\"" + System.Net.WebUtility.HtmlEncode(p.ToFilesShowUrl(ishttp ? serverurl : null)) + "\">" + Path.GetFileName(p.DESDecrypt()) + "</a>"
                     + (isedit ? "<i class=\"fa fa-remove\" data-file=\"" + p + "\"></i>" : string.Empty)));
         }
 
