@@ -76,7 +76,7 @@ namespace LorbeRia.Tests
         /// <summary>
         /// Publishes a form on RF_Test with the one sub-table; returns its id.
         /// </summary>
-        private static string PublishWithSubTable(HttpClient admin, JObject subtable)
+        internal static string PublishWithSubTable(HttpClient admin, JObject subtable)
         {
             return AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
             {

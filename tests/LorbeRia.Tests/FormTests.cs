@@ -140,21 +140,17 @@ namespace LorbeRia.Tests
         {
             var admin = app.LoggedIn("admin");
             var conn = AddConnection();
+            var sql = "SELECT Id,Title FROM RF_Dictionary WHERE ParentId='" + FormTypeRoot + "'";
             var options = AppFactory.Post(admin, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string>
             {
-                { "connid", conn.ToString() }, { "sql", "SELECT Id,Title FROM RF_Dictionary WHERE ParentId='" + FormTypeRoot + "'" }
+                { "connid", conn.ToString() }, { "sql", sql }
             });
             Assert.Equal((FormType.ToLower(), "办公表单"), (options["data"][0].Value<string>("value"), options["data"][0].Value<string>("title")));
             Assert.Empty(AppFactory.Post(admin, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string> { { "connid", "x" }, { "sql", "SELECT 1" } })["data"]);
             var user = app.LoggedIn("user");
-            var sql = "SELECT Id,Title FROM RF_Dictionary WHERE ParentId='" + FormTypeRoot + "'";
             var subtable = new JObject { { "id", "st" }, { "secondtable", "RF_Test" }, { "secondtabledbconn", conn.ToString() },
                 { "colnums", new JArray(new JObject { { "name", "RF_TEST-F1" }, { "editmode", new JObject { { "editmode", "select" }, { "select_ds", "select_dssql" }, { "select_ds_sql", Uri.EscapeDataString(sql) } } } }) } };
-            var formId = AppFactory.Post(admin, "/LorbeRiaApi/Form/Publish", new Dictionary<string, string>
-            {
-                { "attJSON", new JObject { { "name", "选项" + Guid.NewGuid() }, { "formType", FormType }, { "dbConn", conn.ToString() }, { "dbTable", "RF_Test" }, { "dbTablePrimaryKey", "Id" } }.ToString() },
-                { "subtableJSON", new JArray(subtable).ToString() }, { "html", "" }, { "runHtml", "" }, { "isnew", "1" }
-            }).Value<string>("id");
+            var formId = FlowRunEditTests.PublishWithSubTable(admin, subtable);
             Assert.Equal("办公表单", AppFactory.Post(user, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string> { { "connid", conn.ToString() }, { "sql", sql }, { "form_id", formId } })["data"][0].Value<string>("title"));
             Assert.Equal(403, AppFactory.Post(user, "/LorbeRiaApi/Form/GetOpitonsBySql", new Dictionary<string, string> { { "connid", conn.ToString() }, { "sql", "SELECT Account FROM RF_User" }, { "form_id", formId } }).Value<int>("code"));
             Assert.Equal(403, AppFactory.Post(user, "/LorbeRiaApi/Form/GetOpitonsByUrl", new Dictionary<string, string> { { "url", "/Home/Login" } }).Value<int>("code"));
